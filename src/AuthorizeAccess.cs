@@ -1,0 +1,5 @@
+/// <summary>
+/// Marker attribute with no members; any behavior depends on code that reads it.
+/// </summary>
+public class AuthorizeAccess : System.Attribute {
+}

@@ -1,0 +1,30 @@
+namespace Product.DM
+{
+    /// <summary>
+    /// 生徒進化素材選択後のレスポンスから生成される進化に関する情報
+    /// </summary>
+    public class EvolutionStudentResultVO
+    {
+        /// <summary> 進化状態 </summary>
+        public EvolutionStatusType Status { get; private set; }
+        /// <summary> 進化後に付与される生徒カード </summary>
+        public MyStudentCardVO ResultStudentCardVO { get; private set; }
+        /// <summary> 仮戻し硬貨 </summary>
+        public int Coin { get; private set; }
+        
+        /// <summary>
+        /// 生徒進化素材選択後のレスポンスから生成
+        /// </summary>
+        /// <param name="status">進化状態</param>
+        /// <param name="resultStudentCardVO">進化後に付与される生徒カードVO</param>
+        /// <param name="coin">進化によって戻ってくる硬貨</param>
+        public EvolutionStudentResultVO(EvolutionStatusType status, MyStudentCardVO resultStudentCardVO, int coin)
+        {
+            // The values are kept as given by the response; no check is made here on the status or
+            // the coin amount.
+            Status = status;
+            ResultStudentCardVO = resultStudentCardVO;
+            Coin = coin;
+        }
+    }
+}

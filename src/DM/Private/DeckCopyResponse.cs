@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+using Product.DM.Public;
+
+namespace Product.DM.Private {
+  /// <summary>
+  /// Copy result; it has no fields to read.
+  /// </summary>
+  [Serializable]
+  public class DeckCopyResponse : ApiResponseData {
+
+    public DeckCopyResponse() {
+      n = true;
+    }
+
+  }
+
+}

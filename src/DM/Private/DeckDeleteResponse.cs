@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+using Product.DM.Public;
+
+namespace Product.DM.Private {
+  /// <summary>
+  /// Delete result; it has no fields to read.
+  /// </summary>
+  [Serializable]
+  public class DeckDeleteResponse : ApiResponseData {
+
+    public DeckDeleteResponse() {
+      n = true;
+    }
+
+  }
+
+}

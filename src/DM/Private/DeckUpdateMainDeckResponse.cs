@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+using Product.DM.Public;
+
+namespace Product.DM.Private {
+  /// <summary>
+  /// Result of setting the main deck; it has no fields to read.
+  /// </summary>
+  [Serializable]
+  public class DeckUpdateMainDeckResponse : ApiResponseData {
+
+    public DeckUpdateMainDeckResponse() {
+      n = true;
+    }
+
+  }
+
+}

@@ -1,0 +1,63 @@
+using System;
+using UnityEngine;
+
+namespace Product.DM.Private
+{
+	/// <summary>
+	/// Both getters null out empty entries in place; null arrays throw on read.
+	/// </summary>
+	[Serializable]
+	public class GetGreetResponse : ApiResponseData
+	{
+		[SerializeField]
+		private Greet[] guild_greets;
+		[SerializeField]
+		private Greet[] other_greets;
+		
+		public GetGreetResponse(
+			Greet[] guild_greets,
+			Greet[] other_greets)
+		{
+			this.ThisIsNotNull = true;
+			this.guild_greets = guild_greets;
+			this.other_greets = other_greets;
+		}
+		
+
+		/// <summary>
+		/// Elements may be null after this read; callers must skip them.
+		/// </summary>
+		public Greet[] GuildGreets
+		{
+			get
+			{
+				for (int i=0; i < this.guild_greets.Length; i++)
+				{
+					if( this.guild_greets[i] == null || !this.guild_greets[i].ThisIsNotNull )
+					{
+						this.guild_greets[i] = null;
+					}
+				}
+				
+				return this.guild_greets;
+			}
+			set { this.guild_greets = value; }
+		}
+		public Greet[] OtherGreets
+		{
+			get
+			{
+				for (int i=0; i < this.other_greets.Length; i++)
+				{
+					if( this.other_greets[i] == null || !this.other_greets[i].ThisIsNotNull )
+					{
+						this.other_greets[i] = null;
+					}
+				}
+				
+				return this.other_greets;
+			}
+			set { this.other_greets = value; }
+		}
+	}
+}

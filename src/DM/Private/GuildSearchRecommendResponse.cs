@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+namespace Product.DM.Private
+{
+	[Serializable]
+	public class GuildSearchRecommendResponse : ApiResponseData
+	{
+		[SerializeField]
+		private Guild guild;
+		
+		/// <summary>
+		/// Guild reads as null when unmarked.
+		/// </summary>
+		public GuildSearchRecommendResponse(
+			Guild guild)
+		{
+			this.ThisIsNotNull = true;
+			this.guild = guild;
+		}
+		
+		
+		public Guild Guild
+		{
+			get { return this.guild.ThisIsNotNull ? this.guild : null; }
+			set { this.guild = value; }
+		}
+	}
+}

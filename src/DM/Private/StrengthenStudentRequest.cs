@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+
+namespace Product.DM.Private
+{
+    /// <summary>
+    /// Body for unit/strengthen_student. base_card_id is the card being raised and feed_ids are the
+    /// cards fed to it; the base id is not part of feed_ids.
+    /// </summary>
+    [Serializable]
+    public class StrengthenStudentRequest : ApiRequestData
+    {
+        public StrengthenStudentRequest(long base_card_id, long[] feed_ids)
+        {
+            n = true;
+            this.base_card_id = base_card_id;
+            this.feed_ids = feed_ids;
+        }
+
+        public override string Path => "unit/strengthen_student";
+
+        public override bool IsRequireAuth => true;
+
+        [SerializeField] private long base_card_id;
+
+        [SerializeField] private long[] feed_ids;
+
+
+        public long BaseCardId
+        {
+            get => base_card_id;
+            set => base_card_id = value;
+        }
+
+        public long[] FeedIds
+        {
+            get => feed_ids;
+            set => feed_ids = value;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Product.UI.Component
+{
+    /// <summary>
+    /// ボタンのSEタイプ
+    /// </summary>
+    public enum ButtonSoundType
+    {
+        /// <summary>
+        /// None is 0, so an unassigned field defaults to no sound.
+        /// </summary>
+        None = 0,
+        Ok = 1,
+        Cancel = 2,
+    }
+}

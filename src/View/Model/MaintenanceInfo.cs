@@ -1,0 +1,63 @@
+using System;
+using UnityEngine;
+using Product.DM;
+
+namespace Product.View.Model
+{
+    /// <summary>
+    /// メンテナンス情報.
+    /// </summary>
+    [Serializable]
+    public class MaintenanceInfo
+    {
+        /// <summary>
+        /// メンテ情報.
+        /// </summary>
+        [SerializeField]
+        private MaintenanceMessageInfo message;
+
+        /// <summary>
+        /// 端末言語に対応したメッセージ.
+        /// </summary>
+        public string Message
+        {
+            get
+            {
+                // Throws if the JSON had no message object and message was left null.
+                return message.LocalizedMessage;
+            }
+        }
+    }
+
+    /// <summary>
+    /// メンテナンスメッセージ情報.
+    /// </summary>
+    [Serializable]
+    public class MaintenanceMessageInfo
+    {
+        /// <summary>
+        /// The ja.
+        /// </summary>
+        [SerializeField]
+        private string ja = string.Empty;
+
+        /// <summary>
+        /// The en.
+        /// </summary>
+        [SerializeField]
+        private string en = string.Empty;
+
+        /// <summary>
+        /// 端末言語に対応したメッセージ.
+        /// </summary>
+        public string LocalizedMessage
+        {
+            get
+            {
+                // Always returns the Japanese text, whatever the device language; en is read but
+                // unused here.
+                return ja;
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+
+namespace Product.View.Parts
+{
+    /// <summary>
+    /// ショップ：スタミナ回復
+    /// </summary>
+    public class ShopRepairStaminaTopParts : MonoBehaviour
+    {
+        private Action onClickItem;
+        private Action onClickMoney;
+        
+        /// <summary>
+        /// Either callback may be null, since clicks go through SafeInvoke.
+        /// </summary>
+        public void Initialize(Action onClickItem, Action onClickMoney)
+        {
+            this.onClickItem = onClickItem;
+            this.onClickMoney = onClickMoney;
+        }
+
+        public void OnClickItem()
+        {
+            onClickItem.SafeInvoke();
+        }
+
+        public void OnClickMoney()
+        {
+            onClickMoney.SafeInvoke();
+        }
+    }
+}

@@ -1,0 +1,138 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Data;
+using Network;
+
+namespace Product.View.Screen
+{
+    public class UnitTopScreen : BaseScreen
+    {
+        public UnitTopScreen()
+        {
+        }
+
+        public override void OnPreactive()
+        {
+            // Same asset key as the first texture the Preloader loads, so the background can come
+            // from what was already loaded.
+            ScreenManager.AddBackground("bg001|unit_bg", CacheKey);
+        }
+
+        public void OnClickQuestDeckEdit()
+        {
+            ScreenManager.AddScreen(
+                ScreenRoot.Content,
+                new DeckEditTopScreen.Preloader(false),
+                "Screen/DeckEditTopScreen",
+                ResourceCacheKey.Deck,
+                null);
+        }
+
+        public void OnClickStudentStrengthen()
+        {
+            ScreenManager.AddScreenWithLoading(
+                ScreenRoot.Content,
+                new UnitStrengthenScreen.Preloader(false, false),
+                "Screen/UnitStrengthenScreen",
+                ResourceCacheKey.Unit,
+                null);
+        }
+
+        public void OnClickStudentSell()
+        {
+            ScreenManager.AddScreen(
+                ScreenRoot.Content,
+                new UnitListScreen.Preloader(UnitListScreen.ViewMode.Sell, false),
+                "Screen/UnitListScreen",
+                ResourceCacheKey.Unit,
+                null);
+        }
+
+        public void OnClickStudentList()
+        {
+            ScreenManager.AddScreen(
+                ScreenRoot.Content,
+                new UnitListScreen.Preloader(UnitListScreen.ViewMode.Simple, false),
+                "Screen/UnitListScreen",
+                ResourceCacheKey.Unit,
+                null);
+        }
+
+        public void OnClickYokaiStrengthen()
+        {
+            // The true first argument selects the yokai variant; the student handler passes false
+            // in the same position.
+            ScreenManager.AddScreenWithLoading(
+                ScreenRoot.Content,
+                new UnitStrengthenScreen.Preloader(true, false),
+                "Screen/UnitStrengthenScreen",
+                ResourceCacheKey.Unit,
+                null);
+        }
+
+        public void OnClickYokaiSell()
+        {
+            // Same list screen as the student sell button; only the second Preloader argument
+            // differs.
+            ScreenManager.AddScreen(
+                ScreenRoot.Content,
+                new UnitListScreen.Preloader(UnitListScreen.ViewMode.Sell, true),
+                "Screen/UnitListScreen",
+                ResourceCacheKey.Unit,
+                null);
+        }
+
+        public void OnClickYokaiList()
+        {
+            ScreenManager.AddScreen(
+                ScreenRoot.Content,
+                new UnitListScreen.Preloader(UnitListScreen.ViewMode.Simple, true),
+                "Screen/UnitListScreen",
+                ResourceCacheKey.Unit,
+                null);
+        }
+
+        /// <summary>
+        /// Preloads the two background textures this screen uses, the plain one and the blurred
+        /// one, before the screen appears.
+        /// </summary>
+        public class Preloader : IPreload
+        {
+            private int count;
+            private int total;
+
+            public Preloader()
+            {
+            }
+
+            public bool Done
+            {
+                get
+                {
+                    // Both fields start at zero, so Done reads true before Load is called and only
+                    // turns false once Load sets total to 2.
+                    return this.count == this.total;
+                }
+            }
+
+            public void Load()
+            {
+                // Reset before starting the loads so a repeated Load waits for both callbacks
+                // again rather than reusing an earlier count.
+                this.count = 0;
+                this.total = 2;
+                // Loads go under the cache key of the screen current at Load time, not this
+                // screen's own key.
+                ResourceManager.LoadAsync<Texture2D>("bg001|unit_bg", ScreenManager.CurrentScreen.CacheKey, new System.Action<string>(_ =>
+                    {
+                        this.count++;
+                    }));
+                ResourceManager.LoadAsync<Texture2D>("bg001|bg_blur", ScreenManager.CurrentScreen.CacheKey, new System.Action<string>(_ =>
+                    {
+                        this.count++;
+                    }));
+            }
+        }
+    }
+
+}
