@@ -7,20 +7,20 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Texture : Object
+    public partial class Texture : Object
     {
         public virtual int width { get; set; } = 2;
         public virtual int height { get; set; } = 2;
     }
 
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public bool LoadImage(byte[] data) { return data != null; }
         public void Apply() { }
     }
 
-    public class Sprite : Object
+    public partial class Sprite : Object
     {
         public Texture2D texture { get; internal set; }
         public Rect rect { get { return new Rect(0, 0, texture.width, texture.height); } }
@@ -34,10 +34,10 @@ namespace UnityEngine
         }
     }
 
-    public class Font : Object { }
-    public class Shader : Object { }
+    public partial class Font : Object { }
+    public partial class Shader : Object { }
 
-    public class Material : Object
+    public partial class Material : Object
     {
         public Material(Shader shader) { }
         public Material(Material source) { name = source.name; }
@@ -45,25 +45,25 @@ namespace UnityEngine
         public Texture mainTexture { get; set; }
     }
 
-    public class TextAsset : Object
+    public partial class TextAsset : Object
     {
         public string text { get; internal set; } = "";
         public byte[] bytes { get; internal set; } = new byte[0];
     }
 
-    public class AnimationClip : Object
+    public partial class AnimationClip : Object
     {
         public float length { get; internal set; }
     }
 
     public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
 
-    public class AudioClip : Object
+    public partial class AudioClip : Object
     {
         public float length { get; internal set; }
     }
 
-    public class ResourceRequest : AsyncOperation
+    public partial class ResourceRequest : AsyncOperation
     {
         public Object asset { get; internal set; }
     }
@@ -110,7 +110,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Resources
+    public static partial class Resources
     {
         public static T Load<T>(string path) where T : Object { return (T)Assets.Make(typeof(T), path); }
         public static Object Load(string path) { return Assets.Make(typeof(GameObject), path); }
@@ -127,7 +127,7 @@ namespace UnityEngine
     }
 
     /// <summary>An asset bundle file holds no real assets here: each asset asked for is a blank one named by its name.</summary>
-    public class AssetBundle : Object
+    public partial class AssetBundle : Object
     {
         public static AssetBundle LoadFromFile(string path)
         {

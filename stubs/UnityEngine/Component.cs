@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Component : Object
+    public partial class Component : Object
     {
         internal GameObject gameObjectRef;
 
@@ -28,7 +28,7 @@ namespace UnityEngine
         internal virtual string Describe() { return null; }
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         internal bool enabledFlag = true;
         internal bool awakened;
@@ -51,7 +51,7 @@ namespace UnityEngine
         public bool isActiveAndEnabled { get { return enabledFlag && gameObject != null && gameObject.activeInHierarchy; } }
     }
 
-    public class MonoBehaviour : Behaviour
+    public partial class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 

@@ -5,17 +5,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
+    public partial class YieldInstruction { }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed partial class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed partial class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract partial class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
         public object Current { get { return null; } }
@@ -23,7 +23,7 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public partial class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; internal set; }
         public virtual float progress { get; internal set; }
@@ -31,7 +31,7 @@ namespace UnityEngine
         public int priority { get; set; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed partial class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector2
+    public partial struct Vector2
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
@@ -47,7 +47,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Vector3
+    public partial struct Vector3
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
@@ -91,7 +91,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Vector4
+    public partial struct Vector4
     {
         public float x, y, z, w;
         public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
@@ -106,7 +106,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Quaternion
+    public partial struct Quaternion
     {
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
@@ -176,7 +176,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Color
+    public partial struct Color
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
@@ -209,7 +209,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Color32
+    public partial struct Color32
     {
         public byte r, g, b, a;
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
@@ -222,7 +222,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Rect
+    public partial struct Rect
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
@@ -242,7 +242,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public class RectOffset
+    public partial class RectOffset
     {
         public int left, right, top, bottom;
         public RectOffset() { }
@@ -251,7 +251,7 @@ namespace UnityEngine
         public int vertical { get { return top + bottom; } }
     }
 
-    public struct Bounds
+    public partial struct Bounds
     {
         public Vector3 center, extents;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
@@ -267,7 +267,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Mathf
+    public static partial class Mathf
     {
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
@@ -336,7 +336,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Random
+    public static partial class Random
     {
         static System.Random rng = new System.Random();
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 
-    public class Object
+    public partial class Object
     {
         private string objectName;
         internal bool destroyed;

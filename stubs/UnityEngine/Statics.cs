@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public static class Debug
+    public static partial class Debug
     {
         public static void Log(object message) { EngineHost.Log("[Log] " + message); }
         public static void LogWarning(object message) { EngineHost.Log("[Warning] " + message); }
@@ -17,7 +17,7 @@ namespace UnityEngine
     public enum SystemLanguage { English = 10, Japanese = 22, Unknown = 42 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
-    public static class Application
+    public static partial class Application
     {
         internal static string dataFolder = ".player";
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
@@ -40,7 +40,7 @@ namespace UnityEngine
         public static void Quit() { EngineHost.Log("[Quit]"); }
     }
 
-    public static class Time
+    public static partial class Time
     {
         static readonly Stopwatch clock = Stopwatch.StartNew();
         public static float time { get; private set; }
@@ -60,13 +60,13 @@ namespace UnityEngine
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
-    public static class SleepTimeout
+    public static partial class SleepTimeout
     {
         public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 
-    public static class Screen
+    public static partial class Screen
     {
         public static int width { get { return 750; } }
         public static int height { get { return 1334; } }
@@ -81,13 +81,13 @@ namespace UnityEngine
 
     public enum ShadowQuality { Disable, HardOnly, All }
 
-    public static class QualitySettings
+    public static partial class QualitySettings
     {
         public static int vSyncCount { get; set; }
         public static ShadowQuality shadows { get; set; }
     }
 
-    public static class SystemInfo
+    public static partial class SystemInfo
     {
         public static string operatingSystem { get { return "Android OS (stand-in)"; } }
         public static string deviceModel { get { return "stand-in device"; } }
@@ -96,7 +96,7 @@ namespace UnityEngine
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public struct Touch
+    public partial struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
@@ -105,7 +105,7 @@ namespace UnityEngine
     }
 
     /// <summary>No touch screen: nobody touches it but the host's taps, which go through the event system.</summary>
-    public static class Input
+    public static partial class Input
     {
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
@@ -117,10 +117,10 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
+    public sealed partial class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
+    public sealed partial class RequireComponent : Attribute
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
@@ -129,41 +129,41 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute { }
+    public sealed partial class DisallowMultipleComponent : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
+    public sealed partial class ExecuteInEditMode : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
+    public sealed partial class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName) { }
         public AddComponentMenu(string menuName, int order) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
+    public sealed partial class RangeAttribute : Attribute
     {
         public readonly float min, max;
         public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    public sealed partial class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    public sealed partial class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    public sealed partial class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed partial class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed partial class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
 
-    public sealed class PlayerPrefs
+    public sealed partial class PlayerPrefs
     {
         static System.Collections.Generic.Dictionary<string, string> values;
 

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public partial class Transform : Component, IEnumerable
     {
         internal Transform parentRef;
         internal readonly List<Transform> children = new List<Transform>();
@@ -98,7 +98,7 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
-    public sealed class RectTransform : Transform
+    public sealed partial class RectTransform : Transform
     {
         public enum Axis { Horizontal, Vertical }
         public enum Edge { Left, Right, Top, Bottom }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour
+    public partial class UIBehaviour : MonoBehaviour
     {
         protected virtual void Awake() { }
         protected virtual void OnEnable() { }
@@ -16,7 +16,7 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
-    public class BaseEventData
+    public partial class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
         internal EventSystem currentInputModule;
@@ -27,7 +27,7 @@ namespace UnityEngine.EventSystems
 
     public enum PointerEventButton { Left, Right, Middle }
 
-    public class PointerEventData : BaseEventData
+    public partial class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
@@ -45,7 +45,7 @@ namespace UnityEngine.EventSystems
         public RaycastResult pointerCurrentRaycast { get; set; }
     }
 
-    public struct RaycastResult
+    public partial struct RaycastResult
     {
         public GameObject gameObject { get; set; }
         public float distance;
@@ -53,7 +53,7 @@ namespace UnityEngine.EventSystems
         public Vector2 screenPosition;
     }
 
-    public class EventSystem : UIBehaviour
+    public partial class EventSystem : UIBehaviour
     {
         static EventSystem instance;
 
