@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using System;
 

@@ -1,5 +1,3 @@
-using Gambling.Common;
-using Product.Def;
 
 namespace Product.DM
 {

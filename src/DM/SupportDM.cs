@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using FancyScrollView;
-using Product.Dao;
 using Product.DM.Private;
 
 namespace Product.DM

@@ -13,9 +13,9 @@ namespace Product.DM
 		/// </summary>
 		public static void Initialize()
 		{
-			// Only environments other than prodaction and test count as development, so reporting
+			// Only environments other than prod and test count as development, so reporting
 			// is never set up in those two.
-			bool isDev = AppConfig.Env != AppConfig.EnvEnum.prodaction && AppConfig.Env != AppConfig.EnvEnum.test;
+			bool isDev = AppConfig.Env != AppConfig.EnvEnum.prod && AppConfig.Env != AppConfig.EnvEnum.test;
 			
 			if(!isDev)
 			{

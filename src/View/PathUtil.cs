@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ABC;
 using Product.DM;
 
 namespace Product.View {

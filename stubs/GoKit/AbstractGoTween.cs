@@ -14,14 +14,14 @@ public abstract class AbstractGoTween
     public GoTweenState state { get; protected set; } = GoTweenState.Paused;
     /// <summary>Length of one iteration, in seconds.</summary>
     public float duration { get; protected set; }
-    /// <summary>Number of iterations; negative repeats forever.</summary>
-    public int iterations { get; protected set; } = 1;
     /// <summary>All iterations (without the delay); infinite when the tween repeats forever.</summary>
     public float totalDuration { get { return iterations < 0 ? float.PositiveInfinity : duration * iterations; } }
     /// <summary>Seconds run since the tween began (after its delay), over all iterations.</summary>
     public float totalElapsedTime { get; private set; }
     public int completedIterations { get; private set; }
 
+    /// <summary>Number of iterations; negative repeats forever.</summary>
+    internal int iterations = 1;
     internal float delay;
     internal GoLoopType loopType;
     internal AbstractGoTween parent;

@@ -52,12 +52,13 @@ internal sealed class GoTimeline
             var e = snapshot[forward ? k : n - 1 - k];
             var tw = e.tween;
             if (tw.state == GoTweenState.Destroyed) continue;
+            if (forward && tw.CompleteFired) continue;
             if (tw.TargetGone) { tw.destroy(); continue; }
             float local = position - e.start;
             if (local < 0f && !tw.Began) continue;
             if (local < 0f) local = 0f;
             if (tw.iterations >= 0 && local > tw.Length) local = tw.Length;
-            if (tw.Began && local == tw.Clock && (tw.CompleteFired || !forward)) continue;
+            if (!forward && local == tw.Clock) continue;
             tw.SetTime(local, false);
             if (owner.Version != v || owner.state == GoTweenState.Destroyed) return;
         }

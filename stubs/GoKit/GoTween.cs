@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class GoTween : AbstractGoTween
 {
-    public object target { get; private set; }
+    internal readonly object target;
 
     readonly Func<float, float, float, float, float> ease;
     readonly List<AbstractTweenProperty> properties;

@@ -4,9 +4,8 @@ using System;
 public class GoTweenCollectionConfig
 {
     public int id;
-    /// <summary>Number of iterations; negative repeats forever.</summary>
-    public int iterations = 1;
-    public GoLoopType loopType = GoLoopType.RestartFromBeginning;
+    internal int iterations = 1;
+    internal GoLoopType loopType = GoLoopType.RestartFromBeginning;
 
     internal Action<AbstractGoTween> beginHandler, updateHandler, completeHandler, iterationEndHandler;
 

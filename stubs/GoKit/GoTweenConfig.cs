@@ -6,11 +6,11 @@ using UnityEngine;
 public class GoTweenConfig
 {
     public int id;
-    public float delay;
     /// <summary>Number of iterations; negative repeats forever.</summary>
     public int iterations = 1;
-    public GoLoopType loopType = GoLoopType.RestartFromBeginning;
-    public GoEaseType easeType = GoEaseType.Linear;
+    internal float delay;
+    internal GoLoopType loopType = GoLoopType.RestartFromBeginning;
+    internal GoEaseType easeType = GoEaseType.Linear;
 
     internal readonly List<AbstractTweenProperty> properties = new List<AbstractTweenProperty>();
     internal Action<AbstractGoTween> beginHandler, updateHandler, completeHandler;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Product.DM.Public;
 
 namespace Product.DM.Private {
   /// <summary> チャット(ギルド内の横のつながり) をテーブルそのまま抜粋したもの </summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Product.DM.Public;
 
 namespace Product.DM.Private {
   /// <summary>

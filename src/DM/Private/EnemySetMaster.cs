@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Model;
 namespace Product.DM.Private
 {
     /// <summary>

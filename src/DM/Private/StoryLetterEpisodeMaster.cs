@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Extensions;
 
 namespace Product.DM.Private
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Product.DM;
 using Product.UI;
-using Product.UI.Component.ListView;
 
 namespace Product.View.Model
 {

@@ -1,5 +1,4 @@
 using Product.DM;
-using Product.View.Component;
 
 namespace Product.View.Model
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Common.DM;
 using Product.DM;
 using UnityEngine;
 

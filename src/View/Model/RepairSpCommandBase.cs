@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Amazon.Common.Rx;
 using Product.DM;
-using Product.DM.Quests;
 using Product.View.Parts;
 
 namespace Product.View.Model {

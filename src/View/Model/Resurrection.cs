@@ -1,5 +1,3 @@
-using Amazon.Common.Rx;
-using Product.DM.Quests;
 using Product.View.Parts;
 
 namespace Product.View.Model {

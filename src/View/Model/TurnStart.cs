@@ -1,6 +1,4 @@
-using Amazon.Common.Rx;
 using Product.DM;
-using Product.DM.Quests;
 using Product.View.Parts;
 
 namespace Product.View.Model {

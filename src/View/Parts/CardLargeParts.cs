@@ -1,4 +1,3 @@
-using Product.Util;
 using UnityEngine.UI;
 
 namespace Product.View.Parts

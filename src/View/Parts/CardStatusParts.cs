@@ -1,6 +1,5 @@
 using System;
 using Product.UI.Component;
-using Product.Util;
 using Product.View;
 using Product.View.Model;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Product.Util;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 using Product.UI.Effect;
 using Product.View.Model;

@@ -2,7 +2,6 @@ using System;
 using Product.DM;
 using Product.UI.Component;
 using Product.View.Model;
-using Product.View.Popup;
 using UnityEngine;
 
 

@@ -1,5 +1,3 @@
-using DG.Tweening;
-using GameDefine;
 using Product.UI.Component;
 using Product.UI.Effect;
 using System;

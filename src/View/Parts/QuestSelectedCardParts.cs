@@ -1,5 +1,3 @@
-using DG.Tweening;
-using GameDefine;
 using Product.DM;
 using Product.UI;
 using Product.UI.Component;

@@ -1,7 +1,5 @@
-using GameDefine;
 using Product.UI;
 using Product.UI.Component;
-using Product.UI.Parts;
 using Product.View.Model;
 using System;
 using UnityEngine;

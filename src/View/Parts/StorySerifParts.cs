@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 using Product.View.Model;
 using Product.UI.Effect;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using Product.UI.Animation;
 using Product.UI.Component;
 using Product.UI.Effect;
 using Product.View.Model;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Product.UI.Animation;
 using Product.UI.Component;
 using Product.View.Model;
 

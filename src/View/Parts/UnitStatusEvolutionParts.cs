@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Product.View.Model;
-using Product.View.Data;
 using Product.UI.Component;
 
 namespace Product.View.Parts

@@ -1,7 +1,6 @@
 namespace Product.View.Screen {
 	using System;
 	using System.Collections.Generic;
-	using Common.UI;
 	using DM;
 	using UI.Component;
 	using UnityEngine;

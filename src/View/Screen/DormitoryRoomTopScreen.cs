@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Product.DM;
-using Product.Model;
 using Product.UI.Component;
 using Product.View.Model;
 using Product.View.Parts;

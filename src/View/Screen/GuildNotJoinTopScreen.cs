@@ -1,7 +1,6 @@
 using Product.DM;
 using Product.UI;
 using Product.UI.Component;
-using Product.UI.Extentions;
 using Product.View.Model;
 using Product.View.Parts;
 using Product.View.Scene;

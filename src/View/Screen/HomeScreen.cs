@@ -1,4 +1,3 @@
-using Product.Net;
 using Product.UI;
 using Product.UI.Component;
 using Product.UI.Exclusive;

@@ -2,12 +2,10 @@
 
 using System;
 using System.Collections.Generic;
-using Common.Util;
 using Product.DM;
 using Product.UI.Exclusive;
 using Product.View.Model;
 using Product.View.Parts;
-using Stores;
 using UnityEngine;
 
 #endregion

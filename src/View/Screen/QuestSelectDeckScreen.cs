@@ -1,11 +1,8 @@
-using DeviceKit;
-using EventKit;
 using Product.DM;
 using Product.UI.Component;
 using Product.View.Model;
 using Product.View.Parts;
 using Product.View.Scene;
-using ProductConst;
 using UnityEngine;
 
 namespace Product.View.Screen

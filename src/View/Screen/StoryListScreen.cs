@@ -4,18 +4,15 @@ using Product;
 using Product.UI;
 using Product.UI.Component;
 
-using Product.Debugger;
 
 using System;
 using System.Linq;
 using System.Collections.Generic;
 
-using Extentions;
 
 using Product.View.Model;
 using Product.View.Parts;
 using Product.View.Scene;
-using Product.UI.ShaderEffect;
 
 
 

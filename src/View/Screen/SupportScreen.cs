@@ -1,7 +1,6 @@
 using UnityEngine;
 using Product.UI;
 using Product.UI.Component;
-using Product.UI.ShaderEffect;
 using Product.View.Parts;
 using Product.View.Model;
 

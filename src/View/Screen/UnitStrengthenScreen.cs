@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Product.Controller;
 using Product.DM;
 using Product.UI.Component;
 using Product.View.Model;

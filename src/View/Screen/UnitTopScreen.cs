@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Data;
-using Network;
 
 namespace Product.View.Screen
 {
