@@ -66,7 +66,7 @@ namespace Product.View
         /// </summary>
         /// <param name="name">遷移対象のシーン</param>
         /// <param name="data">シーン間で受け渡すデータ</param>
-        public static void MoveScene(SceneName name, Dictionary<string, object> data, bool showLoading = true)
+        public static void MoveScene(SceneName name, Dictionary<string, object> data = null, bool showLoading = true)
         {
             // Throws if no scene has registered yet, or if a transition or loading overlay is
             // still running.

@@ -11,6 +11,10 @@ namespace UnityEngine
         public static void LogWarning(object message) { EngineHost.Log("[Warning] " + message); }
         public static void LogError(object message) { World.errors++; EngineHost.Log("[Error] " + message); }
         public static void LogException(Exception exception) { World.errors++; EngineHost.Log("[Exception] " + exception); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogException(Exception exception, Object context) { LogException(exception); }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -131,7 +135,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed partial class DisallowMultipleComponent : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed partial class ExecuteInEditMode : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -73,6 +73,7 @@ namespace Product.DM.Private
 		public ApiParamBase() { }
 
 		public bool ThisIsNotNull { get { return n; } }
+		protected bool thisIsNotNull { get { return n; } set { n = value; } }
 	}
 
 	[Serializable]

@@ -377,7 +377,7 @@ namespace Product.DM.Private
 				}
 
 				// A final timeout is passed in so Create overrides whatever body was received.
-				res = ApiResponseData.Create<ApiRes>(webRes, isTimeout ? ConnectError.Timeout : ConnectError.None);
+				res = ApiResponseData.Create<ApiRes>(webRes, isTimeout ? ConnectError.TimeOut : ConnectError.None);
 			}
 
 			// Once the server reports review mode off, the flag is cleared and every request is

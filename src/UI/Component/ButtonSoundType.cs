@@ -11,5 +11,10 @@ namespace Product.UI.Component
         None = 0,
         Ok = 1,
         Cancel = 2,
+        /// <summary>
+        /// Used while the master DB may be closed: Default is the built-in sound, DefaultD the downloaded one.
+        /// </summary>
+        Default = 3,
+        DefaultD = 4,
     }
 }

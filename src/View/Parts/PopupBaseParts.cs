@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Gs2.Core.Unity.Ui;
+
 using Product.UI.Component;
 using UnityEngine;
 using UnityEngine.UI;

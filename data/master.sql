@@ -1,0 +1,1828 @@
+-- data/master.sql: the game's master data, as plain SQLite SQL.
+--
+-- The client (src/) reads its master data from an SQLCipher database through
+-- Product.DM.Private.SqliteDB: every *Master class in src/DM/Private, plus Localizer
+-- (m_dictionary), AppParameter (m_parameter), NgWordDM (m_ng_word) and SqliteDB.GetVersion
+-- (m_version). The game server stand-in (stubs/GameServer) builds the database file from this
+-- file at start, keyed with AppConst.SqlcipherKey, serves it as AppConfig.DbApiFileName
+-- ("client_master.db") and answers MasterVersion with the m_version row.
+--
+-- Schema: one table for every table src/ queries, with the columns the code reads
+-- (result["col"]), in the order of each class's constructor. INTEGER where the code unboxes
+-- (long), TEXT where it casts (string); SqliteDB.ExecuteQuery hands INTEGER back as long, REAL as
+-- double, TEXT as string, BLOB as byte[], NULL as null. A column is left NULL in the rows only
+-- where its reader checks for null. The primary key of a table is the set of columns its
+-- class's Get(...) looks a row up by. "index" and "order" are SQL keywords and are quoted.
+--
+-- Rows: a small consistent set for the way in (Opening -> Title -> account -> Loading -> Home):
+-- the version, every parameter AppParameter reads, the interface texts of that path, the Android
+-- asset bundles, the characters with their poses and voices, the starter cards, the home
+-- background, levels, the tutorial story and quest the parameters point at, missions, a login
+-- bonus, the gem shop. Ids referenced from one table exist in the other. Tables no step of the way
+-- in reads are created empty.
+--
+-- Texts: a text column that the code passes to Localizer holds an m_dictionary key. Localizer
+-- reads the "ja" column; this stand-in data holds English in both "ja" and "en". Where no
+-- dictionary row exists (character profile fields) the column holds the text itself, which
+-- Localizer returns unchanged.
+--
+-- Times: *_at / *_date_at columns are Unix seconds (UTC); the open windows used here run from
+-- 2020-01-01 (1577836800) to 2100-01-01 (4102444800).
+--
+-- Asset bundles (m_asset_bundle): platform 2 is Platform.Android. A resource path
+-- "bundle|asset" is loaded from the bundle named "bundle"; a path with no row falls back to
+-- Resources. The client downloads AppConfig.StaticUrl + path and accepts the file only if the
+-- SHA-1 (lower-case hex) of its bytes equals hash; the files are stand-in placeholders whose
+-- content is the UTF-8 bytes of the bundle name, so hash = SHA-1(name).
+
+BEGIN TRANSACTION;
+
+-- m_asset_bundle: read by AssetBundleMaster
+CREATE TABLE m_asset_bundle (
+    name TEXT,
+    platform INTEGER,
+    path TEXT,
+    hash TEXT,
+    is_encrypted INTEGER,
+    PRIMARY KEY (name, platform)
+);
+INSERT INTO m_asset_bundle (name, platform, path, hash, is_encrypted) VALUES
+    ('font', 2, 'android/font', '4642576d8432b870f7e95688217d211d2da42556', 0),
+    ('common_sound', 2, 'android/common_sound', '13bd4a286a15c938dd3fa5eb1f8ce35752a30a52', 0),
+    ('ui_common', 2, 'android/ui_common', '51a52f51e40e7986669e1dc15e6f150286886a10', 0),
+    ('bg_opening', 2, 'android/bg_opening', 'ec731e234a99b1c98aa043b70e811fbe523d6c89', 0),
+    ('ui_menu', 2, 'android/ui_menu', '83e1b694353b6493c008b4429a0ef4de17d3c749', 0),
+    ('ui_title', 2, 'android/ui_title', '4df5e014bd3f38033eb4178782f4894a544c3cbd', 0),
+    ('anim_loading', 2, 'android/anim_loading', '73ae2e1fffd538a7af31850e9e46a9c3b0f0205f', 0),
+    ('anim_tap_effect', 2, 'android/anim_tap_effect', '77846d69582c8eb714195bb1838e1bad3364c458', 0),
+    ('bg001', 2, 'android/bg001', 'af3cef429b7d41f7adc127a9f489d5f1fd96a99a', 0),
+    ('anim_new', 2, 'android/anim_new', '74f46eb91ddde835f02539bd304eb907ceb2a94b', 0),
+    ('banner', 2, 'android/banner', '37f93a070955b8890d976577e68f269920fbc73c', 0),
+    ('splitinfo', 2, 'android/splitinfo', '44959328e277fafad1bb1ea2bf6d952a474c227b', 0),
+    ('anim_bonus', 2, 'android/anim_bonus', '895ad020fb48e769cdf98ab7482cdafc3ea87963', 0),
+    ('anim_dormitory', 2, 'android/anim_dormitory', '4eb8384906a1114346d374dcbe228c638870fbcc', 0),
+    ('anim_gacha', 2, 'android/anim_gacha', 'e6a4f5c4ad20e01e4fc287de1633a67e2892b271', 0),
+    ('anim_quest', 2, 'android/anim_quest', '32fbbddaa41fcc9c6b788a473fe8ec52b9f0d0e4', 0),
+    ('anim_rankup', 2, 'android/anim_rankup', '2bebf870c6288ac85eb86d6eb15074eb4534d5bc', 0),
+    ('anim_story', 2, 'android/anim_story', '9f8d88bc6812d46ac2710e37cbfcc50f5320071f', 0),
+    ('anim_strengthen', 2, 'android/anim_strengthen', 'a47dc4cfa5e1b55a59a0855a5be0ed21acda8c04', 0),
+    ('bg_dormitory', 2, 'android/bg_dormitory', '4025ed1085027b053408215416559f0d1ac36c0b', 0),
+    ('bg_gacha', 2, 'android/bg_gacha', 'a58ed69630241fa57f4d7f5687bb23829981e149', 0),
+    ('dormitory_sound', 2, 'android/dormitory_sound', 'caca719c0dd66039e5a064cce02fedac3e6dd56e', 0),
+    ('empty_frame_ll', 2, 'android/empty_frame_ll', '86de98440bfefc6650b1bfe11b2a936a9ea39afd', 0),
+    ('gacha_sound', 2, 'android/gacha_sound', '50d71152957af1fa7b4ad6b6b1a0d54a8332310c', 0),
+    ('mat_quest', 2, 'android/mat_quest', 'ef3a78dadb6342dfc437704bd488713b071a51f9', 0),
+    ('mat_story', 2, 'android/mat_story', 'bcc5c21506984f8bc819c05bcb6a3a7c32a46075', 0),
+    ('quest_sound', 2, 'android/quest_sound', '7a9b9f24b243bed766cd83851d703b58038b08bf', 0),
+    ('story_aura', 2, 'android/story_aura', '82eb1e3b6d5d1495c2625ae706aa9f112ecd01e0', 0),
+    ('story_aura_special1', 2, 'android/story_aura_special1', 'aa4f9b3df7d1e71de3370e6d9bb1cffbb1a4b7c8', 0),
+    ('story_se', 2, 'android/story_se', '9b20ad000e867c59e6733aa89dc87a38812baf0c', 0),
+    ('ui_dormitory', 2, 'android/ui_dormitory', 'c20261e411044b62d8c2ede63c80b17a86f44e57', 0),
+    ('ui_dormitory_room', 2, 'android/ui_dormitory_room', '13168e494185117b6e31cad4d636ef622d447d10', 0),
+    ('ui_gacha', 2, 'android/ui_gacha', '81ea68faceb1c0d2f10c9db0f885e0c4b958cd71', 0),
+    ('ui_item', 2, 'android/ui_item', '0faf49f1239f28c08a3e157051db94e9570c368a', 0),
+    ('ui_quest', 2, 'android/ui_quest', 'c0fe83afd119664a0db79a099977133abb14d5df', 0),
+    ('ui_quest_select', 2, 'android/ui_quest_select', '833734d9bdf198a8ee28ed79eb6fb2585be6c699', 0),
+    ('ui_shop', 2, 'android/ui_shop', 'e41eaff6e4565902df37d6264f4a340f11c98362', 0),
+    ('ui_story', 2, 'android/ui_story', 'febe87c0be1134e38568aa7daa8d28940068062b', 0),
+    ('ui_story_list', 2, 'android/ui_story_list', '5ff2c12287c39be8d819b6932a35a71f8e56e883', 0),
+    ('ui_unit', 2, 'android/ui_unit', '95eec69407db3471cd057560fa7c272f744b4e45', 0),
+    ('unit_sound', 2, 'android/unit_sound', 'a8d09042aceab3a4f0e6997e0292130043b9eec2', 0),
+    ('card_icon', 2, 'android/card_icon', '46c0b078147c221b6e91ff3a2d49f2d70ba1a0b5', 0),
+    ('card_thumb', 2, 'android/card_thumb', '46c918a0b2a05ec34441a3ea66e6dcff92dd39c0', 0),
+    ('card_s_s', 2, 'android/card_s_s', 'a38692dcb50b1a772b426abf93c0b2a4294e8a82', 0),
+    ('card_m_s', 2, 'android/card_m_s', '4292c419d7fece065aa17b2e425af14ee7e1608c', 0),
+    ('card_strip', 2, 'android/card_strip', '81ccef3466b3328ab5cadf0f2dc849f80903456d', 0),
+    ('card_no_frame', 2, 'android/card_no_frame', '0f5c393f5a6f155d15daf2b6518241a96cec6406', 0),
+    ('chara_icon', 2, 'android/chara_icon', '968b1f8dbff21a147f995c24a87b79f915e935fb', 0),
+    ('chara_part', 2, 'android/chara_part', '4d6137fb1b4f750d6248c3298b1541d4f7896c94', 0),
+    ('stamps', 2, 'android/stamps', '34aefa8bee23c21f06ffe925f0d65e03a394b26e', 0),
+    ('card_s_m10001', 2, 'android/card_s_m10001', 'f452c50edd237ebd66ad037c6decebdfbcb47c6b', 0),
+    ('card_s_l10001', 2, 'android/card_s_l10001', 'd31bd052b9001d5d9f4ca84aec3e5154a9b400ee', 0),
+    ('card_no_bg_s10001', 2, 'android/card_no_bg_s10001', '93aa6c18b6b5a42d2f500db26ae73d4795cf3931', 0),
+    ('card_s_m10002', 2, 'android/card_s_m10002', 'c37c444dc473ea8c818b6f7b02140b7b305b6adb', 0),
+    ('card_s_l10002', 2, 'android/card_s_l10002', 'bc0e0d19c9a23565636d499067824e6841d099db', 0),
+    ('card_no_bg_s10002', 2, 'android/card_no_bg_s10002', '8d59344808b17312738b5ad660c139335800294d', 0),
+    ('card_s_m10003', 2, 'android/card_s_m10003', 'a200fe74bdd9cc05eba0d12580c39b1e73230875', 0),
+    ('card_s_l10003', 2, 'android/card_s_l10003', '1dc0694b14a376e370c884579200e797c2220cb0', 0),
+    ('card_no_bg_s10003', 2, 'android/card_no_bg_s10003', '9874e4c99e62e5d8f04119f62c0b727eab8b3e6f', 0),
+    ('card_m_m20001', 2, 'android/card_m_m20001', '1524821ecf0822910de7556db31b1df4aeeface6', 0),
+    ('card_m_l20001', 2, 'android/card_m_l20001', '420ca4abfe8020ce3210a90b04d7746fec16bddf', 0),
+    ('card_no_bg_m20001', 2, 'android/card_no_bg_m20001', '1acc45834e7b03aac150435d628c78120ee17d0b', 0),
+    ('card_m_m20002', 2, 'android/card_m_m20002', '871b2dbf71e0d0d5a76392335d8a9358ede51ea1', 0),
+    ('card_m_l20002', 2, 'android/card_m_l20002', '73313bd0d71f6f9f1d6ae5857490bbe998feb148', 0),
+    ('card_no_bg_m20002', 2, 'android/card_no_bg_m20002', '15059243b407f22d3ec171247937d8a087e4673b', 0),
+    ('card_m_m20003', 2, 'android/card_m_m20003', '59379ca044d51c180d5961d4f69210daf0016b46', 0),
+    ('card_m_l20003', 2, 'android/card_m_l20003', '472d16d1b416ca6396229b5fe6d7137b09f7788d', 0),
+    ('card_no_bg_m20003', 2, 'android/card_no_bg_m20003', '7b33435fbb77ecdf2eb0264033701616559d299d', 0),
+    ('card_m_m20004', 2, 'android/card_m_m20004', '14f837ba69cad976cd6b6776300a0ba19eb95d9f', 0),
+    ('card_m_l20004', 2, 'android/card_m_l20004', '36179863c4859556955cf122bd1c7a4b859090f8', 0),
+    ('card_no_bg_m20004', 2, 'android/card_no_bg_m20004', 'd6d71e5164fe8b98060aa5b28909137ad4e28bb0', 0),
+    ('card_m_m20005', 2, 'android/card_m_m20005', 'f1c605247e4c0750cf6c6c77c68f33c6eb325780', 0),
+    ('card_m_l20005', 2, 'android/card_m_l20005', '589e87b267b0500abb9a96840a93217fa1e77564', 0),
+    ('card_no_bg_m20005', 2, 'android/card_no_bg_m20005', '6ba9452d4b45a750f5b9ff9a714d7cd2a9ab4a1d', 0),
+    ('chara_mini_00001', 2, 'android/chara_mini_00001', 'a0a2ad2bf27377ecb3037d30b1cc5976ce8970b7', 0),
+    ('chara_mini_00002', 2, 'android/chara_mini_00002', '0f3f7703007bd97d0d84630487d5d6369704cada', 0),
+    ('chara_mini_00003', 2, 'android/chara_mini_00003', 'b6a05f4c7dab5385181bdcf7d2cb8705c5f37e60', 0),
+    ('chara_mini_00101', 2, 'android/chara_mini_00101', '84c3c98a614518fea8b20213066417609649c735', 0),
+    ('chara_mini_00102', 2, 'android/chara_mini_00102', 'c5abd3417d62ed523f38b7fd24a943f857c77c62', 0),
+    ('chara_mini_00103', 2, 'android/chara_mini_00103', 'acb9601ba5727d396f8be31e43653f086a9cba5d', 0),
+    ('chara_pose_00001', 2, 'android/chara_pose_00001', 'fcb93532194bd23768392fd565cbdc6d9c3b3b41', 0),
+    ('chara_pose_00002', 2, 'android/chara_pose_00002', '3588aeadab9f01fb8e7b9f4d7ef435a50f08fe81', 0),
+    ('chara_pose_00003', 2, 'android/chara_pose_00003', '742afb858cc341934c17e7346e01e86cd3dd6432', 0),
+    ('chara_pose_00101', 2, 'android/chara_pose_00101', '1880bdf12c9dcdfb76ac584f061aa1fcc75dcb57', 0),
+    ('chara_pose_00102', 2, 'android/chara_pose_00102', '4ab26a072c908a8373c41ec8b619c273ff5502a8', 0),
+    ('chara_pose_00103', 2, 'android/chara_pose_00103', '7fac30c86100de7a840eb6cbacde42d540fc0465', 0),
+    ('voice_00001', 2, 'android/voice_00001', 'b1e10385ab390e2ee656b6134268216f1d92163b', 0),
+    ('voice_00002', 2, 'android/voice_00002', '32970df26cdc94d6d78a55a9a74a2e865234e911', 0),
+    ('bg_home', 2, 'android/bg_home', '068eb8f1ce27ed65f5e16823a0b250ae1752d0e9', 0),
+    ('bg_quest', 2, 'android/bg_quest', '18fe33053150ce70da113ccf595f8dceb0ad4d10', 0),
+    ('enemy_00001', 2, 'android/enemy_00001', '9c0bf29c4703c07ab0be4e3f45a4b23fecc54baa', 0),
+    ('easy_tutorial', 2, 'android/easy_tutorial', 'c66b9ee330042ff82adae39becd4bfd1704ad538', 0),
+    ('bg_login_bonus', 2, 'android/bg_login_bonus', '732985c5c41502fc2b1ba56c97c877531667b024', 0);
+
+-- m_background: read by BackgroundMaster
+CREATE TABLE m_background (
+    id INTEGER,
+    character_m_id INTEGER,
+    name TEXT,
+    thumbnail_asset_path TEXT,
+    asset_path TEXT,
+    require_care_lv INTEGER,
+    require_story_index INTEGER,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_background (id, character_m_id, name, thumbnail_asset_path, asset_path, require_care_lv, require_story_index) VALUES
+    (1, NULL, 'BACKGROUND_NAME_1', 'bg_home|thumb_00001', 'bg_home|bg_00001', NULL, NULL),
+    (2, 1, 'BACKGROUND_NAME_2', 'bg_home|thumb_00002', 'bg_home|bg_00002', 2, NULL);
+
+-- m_background_event: read by BackgroundEventMaster
+CREATE TABLE m_background_event (
+    id INTEGER,
+    name TEXT,
+    thumbnail_asset_path TEXT,
+    asset_path TEXT,
+    event_kind INTEGER,
+    event_id INTEGER,
+    require_variable1 TEXT,
+    require_variable2 TEXT,
+    require_variable3 TEXT,
+    PRIMARY KEY (id)
+);
+
+-- m_character: read by CharacterMaster
+CREATE TABLE m_character (
+    id INTEGER,
+    name TEXT,
+    kana TEXT,
+    character_type INTEGER,
+    cv TEXT,
+    theme TEXT,
+    height TEXT,
+    talent TEXT,
+    description TEXT,
+    room_no TEXT,
+    belong_type INTEGER,
+    grade TEXT,
+    birthday TEXT,
+    yokai_type TEXT,
+    favorite TEXT,
+    routine TEXT,
+    is_jump INTEGER,
+    detail_scale INTEGER,
+    dormitory_absence_text TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_character (id, name, kana, character_type, cv, theme, height, talent, description, room_no, belong_type, grade, birthday, yokai_type, favorite, routine, is_jump, detail_scale, dormitory_absence_text) VALUES
+    (1, 'CHARACTER_NAME_1', 'Student A', 1, '-', '-', '-', '-', '-', '101', 102, '-', '-', NULL, '-', '-', 0, 100, 'Not in the room right now.'),
+    (2, 'CHARACTER_NAME_2', 'Student B', 1, '-', '-', '-', '-', '-', '101', 102, '-', '-', NULL, '-', '-', 0, 100, 'Not in the room right now.'),
+    (3, 'CHARACTER_NAME_3', 'Student C', 1, '-', '-', '-', '-', '-', '102', 102, '-', '-', NULL, '-', '-', 0, 100, 'Not in the room right now.'),
+    (101, 'CHARACTER_NAME_101', 'Yokai A', 2, '-', '-', '-', '-', '-', '-', 0, NULL, '-', '-', '-', '-', 0, 100, 'Not in the room right now.'),
+    (102, 'CHARACTER_NAME_102', 'Yokai B', 2, '-', '-', '-', '-', '-', '-', 0, NULL, '-', '-', '-', '-', 0, 100, 'Not in the room right now.'),
+    (103, 'CHARACTER_NAME_103', 'Yokai C', 2, '-', '-', '-', '-', '-', '-', 0, NULL, '-', '-', '-', '-', 0, 100, 'Not in the room right now.');
+
+-- m_character_pose: read by CharacterPoseMaster
+CREATE TABLE m_character_pose (
+    character_m_id INTEGER,
+    pose_type INTEGER,
+    pose_asset_path TEXT,
+    pose_center_x INTEGER,
+    pose_center_y INTEGER,
+    face_asset_path TEXT,
+    face_center_x INTEGER,
+    face_center_y INTEGER,
+    PRIMARY KEY (character_m_id, pose_type)
+);
+INSERT INTO m_character_pose (character_m_id, pose_type, pose_asset_path, pose_center_x, pose_center_y, face_asset_path, face_center_x, face_center_y) VALUES
+    (1, 101, 'chara_pose_00001|pose_101', 0, -100, 'chara_pose_00001|face_101', 0, 250),
+    (1, 102, 'chara_pose_00001|pose_102', 0, -100, 'chara_pose_00001|face_102', 0, 250),
+    (2, 101, 'chara_pose_00002|pose_101', 0, -100, 'chara_pose_00002|face_101', 0, 250),
+    (2, 102, 'chara_pose_00002|pose_102', 0, -100, 'chara_pose_00002|face_102', 0, 250),
+    (3, 101, 'chara_pose_00003|pose_101', 0, -100, 'chara_pose_00003|face_101', 0, 250),
+    (3, 102, 'chara_pose_00003|pose_102', 0, -100, 'chara_pose_00003|face_102', 0, 250),
+    (101, 101, 'chara_pose_00101|pose_101', 0, -100, 'chara_pose_00101|face_101', 0, 250),
+    (101, 102, 'chara_pose_00101|pose_102', 0, -100, 'chara_pose_00101|face_102', 0, 250),
+    (102, 101, 'chara_pose_00102|pose_101', 0, -100, 'chara_pose_00102|face_101', 0, 250),
+    (102, 102, 'chara_pose_00102|pose_102', 0, -100, 'chara_pose_00102|face_102', 0, 250),
+    (103, 101, 'chara_pose_00103|pose_101', 0, -100, 'chara_pose_00103|face_101', 0, 250),
+    (103, 102, 'chara_pose_00103|pose_102', 0, -100, 'chara_pose_00103|face_102', 0, 250);
+
+-- m_dictionary: read by DictionaryMaster
+CREATE TABLE m_dictionary (
+    dic_key TEXT,
+    ja TEXT,
+    en TEXT,
+    PRIMARY KEY (dic_key)
+);
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_MAINTENANCE', 'Maintenance', 'Maintenance'),
+    ('UI_TITLE_FILE_BROKEN', 'Download error', 'Download error'),
+    ('UI_DES_FILE_BROKEN', 'Some files could not be downloaded.<br>Returning to the title screen.', 'Some files could not be downloaded.<br>Returning to the title screen.'),
+    ('UI_TITLE_DOWNLOAD_CAPACITY_OVER_ERROR', 'Not enough storage', 'Not enough storage'),
+    ('UI_DES_DOWNLOAD_CAPACITY_OVER_ERROR', 'There is not enough free space to download.<br>Close the app, free up space<br>and try again.', 'There is not enough free space to download.<br>Close the app, free up space<br>and try again.'),
+    ('UI_TITLE_FORCE_UPDATE', 'Update required', 'Update required'),
+    ('UI_DES_FORCE_UPDATE', 'A new version of the app is available.<br>Please update the app.', 'A new version of the app is available.<br>Please update the app.'),
+    ('UI_TITLE_MASTER_VERSION', 'Data update', 'Data update'),
+    ('UI_DES_MASTER_VERSION', 'New data is available.<br>Returning to the title screen.', 'New data is available.<br>Returning to the title screen.'),
+    ('UI_TITLE_SESSION_EXPIRED', 'Session expired', 'Session expired'),
+    ('UI_DES_SESSION_EXPIRED', 'Your session has expired.<br>Returning to the title screen.', 'Your session has expired.<br>Returning to the title screen.'),
+    ('UI_TITLE_CONNECTION', 'Connection error', 'Connection error'),
+    ('UI_DES_CONNECTION', 'Could not reach the server.<br>Returning to the title screen.', 'Could not reach the server.<br>Returning to the title screen.'),
+    ('UI_TITLE_TIMEOUT', 'Timeout', 'Timeout'),
+    ('UI_DES_TIMEOUT', 'The server did not answer in time.<br>Returning to the title screen.', 'The server did not answer in time.<br>Returning to the title screen.'),
+    ('UI_TITLE_FATAL', 'System error', 'System error'),
+    ('UI_DES_FATAL', 'An unexpected error occurred.<br>Returning to the title screen.', 'An unexpected error occurred.<br>Returning to the title screen.'),
+    ('UI_BUTTON_OK', 'OK', 'OK'),
+    ('UI_BUTTON_GO_TO_STORE', 'Go to store', 'Go to store'),
+    ('UI_BUTTON_BACK2TITLE', 'Back to title', 'Back to title'),
+    ('UI_BUTTON_TERMS_OF_USE_NO', 'Decline', 'Decline'),
+    ('UI_BUTTON_TERMS_OF_USE_YES', 'Agree', 'Agree'),
+    ('UI_DES_TERMS_OF_USE_ERROR', 'You need to agree to the terms of use to play.', 'You need to agree to the terms of use to play.'),
+    ('UI_TITLE_VERSION_CODE', 'Ver. {0}', 'Ver. {0}'),
+    ('UI_BUTTON_CANCEL', 'Cancel', 'Cancel'),
+    ('UI_TITLE_FIRST_DOWNLOADING', 'Download', 'Download'),
+    ('UI_DES_FIRST_DOWNLOADING', 'Game data will now be downloaded.<br>Start the download?', 'Game data will now be downloaded.<br>Start the download?'),
+    ('UI_TITLE_CACHECLEAR', 'Clear cache', 'Clear cache'),
+    ('UI_DES_CACHECLEAR', 'Delete the downloaded data<br>and restart?', 'Delete the downloaded data<br>and restart?'),
+    ('UI_TITLE_MISSION', 'Missions', 'Missions'),
+    ('UI_DES_UNREAD_CLEAR_MISSION', 'You have cleared missions.<br>Collect the rewards in the mission list.', 'You have cleared missions.<br>Collect the rewards in the mission list.'),
+    ('UI_BUTTON_GO_TO_MISSION', 'Go to missions', 'Go to missions'),
+    ('UI_DES_TIME_OVER_NOT_JUMP', 'This has already ended.', 'This has already ended.'),
+    ('UI_DES_NOTHING_CHALLENGE', 'No challenge quests are open now.', 'No challenge quests are open now.'),
+    ('UI_DES_NOTHING_EVENT', 'No event is running now.', 'No event is running now.'),
+    ('UI_DES_GUILD_OPEN_CONDITION', 'Guilds open at player level {0}.', 'Guilds open at player level {0}.'),
+    ('UI_TITLE_MENU', 'Menu', 'Menu'),
+    ('UI_TITLE_SETTINGS', 'Settings', 'Settings'),
+    ('UI_DES_BACK2TITLE', 'Return to the title screen?', 'Return to the title screen?'),
+    ('UI_PARAM_STAMINA', 'Stamina', 'Stamina'),
+    ('DEFAULT_UNIT_NAME', 'Unit {0}', 'Unit {0}'),
+    ('UI_TITLE_LAST_LOGINED_AT_OVER_MONTH', 'Over a month ago', 'Over a month ago'),
+    ('UI_TITLE_LAST_LOGINED_AT_OVER_DAY_FORMAT', '{0} days ago', '{0} days ago'),
+    ('UI_TITLE_LAST_LOGINED_AT_OVER_HOUR_FORMAT', '{0} hours ago', '{0} hours ago'),
+    ('UI_TITLE_LAST_LOGINED_AT_FORMAT', '{0} minutes ago', '{0} minutes ago'),
+    ('UI_PARAM_PURCHASE_DEADLINE_DAY_FORMAT', '{0} days left', '{0} days left'),
+    ('UI_PARAM_PURCHASE_DEADLINE_HOUR_FORMAT', '{0} hours left', '{0} hours left'),
+    ('UI_PARAM_PURCHASE_DEADLINE_MINUTE_FORMAT', '{0} minutes left', '{0} minutes left'),
+    ('ITEM_NAME_1', 'Gems', 'Gems'),
+    ('ITEM_DESC_1', 'Used for gacha and in the shop.', 'Used for gacha and in the shop.'),
+    ('ITEM_NAME_2', 'Coins', 'Coins'),
+    ('ITEM_DESC_2', 'Used to strengthen cards.', 'Used to strengthen cards.'),
+    ('ITEM_NAME_3', 'Stamina Drink', 'Stamina Drink'),
+    ('ITEM_DESC_3', 'Restores stamina.', 'Restores stamina.'),
+    ('ITEM_NAME_4', 'Gacha Points', 'Gacha Points'),
+    ('ITEM_DESC_4', 'Exchanged at the point gacha.', 'Exchanged at the point gacha.'),
+    ('ITEM_NAME_5', 'Student Training Book', 'Student Training Book'),
+    ('ITEM_DESC_5', 'Gives experience to a student card.', 'Gives experience to a student card.'),
+    ('ITEM_NAME_6', 'Yokai Training Scroll', 'Yokai Training Scroll'),
+    ('ITEM_DESC_6', 'Gives experience to a yokai card.', 'Gives experience to a yokai card.'),
+    ('ITEM_NAME_7', 'Student Evolution Badge', 'Student Evolution Badge'),
+    ('ITEM_DESC_7', 'Needed to evolve a student card.', 'Needed to evolve a student card.'),
+    ('ITEM_NAME_8', 'Yokai Evolution Orb', 'Yokai Evolution Orb'),
+    ('ITEM_DESC_8', 'Needed to evolve a yokai card.', 'Needed to evolve a yokai card.'),
+    ('ITEM_NAME_9', 'Challenge Ticket', 'Challenge Ticket'),
+    ('ITEM_DESC_9', 'Needed to enter a challenge quest.', 'Needed to enter a challenge quest.'),
+    ('ITEM_NAME_10', 'Student Care Reset Ticket', 'Student Care Reset Ticket'),
+    ('ITEM_DESC_10', 'Resets the care cooldown of a student.', 'Resets the care cooldown of a student.'),
+    ('ITEM_NAME_11', 'Yokai Care Reset Ticket', 'Yokai Care Reset Ticket'),
+    ('ITEM_DESC_11', 'Resets the care cooldown of a yokai.', 'Resets the care cooldown of a yokai.'),
+    ('ITEM_NAME_12', 'Enishi Points', 'Enishi Points'),
+    ('ITEM_DESC_12', 'Exchanged at the Enishi gacha.', 'Exchanged at the Enishi gacha.'),
+    ('ITEM_NAME_13', 'Guild Battle Points', 'Guild Battle Points'),
+    ('ITEM_DESC_13', 'Earned in guild battles.', 'Earned in guild battles.'),
+    ('CHARACTER_NAME_1', 'Student A', 'Student A'),
+    ('CHARACTER_NAME_2', 'Student B', 'Student B'),
+    ('CHARACTER_NAME_3', 'Student C', 'Student C'),
+    ('CHARACTER_NAME_101', 'Yokai A', 'Yokai A'),
+    ('CHARACTER_NAME_102', 'Yokai B', 'Yokai B'),
+    ('CHARACTER_NAME_103', 'Yokai C', 'Yokai C'),
+    ('SERIF_TITLE_1', 'Welcome back.', 'Welcome back.'),
+    ('SERIF_TITLE_2', 'Ready when you are.', 'Ready when you are.'),
+    ('SERIF_HOME_LEFT_1', 'Still there?', 'Still there?'),
+    ('SERIF_HOME_LEFT_2', 'Taking a break?', 'Taking a break?'),
+    ('SERIF_HOME_1_1', 'Let''s do our best today.', 'Let''s do our best today.'),
+    ('SERIF_HOME_1_2', 'Shall we get going?', 'Shall we get going?'),
+    ('SERIF_HOME_2_1', 'Hey, over here.', 'Hey, over here.'),
+    ('SERIF_HOME_2_2', 'Good to see you.', 'Good to see you.'),
+    ('SERIF_HOME_1_2_1', 'Together again.', 'Together again.'),
+    ('SERIF_HOME_1_2_2', 'Looks like it.', 'Looks like it.'),
+    ('BACKGROUND_NAME_1', 'Background 1', 'Background 1'),
+    ('BACKGROUND_NAME_2', 'Background 2', 'Background 2'),
+    ('SKILL_NAME_1', 'Strike', 'Strike'),
+    ('SKILL_DESC_1', 'Deals damage to one enemy.', 'Deals damage to one enemy.'),
+    ('SKILL_NAME_2', 'First Aid', 'First Aid'),
+    ('SKILL_DESC_2', 'Restores HP of one ally.', 'Restores HP of one ally.'),
+    ('SKILL_NAME_3', 'Yokai Claw', 'Yokai Claw'),
+    ('SKILL_DESC_3', 'Deals damage to one enemy.', 'Deals damage to one enemy.'),
+    ('CARD_NAME_10001', 'Student A', 'Student A'),
+    ('CARD_NAME_10002', 'Student B', 'Student B'),
+    ('CARD_NAME_10003', 'Student C', 'Student C'),
+    ('CARD_NAME_20001', 'Yokai A', 'Yokai A'),
+    ('CARD_NAME_20002', 'Yokai B', 'Yokai B'),
+    ('CARD_NAME_20003', 'Yokai C', 'Yokai C'),
+    ('CARD_NAME_20004', 'Yokai A (Young)', 'Yokai A (Young)'),
+    ('CARD_NAME_20005', 'Yokai B (Young)', 'Yokai B (Young)'),
+    ('STORY_CHAPTER_NAME_1', 'Chapter 1', 'Chapter 1'),
+    ('STORY_CHAPTER_TITLE_1', 'Prologue', 'Prologue'),
+    ('STORY_EPISODE_NAME_1_1', 'Episode 1', 'Episode 1'),
+    ('STORY_EPISODE_TITLE_1_1', 'Tutorial 1', 'Tutorial 1'),
+    ('STORY_EPISODE_NAME_1_2', 'Episode 2', 'Episode 2'),
+    ('STORY_EPISODE_TITLE_1_2', 'Tutorial 2', 'Tutorial 2'),
+    ('STORY_EPISODE_NAME_1_3', 'Episode 3', 'Episode 3'),
+    ('STORY_EPISODE_TITLE_1_3', 'Tutorial 3', 'Tutorial 3'),
+    ('STAGE_NAME_1', 'Stage 1', 'Stage 1'),
+    ('STAGE_DESC_1', 'Tutorial stage.', 'Tutorial stage.'),
+    ('ENEMY_ACT_NAME_1', 'Attack', 'Attack'),
+    ('ENEMY_NAME_1', 'Enemy A', 'Enemy A'),
+    ('QUEST_NAME_1', 'Tutorial Quest', 'Tutorial Quest'),
+    ('EASY_TUTORIAL_TITLE_901', 'Home', 'Home'),
+    ('EASY_TUTORIAL_TEXT_901_1', 'Tap a character to hear them talk.', 'Tap a character to hear them talk.'),
+    ('EASY_TUTORIAL_TEXT_901_2', 'Use the buttons at the bottom to move between screens.', 'Use the buttons at the bottom to move between screens.'),
+    ('EASY_TUTORIAL_TITLE_301', 'Gacha', 'Gacha'),
+    ('EASY_TUTORIAL_TEXT_301_1', 'Spend gems or tickets to get new cards.', 'Spend gems or tickets to get new cards.'),
+    ('EASY_TUTORIAL_TEXT_301_2', 'The rates are shown in the gacha details.', 'The rates are shown in the gacha details.'),
+    ('HELP_TITLE_1', 'Stamina', 'Stamina'),
+    ('HELP_DESC_1', 'Quests use stamina. It recovers over time.', 'Quests use stamina. It recovers over time.'),
+    ('HELP_TITLE_2', 'Cards', 'Cards'),
+    ('HELP_DESC_2', 'Students and yokai are cards. Put them in a unit to play quests.', 'Students and yokai are cards. Put them in a unit to play quests.'),
+    ('FAQ_TITLE_1', 'Moving to a new device', 'Moving to a new device'),
+    ('FAQ_DESC_1', 'Use Data Transfer on the title screen.', 'Use Data Transfer on the title screen.'),
+    ('FAQ_TITLE_2', 'A purchase did not arrive', 'A purchase did not arrive'),
+    ('FAQ_DESC_2', 'Contact support from the title screen.', 'Contact support from the title screen.'),
+    ('MISSION_DESC_1', 'Reach player level 2.', 'Reach player level 2.'),
+    ('MISSION_DESC_2', 'Reach player level 5.', 'Reach player level 5.'),
+    ('MISSION_DESC_3', 'Win 3 quests today.', 'Win 3 quests today.'),
+    ('LOGIN_BONUS_NAME_1', 'Login Bonus', 'Login Bonus'),
+    ('LOGIN_BONUS_DESC_1', 'Log in each day to receive a reward.', 'Log in each day to receive a reward.'),
+    ('SHOP_MONEY_PRODUCT_NAME_1', '100 Gems', '100 Gems'),
+    ('SHOP_MONEY_PRODUCT_NAME_2', '500 Gems', '500 Gems');
+
+-- m_dormitory_care_fever: read by DormitoryCareFeverMaster
+CREATE TABLE m_dormitory_care_fever (
+    id INTEGER,
+    start_time_at TEXT,
+    end_time_at TEXT,
+    start_date_at INTEGER,
+    end_date_at INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_dormitory_care_type: read by DormitoryCareTypeMaster
+CREATE TABLE m_dormitory_care_type (
+    id INTEGER,
+    character_type INTEGER,
+    name TEXT,
+    voice_type INTEGER,
+    se_asset_path TEXT,
+    PRIMARY KEY (id)
+);
+
+-- m_dormitory_point_campaign: read by DormitoryPointCampaignMaster
+CREATE TABLE m_dormitory_point_campaign (
+    id INTEGER,
+    campaign_type INTEGER,
+    point_rate INTEGER,
+    start_date_at INTEGER,
+    end_date_at INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_dormitory_room: read by DormitoryRoomMaster
+CREATE TABLE m_dormitory_room (
+    room_no INTEGER,
+    character1_m_id INTEGER,
+    character2_m_id INTEGER,
+    list_background_asset_path TEXT,
+    background_asset_path TEXT,
+    PRIMARY KEY (room_no)
+);
+INSERT INTO m_dormitory_room (room_no, character1_m_id, character2_m_id, list_background_asset_path, background_asset_path) VALUES
+    (101, 1, 2, 'bg_dormitory|room_list_101', 'ui_dormitory_room|room_101'),
+    (102, 3, NULL, 'bg_dormitory|room_list_102', 'ui_dormitory_room|room_102');
+
+-- m_dormitory_voice: read by DormitoryVoiceMaster
+CREATE TABLE m_dormitory_voice (
+    visit_character_m_id INTEGER,
+    absence_visit_character INTEGER,
+    absence_non_visit_character INTEGER,
+    id INTEGER,
+    order_num INTEGER,
+    talk_character_m_id INTEGER,
+    serif TEXT,
+    character_pose_type INTEGER,
+    voice_asset_path TEXT,
+    start_date_at INTEGER,
+    end_date_at INTEGER,
+    PRIMARY KEY (visit_character_m_id, absence_visit_character, absence_non_visit_character, id, order_num)
+);
+
+-- m_easy_tutorial: read by EasyTutorialMaster
+CREATE TABLE m_easy_tutorial (
+    easy_tutorial_type INTEGER,
+    title TEXT,
+    page_index INTEGER,
+    asset_path TEXT,
+    text TEXT,
+    PRIMARY KEY (easy_tutorial_type, page_index)
+);
+INSERT INTO m_easy_tutorial (easy_tutorial_type, title, page_index, asset_path, text) VALUES
+    (901, 'EASY_TUTORIAL_TITLE_901', 1, 'easy_tutorial|901_1', 'EASY_TUTORIAL_TEXT_901_1'),
+    (901, 'EASY_TUTORIAL_TITLE_901', 2, 'easy_tutorial|901_2', 'EASY_TUTORIAL_TEXT_901_2'),
+    (301, 'EASY_TUTORIAL_TITLE_301', 1, 'easy_tutorial|301_1', 'EASY_TUTORIAL_TEXT_301_1'),
+    (301, 'EASY_TUTORIAL_TITLE_301', 2, 'easy_tutorial|301_2', 'EASY_TUTORIAL_TEXT_301_2');
+
+-- m_enemy: read by EnemyMaster
+CREATE TABLE m_enemy (
+    id INTEGER,
+    name TEXT,
+    hp INTEGER,
+    offense INTEGER,
+    defence INTEGER,
+    avoidance INTEGER,
+    death_resistance INTEGER,
+    asset_path TEXT,
+    exp INTEGER,
+    coin INTEGER,
+    ap INTEGER,
+    act1_m_id INTEGER,
+    act1_rate INTEGER,
+    act1_requirement_type INTEGER,
+    act1_requirement_type_variable TEXT,
+    act2_m_id INTEGER,
+    act2_rate INTEGER,
+    act2_requirement_type INTEGER,
+    act2_requirement_type_variable TEXT,
+    act3_m_id INTEGER,
+    act3_rate INTEGER,
+    act3_requirement_type INTEGER,
+    act3_requirement_type_variable TEXT,
+    act4_m_id INTEGER,
+    act4_rate INTEGER,
+    act4_requirement_type INTEGER,
+    act4_requirement_type_variable TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_enemy (id, name, hp, offense, defence, avoidance, death_resistance, asset_path, exp, coin, ap, act1_m_id, act1_rate, act1_requirement_type, act1_requirement_type_variable, act2_m_id, act2_rate, act2_requirement_type, act2_requirement_type_variable, act3_m_id, act3_rate, act3_requirement_type, act3_requirement_type_variable, act4_m_id, act4_rate, act4_requirement_type, act4_requirement_type_variable) VALUES
+    (1, 'ENEMY_NAME_1', 300, 60, 20, 0, 0, 'enemy_00001|enemy', 10, 100, 0, 1, 100, 0, NULL, NULL, NULL, 0, NULL, NULL, NULL, 0, NULL, NULL, NULL, 0, NULL);
+
+-- m_enemy_act: read by EnemyActMaster
+CREATE TABLE m_enemy_act (
+    id INTEGER,
+    name TEXT,
+    category INTEGER,
+    scope INTEGER,
+    effect_value INTEGER,
+    effect_turn INTEGER,
+    effect_asset_path TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_enemy_act (id, name, category, scope, effect_value, effect_turn, effect_asset_path) VALUES
+    (1, 'ENEMY_ACT_NAME_1', 1, 1, 100, 0, 'anim_quest|Attack');
+
+-- m_enemy_set: read by EnemySetMaster
+CREATE TABLE m_enemy_set (
+    id INTEGER,
+    pattern INTEGER,
+    rate INTEGER,
+    wave1_enemy1_m_id INTEGER,
+    wave1_enemy2_m_id INTEGER,
+    wave1_enemy3_m_id INTEGER,
+    wave2_enemy1_m_id INTEGER,
+    wave2_enemy2_m_id INTEGER,
+    wave2_enemy3_m_id INTEGER,
+    wave3_enemy1_m_id INTEGER,
+    wave3_enemy2_m_id INTEGER,
+    wave3_enemy3_m_id INTEGER,
+    PRIMARY KEY (id, pattern)
+);
+INSERT INTO m_enemy_set (id, pattern, rate, wave1_enemy1_m_id, wave1_enemy2_m_id, wave1_enemy3_m_id, wave2_enemy1_m_id, wave2_enemy2_m_id, wave2_enemy3_m_id, wave3_enemy1_m_id, wave3_enemy2_m_id, wave3_enemy3_m_id) VALUES
+    (1, 1, 100, 1, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL);
+
+-- m_enemy_set_reward: read by EnemySetRewardMaster
+CREATE TABLE m_enemy_set_reward (
+    enemy_set_id INTEGER,
+    enemy_set_pattern INTEGER,
+    "index" INTEGER,
+    is_additional INTEGER,
+    drop_item_m_id INTEGER,
+    drop_amount INTEGER,
+    drop_rate INTEGER,
+    drop_bonus_rate INTEGER,
+    PRIMARY KEY (enemy_set_id, enemy_set_pattern, "index")
+);
+INSERT INTO m_enemy_set_reward (enemy_set_id, enemy_set_pattern, "index", is_additional, drop_item_m_id, drop_amount, drop_rate, drop_bonus_rate) VALUES
+    (1, 1, 1, 0, 5, 1, 100, 0);
+
+-- m_event_tutorial: read by EventTutorialMaster
+CREATE TABLE m_event_tutorial (
+    event_kind INTEGER,
+    event_id INTEGER,
+    title TEXT,
+    page_index INTEGER,
+    asset_path TEXT,
+    text TEXT,
+    PRIMARY KEY (event_kind, event_id, page_index)
+);
+
+-- m_evolution_required_item: read by EvolutionRequiredItemMaster
+CREATE TABLE m_evolution_required_item (
+    character_type INTEGER,
+    rare INTEGER,
+    item_m_id INTEGER,
+    amount INTEGER,
+    PRIMARY KEY (character_type, rare, item_m_id)
+);
+INSERT INTO m_evolution_required_item (character_type, rare, item_m_id, amount) VALUES
+    (1, 3, 7, 5),
+    (1, 4, 7, 10),
+    (2, 1, 8, 3),
+    (2, 2, 8, 5);
+
+-- m_faq: read by FaqMaster
+CREATE TABLE m_faq (
+    id INTEGER,
+    title TEXT,
+    description TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_faq (id, title, description) VALUES
+    (1, 'FAQ_TITLE_1', 'FAQ_DESC_1'),
+    (2, 'FAQ_TITLE_2', 'FAQ_DESC_2');
+
+-- m_gacha: read by GachaMaster
+CREATE TABLE m_gacha (
+    id INTEGER,
+    order_num INTEGER,
+    name TEXT,
+    description TEXT,
+    asset_path TEXT,
+    resource_type INTEGER,
+    resource_amount INTEGER,
+    additional_count INTEGER,
+    open_date_start_at INTEGER,
+    open_date_end_at INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_gacha_campaign: read by GachaCampaignMaster
+CREATE TABLE m_gacha_campaign (
+    id INTEGER,
+    start_at INTEGER,
+    end_at INTEGER,
+    variable INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_gacha_emission: read by GachaEmissionMaster
+CREATE TABLE m_gacha_emission (
+    gacha_m_id INTEGER,
+    item_m_id INTEGER,
+    weight INTEGER,
+    contains_confirm INTEGER,
+    order_num INTEGER,
+    is_new INTEGER,
+    PRIMARY KEY (gacha_m_id, item_m_id)
+);
+
+-- m_generic_voice: read by GenericVoiceMaster
+CREATE TABLE m_generic_voice (
+    character_m_id INTEGER,
+    voice_type INTEGER,
+    id INTEGER,
+    serif TEXT,
+    character_pose_type INTEGER,
+    voice_asset_path TEXT,
+    PRIMARY KEY (character_m_id, voice_type, id)
+);
+INSERT INTO m_generic_voice (character_m_id, voice_type, id, serif, character_pose_type, voice_asset_path) VALUES
+    (1, 1, 1, 'SERIF_TITLE_1', 101, 'voice_00001|title_001'),
+    (2, 1, 1, 'SERIF_TITLE_2', 101, 'voice_00002|title_001'),
+    (1, 2, 1, 'SERIF_HOME_LEFT_1', 101, 'voice_00001|home_left_001'),
+    (2, 2, 1, 'SERIF_HOME_LEFT_2', 101, 'voice_00002|home_left_001');
+
+-- m_guild_login_bonus: read by GuildLoginBonusMaster
+CREATE TABLE m_guild_login_bonus (
+    id INTEGER,
+    start_at INTEGER,
+    end_at INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_guild_login_bonus_item: read by GuildLoginBonusItemMaster
+CREATE TABLE m_guild_login_bonus_item (
+    guild_login_bonus_m_id INTEGER,
+    login_member_count INTEGER,
+    item_m_id INTEGER,
+    leader_amount INTEGER,
+    sub_leader_amount INTEGER,
+    amount INTEGER,
+    PRIMARY KEY (guild_login_bonus_m_id, login_member_count, item_m_id)
+);
+
+-- m_help: read by HelpMaster
+CREATE TABLE m_help (
+    id INTEGER,
+    title TEXT,
+    description TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_help (id, title, description) VALUES
+    (1, 'HELP_TITLE_1', 'HELP_DESC_1'),
+    (2, 'HELP_TITLE_2', 'HELP_DESC_2');
+
+-- m_home_voice: read by HomeVoiceMaster
+CREATE TABLE m_home_voice (
+    character1_m_id INTEGER,
+    character2_m_id INTEGER,
+    id INTEGER,
+    order_num INTEGER,
+    talk_character_m_id INTEGER,
+    serif TEXT,
+    character_pose_type INTEGER,
+    voice_asset_path TEXT,
+    start_date_at INTEGER,
+    end_date_at INTEGER,
+    PRIMARY KEY (character1_m_id, character2_m_id, id, order_num)
+);
+INSERT INTO m_home_voice (character1_m_id, character2_m_id, id, order_num, talk_character_m_id, serif, character_pose_type, voice_asset_path, start_date_at, end_date_at) VALUES
+    (1, -1, 1, 1, 1, 'SERIF_HOME_1_1', 101, 'voice_00001|home_001_1', NULL, NULL),
+    (1, -1, 2, 1, 1, 'SERIF_HOME_1_2', 102, 'voice_00001|home_002_1', NULL, NULL),
+    (2, -1, 1, 1, 2, 'SERIF_HOME_2_1', 101, 'voice_00002|home_001_1', NULL, NULL),
+    (2, -1, 2, 1, 2, 'SERIF_HOME_2_2', 102, 'voice_00002|home_002_1', NULL, NULL),
+    (1, 2, 3, 1, 1, 'SERIF_HOME_1_2_1', 101, 'voice_00001|home_003_1', NULL, NULL),
+    (1, 2, 3, 2, 2, 'SERIF_HOME_1_2_2', 102, 'voice_00002|home_003_2', NULL, NULL);
+
+-- m_information: read by InformationMaster
+CREATE TABLE m_information (
+    information_type INTEGER,
+    title TEXT,
+    description TEXT,
+    PRIMARY KEY (information_type)
+);
+
+-- m_item: read by ItemMaster
+CREATE TABLE m_item (
+    id INTEGER,
+    item_type INTEGER,
+    amount_limit INTEGER,
+    target_value INTEGER,
+    effect_value INTEGER,
+    name TEXT,
+    description TEXT,
+    thumbnail_asset_path TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_item (id, item_type, amount_limit, target_value, effect_value, name, description, thumbnail_asset_path) VALUES
+    (1, 21, 999999, NULL, 0, 'ITEM_NAME_1', 'ITEM_DESC_1', 'ui_item|item_00001'),
+    (2, 22, 99999999, NULL, 0, 'ITEM_NAME_2', 'ITEM_DESC_2', 'ui_item|item_00002'),
+    (3, 17, 999, NULL, 50, 'ITEM_NAME_3', 'ITEM_DESC_3', 'ui_item|item_00003'),
+    (4, 18, 9999, NULL, 0, 'ITEM_NAME_4', 'ITEM_DESC_4', 'ui_item|item_00004'),
+    (5, 1, 999, NULL, 500, 'ITEM_NAME_5', 'ITEM_DESC_5', 'ui_item|item_00005'),
+    (6, 7, 999, NULL, 500, 'ITEM_NAME_6', 'ITEM_DESC_6', 'ui_item|item_00006'),
+    (7, 2, 999, NULL, 0, 'ITEM_NAME_7', 'ITEM_DESC_7', 'ui_item|item_00007'),
+    (8, 8, 999, NULL, 0, 'ITEM_NAME_8', 'ITEM_DESC_8', 'ui_item|item_00008'),
+    (9, 15, 99, NULL, 0, 'ITEM_NAME_9', 'ITEM_DESC_9', 'ui_item|item_00009'),
+    (10, 23, 99, NULL, 0, 'ITEM_NAME_10', 'ITEM_DESC_10', 'ui_item|item_00010'),
+    (11, 26, 99, NULL, 0, 'ITEM_NAME_11', 'ITEM_DESC_11', 'ui_item|item_00011'),
+    (12, 24, 999999, NULL, 0, 'ITEM_NAME_12', 'ITEM_DESC_12', 'ui_item|item_00012'),
+    (13, 25, 999999, NULL, 0, 'ITEM_NAME_13', 'ITEM_DESC_13', 'ui_item|item_00013');
+
+-- m_item_history_reason_message: read by ItemHistoryReasonMessageMaster
+CREATE TABLE m_item_history_reason_message (
+    id INTEGER,
+    message TEXT,
+    PRIMARY KEY (id)
+);
+
+-- m_login_bonus: read by LoginBonusMaster
+CREATE TABLE m_login_bonus (
+    id INTEGER,
+    name TEXT,
+    is_loop INTEGER,
+    priority INTEGER,
+    description TEXT,
+    start_at INTEGER,
+    end_at INTEGER,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_login_bonus (id, name, is_loop, priority, description, start_at, end_at) VALUES
+    (1, 'LOGIN_BONUS_NAME_1', 1, 1, 'LOGIN_BONUS_DESC_1', 1577836800, 4102444800);
+
+-- m_login_bonus_background: read by LoginBonusBackgroundMaster
+CREATE TABLE m_login_bonus_background (
+    login_bonus_m_id INTEGER,
+    day INTEGER,
+    background_asset_path TEXT,
+    PRIMARY KEY (login_bonus_m_id, day)
+);
+INSERT INTO m_login_bonus_background (login_bonus_m_id, day, background_asset_path) VALUES
+    (1, 1, 'bg_login_bonus|day_1'),
+    (1, 2, 'bg_login_bonus|day_2'),
+    (1, 3, 'bg_login_bonus|day_3'),
+    (1, 4, 'bg_login_bonus|day_4'),
+    (1, 5, 'bg_login_bonus|day_5'),
+    (1, 6, 'bg_login_bonus|day_6'),
+    (1, 7, 'bg_login_bonus|day_7');
+
+-- m_login_bonus_item: read by LoginBonusItemMaster
+CREATE TABLE m_login_bonus_item (
+    login_bonus_m_id INTEGER,
+    day INTEGER,
+    item_m_id INTEGER,
+    amount INTEGER,
+    custom_thumbnail_asset_path TEXT,
+    PRIMARY KEY (login_bonus_m_id, day)
+);
+INSERT INTO m_login_bonus_item (login_bonus_m_id, day, item_m_id, amount, custom_thumbnail_asset_path) VALUES
+    (1, 1, 2, 1000, NULL),
+    (1, 2, 1, 10, NULL),
+    (1, 3, 3, 1, NULL),
+    (1, 4, 2, 2000, NULL),
+    (1, 5, 1, 20, NULL),
+    (1, 6, 5, 1, NULL),
+    (1, 7, 1, 50, NULL);
+
+-- m_mission: read by MissionMaster
+CREATE TABLE m_mission (
+    id INTEGER,
+    mission_category_type INTEGER,
+    order_index INTEGER,
+    description TEXT,
+    asset_path TEXT,
+    view_require_mission_m_id INTEGER,
+    mission_type INTEGER,
+    mission_variable1 INTEGER,
+    mission_variable2 INTEGER,
+    mission_variable3 INTEGER,
+    require_count INTEGER,
+    reward_item1_m_id INTEGER,
+    reward_item1_amount INTEGER,
+    reward_item2_m_id INTEGER,
+    reward_item2_amount INTEGER,
+    reward_item3_m_id INTEGER,
+    reward_item3_amount INTEGER,
+    start_at INTEGER,
+    end_at INTEGER,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_mission (id, mission_category_type, order_index, description, asset_path, view_require_mission_m_id, mission_type, mission_variable1, mission_variable2, mission_variable3, require_count, reward_item1_m_id, reward_item1_amount, reward_item2_m_id, reward_item2_amount, reward_item3_m_id, reward_item3_amount, start_at, end_at) VALUES
+    (1, 2, 1, 'MISSION_DESC_1', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 2, 1, 10, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
+    (2, 2, 2, 'MISSION_DESC_2', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 5, 2, 1000, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
+    (3, 3, 3, 'MISSION_DESC_3', 'ui_common|mission_icon', NULL, 502, 0, 0, 0, 3, 2, 500, NULL, NULL, NULL, NULL, 1577836800, 4102444800);
+
+-- m_ng_word: read by NgWordMaster
+CREATE TABLE m_ng_word (
+    word TEXT,
+    PRIMARY KEY (word)
+);
+INSERT INTO m_ng_word (word) VALUES
+    ('ngword'),
+    ('badword');
+
+-- m_parameter: read by ParameterMaster
+CREATE TABLE m_parameter (
+    param_key TEXT,
+    param TEXT,
+    param_type INTEGER,
+    PRIMARY KEY (param_key)
+);
+INSERT INTO m_parameter (param_key, param, param_type) VALUES
+    ('STAMINA_REPAIR_TIME', '180', 1),
+    ('FIRST_USER_NAME', 'Player', 0),
+    ('FIRST_STORY_FIRST_NAME', 'Sam', 0),
+    ('FIRST_STORY_LAST_NAME', 'Lee', 0),
+    ('FIRST_HOME_CHARACTER_M_ID1', '1', 1),
+    ('FIRST_HOME_CHARACTER_M_ID2', '2', 1),
+    ('FIRST_BACKGROUND_M_ID', '1', 1),
+    ('FIRST_GAIN_STUDENT_CARD_M_ID1', '10001', 1),
+    ('FIRST_GAIN_STUDENT_CARD_M_ID2', '10002', 1),
+    ('FIRST_GAIN_STUDENT_CARD_M_ID3', '10003', 1),
+    ('FIRST_GAIN_YOKAI_CARD_M_ID1', '20001', 1),
+    ('FIRST_GAIN_YOKAI_CARD_M_ID2', '20002', 1),
+    ('FIRST_GAIN_YOKAI_CARD_M_ID3', '20003', 1),
+    ('FIRST_GAIN_YOKAI_CARD_M_ID4', '20004', 1),
+    ('FIRST_GAIN_YOKAI_CARD_M_ID5', '20005', 1),
+    ('MAX_LIMIT_BREAK_COUNT', '4', 1),
+    ('LV_PER_LIMIT_BREAK', '5', 1),
+    ('STUDENT_NUM_IN_DECK', '3', 1),
+    ('YOKAI_NUM_IN_DECK', '5', 1),
+    ('BATTLE_STUDENT_OFFENSE_WEIGHT', '1', 1),
+    ('BATTLE_STUDENT_DEFENCE_WEIGHT', '1', 1),
+    ('BATTLE_REPAIR_SP_SELECT_SKILL', '1', 1),
+    ('BATTLE_REPAIR_SP_ALL_SELECT_SKILL', '1', 1),
+    ('BATTLE_REPAIR_SP_SELECT_POWER', '1', 1),
+    ('BATTLE_REPAIR_SP_SELECT_LUCK', '2', 1),
+    ('BATTLE_INITIAL_SP_RARE_3', '1', 1),
+    ('BATTLE_INITIAL_SP_RARE_4', '2', 1),
+    ('BATTLE_INITIAL_SP_RARE_5', '3', 1),
+    ('BATTLE_FLUCTUATE_DAMAGE_MIN', '90', 1),
+    ('BATTLE_FLUCTUATE_DAMAGE_MAX', '110', 1),
+    ('BATTLE_MIN_DAMAGE_RATE', '10', 1),
+    ('BATTLE_INTIMACY_EFFECT_RATE', '100', 1),
+    ('BATTLE_MAX_SP', '5', 1),
+    ('MAX_SKILL_LV', '10', 1),
+    ('BATTLE_CRITICAL_POWER', '150', 1),
+    ('BATTLE_CRITICAL_RATE', '5', 1),
+    ('BATTLE_MAX_ADDITIONAL_DROP_AMOUNT', '3', 1),
+    ('BATTLE_MAX_ADDITIONAL_LOTTERY_COUNT', '3', 1),
+    ('MAX_INTIMACY', '100', 1),
+    ('BATTLE_LUCK_UP_RATE_PER', '10', 1),
+    ('BATTLE_MAX_LUCK_UP_COUNT', '3', 1),
+    ('BATTLE_ATTACK_TYPE_RATE', '120', 1),
+    ('BATTLE_RESURRECTION_COST', '5', 1),
+    ('MAIN_STUDENT_NUM', '3', 1),
+    ('APP_TZ_OFFSET', '9', 1),
+    ('TUTORIAL_QUEST_M_ID', '1', 1),
+    ('TUTORIAL_STORY_CHAPTER_M_ID', '1', 1),
+    ('TUTORIAL_STORY1_M_INDEX', '1', 1),
+    ('TUTORIAL_STORY2_M_INDEX', '2', 1),
+    ('TUTORIAL_STORY3_M_INDEX', '3', 1),
+    ('MAX_PRESENT_RECEIVABLE_DAY', '30', 1),
+    ('DORMITORY_CARE_COOL_DOWN_TIME', '3600', 1),
+    ('DORMITORY_CARE_POINT1', '10', 1),
+    ('DORMITORY_CARE_POINT2', '20', 1),
+    ('DORMITORY_CARE_POINT3', '30', 1),
+    ('DORMITORY_NEXT_CARE_INTERVAL', '3600', 1),
+    ('DORMITORY_FEVER_CARE_POINT', '50', 1),
+    ('DORMITORY_MAX_PAT_SEC', '500', 1),
+    ('DORMITORY_PAT_POINT', '5', 1),
+    ('DORMITORY_PAT_COUNT', '3', 1),
+    ('DORMITORY_PAT_RESET_HOUR', '4', 1),
+    ('DORMITORY_PAT_MODE_RETURN_SEC', '10', 1),
+    ('DECK_AMOUNT', '5', 1),
+    ('DEFAULT_CARD_LIMIT', '100', 1),
+    ('ADD_CARD_LIMIT', '10', 1),
+    ('MAX_CARD_LIMIT', '300', 1),
+    ('CROSS_POINT_LIMIT', '5', 1),
+    ('BATTLE_ADDITIONAL_INTIMACY', '1', 1),
+    ('MAX_STRENGTHEN_FEED_CARD_COUNT', '10', 1),
+    ('MAX_SELL_CARD_COUNT', '20', 1),
+    ('MAX_STRENGTHEN_FEED_ITEM_COUNT', '10', 1),
+    ('STUDENT_HIGH_RARE_FOR_STRENGTHEN', '4', 1),
+    ('YOKAI_HIGH_RARE_FOR_STRENGTHEN', '4', 1),
+    ('STUDENT_HIGH_RARE_FOR_SELL', '4', 1),
+    ('YOKAI_HIGH_RARE_FOR_SELL', '4', 1),
+    ('STUDENT_SELL_BASE_RARITY3', '300', 1),
+    ('STUDENT_SELL_BASE_RARITY4', '500', 1),
+    ('STUDENT_SELL_BASE_RARITY5', '1000', 1),
+    ('YOKAI_SELL_BASE_RARITY1', '50', 1),
+    ('YOKAI_SELL_BASE_RARITY2', '100', 1),
+    ('YOKAI_SELL_BASE_RARITY3', '200', 1),
+    ('YOKAI_SELL_BASE_RARITY4', '400', 1),
+    ('YOKAI_SELL_BASE_RARITY5', '800', 1),
+    ('SELL_BASE_COST', '10', 1),
+    ('SELL_BASE_LEVEL', '10', 1),
+    ('SELL_RATIO_LEVEL', '10', 1),
+    ('EVOLUTION_STUDENT_COST_RARITY1', '1000', 1),
+    ('EVOLUTION_STUDENT_COST_RARITY2', '2000', 1),
+    ('EVOLUTION_STUDENT_COST_RARITY3', '5000', 1),
+    ('EVOLUTION_STUDENT_COST_RARITY4', '10000', 1),
+    ('EVOLUTION_YOKAI_COST_RARITY1', '500', 1),
+    ('EVOLUTION_YOKAI_COST_RARITY2', '1000', 1),
+    ('EVOLUTION_YOKAI_COST_RARITY3', '3000', 1),
+    ('EVOLUTION_YOKAI_COST_RARITY4', '8000', 1),
+    ('MAX_AP', '100', 1),
+    ('ENEMY_TARGETING_RATE_1', '50', 1),
+    ('ENEMY_TARGETING_RATE_2', '30', 1),
+    ('ENEMY_TARGETING_RATE_3', '20', 1),
+    ('TERMS_PRIVACY_URL', 'http://127.0.0.1/app/static/html/en/privacy.html', 0),
+    ('TERMS_TRADE_URL', 'http://127.0.0.1/app/static/html/en/law_trade.html', 0),
+    ('TERMS_RAMDOM_ITEM_URL', 'http://127.0.0.1/app/static/html/en/random_item.html', 0),
+    ('REPAIR_STAMINA_MONEY_CONSUME_AMOUNT', '5', 1),
+    ('REPAIR_STAMINA_ITEM_CONSUME_AMOUNT', '1', 1),
+    ('ADD_CARD_LIMIT_CONSUME_AMOUNT', '10', 1),
+    ('STRENGTHEN_STUDENT_COIN_RARE1', '100', 1),
+    ('STRENGTHEN_STUDENT_COIN_RARE2', '200', 1),
+    ('STRENGTHEN_STUDENT_COIN_RARE3', '300', 1),
+    ('STRENGTHEN_STUDENT_COIN_RARE4', '400', 1),
+    ('STRENGTHEN_STUDENT_COIN_RARE5', '500', 1),
+    ('STRENGTHEN_STUDENT_COIN_COST_RATE', '10', 1),
+    ('STRENGTHEN_STUDENT_COIN_LV_RATE', '10', 1),
+    ('STRENGTHEN_STUDENT_SKILL_COIN_RARE1', '500', 1),
+    ('STRENGTHEN_STUDENT_SKILL_COIN_RARE2', '1000', 1),
+    ('STRENGTHEN_STUDENT_SKILL_COIN_RARE3', '1500', 1),
+    ('STRENGTHEN_STUDENT_SKILL_COIN_RARE4', '2000', 1),
+    ('STRENGTHEN_STUDENT_SKILL_COIN_RARE5', '2500', 1),
+    ('STRENGTHEN_STUDENT_SKILL_COIN_COST_RATE', '10', 1),
+    ('STRENGTHEN_STUDENT_EXP_RARE1', '100', 1),
+    ('STRENGTHEN_STUDENT_EXP_RARE2', '200', 1),
+    ('STRENGTHEN_STUDENT_EXP_RARE3', '400', 1),
+    ('STRENGTHEN_STUDENT_EXP_RARE4', '800', 1),
+    ('STRENGTHEN_STUDENT_EXP_RARE5', '1600', 1),
+    ('LIMIT_BREAK_STUDENT_COST_RARE1', '1000', 1),
+    ('LIMIT_BREAK_STUDENT_COST_RARE2', '2000', 1),
+    ('LIMIT_BREAK_STUDENT_COST_RARE3', '3000', 1),
+    ('LIMIT_BREAK_STUDENT_COST_RARE4', '4000', 1),
+    ('LIMIT_BREAK_STUDENT_COST_RARE5', '5000', 1),
+    ('STRENGTHEN_YOKAI_COIN_RARE1', '100', 1),
+    ('STRENGTHEN_YOKAI_COIN_RARE2', '200', 1),
+    ('STRENGTHEN_YOKAI_COIN_RARE3', '300', 1),
+    ('STRENGTHEN_YOKAI_COIN_RARE4', '400', 1),
+    ('STRENGTHEN_YOKAI_COIN_RARE5', '500', 1),
+    ('STRENGTHEN_YOKAI_COIN_COST_RATE', '10', 1),
+    ('STRENGTHEN_YOKAI_COIN_LV_RATE', '10', 1),
+    ('STRENGTHEN_YOKAI_SKILL_COIN_RARE1', '500', 1),
+    ('STRENGTHEN_YOKAI_SKILL_COIN_RARE2', '1000', 1),
+    ('STRENGTHEN_YOKAI_SKILL_COIN_RARE3', '1500', 1),
+    ('STRENGTHEN_YOKAI_SKILL_COIN_RARE4', '2000', 1),
+    ('STRENGTHEN_YOKAI_SKILL_COIN_RARE5', '2500', 1),
+    ('STRENGTHEN_YOKAI_SKILL_COIN_COST_RATE', '10', 1),
+    ('STRENGTHEN_YOKAI_EXP_RARE1', '100', 1),
+    ('STRENGTHEN_YOKAI_EXP_RARE2', '200', 1),
+    ('STRENGTHEN_YOKAI_EXP_RARE3', '400', 1),
+    ('STRENGTHEN_YOKAI_EXP_RARE4', '800', 1),
+    ('STRENGTHEN_YOKAI_EXP_RARE5', '1600', 1),
+    ('LIMIT_BREAK_YOKAI_COST_RARE1', '1000', 1),
+    ('LIMIT_BREAK_YOKAI_COST_RARE2', '2000', 1),
+    ('LIMIT_BREAK_YOKAI_COST_RARE3', '3000', 1),
+    ('LIMIT_BREAK_YOKAI_COST_RARE4', '4000', 1),
+    ('LIMIT_BREAK_YOKAI_COST_RARE5', '5000', 1),
+    ('GACHA_HISTORY_LIMIT', '50', 1),
+    ('RARE3_INTIMACY_POINT', '1', 1),
+    ('RARE4_INTIMACY_POINT', '2', 1),
+    ('RARE5_INTIMACY_POINT', '3', 1),
+    ('MISSION_RESET_HOUR', '4', 1),
+    ('GREET_LIST_LIMIT', '50', 1),
+    ('GUILD_OPEN_RANK', '10', 1),
+    ('GUILD_BONUS_TIME', '3600', 1),
+    ('GUILD_BONUS_AT_ONE', '5', 1),
+    ('GUILD_BONUS_MAX_RATE', '30', 1),
+    ('GUILD_CHAT_POLLING_INTERVAL', '5', 1),
+    ('GUILD_CHAT_MAX_COUNT', '50', 1),
+    ('GUILD_SEARCH_LIMIT', '20', 1),
+    ('GUILD_MAX_MEMBER', '30', 1),
+    ('GUILD_MAX_APPLICANT_NUM', '10', 1),
+    ('GUILD_MAX_BLOCK_NUM', '50', 1),
+    ('GUILD_AUTO_LEAVE_DAY', '30', 1),
+    ('GUILD_AUTO_DISSOLVE_DAY', '60', 1),
+    ('LOBI_URL', 'http://127.0.0.1/app/static/html/en/community.html', 0),
+    ('QUEST_DANGER_PER', '30', 1),
+    ('HOME_LEFT_PERIOD', '30', 1),
+    ('DORMITORY_LEFT_PERIOD', '30', 1),
+    ('GIFT_ON_AMOUNT', '10', 1),
+    ('GIFT_OFF_AMOUNT', '1', 1),
+    ('PRESENT_BOX_UPDATE_INTERVAL', '300', 1),
+    ('FOOTER_CHAT_POLLING_INTERVAL', '30', 1),
+    ('STORY_AUTO_MODE_INTERVAL', '3', 1),
+    ('FAVORITE_STAMP_MAX_COUNT', '10', 1);
+
+-- m_pat_voice: read by PatVoiceMaster
+CREATE TABLE m_pat_voice (
+    character_m_id INTEGER,
+    point_type INTEGER,
+    id INTEGER,
+    serif TEXT,
+    voice_asset_path TEXT,
+    character_pose_type INTEGER,
+    star_at INTEGER,
+    end_at INTEGER,
+    PRIMARY KEY (character_m_id, point_type, id)
+);
+
+-- m_quest: read by QuestMaster
+CREATE TABLE m_quest (
+    id INTEGER,
+    order_index INTEGER,
+    name TEXT,
+    category INTEGER,
+    event_id INTEGER,
+    require_level INTEGER,
+    require_quest_m_id INTEGER,
+    stage_m_id INTEGER,
+    difficulty INTEGER,
+    recommend_rank INTEGER,
+    consume_item_m_id INTEGER,
+    consume_resource_amount INTEGER,
+    intimacy INTEGER,
+    first_clear_reward_item_m_id INTEGER,
+    first_clear_reward_item_amount INTEGER,
+    enemy_set_m_id INTEGER,
+    daytime_background_asset_path TEXT,
+    night_background_asset_path TEXT,
+    daytime_bgm_asset_path TEXT,
+    night_bgm_asset_path TEXT,
+    open_date_start_at INTEGER,
+    open_date_end_at INTEGER,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_quest (id, order_index, name, category, event_id, require_level, require_quest_m_id, stage_m_id, difficulty, recommend_rank, consume_item_m_id, consume_resource_amount, intimacy, first_clear_reward_item_m_id, first_clear_reward_item_amount, enemy_set_m_id, daytime_background_asset_path, night_background_asset_path, daytime_bgm_asset_path, night_bgm_asset_path, open_date_start_at, open_date_end_at) VALUES
+    (1, 1, 'QUEST_NAME_1', 9, NULL, NULL, NULL, 1, 1, 1, NULL, 0, 0, NULL, 0, 1, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800);
+
+-- m_quest_bonus: read by QuestBonusMaster
+CREATE TABLE m_quest_bonus (
+    quest_m_id INTEGER,
+    "index" INTEGER,
+    start_at TEXT,
+    end_at TEXT,
+    start_date_at INTEGER,
+    end_date_at INTEGER,
+    PRIMARY KEY (quest_m_id, "index")
+);
+
+-- m_quest_event_item_collect: read by QuestEventItemCollectMaster
+CREATE TABLE m_quest_event_item_collect (
+    event_id INTEGER,
+    name TEXT,
+    event_asset_path TEXT,
+    item_m_id INTEGER,
+    loop_reward_require_item_amount INTEGER,
+    start_at INTEGER,
+    end_at INTEGER,
+    PRIMARY KEY (event_id)
+);
+
+-- m_quest_event_item_collect_reward_item: read by QuestEventItemCollectRewardItemMaster
+CREATE TABLE m_quest_event_item_collect_reward_item (
+    event_id INTEGER,
+    require_event_item_amount INTEGER,
+    name TEXT,
+    item_m_id INTEGER,
+    item_amount INTEGER,
+    PRIMARY KEY (event_id, require_event_item_amount)
+);
+
+-- m_quest_event_item_collect_reward_loop: read by QuestEventItemCollectRewardLoopMaster
+CREATE TABLE m_quest_event_item_collect_reward_loop (
+    event_id INTEGER,
+    "index" INTEGER,
+    name TEXT,
+    item_m_id INTEGER,
+    item_amount INTEGER,
+    PRIMARY KEY (event_id, "index")
+);
+
+-- m_quest_event_item_collect_slayer: read by QuestEventItemCollectSlayerMaster
+CREATE TABLE m_quest_event_item_collect_slayer (
+    event_id INTEGER,
+    character_type INTEGER,
+    card_m_id INTEGER,
+    order_index INTEGER,
+    rate INTEGER,
+    PRIMARY KEY (event_id, character_type, card_m_id)
+);
+
+-- m_quest_open_time: read by QuestOpenTimeMaster
+CREATE TABLE m_quest_open_time (
+    quest_m_id INTEGER,
+    "index" INTEGER,
+    start_at TEXT,
+    end_at TEXT,
+    start_date_at INTEGER,
+    end_date_at INTEGER,
+    PRIMARY KEY (quest_m_id, "index")
+);
+
+-- m_quest_skill: read by QuestSkillMaster
+CREATE TABLE m_quest_skill (
+    id INTEGER,
+    name TEXT,
+    description TEXT,
+    sp INTEGER,
+    asset_path TEXT,
+    effect_turn INTEGER,
+    effect1_type INTEGER,
+    effect1_scope INTEGER,
+    effect1_target INTEGER,
+    effect1_value_min INTEGER,
+    effect1_value_max INTEGER,
+    effect1_asset_path TEXT,
+    effect2_type INTEGER,
+    effect2_scope INTEGER,
+    effect2_target INTEGER,
+    effect2_value_min INTEGER,
+    effect2_value_max INTEGER,
+    effect2_asset_path TEXT,
+    effect3_type INTEGER,
+    effect3_scope INTEGER,
+    effect3_target INTEGER,
+    effect3_value_min INTEGER,
+    effect3_value_max INTEGER,
+    effect3_asset_path TEXT,
+    effect4_type INTEGER,
+    effect4_scope INTEGER,
+    effect4_target INTEGER,
+    effect4_value_min INTEGER,
+    effect4_value_max INTEGER,
+    effect4_asset_path TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_quest_skill (id, name, description, sp, asset_path, effect_turn, effect1_type, effect1_scope, effect1_target, effect1_value_min, effect1_value_max, effect1_asset_path, effect2_type, effect2_scope, effect2_target, effect2_value_min, effect2_value_max, effect2_asset_path, effect3_type, effect3_scope, effect3_target, effect3_value_min, effect3_value_max, effect3_asset_path, effect4_type, effect4_scope, effect4_target, effect4_value_min, effect4_value_max, effect4_asset_path) VALUES
+    (1, 'SKILL_NAME_1', 'SKILL_DESC_1', 2, 'ui_quest|skill_00001', 0, 1, 1, 2, 100, 120, 'anim_quest|Attack', 0, 0, 0, NULL, NULL, NULL, 0, 0, 0, NULL, NULL, NULL, 0, 0, 0, NULL, NULL, NULL),
+    (2, 'SKILL_NAME_2', 'SKILL_DESC_2', 2, 'ui_quest|skill_00002', 0, 2, 1, 1, 100, 120, 'anim_quest|Attack', 0, 0, 0, NULL, NULL, NULL, 0, 0, 0, NULL, NULL, NULL, 0, 0, 0, NULL, NULL, NULL),
+    (3, 'SKILL_NAME_3', 'SKILL_DESC_3', 2, 'ui_quest|skill_00003', 0, 1, 1, 2, 100, 120, 'anim_quest|Attack', 0, 0, 0, NULL, NULL, NULL, 0, 0, 0, NULL, NULL, NULL, 0, 0, 0, NULL, NULL, NULL);
+
+-- m_rare: read by RareMaster
+CREATE TABLE m_rare (
+    rare INTEGER,
+    max_lv INTEGER,
+    PRIMARY KEY (rare)
+);
+INSERT INTO m_rare (rare, max_lv) VALUES
+    (1, 20),
+    (2, 30),
+    (3, 40),
+    (4, 50),
+    (5, 60);
+
+-- m_reward_voice: read by RewardVoiceMaster
+CREATE TABLE m_reward_voice (
+    character_m_id INTEGER,
+    id INTEGER,
+    name TEXT,
+    serif TEXT,
+    character_pose_type INTEGER,
+    voice_asset_path TEXT,
+    require_care_lv INTEGER,
+    require_story_index INTEGER,
+    PRIMARY KEY (character_m_id, id)
+);
+
+-- m_reward_voice_event: read by RewardVoiceEventMaster
+CREATE TABLE m_reward_voice_event (
+    character_m_id INTEGER,
+    id INTEGER,
+    name TEXT,
+    serif TEXT,
+    character_pose_type INTEGER,
+    voice_asset_path TEXT,
+    event_kind INTEGER,
+    event_id INTEGER,
+    require_variable1 TEXT,
+    require_variable2 TEXT,
+    require_variable3 TEXT,
+    PRIMARY KEY (character_m_id, id)
+);
+
+-- m_shop_item_product: read by ShopItemProductMaster
+CREATE TABLE m_shop_item_product (
+    id INTEGER,
+    name TEXT,
+    description TEXT,
+    custom_thumbnail_asset_path TEXT,
+    resource_type INTEGER,
+    consume_amount INTEGER,
+    item_m_id INTEGER,
+    sell_amount INTEGER,
+    "order" INTEGER,
+    buy_limit INTEGER,
+    start_date_at INTEGER,
+    end_date_at INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_shop_money_product: read by ShopMoneyProductMaster
+CREATE TABLE m_shop_money_product (
+    id INTEGER,
+    name TEXT,
+    purchased_money_amount INTEGER,
+    free_money_amount INTEGER,
+    store_product_id TEXT,
+    yen_price INTEGER,
+    tier INTEGER,
+    alternate_tier INTEGER,
+    "order" INTEGER,
+    buy_limit INTEGER,
+    shop_money_sale_m_id INTEGER,
+    start_date_at INTEGER,
+    end_date_at INTEGER,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_shop_money_product (id, name, purchased_money_amount, free_money_amount, store_product_id, yen_price, tier, alternate_tier, "order", buy_limit, shop_money_sale_m_id, start_date_at, end_date_at) VALUES
+    (1, 'SHOP_MONEY_PRODUCT_NAME_1', 100, 0, 'com.example.game.gem100', 120, NULL, NULL, 1, NULL, NULL, 1577836800, 4102444800),
+    (2, 'SHOP_MONEY_PRODUCT_NAME_2', 500, 0, 'com.example.game.gem500', 610, NULL, NULL, 2, NULL, NULL, 1577836800, 4102444800);
+
+-- m_shop_money_sale: read by ShopMoneySaleMaster
+CREATE TABLE m_shop_money_sale (
+    id INTEGER,
+    sale_type INTEGER,
+    home_badge TEXT,
+    shop_list_badge TEXT,
+    sale_param TEXT,
+    PRIMARY KEY (id)
+);
+
+-- m_shop_purchase_limit: read by ShopPurchaseLimitMaster
+CREATE TABLE m_shop_purchase_limit (
+    age INTEGER,
+    purchase_limit INTEGER,
+    PRIMARY KEY (age)
+);
+INSERT INTO m_shop_purchase_limit (age, purchase_limit) VALUES
+    (15, 5000),
+    (19, 10000),
+    (99, 1000000);
+
+-- m_stage: read by StageMaster
+CREATE TABLE m_stage (
+    id INTEGER,
+    name TEXT,
+    description TEXT,
+    asset_path TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_stage (id, name, description, asset_path) VALUES
+    (1, 'STAGE_NAME_1', 'STAGE_DESC_1', 'bg_quest|stage_00001');
+
+-- m_stamp: read by StampMaster
+CREATE TABLE m_stamp (
+    id INTEGER,
+    order_index INTEGER,
+    name TEXT,
+    character_m_id1 INTEGER,
+    character_m_id2 INTEGER,
+    character_m_id3 INTEGER,
+    character_m_id4 INTEGER,
+    character_m_id5 INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_stamp_event: read by StampEventMaster
+CREATE TABLE m_stamp_event (
+    id INTEGER,
+    order_index INTEGER,
+    name TEXT,
+    require_description TEXT,
+    character_m_id1 INTEGER,
+    character_m_id2 INTEGER,
+    character_m_id3 INTEGER,
+    character_m_id4 INTEGER,
+    character_m_id5 INTEGER,
+    event_kind INTEGER,
+    event_id INTEGER,
+    require_variable1 TEXT,
+    require_variable2 TEXT,
+    require_variable3 TEXT,
+    PRIMARY KEY (id)
+);
+
+-- m_story_character_action: read by StoryCharacterActionMaster
+CREATE TABLE m_story_character_action (
+    id INTEGER,
+    turn INTEGER,
+    number INTEGER,
+    action_type INTEGER,
+    param1 TEXT,
+    param2 TEXT,
+    param3 TEXT,
+    param4 TEXT,
+    param5 TEXT,
+    param6 TEXT,
+    PRIMARY KEY (id, turn, number)
+);
+
+-- m_story_character_episode: read by StoryCharacterEpisodeMaster
+CREATE TABLE m_story_character_episode (
+    character_m_id INTEGER,
+    story_index INTEGER,
+    name TEXT,
+    title TEXT,
+    require_intimacy_point INTEGER,
+    require_care_lv INTEGER,
+    reward_item_m_id INTEGER,
+    reward_item_amount INTEGER,
+    PRIMARY KEY (character_m_id, story_index)
+);
+
+-- m_story_character_sequence: read by StoryCharacterSequenceMaster
+CREATE TABLE m_story_character_sequence (
+    character_m_id INTEGER,
+    story_index INTEGER,
+    sequence_index INTEGER,
+    skippable INTEGER,
+    jump_index INTEGER,
+    action_m_id INTEGER,
+    PRIMARY KEY (character_m_id, story_index, sequence_index)
+);
+
+-- m_story_event_action: read by StoryEventActionMaster
+CREATE TABLE m_story_event_action (
+    id INTEGER,
+    turn INTEGER,
+    number INTEGER,
+    action_type INTEGER,
+    param1 TEXT,
+    param2 TEXT,
+    param3 TEXT,
+    param4 TEXT,
+    param5 TEXT,
+    param6 TEXT,
+    PRIMARY KEY (id, turn, number)
+);
+
+-- m_story_event_chapter: read by StoryEventChapterMaster
+CREATE TABLE m_story_event_chapter (
+    event_kind INTEGER,
+    event_id INTEGER,
+    name TEXT,
+    sort_id INTEGER,
+    event_asset_path TEXT,
+    start_at INTEGER,
+    PRIMARY KEY (event_kind, event_id)
+);
+
+-- m_story_event_episode: read by StoryEventEpisodeMaster
+CREATE TABLE m_story_event_episode (
+    event_kind INTEGER,
+    event_id INTEGER,
+    story_index INTEGER,
+    name TEXT,
+    title TEXT,
+    require_variable1 TEXT,
+    require_variable2 TEXT,
+    require_variable3 TEXT,
+    reward_item_m_id INTEGER,
+    reward_item_amount INTEGER,
+    PRIMARY KEY (event_kind, event_id, story_index)
+);
+
+-- m_story_event_sequence: read by StoryEventSequenceMaster
+CREATE TABLE m_story_event_sequence (
+    event_kind INTEGER,
+    event_id INTEGER,
+    story_index INTEGER,
+    sequence_index INTEGER,
+    skippable INTEGER,
+    jump_index INTEGER,
+    action_m_id INTEGER,
+    PRIMARY KEY (event_kind, event_id, story_index, sequence_index)
+);
+
+-- m_story_letter_action: read by StoryLetterActionMaster
+CREATE TABLE m_story_letter_action (
+    id INTEGER,
+    turn INTEGER,
+    number INTEGER,
+    action_type INTEGER,
+    param1 TEXT,
+    param2 TEXT,
+    param3 TEXT,
+    param4 TEXT,
+    param5 TEXT,
+    param6 TEXT,
+    PRIMARY KEY (id, turn, number)
+);
+
+-- m_story_letter_episode: read by StoryLetterEpisodeMaster
+CREATE TABLE m_story_letter_episode (
+    character_m_id INTEGER,
+    story_index INTEGER,
+    title TEXT,
+    require_care_lv INTEGER,
+    require_item_m_id INTEGER,
+    require_item_ammount INTEGER,
+    reward_item_m_id INTEGER,
+    reward_item_amount INTEGER,
+    PRIMARY KEY (character_m_id, story_index)
+);
+
+-- m_story_letter_sequence: read by StoryLetterSequenceMaster
+CREATE TABLE m_story_letter_sequence (
+    character_m_id INTEGER,
+    story_index INTEGER,
+    sequence_index INTEGER,
+    skippable INTEGER,
+    jump_index INTEGER,
+    action_m_id INTEGER,
+    PRIMARY KEY (character_m_id, story_index, sequence_index)
+);
+
+-- m_story_main_action: read by StoryMainActionMaster
+CREATE TABLE m_story_main_action (
+    id INTEGER,
+    turn INTEGER,
+    number INTEGER,
+    action_type INTEGER,
+    param1 TEXT,
+    param2 TEXT,
+    param3 TEXT,
+    param4 TEXT,
+    param5 TEXT,
+    param6 TEXT,
+    PRIMARY KEY (id, turn, number)
+);
+
+-- m_story_main_chapter: read by StoryMainChapterMaster
+CREATE TABLE m_story_main_chapter (
+    id INTEGER,
+    name TEXT,
+    title TEXT,
+    asset_path TEXT,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_story_main_chapter (id, name, title, asset_path) VALUES
+    (1, 'STORY_CHAPTER_NAME_1', 'STORY_CHAPTER_TITLE_1', 'ui_story_list|chapter_00001');
+
+-- m_story_main_episode: read by StoryMainEpisodeMaster
+CREATE TABLE m_story_main_episode (
+    story_chapter_m_id INTEGER,
+    story_index INTEGER,
+    name TEXT,
+    title TEXT,
+    require_user_lv INTEGER,
+    unlock_character_m_id_list TEXT,
+    reward_item_m_id INTEGER,
+    reward_item_amount INTEGER,
+    PRIMARY KEY (story_chapter_m_id, story_index)
+);
+INSERT INTO m_story_main_episode (story_chapter_m_id, story_index, name, title, require_user_lv, unlock_character_m_id_list, reward_item_m_id, reward_item_amount) VALUES
+    (1, 1, 'STORY_EPISODE_NAME_1_1', 'STORY_EPISODE_TITLE_1_1', 1, NULL, 1, 10),
+    (1, 2, 'STORY_EPISODE_NAME_1_2', 'STORY_EPISODE_TITLE_1_2', 1, NULL, 2, 1000),
+    (1, 3, 'STORY_EPISODE_NAME_1_3', 'STORY_EPISODE_TITLE_1_3', 1, NULL, 1, 10);
+
+-- m_story_main_sequence: read by StoryMainSequenceMaster
+CREATE TABLE m_story_main_sequence (
+    story_chapter_m_id INTEGER,
+    story_index INTEGER,
+    sequence_index INTEGER,
+    skippable INTEGER,
+    jump_index INTEGER,
+    action_m_id INTEGER,
+    PRIMARY KEY (story_chapter_m_id, story_index, sequence_index)
+);
+
+-- m_strengthen_success_parameter: read by StrengthenSuccessParameterMaster
+CREATE TABLE m_strengthen_success_parameter (
+    id INTEGER,
+    success_type INTEGER,
+    weight INTEGER,
+    rate INTEGER,
+    start_at INTEGER,
+    end_at INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_student_card: read by StudentCardMaster
+CREATE TABLE m_student_card (
+    id INTEGER,
+    character_m_id INTEGER,
+    name TEXT,
+    rare INTEGER,
+    cost INTEGER,
+    hp_min INTEGER,
+    hp_max INTEGER,
+    offense_min INTEGER,
+    offense_max INTEGER,
+    defence_min INTEGER,
+    defence_max INTEGER,
+    avoidance_min INTEGER,
+    avoidance_max INTEGER,
+    death_resistance_min INTEGER,
+    death_resistance_max INTEGER,
+    quest_skill1_m_id INTEGER,
+    quest_skill2_m_id INTEGER,
+    quest_skill3_m_id INTEGER,
+    gvg_skill_m_id INTEGER,
+    student_card_m_id_after_evolution INTEGER,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_student_card (id, character_m_id, name, rare, cost, hp_min, hp_max, offense_min, offense_max, defence_min, defence_max, avoidance_min, avoidance_max, death_resistance_min, death_resistance_max, quest_skill1_m_id, quest_skill2_m_id, quest_skill3_m_id, gvg_skill_m_id, student_card_m_id_after_evolution) VALUES
+    (10001, 1, 'CARD_NAME_10001', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 1, NULL, NULL, NULL, NULL),
+    (10002, 2, 'CARD_NAME_10002', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 2, NULL, NULL, NULL, NULL),
+    (10003, 3, 'CARD_NAME_10003', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 1, NULL, NULL, NULL, NULL);
+
+-- m_student_card_lv: read by StudentCardLvMaster
+CREATE TABLE m_student_card_lv (
+    lv INTEGER,
+    exp INTEGER,
+    PRIMARY KEY (lv)
+);
+INSERT INTO m_student_card_lv (lv, exp) VALUES
+    (1, 0),
+    (2, 40),
+    (3, 120),
+    (4, 240),
+    (5, 400),
+    (6, 600),
+    (7, 840),
+    (8, 1120),
+    (9, 1440),
+    (10, 1800),
+    (11, 2200),
+    (12, 2640),
+    (13, 3120),
+    (14, 3640),
+    (15, 4200),
+    (16, 4800),
+    (17, 5440),
+    (18, 6120),
+    (19, 6840),
+    (20, 7600),
+    (21, 8400),
+    (22, 9240),
+    (23, 10120),
+    (24, 11040),
+    (25, 12000),
+    (26, 13000),
+    (27, 14040),
+    (28, 15120),
+    (29, 16240),
+    (30, 17400),
+    (31, 18600),
+    (32, 19840),
+    (33, 21120),
+    (34, 22440),
+    (35, 23800),
+    (36, 25200),
+    (37, 26640),
+    (38, 28120),
+    (39, 29640),
+    (40, 31200),
+    (41, 32800),
+    (42, 34440),
+    (43, 36120),
+    (44, 37840),
+    (45, 39600),
+    (46, 41400),
+    (47, 43240),
+    (48, 45120),
+    (49, 47040),
+    (50, 49000),
+    (51, 51000),
+    (52, 53040),
+    (53, 55120),
+    (54, 57240),
+    (55, 59400),
+    (56, 61600),
+    (57, 63840),
+    (58, 66120),
+    (59, 68440),
+    (60, 70800),
+    (61, 73200),
+    (62, 75640),
+    (63, 78120),
+    (64, 80640),
+    (65, 83200),
+    (66, 85800),
+    (67, 88440),
+    (68, 91120),
+    (69, 93840),
+    (70, 96600),
+    (71, 99400),
+    (72, 102240),
+    (73, 105120),
+    (74, 108040),
+    (75, 111000),
+    (76, 114000),
+    (77, 117040),
+    (78, 120120),
+    (79, 123240),
+    (80, 126400);
+
+-- m_student_care_lv: read by StudentCareLvMaster
+CREATE TABLE m_student_care_lv (
+    lv INTEGER,
+    point INTEGER,
+    item_m_id INTEGER,
+    item_amount INTEGER,
+    PRIMARY KEY (lv)
+);
+INSERT INTO m_student_care_lv (lv, point, item_m_id, item_amount) VALUES
+    (1, 0, NULL, NULL),
+    (2, 50, NULL, NULL),
+    (3, 150, NULL, NULL),
+    (4, 300, NULL, NULL),
+    (5, 500, 1, 10),
+    (6, 750, NULL, NULL),
+    (7, 1050, NULL, NULL),
+    (8, 1400, NULL, NULL),
+    (9, 1800, NULL, NULL),
+    (10, 2250, 1, 30);
+
+-- m_support_easy_tutorial: read by SupportEasyTutorialMaster
+CREATE TABLE m_support_easy_tutorial (
+    easy_tutorial_type INTEGER,
+    title TEXT,
+    order_num INTEGER,
+    PRIMARY KEY (easy_tutorial_type)
+);
+INSERT INTO m_support_easy_tutorial (easy_tutorial_type, title, order_num) VALUES
+    (901, 'EASY_TUTORIAL_TITLE_901', 1),
+    (301, 'EASY_TUTORIAL_TITLE_301', 2);
+
+-- m_tutorial_clear_reward: read by TutorialClearRewardMaster
+CREATE TABLE m_tutorial_clear_reward (
+    id INTEGER,
+    reason_message TEXT,
+    start_at INTEGER,
+    end_at INTEGER,
+    PRIMARY KEY (id)
+);
+
+-- m_tutorial_clear_reward_item: read by TutorialClearRewardItemMaster
+CREATE TABLE m_tutorial_clear_reward_item (
+    tutorial_clear_reward_m_id INTEGER,
+    item_m_id INTEGER,
+    amount INTEGER,
+    PRIMARY KEY (tutorial_clear_reward_m_id, item_m_id)
+);
+
+-- m_user_level: read by UserLevelMaster
+CREATE TABLE m_user_level (
+    level INTEGER,
+    exp INTEGER,
+    stamina INTEGER,
+    cost INTEGER,
+    item_m_id INTEGER,
+    item_amount INTEGER,
+    PRIMARY KEY (level)
+);
+INSERT INTO m_user_level (level, exp, stamina, cost, item_m_id, item_amount) VALUES
+    (1, 0, 21, 32, 1, 5),
+    (2, 100, 22, 34, 1, 5),
+    (3, 300, 23, 36, 1, 5),
+    (4, 600, 24, 38, 1, 5),
+    (5, 1000, 25, 40, 1, 5),
+    (6, 1500, 26, 42, 1, 5),
+    (7, 2100, 27, 44, 1, 5),
+    (8, 2800, 28, 46, 1, 5),
+    (9, 3600, 29, 48, 1, 5),
+    (10, 4500, 30, 50, 1, 5),
+    (11, 5500, 31, 52, 1, 5),
+    (12, 6600, 32, 54, 1, 5),
+    (13, 7800, 33, 56, 1, 5),
+    (14, 9100, 34, 58, 1, 5),
+    (15, 10500, 35, 60, 1, 5),
+    (16, 12000, 36, 62, 1, 5),
+    (17, 13600, 37, 64, 1, 5),
+    (18, 15300, 38, 66, 1, 5),
+    (19, 17100, 39, 68, 1, 5),
+    (20, 19000, 40, 70, 1, 5),
+    (21, 21000, 41, 72, 1, 5),
+    (22, 23100, 42, 74, 1, 5),
+    (23, 25300, 43, 76, 1, 5),
+    (24, 27600, 44, 78, 1, 5),
+    (25, 30000, 45, 80, 1, 5),
+    (26, 32500, 46, 82, 1, 5),
+    (27, 35100, 47, 84, 1, 5),
+    (28, 37800, 48, 86, 1, 5),
+    (29, 40600, 49, 88, 1, 5),
+    (30, 43500, 50, 90, 1, 5);
+
+-- m_version: read by VersionMaster
+CREATE TABLE m_version (
+    version INTEGER,
+    PRIMARY KEY (version)
+);
+INSERT INTO m_version (version) VALUES
+    (1);
+
+-- m_yokai_card: read by YokaiCardMaster
+CREATE TABLE m_yokai_card (
+    id INTEGER,
+    character_m_id INTEGER,
+    name TEXT,
+    rare INTEGER,
+    cost INTEGER,
+    hp_min INTEGER,
+    hp_max INTEGER,
+    offense_min INTEGER,
+    offense_max INTEGER,
+    defence_min INTEGER,
+    defence_max INTEGER,
+    avoidance_min INTEGER,
+    avoidance_max INTEGER,
+    death_resistance_min INTEGER,
+    death_resistance_max INTEGER,
+    quest_skill1_m_id INTEGER,
+    gvg_skill1_m_id INTEGER,
+    gvg_skill2_m_id INTEGER,
+    gvg_skill3_m_id INTEGER,
+    gvg_skill4_m_id INTEGER,
+    yokai_card_m_id_after_evolution INTEGER,
+    PRIMARY KEY (id)
+);
+INSERT INTO m_yokai_card (id, character_m_id, name, rare, cost, hp_min, hp_max, offense_min, offense_max, defence_min, defence_max, avoidance_min, avoidance_max, death_resistance_min, death_resistance_max, quest_skill1_m_id, gvg_skill1_m_id, gvg_skill2_m_id, gvg_skill3_m_id, gvg_skill4_m_id, yokai_card_m_id_after_evolution) VALUES
+    (20001, 101, 'CARD_NAME_20001', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
+    (20002, 102, 'CARD_NAME_20002', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
+    (20003, 103, 'CARD_NAME_20003', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
+    (20004, 101, 'CARD_NAME_20004', 1, 3, 100, 300, 50, 150, 40, 120, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
+    (20005, 102, 'CARD_NAME_20005', 1, 3, 100, 300, 50, 150, 40, 120, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL);
+
+-- m_yokai_card_lv: read by YokaiCardLvMaster
+CREATE TABLE m_yokai_card_lv (
+    lv INTEGER,
+    exp INTEGER,
+    PRIMARY KEY (lv)
+);
+INSERT INTO m_yokai_card_lv (lv, exp) VALUES
+    (1, 0),
+    (2, 40),
+    (3, 120),
+    (4, 240),
+    (5, 400),
+    (6, 600),
+    (7, 840),
+    (8, 1120),
+    (9, 1440),
+    (10, 1800),
+    (11, 2200),
+    (12, 2640),
+    (13, 3120),
+    (14, 3640),
+    (15, 4200),
+    (16, 4800),
+    (17, 5440),
+    (18, 6120),
+    (19, 6840),
+    (20, 7600),
+    (21, 8400),
+    (22, 9240),
+    (23, 10120),
+    (24, 11040),
+    (25, 12000),
+    (26, 13000),
+    (27, 14040),
+    (28, 15120),
+    (29, 16240),
+    (30, 17400),
+    (31, 18600),
+    (32, 19840),
+    (33, 21120),
+    (34, 22440),
+    (35, 23800),
+    (36, 25200),
+    (37, 26640),
+    (38, 28120),
+    (39, 29640),
+    (40, 31200),
+    (41, 32800),
+    (42, 34440),
+    (43, 36120),
+    (44, 37840),
+    (45, 39600),
+    (46, 41400),
+    (47, 43240),
+    (48, 45120),
+    (49, 47040),
+    (50, 49000),
+    (51, 51000),
+    (52, 53040),
+    (53, 55120),
+    (54, 57240),
+    (55, 59400),
+    (56, 61600),
+    (57, 63840),
+    (58, 66120),
+    (59, 68440),
+    (60, 70800),
+    (61, 73200),
+    (62, 75640),
+    (63, 78120),
+    (64, 80640),
+    (65, 83200),
+    (66, 85800),
+    (67, 88440),
+    (68, 91120),
+    (69, 93840),
+    (70, 96600),
+    (71, 99400),
+    (72, 102240),
+    (73, 105120),
+    (74, 108040),
+    (75, 111000),
+    (76, 114000),
+    (77, 117040),
+    (78, 120120),
+    (79, 123240),
+    (80, 126400);
+
+-- m_yokai_care_lv: read by YokaiCareLvMaster
+CREATE TABLE m_yokai_care_lv (
+    lv INTEGER,
+    point INTEGER,
+    item_m_id INTEGER,
+    item_amount INTEGER,
+    PRIMARY KEY (lv)
+);
+INSERT INTO m_yokai_care_lv (lv, point, item_m_id, item_amount) VALUES
+    (1, 0, NULL, NULL),
+    (2, 50, NULL, NULL),
+    (3, 150, NULL, NULL),
+    (4, 300, NULL, NULL),
+    (5, 500, 1, 10),
+    (6, 750, NULL, NULL),
+    (7, 1050, NULL, NULL),
+    (8, 1400, NULL, NULL),
+    (9, 1800, NULL, NULL),
+    (10, 2250, 1, 30);
+
+COMMIT;
