@@ -101,7 +101,7 @@ namespace Product
             }
         }
 
-        public void AddHandler(Action<T> onUpdateCallback, bool callOnce)
+        public void AddHandler(Action<T> onUpdateCallback, bool callOnce = false)
         {
             if (onUpdateCallback == null)
             {

@@ -4,6 +4,7 @@ using UnityEngine;
 using Product.DM;
 using Product.UI.Component;
 using Product.View;
+using Product.View.Parts;
 
 /// <summary>
 /// 列挙値の拡張
@@ -53,6 +54,16 @@ public static class EnumExtentions
             case FontColorType.Skyblue: return new Color(0.4f, 0.75f, 0.95f, 1f);
             case FontColorType.Blue: return new Color(0.12f, 0.35f, 0.8f, 1f);
             case FontColorType.Pink: return new Color(0.96f, 0.5f, 0.66f, 1f);
+            case FontColorType.LightYellow: return new Color(1f, 0.95f, 0.6f, 1f);
+            case FontColorType.LightBlue: return new Color(0.55f, 0.8f, 1f, 1f);
+            case FontColorType.ListYellow: return new Color(1f, 0.85f, 0.3f, 1f);
+            case FontColorType.ListGray: return new Color(0.45f, 0.45f, 0.45f, 1f);
+            case FontColorType.DefaultFont: return new Color(0.2f, 0.2f, 0.2f, 1f);
+            case FontColorType.Normal: return new Color(0.2f, 0.2f, 0.2f, 1f);
+            case FontColorType.Body: return new Color(0.2f, 0.2f, 0.2f, 1f);
+            case FontColorType.Primary: return new Color(0.12f, 0.35f, 0.8f, 1f);
+            case FontColorType.Error: return new Color(0.9f, 0.24f, 0.24f, 1f);
+            case FontColorType.SkillEvolutionYellow: return new Color(1f, 0.85f, 0.3f, 1f);
         }
         return Color.white;
     }
@@ -73,6 +84,14 @@ public static class EnumExtentions
             case 4: return 0.03f;
             default: return 0.015f;
         }
+    }
+
+    /// <summary>
+    /// テキスト速度→一文字あたりの表示秒数
+    /// </summary>
+    public static float ConvertAppearanceSpeed(this Product.View.Model.TextSpeed textSpeed)
+    {
+        return ((int)textSpeed).ConvertAppearanceSpeed();
     }
 
     #endregion
@@ -273,6 +292,109 @@ public static class EnumExtentions
             case QuestSkillEffectType.Hide: return BattleBuffType.Hide;
         }
         throw new NotImplementedException(string.Format("skill effect type {0} is not a buff.", self));
+    }
+
+    /// <summary>
+    /// スキル効果結果種別→スキル効果種別（上昇・低下は同じ効果種別になる）
+    /// </summary>
+    public static QuestSkillEffectType ToSkillEffectType(this QuestSkillEffectResultType self)
+    {
+        switch (self)
+        {
+            case QuestSkillEffectResultType.Attack: return QuestSkillEffectType.Attack;
+            case QuestSkillEffectResultType.RepairHp: return QuestSkillEffectType.RepairHp;
+            case QuestSkillEffectResultType.RepairSp: return QuestSkillEffectType.RepairSp;
+            case QuestSkillEffectResultType.OffenseBuff:
+            case QuestSkillEffectResultType.OffenseDebuff: return QuestSkillEffectType.OffenseBuff;
+            case QuestSkillEffectResultType.DefenceBuff:
+            case QuestSkillEffectResultType.DefenceDebuff: return QuestSkillEffectType.DefenceBuff;
+            case QuestSkillEffectResultType.CriticalPowerBuff:
+            case QuestSkillEffectResultType.CriticalPowerDebuff: return QuestSkillEffectType.CriticalPowerBuff;
+            case QuestSkillEffectResultType.CriticalRateBuff:
+            case QuestSkillEffectResultType.CriticalRateDebuff: return QuestSkillEffectType.CriticalRateBuff;
+            case QuestSkillEffectResultType.Barrier: return QuestSkillEffectType.Barrier;
+            case QuestSkillEffectResultType.Provocation: return QuestSkillEffectType.Provocation;
+            case QuestSkillEffectResultType.Hide: return QuestSkillEffectType.Hide;
+        }
+        return QuestSkillEffectType.None;
+    }
+
+    /// <summary>
+    /// スキル効果結果種別→スキル効果アイコン（isBuff: 効果値が上昇か低下か）
+    /// </summary>
+    /// <remarks>
+    /// Attacks and repairs have no icon and throw.
+    /// </remarks>
+    public static QuestSkillEffectIcon ToIconType(this QuestSkillEffectResultType self, bool isBuff)
+    {
+        switch (self)
+        {
+            case QuestSkillEffectResultType.OffenseBuff:
+            case QuestSkillEffectResultType.OffenseDebuff: return BattleBuffType.Offense.ToEffectIconType(isBuff);
+            case QuestSkillEffectResultType.DefenceBuff:
+            case QuestSkillEffectResultType.DefenceDebuff: return BattleBuffType.Defence.ToEffectIconType(isBuff);
+            case QuestSkillEffectResultType.CriticalPowerBuff:
+            case QuestSkillEffectResultType.CriticalPowerDebuff: return BattleBuffType.CriticalPower.ToEffectIconType(isBuff);
+            case QuestSkillEffectResultType.CriticalRateBuff:
+            case QuestSkillEffectResultType.CriticalRateDebuff: return BattleBuffType.CriticalRate.ToEffectIconType(isBuff);
+            case QuestSkillEffectResultType.Barrier: return QuestSkillEffectIcon.Barrier;
+            case QuestSkillEffectResultType.Provocation: return QuestSkillEffectIcon.Provocation;
+            case QuestSkillEffectResultType.Hide: return QuestSkillEffectIcon.Hide;
+        }
+        throw new NotImplementedException(string.Format("skill effect result type {0} has no icon.", self));
+    }
+
+    /// <summary>
+    /// バフ種別→スキル効果アイコン（isBuff: 効果値が上昇か低下か）
+    /// </summary>
+    /// <remarks>
+    /// Hp is only the "no buff" value of battle records and has no icon; it throws.
+    /// </remarks>
+    public static QuestSkillEffectIcon ToEffectIconType(this BattleBuffType self, bool isBuff)
+    {
+        switch (self)
+        {
+            case BattleBuffType.Offense: return isBuff ? QuestSkillEffectIcon.OffenseBuff : QuestSkillEffectIcon.OffenseDebuff;
+            case BattleBuffType.Defence: return isBuff ? QuestSkillEffectIcon.DefenceBuff : QuestSkillEffectIcon.DefenceDebuff;
+            case BattleBuffType.CriticalPower: return isBuff ? QuestSkillEffectIcon.CriticalPowerBuff : QuestSkillEffectIcon.CriticalPowerDebuff;
+            case BattleBuffType.CriticalRate: return isBuff ? QuestSkillEffectIcon.CriticalRateBuff : QuestSkillEffectIcon.CriticalRateDebuff;
+            case BattleBuffType.Barrier: return QuestSkillEffectIcon.Barrier;
+            case BattleBuffType.Provocation: return QuestSkillEffectIcon.Provocation;
+            case BattleBuffType.Hide: return QuestSkillEffectIcon.Hide;
+        }
+        throw new NotImplementedException(string.Format("buff type {0} has no icon.", self));
+    }
+
+    /// <summary>
+    /// バフ種別→上昇・低下の両方を含むスキル効果アイコン（終了したバフのアイコンを探す時に使う）
+    /// </summary>
+    public static QuestSkillEffectIcon ToEffectIconWrapType(this BattleBuffType self)
+    {
+        return self.ToEffectIconType(true) | self.ToEffectIconType(false);
+    }
+
+    /// <summary>
+    /// スキル効果アイコン→アイコン画像のアセットパス（低下は上昇と同じ画像を逆さにして使う）
+    /// </summary>
+    public static string ToAssetPath(this QuestSkillEffectIcon self)
+    {
+        string name;
+        switch (self)
+        {
+            case QuestSkillEffectIcon.OffenseBuff:
+            case QuestSkillEffectIcon.OffenseDebuff: name = "offense"; break;
+            case QuestSkillEffectIcon.DefenceBuff:
+            case QuestSkillEffectIcon.DefenceDebuff: name = "defence"; break;
+            case QuestSkillEffectIcon.CriticalPowerBuff:
+            case QuestSkillEffectIcon.CriticalPowerDebuff: name = "critical_power"; break;
+            case QuestSkillEffectIcon.CriticalRateBuff:
+            case QuestSkillEffectIcon.CriticalRateDebuff: name = "critical_rate"; break;
+            case QuestSkillEffectIcon.Barrier: name = "barrier"; break;
+            case QuestSkillEffectIcon.Provocation: name = "provocation"; break;
+            case QuestSkillEffectIcon.Hide: name = "hide"; break;
+            default: throw new NotImplementedException(string.Format("effect icon {0} has no asset.", self));
+        }
+        return ViewConst.QuestUI + ViewConst.BundleSeparater + "icon_effect_" + name;
     }
 
     #endregion

@@ -296,13 +296,13 @@ public static class UIAnimationExtentions
     }
 
     // AnchorPos移動のアニメーション
-    public static AbstractGoTween AnchoredPositionTo(this RectTransform self, Vector2 end, float time, GoEaseType ease, System.Action<AbstractGoTween> onCompleteCallback)
+    public static AbstractGoTween AnchoredPositionTo(this RectTransform self, Vector2 end, float time, GoEaseType ease, System.Action<AbstractGoTween> onCompleteCallback = null)
     {
         return self.AnchoredPositionFromTo(self.anchoredPosition, end, time, ease, onCompleteCallback);
     }
 
     // AnchorPos移動のアニメーション
-    public static AbstractGoTween AnchoredPositionFromTo(this RectTransform self, Vector2 start, Vector2 end, float time, GoEaseType ease, System.Action<AbstractGoTween> onCompleteCallback)
+    public static AbstractGoTween AnchoredPositionFromTo(this RectTransform self, Vector2 start, Vector2 end, float time, GoEaseType ease, System.Action<AbstractGoTween> onCompleteCallback = null)
     {
         var easeFunc = GoTweenUtils.easeFunctionForType(ease);
         var tweenConfig = new GoTweenConfig()

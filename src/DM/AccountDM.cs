@@ -92,7 +92,7 @@ namespace Product.DM
                         DataStore.Instance.UserData.Update(res.PurchaseInfo);
                         DataStore.Instance.UserData.UpdateBlockUserIds(res.BlockUserIds);
 
-                        DataStore.Instance.GuildData.Update(res.Guild);
+                        DataStore.Instance.GuildData.Update(res.Guild, null);
 
                         DataStore.Instance.MissionData.Update(res.MissionStatistics);
                         DataStore.Instance.UserData.UpdateTagLastReadAt(res.TagLastReadAt);

@@ -30,6 +30,7 @@ namespace Product.DM
         // ログインボーナス更新時間
         public static readonly int LoginBonusUpdateHour = 4;
 
-        public static readonly string BundleKey = "YOUR_BUNDLE_KEY";
+        // AES takes a 16, 24 or 32 byte key: this development placeholder is 16 bytes.
+        public static readonly string BundleKey = "YOUR_BUNDLE_KEY0";
     }
 }

@@ -17,7 +17,7 @@ namespace Product.DM
         [Conditional("DEBUG")]
         public static void SendAddVirtualMoney(int addVirtualMoney, Action callback)
         {
-            var reqData = new BackdoorAddMoneyRequest(addVirtualMoney);
+            var reqData = new BackdoorAddMoneyRequest(addVirtualMoney, null);
             ProductServerConnection.ApiCall<BackdoorAddMoneyRequest, BackdoorAddMoneyResponse>(
                 reqData,
                 (BackdoorAddMoneyResponse res) =>

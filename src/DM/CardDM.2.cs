@@ -93,7 +93,7 @@ namespace Product.DM
             
             var feedIds = feeds.Select(c => c.Id).ToArray();
 
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<StrengthenStudentRequest, StrengthenStudentResponse>
             (
                 new StrengthenStudentRequest(baseCard.Id, feedIds),
                 res =>
@@ -141,7 +141,7 @@ namespace Product.DM
                 throw new Exception(string.Format("Can't strengthen. {0}", (int)result.Status));
             }
             
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<StrengthenStudentByItemRequest, StrengthenStudentByItemResponse>
             (
                 new StrengthenStudentByItemRequest(baseCard.Id, itemMId, count),
                 res =>
@@ -323,7 +323,7 @@ namespace Product.DM
                 questSkillMId = skill.QuestSkillMId;
             }
             
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<StrengthenStudentSkillRequest, StrengthenStudentSkillResponse>
             (
                 new StrengthenStudentSkillRequest(baseCard.Id, questSkillMId, itemMId, count),
                 res =>
@@ -395,7 +395,7 @@ namespace Product.DM
 
             var ids = feeds.Select(c => c.Id).ToArray();
 
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<LimitBreakStudentRequest, LimitBreakStudentResponse>
             (
                 new LimitBreakStudentRequest(baseCard.Id, ids),
                 res =>
@@ -460,7 +460,7 @@ namespace Product.DM
 
             var feedIds = feeds.Select(c => c.Id).ToArray();
 
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<StrengthenYokaiRequest, StrengthenYokaiResponse>
             (
                 new StrengthenYokaiRequest(baseCard.Id, feedIds),
                 res =>
@@ -502,7 +502,7 @@ namespace Product.DM
                 throw new Exception("Can't strengthen.");
             }
 
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<StrengthenYokaiByItemRequest, StrengthenYokaiByItemResponse>
             (
                 new StrengthenYokaiByItemRequest(baseCard.Id, itemMId, count),
                 res =>
@@ -634,7 +634,7 @@ namespace Product.DM
                 questSkillMId = skill.QuestSkillMId;
             }
 
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<StrengthenYokaiSkillRequest, StrengthenYokaiSkillResponse>
             (
                 new StrengthenYokaiSkillRequest(baseCard.Id, questSkillMId, itemMId, count),
                 res =>
@@ -719,7 +719,7 @@ namespace Product.DM
 
             var ids = feeds.Select(c => c.Id).ToArray();
 
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<LimitBreakYokaiRequest, LimitBreakYokaiResponse>
             (
                 new LimitBreakYokaiRequest(baseCard.Id, ids),
                 res =>

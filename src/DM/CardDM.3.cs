@@ -16,7 +16,7 @@ namespace Product.DM
         /// </summary>
         public static List<ItemVO> GetStudentEvolutionItems(MyStudentCardVO baseCard)
         {
-            var query = string.Format("WHERE character_type = {0} AND rare = {1}", (int)CharacterType.STUDENT, baseCard.Rare);
+            var query = string.Format("WHERE character_type = {0} AND rare = {1}", (int)CharacterType.Student, baseCard.Rare);
 
             var list = EvolutionRequiredItemMaster.GetList(query).Select(i => new ItemVO(i.ItemMId, i.Amount)).ToList();
 
@@ -64,7 +64,7 @@ namespace Product.DM
                 throw new Exception(string.Format("Can't evolve.: {0}", EvolutionStudentDryrun(baseCard).Status));
             }
             
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<EvolveStudentRequest, EvolveStudentResponse>
             (
                 new EvolveStudentRequest(baseCard.Id),
                 res =>
@@ -92,7 +92,7 @@ namespace Product.DM
 
         public static List<ItemVO> GetYokaiEvolutionItems(MyYokaiCardVO baseCard)
         {
-            var query = string.Format("WHERE character_type = {0} AND rare = {1}", (int)CharacterType.YOKAI, baseCard.Rare);
+            var query = string.Format("WHERE character_type = {0} AND rare = {1}", (int)CharacterType.Yokai, baseCard.Rare);
 
             var list = EvolutionRequiredItemMaster.GetList(query).Select(i => new ItemVO(i.ItemMId, i.Amount)).ToList();
 
@@ -134,7 +134,7 @@ namespace Product.DM
                 throw new Exception("Can't evolve");
             }
             
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<EvolveYokaiRequest, EvolveYokaiResponse>
             (
                 new EvolveYokaiRequest(baseCard.Id),
                 res =>

@@ -294,7 +294,7 @@ namespace Product.DM
         {
             var ids = cards.Select(vo => vo.Id).ToArray();
 
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<StudentSellRequest, StudentSellResponse>
             (
                 new StudentSellRequest(ids),
                 res =>
@@ -312,7 +312,7 @@ namespace Product.DM
         {
             var ids = cards.Select(vo => vo.Id).ToArray();
 
-            ProductServerConnection.ApiCall
+            ProductServerConnection.ApiCall<YokaiSellRequest, YokaiSellResponse>
             (
                 new YokaiSellRequest(ids),
                 res =>

@@ -132,7 +132,7 @@ namespace Product.DM
 				return;
 			}
 
-			ProductServerConnection.ApiCall (
+			ProductServerConnection.ApiCall<DeckUpdateNameRequest, DeckUpdateNameResponse> (
 				new DeckUpdateNameRequest (index, name),
 				response => {
 					var deckList = DataStore.Instance.DeckData.Decks;
@@ -156,7 +156,7 @@ namespace Product.DM
 				return;
 			}
 
-			ProductServerConnection.ApiCall (
+			ProductServerConnection.ApiCall<DeckUpdateMainDeckRequest, DeckUpdateMainDeckResponse> (
 				new DeckUpdateMainDeckRequest (index),
 				response => {
 					var deckList = DataStore.Instance.DeckData.Decks;
@@ -176,7 +176,7 @@ namespace Product.DM
 			}
 
 			var serializableObject = deck.ToSerializableObject ();
-			ProductServerConnection.ApiCall (
+			ProductServerConnection.ApiCall<DeckUpdateRequest, DeckUpdateResponse> (
 				new DeckUpdateRequest (serializableObject),
 				response => {
 					DataStore.Instance.MissionData.Update(response.UpdatedMissionStatistics);
@@ -200,7 +200,7 @@ namespace Product.DM
 				CommonConnectionEventDM.ConnectionErrorEvent(ConnectError.Fatal, "Invalid Deck.");
 				return;
 			}
-			ProductServerConnection.ApiCall (
+			ProductServerConnection.ApiCall<DeckCopyRequest, DeckCopyResponse> (
 				new DeckCopyRequest (fromDeckIndex, toDeckIndex),
 				response => {
 					var serializableObject = deckList[fromDeckIndex].ToSerializableObject();
@@ -328,7 +328,7 @@ namespace Product.DM
 				CommonConnectionEventDM.ConnectionErrorEvent (ConnectError.Fatal, "This is MainDeck");
 				return;
 			}
-			ProductServerConnection.ApiCall (
+			ProductServerConnection.ApiCall<DeckDeleteRequest, DeckDeleteResponse> (
 				new DeckDeleteRequest (index),
 				response => {
 					var deckList = DataStore.Instance.DeckData.Decks;

@@ -251,6 +251,7 @@ namespace Product.DM
 		Student = 1,     // 生徒
 		Yokai = 2,     // 妖怪
 		Other = 3,     // その他
+		Guide = Other,     // 案内役 (ストーリー章を持たない)
 	}
 
 	public enum ChatRoomType
@@ -515,6 +516,21 @@ namespace Product.DM
 		CollectItemCount = 101,     // ストーリー進捗アイテム
 		UnlockStory = 102,     // ストーリー閲覧アイテム
 		UnlockStamp = 103,     // スタンプ解放アイテム
+		// 別名 (呼び出し側の名前)
+		AddStamina = RepairStamina,     // スタミナ回復
+		OniPoint = EnishiPoint,     // えんしポイント
+		GVGPoint = GvgPoint,     // ギルド対抗戦ポイント
+		UserProfilePattern = Tag,     // シールタグ
+		StudentExp = StrengthenStudent,     // 生徒強化素材
+		StudentSkillLevel = StrengthenStudentQuestSkill,     // 生徒スキル強化素材
+		YokaiExp = StrengthenYokai,     // 妖怪強化素材
+		YokaiSkillLevel = StrengthenYokaiQuestSkill,     // 妖怪スキル強化素材
+		StudentHpUp = 28,     // 生徒HP強化素材
+		StudentAttackUp = 29,     // 生徒攻撃力強化素材
+		StudentDefenseUp = 30,     // 生徒防御力強化素材
+		YokaiHpUp = 31,     // 妖怪HP強化素材
+		YokaiAttackUp = 32,     // 妖怪攻撃力強化素材
+		YokaiDefenseUp = 33,     // 妖怪防御力強化素材
 	}
 
 	/// <summary>
@@ -921,6 +937,7 @@ namespace Product.DM
 	[Flags]
 	public enum UserInputType
  	{
+		None = 0,
 		/// <summary>
 		/// Each input kind is one bit, so several can be checked together, e.g. GuildName |
 		/// GuildIntroduction = 192.

@@ -167,7 +167,7 @@ namespace Product.DM
         /// </summary>
         public static void GetMyGuild(System.Action<GuildVO> callback)
         {
-            ProductServerConnection.ApiCall(
+            ProductServerConnection.ApiCall<GetMyGuildRequest, GetMyGuildResponse>(
                 new GetMyGuildRequest(),
                 (res) =>
                 {
@@ -199,7 +199,7 @@ namespace Product.DM
         /// </summary>
         public static void SearchGuild(long guildId, System.Action<GuildVO> callback)
         {
-            ProductServerConnection.ApiCall(
+            ProductServerConnection.ApiCall<GuildSearchByIdRequest, GuildSearchByIdResponse>(
                 new GuildSearchByIdRequest(guildId),
                 (res) =>
                 {
@@ -214,7 +214,7 @@ namespace Product.DM
         /// <param name="isIncludeFullMember"> 満室も検索に含める </param>
         public static void SearchGuilds(GuildMoodType mood1, GuildMoodType mood2, bool autoApproval, int? favoriteCaracterMId, bool isExistCharacter, GuildSearchSortType sortType, bool isIncludeFullMember ,System.Action<List<GuildVO>> callback)
         {
-            ProductServerConnection.ApiCall(
+            ProductServerConnection.ApiCall<GuildSearchByInfoRequest, GuildSearchByInfoResponse>(
                 new GuildSearchByInfoRequest(mood1, mood2, autoApproval, favoriteCaracterMId, isExistCharacter, sortType, isIncludeFullMember),
                 (res) =>
                 {
@@ -229,7 +229,7 @@ namespace Product.DM
         /// </summary>
         public static void GetRecommendGuild(System.Action<GuildVO> callback)
         {
-            ProductServerConnection.ApiCall(
+            ProductServerConnection.ApiCall<GuildSearchRecommendRequest, GuildSearchRecommendResponse>(
                 new GuildSearchRecommendRequest(),
                 (res) =>
                 {
@@ -390,7 +390,7 @@ namespace Product.DM
                     {
                         // Marks everything up to the newest ApplyAt as read, so IsNewApplicant
                         // turns false after the list has been viewed.
-                        DataStore.Instance.GuildData.UpdateReadApplicantsAt(res.Applicants.Max(a => a.ApplyAt).ApplyAt);
+                        DataStore.Instance.GuildData.UpdateReadApplicantsAt(res.Applicants.Max(a => a.ApplyAt));
                     }
                     // The cached list is replaced even when it is empty, so stale applicants never
                     // linger.
@@ -427,7 +427,7 @@ namespace Product.DM
                     // list counts as viewed.
                     if (0 < res.Applicants.Length)
                     {
-                        DataStore.Instance.GuildData.UpdateReadApplicantsAt(res.Applicants.Max(a => a.ApplyAt).ApplyAt);
+                        DataStore.Instance.GuildData.UpdateReadApplicantsAt(res.Applicants.Max(a => a.ApplyAt));
                     }
                     DataStore.Instance.GuildData.UpdateApplicants(res.Applicants);
                     // The joined guild is replaced because the approved user is now a member.
@@ -448,7 +448,7 @@ namespace Product.DM
                         // current applicants.
                         if (0 < res.ErrorOptionObj.Applicants.Length)
                         {
-                            DataStore.Instance.GuildData.UpdateReadApplicantsAt(res.ErrorOptionObj.Applicants.Max(a => a.ApplyAt).ApplyAt);
+                            DataStore.Instance.GuildData.UpdateReadApplicantsAt(res.ErrorOptionObj.Applicants.Max(a => a.ApplyAt));
                         }
                         DataStore.Instance.GuildData.UpdateApplicants(res.ErrorOptionObj.Applicants);
                         DataStore.Instance.GuildData.Update(res.ErrorOptionObj.Guild, null);
@@ -482,7 +482,7 @@ namespace Product.DM
                     // Approve.
                     if (0 < res.Applicants.Length)
                     {
-                        DataStore.Instance.GuildData.UpdateReadApplicantsAt(res.Applicants.Max(a => a.ApplyAt).ApplyAt);
+                        DataStore.Instance.GuildData.UpdateReadApplicantsAt(res.Applicants.Max(a => a.ApplyAt));
                     }
                     DataStore.Instance.GuildData.UpdateApplicants(res.Applicants);
                     // The guild is refreshed even though membership is unchanged, so settings and
@@ -851,7 +851,7 @@ namespace Product.DM
                 new GetGuildUserRequest(DataStore.Instance.UserData.BlockUserIds.ToArray()),
                 (res) =>
                 {
-                    callback.SafeInvoke(res.GuildUsers.Select(g => new GuildUserVO(g, isEditMode: false, isSelect: false)).ToList());
+                    callback.SafeInvoke(res.GuildUsers.Select(g => new GuildUserVO(g, false, false, false)).ToList());
                 },
                 errors: new Dictionary<ApplicationError, System.Action<GetGuildUserResponse>>()
                 {
@@ -882,7 +882,7 @@ namespace Product.DM
                     // The stored block ids are replaced by the server's full returned list, not
                     // appended to, so local and server state match after each change.
                     DataStore.Instance.UserData.UpdateBlockUserIds(res.GuildUsers.Select(g => g.Id).ToArray());
-                    callback.SafeInvoke(res.GuildUsers.Select(g => new GuildUserVO(g, isEditMode: false, isSelect: false)).ToList());
+                    callback.SafeInvoke(res.GuildUsers.Select(g => new GuildUserVO(g, false, false, false)).ToList());
                 },
                 errors: new Dictionary<ApplicationError, System.Action<AddBlockListResponse>>()
                 {
@@ -904,7 +904,7 @@ namespace Product.DM
                 (res) =>
                 {
                     DataStore.Instance.UserData.UpdateBlockUserIds(res.GuildUsers.Select(g => g.Id).ToArray());
-                    callback.SafeInvoke(res.GuildUsers.Select(g => new GuildUserVO(g, isEditMode: false, isSelect: false)).ToList());
+                    callback.SafeInvoke(res.GuildUsers.Select(g => new GuildUserVO(g, false, false, false)).ToList());
                 },
                 errors: new Dictionary<ApplicationError, System.Action<DeleteBlockListResponse>>()
                 {
@@ -926,7 +926,7 @@ namespace Product.DM
                 (res) =>
                 {
                     DataStore.Instance.UserData.UpdateBlockUserIds(res.GuildUsers.Select(g => g.Id).ToArray());
-                    callback.SafeInvoke(res.GuildUsers.Select(g => new GuildUserVO(g, isEditMode: false, isSelect: false)).ToList(), res.GuildGreets == null ? null : res.GuildGreets.Select(g => new GreetVO(g)).ToList(), res.OtherGreets.Select(g => new GreetVO(g)).ToList());
+                    callback.SafeInvoke(res.GuildUsers.Select(g => new GuildUserVO(g, false, false, false)).ToList(), res.GuildGreets == null ? null : res.GuildGreets.Select(g => new GreetVO(g)).ToList(), res.OtherGreets.Select(g => new GreetVO(g)).ToList());
                 },
                 errors: new Dictionary<ApplicationError, System.Action<DeleteBlockListResponse>>()
                 {
@@ -953,8 +953,8 @@ namespace Product.DM
                 // The read time is the latest join time among the cached members, taken before the
                 // request. It is stored locally only after the server accepts it, so a failed call
                 // leaves IsNewMember unchanged.
-                var readAt = DataStore.Instance.GuildData.MyGuild.Members.Max(m => m.GuildJoinedAt).GuildJoinedAt;
-                ProductServerConnection.ApiCall(
+                var readAt = DataStore.Instance.GuildData.MyGuild.Members.Max(m => m.GuildJoinedAt);
+                ProductServerConnection.ApiCall<GuildReadMemberRequest, GuildReadMemberResponse>(
                     new GuildReadMemberRequest(readAt),
                     (res) =>
                     {

@@ -74,7 +74,7 @@ namespace Product.DM
 			// The veteran is the earliest joiner who is neither leader nor sub-leader.
 			GuildUser guildUser = (from u in guild.Members
 				where u.Id != leaderId && u.Id != subLeaderId
-				select u).Min((GuildUser u) => (u == null) ? (long)int.MaxValue : u.GuildJoinedAt);
+				select u).OrderBy((GuildUser u) => (u == null) ? (long)int.MaxValue : u.GuildJoinedAt).FirstOrDefault();
 			// -1 when no such member exists, so no one is flagged.
 			int veteranId = (guildUser == null) ? (-1) : guildUser.Id;
 			// Padding to MaxMember gives the list empty slots beyond the real members.

@@ -60,7 +60,7 @@ namespace Product.DM {
         return;
       }
       var request = new PresentHistoryListRequest(pageNo, limit);
-      ProductServerConnection.ApiCall(request, (res) => {
+      ProductServerConnection.ApiCall<PresentHistoryListRequest, PresentHistoryListResponse>(request, (res) => {
         DataStore.Instance.PresentBoxData.UpdateHistroyItems(pageNo, res.Histories);
         // The page is read back from the store after the update, so the callback gets the stored
         // form of the page rather than the raw response.
@@ -80,7 +80,7 @@ namespace Product.DM {
         return;
       }
       var request = new PresentReceiveRequest(receiveTargetIds);
-      ProductServerConnection.ApiCall(request, (res) => {
+      ProductServerConnection.ApiCall<PresentReceiveRequest, PresentReceiveResponse>(request, (res) => {
         //受け取る前のプレゼント一覧を保持しておく
         var presentItems = DataStore.Instance.PresentBoxData.PresentItems; 
         //受け取り成功
@@ -105,7 +105,7 @@ namespace Product.DM {
         return;
       }
       var request = new PresentListRequest();
-      ProductServerConnection.ApiCall(request, (presentListResponse) => {
+      ProductServerConnection.ApiCall<PresentListRequest, PresentListResponse>(request, (presentListResponse) => {
         DataStore.Instance.PresentBoxData.UpdatePresentItems(presentListResponse.Presents);
         callback.SafeInvoke();
       });

@@ -177,7 +177,7 @@ namespace Product.DM {
           }))
           .ToArray();
       var request = new QuestReadRequest(requests);
-      ProductServerConnection.ApiCall(request, (res) => {
+      ProductServerConnection.ApiCall(request, (QuestReadResponse res) => {
         DataStore.Instance.QuestData.Update(res.UpdatedQuests);
         callback.Invoke();
       });
@@ -191,7 +191,7 @@ namespace Product.DM {
     /// <param name="callback">Callback 。</param>
     public static void ReadEventTutorial(EventKind eventKind, int eventId, Action callback) {
       var request = new QuestReadEventTutorialRequest(eventKind, eventId);
-      ProductServerConnection.ApiCall(request, (obj) => {
+      ProductServerConnection.ApiCall(request, (QuestReadEventTutorialResponse obj) => {
         DataStore.Instance.QuestData.Update(eventKind, eventId);
         callback.SafeInvoke();
       });

@@ -43,8 +43,8 @@ namespace Product.DM {
         result |= ItemProductResultType.AlreadyMaxItemAmount;
       }
 
-      // Enough is returned only when no failure flag was set.
-      return result == (ItemProductResultType)0 ? ItemProductResultType.Enough : result;
+      // Ok is returned only when no failure flag was set.
+      return result == (ItemProductResultType)0 ? ItemProductResultType.Ok : result;
     }
 
     public static void BuyItemProduct(ItemProductVO vo, Action<ItemProductResultType> callback, Action onErrorOutOfTerm) {

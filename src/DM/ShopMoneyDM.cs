@@ -186,7 +186,7 @@ namespace Product.DM
                     developerPayload
                     );
 
-                ProductServerConnection.ApiCall(request, (response) =>
+                ProductServerConnection.ApiCall<GooglePurchaseRequest, GooglePurchaseResponse>(request, (response) =>
                 {
                     FoxPluginDM.TrackPurchaseEnd(shopMoneyProduct, e.purchasedProduct.transactionID);
 
@@ -503,7 +503,7 @@ namespace Product.DM
         /// </summary>
         public static void GetMoneyHistory(Action<List<MoneyHistoryVO>> callback)
         {
-            ProductServerConnection.ApiCall(new MoneyHistoryRequest(), res =>
+            ProductServerConnection.ApiCall<MoneyHistoryRequest, MoneyHistoryResponse>(new MoneyHistoryRequest(), res =>
             {
                 callback.SafeInvoke(res.MoneyHistory.Select(h => new MoneyHistoryVO(h)).ToList());
             });

@@ -130,7 +130,7 @@ namespace Product.DM {
     public static List<StoryCharacterChapterVO> GetCharacterChapterList() {
       // Guide characters have no story chapter. Every other type must be Student or Yokai, or
       // GetCharacterEpisodeList throws.
-      var query = string.Format("WHERE character_type != {0}", (int)CharacterType.Guide);
+      var query = string.Format("WHERE character_type != {0}", (int)CharacterType.Other);
       IEnumerable<int> characterIds = CharacterMaster.GetList(query).Select(c => c.Id);
       var episodes = new List<StoryCharacterEpisodeBaseVO>();
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Product.View {
 	public static class GraphicUtil {
 		/// <summary>スプライトのUv座標の取得. normalize.</summary>
-		public static Vector4 GetSpriteUv(Sprite target) {
+		public static Vector4 GetSpriteUv(this Sprite target) {
 			Rect sprRect = target.textureRect;
 			Texture2D spMap = target.texture;
 
@@ -25,7 +25,7 @@ namespace Product.View {
 		}
 
 		/// <summary>スプライトのUv座標の取得. normalize.</summary>
-		public static Vector4 GetSpriteUv(Image target) {
+		public static Vector4 GetSpriteUv(this Image target) {
 			// Uses the Image's sprite, so the Image must have one assigned.
 			return GetSpriteUv(target.sprite);
 		}

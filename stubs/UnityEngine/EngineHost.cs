@@ -61,7 +61,7 @@ namespace UnityEngine
             {
                 if (done()) { return true; }
                 World.Frame();
-                if (i % 30 == 29) { System.Threading.Thread.Sleep(1); }
+                System.Threading.Thread.Sleep(1);
             }
             return done();
         }

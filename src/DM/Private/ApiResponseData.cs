@@ -72,7 +72,7 @@ namespace Product.DM.Private
 		[SerializeField] protected bool n;
 		public ApiParamBase() { }
 
-		public bool ThisIsNotNull { get { return n; } }
+		public bool ThisIsNotNull { get { return n; } protected set { n = value; } }
 		protected bool thisIsNotNull { get { return n; } set { n = value; } }
 	}
 

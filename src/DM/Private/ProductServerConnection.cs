@@ -263,7 +263,7 @@ namespace Product.DM.Private
 		/// and t (access token), plus rid, then starts the posting coroutine.
 		/// </summary>
 		public static void ApiCall<ApiReq, ApiRes>(ApiReq req, Action<ApiRes> callback,
-			Dictionary<ApplicationError, Action<ApiRes>> errorCallbacks = null)
+			Dictionary<ApplicationError, Action<ApiRes>> errors = null)
 			where ApiReq : ApiRequestData
 			where ApiRes : ApiResponseData
 		{
@@ -288,7 +288,7 @@ namespace Product.DM.Private
 			// The same rid is kept across retries, so the server sees one logical request.
 			param.Add("rid", requestId);
 
-			var coroutine = Game.Instance.StartCoroutine(ApiCall(requestId, url.ToString(), param, callback, errorCallbacks));
+			var coroutine = Game.Instance.StartCoroutine(ApiCall(requestId, url.ToString(), param, callback, errors));
 			currentApiRequestList.Add(requestId, coroutine);
 		}
 

@@ -184,7 +184,7 @@ namespace Product.UI.Component
 		/// Clear disables drag and UpdateContentSize restores it. An index at or past Len returns
 		/// early and leaves the list empty and not draggable.
 		/// </summary>
-		public virtual void Populate(int index)
+		public virtual void Populate(int index = 0)
 		{
 			Clear();
 			

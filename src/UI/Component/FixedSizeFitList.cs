@@ -133,7 +133,7 @@ namespace Product.UI.Component
 
             if (this.nextButton != null)
             {
-                var maxPoint = this.populatedCell.Where(c => c.ContainsPerfect(this.currentViewportRect, this.directionType)).Max(c => c != null ? c.Index : 0);
+                var maxPoint = this.populatedCell.Where(c => c.ContainsPerfect(this.currentViewportRect, this.directionType)).MaxBy(c => c != null ? c.Index : 0);
 
                 if (maxPoint != null)
                 {
@@ -147,7 +147,7 @@ namespace Product.UI.Component
 
             if (this.prevButton != null)
             {
-                var minPoint = this.populatedCell.Where(c => c.ContainsPerfect(this.currentViewportRect, this.directionType)).Min(c => c != null ? c.Index : 0);
+                var minPoint = this.populatedCell.Where(c => c.ContainsPerfect(this.currentViewportRect, this.directionType)).MinBy(c => c != null ? c.Index : 0);
 
                 if (minPoint != null)
                 {

@@ -45,6 +45,34 @@ namespace Product.UI.Component
         /// <summary>
         /// ピンク
         /// </summary>
-        Pink = 9
+        Pink = 9,
+        /// <summary>
+        /// 薄い黄色
+        /// </summary>
+        LightYellow = 10,
+        /// <summary>
+        /// 薄い青
+        /// </summary>
+        LightBlue = 11,
+        /// <summary>
+        /// リスト用の黄色
+        /// </summary>
+        ListYellow = 12,
+        /// <summary>
+        /// リスト用のグレー
+        /// </summary>
+        ListGray = 13,
+        /// <summary>
+        /// 標準の文字色
+        /// </summary>
+        DefaultFont = 14,
+        /// <summary>
+        /// 通常(ボタンなどの標準の文字色)
+        /// </summary>
+        Normal = 15,
+        Body = 16,
+        Primary = 17,
+        Error = 18,
+        SkillEvolutionYellow = 19
     }
 }

@@ -197,7 +197,7 @@ namespace Product.UI.Effect
         /// トランスフォームの再設定
         /// </summary>
         public void TransformSetting(
-            Vector3? localPos, Vector3? localScale, Quaternion? localRotate)
+            Vector3? localPos, Vector3? localScale = null, Quaternion? localRotate = null)
         {
             // A null argument resets that component: zero position, unit scale, identity rotation.
             target.transform.localPosition = localPos.HasValue ?

@@ -44,6 +44,23 @@ namespace Product.View.Model
         /// <summary>
         /// カード(妖怪・学生共通)基本ステータス情報.
         /// </summary>
+        public CardStatusInfo(StudentCardVO vo)
+            : this(CharacterType.Student, vo.CardMId, vo.CharacterMId, vo.Name, PathUtil.GetCardSmallPath(vo), vo.Lv, vo.Rare, (vo.IsLvMax ? 0f : (float) vo.Exp/(float) vo.NextExp), vo.Cost,
+                vo.Offense, vo.Defence, vo.MaxHp, vo.Intimacy, vo.MaxIntimacy, vo.LimitBreakCount, vo.IsEvolution, vo.IsSettingEvolutionCardMId)
+        {
+            // Students have up to three quest skills; empty slots are already left out of
+            // QuestSkills.
+            vo.QuestSkills.ForEach(s => Skills.Add(new CardSkillInfo(s, IsYokai)));
+            LargeAssetPath = PathUtil.GetCardLargePath(vo);
+            MediumAssetPath = PathUtil.GetCardMediumPath(vo);
+            StripAssetPath = PathUtil.GetStripCardPath(vo);
+            IconAssetPath = PathUtil.GetCardIconPath(vo);
+            ThumbnailAssetPath = PathUtil.GetCardThumbPath(vo);
+        }
+
+        /// <summary>
+        /// カード(妖怪・学生共通)基本ステータス情報.
+        /// </summary>
         private CardStatusInfo(CharacterType characterType, int cardMId, int characterMId, string name, string assetPath, int lv, int rarity,
             float expRate, int cost, int offense, int defence, int hp, int intimacy, int maxIntimacy, int limitBreakCount,
             bool isEvolution, bool isSettingEvolutionCard)

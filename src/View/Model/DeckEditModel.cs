@@ -39,7 +39,7 @@ namespace Product.View.Model
             // argument is passed through to AddHandler as given.
             EditViewMode.AddHandler(viewMode =>
             {
-                cardListRequestType.Value = viewMode == ViewMode.Student ? CardListRequestType.Students : CardListRequestType.Yokais;
+                cardListRequestType.Value = viewMode == ViewMode.Student ? CardListRequestType.StudentDeck : CardListRequestType.YokaiDeck;
                 ResetParam();
             }, false);
 

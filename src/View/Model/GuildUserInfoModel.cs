@@ -35,7 +35,7 @@ namespace Product.View.Model
 
             // Your own profile opens on the own-group greetings and anyone else's opens on
             // other-group greetings.
-            this.Mode = new BindableObject<GuildGreetFilterMode>(userInfo.IsMe ? GuildGreetFilterMode.OwnerGuild : GuildGreetFilterMode.OtherGuild);
+            this.Mode = new BindableObject<GuildGreetFilterMode>(userInfo.IsMe ? GuildGreetFilterMode.Guild : GuildGreetFilterMode.Other);
         }
 
         /// <summary>

@@ -86,7 +86,7 @@ namespace Product.View.Model {
 			// value for a limit to be found.
 			var limit = ShopMoneyDM.GetPurchaseLimit().FirstOrDefault(l => l.Age == selectedAge);
 			var dryrunResult = ShopMoneyDM.PurchaseDryrun(product, limit);
-			if(dryrunResult != PurchaseResultType.Success) {
+			if(dryrunResult != PurchaseResultType.OK) {
 				// If the dryrun reports several flags, only one message is shown, checked in the
 				// order: term, possession, then monthly limit.
 				if((dryrunResult & PurchaseResultType.OutOfTerm) != 0) {

@@ -16,6 +16,8 @@ namespace Product.View.Model
         public StoryMainEpisodeInfo(StoryMainEpisodeVO vo)
             : base(vo.StoryChapterMId, vo.Index, vo.Name, vo.Title, vo.IsRead, vo.IsLock)
         {
+            UnlockConditionAlertText = Localizer.Localize("UI_DES_OPEN_CONDITION") + "\n"
+                + string.Format(Localizer.Localize("UI_PARAM_USER_LV_OPEN_CONDITION"), vo.RequireUserLv);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Product.View.Model
             CardListRequestType type = CardListRequestType.StudentList;
             if (isSell)
             {
-                type = isYokai ? CardListRequestType.YokaiSellList : CardListRequestType.StudentSellList;
+                type = isYokai ? CardListRequestType.YokaiSell : CardListRequestType.StudentSell;
             }
             else
             {

@@ -39,7 +39,7 @@ namespace Product.View.Model
                 // Any request type not listed here, including all yokai request types, is treated
                 // as not student-only.
                 return requestType == CardListRequestType.StudentDeck ||
-                    requestType == CardListRequestType.StudentDefault ||
+                    requestType == CardListRequestType.StudentList ||
                     requestType == CardListRequestType.StudentSell ||
                     requestType == CardListRequestType.StudentLimitBreak ||
                     requestType == CardListRequestType.StudentStrengthen ||

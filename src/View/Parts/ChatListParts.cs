@@ -1,5 +1,4 @@
 using System;
-using Product.Rpc.Model;
 using Product.UI;
 using Product.View.Model;
 using UnityEngine;

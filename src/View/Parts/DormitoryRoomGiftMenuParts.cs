@@ -115,7 +115,7 @@ namespace Product.View.Parts
 		 */
 		private void Awake() {
 			// 横向き固定
-			Vector2 screenSize = new Vector2(Screen.width, Screen.height);
+			Vector2 screenSize = new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
 			// Pointer positions are measured from the bottom-left corner, while the clone is
 			// placed relative to the centre; this half size shifts the origin.
 			halfScreenSize = screenSize * 0.5f;

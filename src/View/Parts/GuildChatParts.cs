@@ -65,7 +65,7 @@ namespace Product.View.Parts
 
                     SetupSendButton();
                 });
-            }, null, stamps.Any(s => s.IsFavorite) ? StampListParts.Category.Favorite : StampListParts.Category.Default, StampListParts.ViewAttributes.Simple);
+            }, null, stamps.Any(s => s.IsFavorite) ? StampListParts.Category.Favorite : StampListParts.Category.All, StampListParts.ViewAttributes.Simple);
         }
 
 

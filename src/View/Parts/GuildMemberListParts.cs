@@ -85,7 +85,7 @@ namespace Product.View.Parts
 		/// Each ResetButton shows its button; HideButton hides all three, so call it first when
 		/// only some should show.
 		/// </summary>
-		public void ResetButton1(string dicKey, Action<GuildUserInfo> onClick, bool isEnabled, bool isGray)
+		public void ResetButton1(string dicKey, Action<GuildUserInfo> onClick, bool isEnabled = true, bool isGray = false)
 		{
 			button1Obj.Root.SetActive(true);
 			button1Obj.ButtonText.DicKey = dicKey;
@@ -94,7 +94,7 @@ namespace Product.View.Parts
 			onClickButton1 = onClick;
 		}
 
-		public void ResetButton2(string dicKey, Action<GuildUserInfo> onClick, bool isEnabled, bool isGray)
+		public void ResetButton2(string dicKey, Action<GuildUserInfo> onClick, bool isEnabled = true, bool isGray = false)
 		{
 			button2Obj.Root.SetActive(true);
 			button2Obj.ButtonText.DicKey = dicKey;
@@ -103,7 +103,7 @@ namespace Product.View.Parts
 			onClickButton2 = onClick;
 		}
 
-		public void ResetButton3(string dicKey, Action<GuildUserInfo> onClick, bool isEnabled, bool isGray)
+		public void ResetButton3(string dicKey, Action<GuildUserInfo> onClick, bool isEnabled = true, bool isGray = false)
 		{
 			button3Obj.Root.SetActive(true);
 			button3Obj.ButtonText.DicKey = dicKey;

@@ -155,16 +155,16 @@ namespace Product.View.Parts
         {
             PopupBaseParts.CreateSimple(
                                         ScreenRoot.Popup,
-                                        TextTitle: "UI_TITLE_EDIT_SETTING_CONFIRM",
-                                        TextDescription: "UI_DES_EDIT_SETTING_CONFIRM",
-                                        negativeButton: PopupContentButton.Negative,
-                                        negativeText: "UI_BUTTON_CANCEL",
-                                        negativeSoundType: ButtonSoundType.Cancel,
-                                        negativeAction: null,
-                                        positiveButton: PopupContentButton.Positive,
-                                        positiveText: "UI_BUTTON_OK",
-                                        positiveSoundType: ButtonSoundType.Ok,
-                                        positiveAction: () =>
+                                        title: "UI_TITLE_EDIT_SETTING_CONFIRM",
+                                        message: "UI_DES_EDIT_SETTING_CONFIRM",
+                                        button1Type: PopupContentButton.Negative,
+                                        button1Text: "UI_BUTTON_CANCEL",
+                                        button1Sound: ButtonSoundType.Cancel,
+                                        button1Action: null,
+                                        button2Type: PopupContentButton.Positive,
+                                        button2Text: "UI_BUTTON_OK",
+                                        button2Sound: ButtonSoundType.Ok,
+                                        button2Action: () =>
                                          {
                                              saveAction.SafeInvoke(tmpSettingInfo);
                                          }
@@ -293,8 +293,8 @@ namespace Product.View.Parts
                     typeof(GuildMoodType),
                     current,
                     excludedValue,
-                    getDicKey: v => ((GuildMoodType)v).GetNameKey(),
-                    onDecided: v =>
+                    funcGetName: v => ((GuildMoodType)v).GetNameKey(),
+                    onDecide: v =>
                                 {
                                     onDecide.SafeInvoke((GuildMoodType) v);
                                     UpdateView();

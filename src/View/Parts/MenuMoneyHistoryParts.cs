@@ -28,7 +28,7 @@ namespace Product.View.Parts
 			amountText.text = info.Amount;
 			// Spending rows show red and purchase rows light blue; all three texts share one
 			// colour so a row reads as a unit.
-			var fontColorType = info.IsUse ? FontColorType.Red : FontColorType.LightBlue;
+			var fontColorType = info.IsUse ? FontColorType.Red : FontColorType.Skyblue;
 			dateText.ColorType = amountText.ColorType = nameText.ColorType = fontColorType;
 		}
 	}

@@ -49,7 +49,7 @@ namespace Product.View.Parts
 			Close();
 			ScreenManager.AddScreenWithLoading(
 				ScreenRoot.Content,
-				new MenuUserProfileScreen.Argument(),
+				new MenuUserProfileScreen.Preloader(),
 				"Screen/MenuUserProfileScreen",
 				ScreenManager.CurrentScreen.CacheKey);
 		}
@@ -59,7 +59,7 @@ namespace Product.View.Parts
 			Close();
 			ScreenManager.AddScreenWithLoading(
 				ScreenRoot.Content,
-				new SupportScreen.Argument(),
+				new SupportScreen.Preloader(false),
 				"Screen/SupportScreen",
 				ScreenManager.CurrentScreen.CacheKey);
 		}
@@ -73,7 +73,7 @@ namespace Product.View.Parts
 			Close();
 			ScreenManager.AddScreenWithLoading(
 				ScreenRoot.Content,
-				new ShopScreen.Argument(),
+				new ShopScreen.Loader(),
 				"Screen/ShopScreen",
 				ResourceCacheKey.Shop);
 		}
@@ -97,9 +97,9 @@ namespace Product.View.Parts
 		public void OnGuildSearchClick()
 		{
 			Close();
-			var model = new GuildNotJoinModel(GuildNotJoinViewMode.OnlySearch);
+			var model = new GuildNotJoinModel(GuildNotJoinViewMode.OnlySearch, null);
 			ScreenManager.AddScreenWithLoading(ScreenRoot.Content,
-				new GuildNotJoinTopScreen.Argument(model),
+				new GuildNotJoinTopScreen.Preload(model),
 				"Screen/Guild/GuildNotJoinTopScreen",
 				ResourceCacheKey.Guild);
 		}
@@ -109,7 +109,7 @@ namespace Product.View.Parts
 			Close();
 			ScreenManager.AddScreenWithLoading(
 				ScreenRoot.Content,
-				new DeviceLinkScreen.Argument(true),
+				new DeviceLinkScreen.Preloader(true),
 				"Screen/DeviceLinkScreen",
 				ScreenManager.CurrentScreen.CacheKey);
 		}
@@ -119,7 +119,7 @@ namespace Product.View.Parts
 			Close();
 			ScreenManager.AddScreenWithLoading(
 				ScreenRoot.Content,
-				new MenuMoneyHistoryScreen.Argument(),
+				new MenuMoneyHistoryScreen.Preloader(),
 				"Screen/MenuMoneyHistoryScreen",
 				ScreenManager.CurrentScreen.CacheKey);
 		}

@@ -158,7 +158,7 @@ namespace Product.View.Parts
         private void OnSelectIconCharacter(MenuUserProfileCharacterInfo selectedCharacter)
         {
             // Throws if no character was picked, because selectedCharacter is still null.
-            ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new AlbumScreen.AlbumScreenPreload(selectedCharacter.Id, selectedCharacter.IsYokai), "Screen/AlbumScreen", ScreenManager.CurrentScreen.CacheKey);
+            ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new AlbumScreen.Preloader(selectedCharacter.Id, selectedCharacter.IsYokai), "Screen/AlbumScreen", ScreenManager.CurrentScreen.CacheKey);
         }
 
         private void UpdateNewTagBadge()

@@ -80,7 +80,7 @@ namespace Product.View.Parts
             PopupContentButton button1Type,
             string button1Text,
             ButtonSoundType button1Sound,
-            System.Action button1Action,bool isRichText = true, 
+            System.Action button1Action = null,bool isRichText = true, 
             bool isUseCustomFont = true)
         {
             var obj = ScreenManager.AddParts<PopupBaseParts>(root, "Common/PopupParts/PopupBaseParts", ResourceCacheKey.Common);

@@ -147,13 +147,13 @@ namespace Product.View.Parts
 				this.viewModel.GetHistoryList(this.currentPageNo, histroyList =>
 				{
 					SetupList(histroyList, onListInitialize);
-				}, includeExpired: true);
+				}, isInit: true);
 			}
 		}
 
 		private void SetupList(List<PresentBoxInfo> itemList, Action callback = null)
 		{
-			warningText.DicKey = this.viewModel.GetWaringTextKey(isShowPresentList: this.IsShowPresentList);
+			warningText.DicKey = this.viewModel.GetWaringTextKey(isPresentList: this.IsShowPresentList);
 
 			if (!this.IsShowPresentList)
 			{

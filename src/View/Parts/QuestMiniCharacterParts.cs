@@ -231,7 +231,7 @@ namespace Product.View.Parts
 		/// into place. For an enemy the spirit position is the same as the normal position, because
 		/// only allies shift for a spirit.
 		/// </summary>
-		public static QuestMiniCharacterParts Create(UnityEngine.Transform parent, int index, bool isEnemy, int enemyCount, System.Action<int> clickAction)
+		public static QuestMiniCharacterParts Create(UnityEngine.Transform parent, int index, bool isEnemy, int enemyCount = 0, System.Action<int> clickAction = null)
 		{
 			var nextPosition = GetPosition(index, isEnemy, enemyCount);
 			var startPosition = new UnityEngine.Vector3(HideXPosition * (isEnemy ? -1 : 1), nextPosition.y, 0.0f);
@@ -260,7 +260,7 @@ namespace Product.View.Parts
 		/// Calling this decides isEnemy from the info type again, so it can differ from the flag
 		/// passed to Create.
 		/// </summary>
-		public void UpdateView(Product.View.Model.IMiniCharacterInfo info, bool isInAttack)
+		public void UpdateView(Product.View.Model.IMiniCharacterInfo info, bool isInAttack = false)
 		{
 			this.info = info;
 			this.characterImage.color = UnityEngine.Color.white;
@@ -456,7 +456,7 @@ namespace Product.View.Parts
 			ResourceManager.ReturnRecyclePool(this.gameObject);
 		}
 
-		public AbstractGoTween Show(System.Action callback)
+		public AbstractGoTween Show(System.Action callback = null)
 		{
 			// An ally with a spirit sprite still set goes back to the spirit slot, not the plain
 			// slot.
@@ -489,7 +489,7 @@ namespace Product.View.Parts
 		/// attackAction at the peak. It then waits 0.3 s and returns over 0.35 s. For enemies the
 		/// spirit slot is their normal slot.
 		/// </summary>
-		public AbstractGoTween Attack(System.Action attackAction, System.Action endCallback)
+		public AbstractGoTween Attack(System.Action attackAction = null, System.Action endCallback = null)
 		{
 			var defaultPosition = this.defaultYoketsuPosition;
 			var attackPosition = defaultPosition + (float) (this.isEnemy ? 1 : -1) * AttackAddPosition;

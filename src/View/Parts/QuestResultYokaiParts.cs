@@ -26,7 +26,7 @@ namespace Product.View.Parts
         /// </summary>
         public void Setup(QuestResultYokaiInfo yokaiInfo)
 		{
-            yokaiThumbnail.Setup(yokaiInfo.AssetPath, yokaiInfo.BeforeLevel, yokaiInfo.Rarity, isShowHasLevel: false, isShowOwned: false);
+            yokaiThumbnail.Setup(yokaiInfo.AssetPath, yokaiInfo.BeforeLevel, yokaiInfo.Rarity, isStudent: false);
             expSlider.value = yokaiInfo.BeforeExpRate;
 
             beforeLevel = yokaiInfo.BeforeLevel;

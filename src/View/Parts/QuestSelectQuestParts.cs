@@ -49,7 +49,7 @@ namespace Product.View.Parts {
 		/// <summary>
 		/// Every serialized field is optional, so prefab variants may leave any of them unset.
 		/// </summary>
-		public virtual void ResetView(QuestSelectQuestInfo info, System.Action clickCallback) {
+		public virtual void ResetView(QuestSelectQuestInfo info, System.Action clickCallback = null) {
 			this.info = info;
 			this.clickCallback = clickCallback;
 			if(this.difficultyText != null) {

@@ -105,7 +105,7 @@ namespace Product.View.Parts {
 				parts.onEnd = null;
 
 				parts.Clear();
-			}, Exclusive.ExclusiveGroup._2);
+			}, UI.Exclusive.ExclusiveGroup._2);
 
 			return parts;
 		}

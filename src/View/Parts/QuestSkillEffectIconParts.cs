@@ -128,7 +128,7 @@ namespace Product.View.Parts
 		/// 表示開始
 		/// </summary>
 		/// <param name="callback">Callback.</param>
-		public AbstractGoTween Show(Action callback)
+		public AbstractGoTween Show(Action callback = null)
 		{
 			// Alpha is reset to 0 first so the fade always starts from invisible, even on a reused
 			// icon.

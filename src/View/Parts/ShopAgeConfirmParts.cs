@@ -19,9 +19,9 @@ namespace Product.View.Parts {
 			// Without a model a new ShopModel is created, so nothing from an earlier age selection
 			// carries over.
 			PopupBaseParts.Create(
-				screenRoot: ScreenRoot.Popup,
-				attributes: CommonPopupAttr.None,
-				content: new ShopAgeConfirmContent(shopModel ?? new ShopModel())
+				ScreenRoot.Popup,
+				CommonPopupAttr.None,
+				new ShopAgeConfirmContent(shopModel ?? new ShopModel())
 			);
 		}
 
@@ -90,7 +90,7 @@ namespace Product.View.Parts {
 			if (!model.IsSelectedAge) return;
 			ScreenManager.AddScreenWithLoading(
 				ScreenRoot.Content,
-				new Product.View.Screen.ShopMoneyProductScreen.bd(model),
+				new Product.View.Screen.ShopMoneyProductScreen.Loader(model),
 				"Screen/ShopMoneyProductScreen",
 				ResourceCacheKey.Shop,
 				null);

@@ -73,9 +73,7 @@ namespace Product.View.Parts {
 			if (result.IsAlreadyMaxCardLimit) {
 				PopupBaseParts.CreateSimpleAlert(
 					ScreenRoot.Popup,
-					"UI_DES_EXPANSION_LIMIT_OVER_ERROR",
-					affectManager: true,
-					showCancelButton: true);
+					"UI_DES_EXPANSION_LIMIT_OVER_ERROR");
 				return;
 			}
 
@@ -86,24 +84,24 @@ namespace Product.View.Parts {
 			var info = model.GetCardLimitExpandProduct(isStudent);
 
 			var content = new ShopSimpleConfirmContent(info,
-				onConfirm: () => {
+				onClickOk: () => {
 					// The loading indicator stays up until OnCompleteCardLimitExpand hides it.
 					ScreenManager.ShowLoadingIndicator(affectCamera: true);
 					model.CardLimitExpand(isStudent, resultInfo => OnCompleteCardLimitExpand(resultInfo, isStudent));
 				});
 			PopupBaseParts.Create(
-				screenRoot: ScreenRoot.Popup,
-				attributes: CommonPopupAttr.None,
-				content: content);
+				ScreenRoot.Popup,
+				CommonPopupAttr.None,
+				content);
 		}
 
 		private void OnCompleteCardLimitExpand(ShopCardLimitExpandResultInfo info, bool isStudent) {
 			// Refreshes the header so the spent currency is shown right away.
 			ScreenManager.UpdateHeader();
 			PopupBaseParts.Create(
-				screenRoot: ScreenRoot.Popup,
-				attributes: CommonPopupAttr.ShowCloseButton,
-				content: new ShopSimpleResultContent(info, isStudent)
+				ScreenRoot.Popup,
+				CommonPopupAttr.ShowCloseButton,
+				new ShopSimpleResultContent(info, isStudent)
 			);
 			ScreenManager.HideLoadingIndicator();
 		}

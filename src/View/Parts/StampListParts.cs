@@ -110,7 +110,7 @@ namespace Product.View.Parts
             // first.
             Close();
             var model = new ShopModel();
-            var screen = new ShopItemProductScreen.Parameter(model, ShopItemProductScreen.TabCategory.GvgPointProduct);
+            var screen = new ShopItemProductScreen.Loader(model, ShopItemProductScreen.TabCategory.GvgPointProduct);
             ScreenManager.AddScreenWithLoading(ScreenRoot.Content, screen, "Screen/ShopItemProductScreen", ResourceCacheKey.Shop);
         }
 

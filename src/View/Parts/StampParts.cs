@@ -88,7 +88,7 @@ namespace Product.View.Parts
             // A locked stamp only shows its requirement and never reaches the selection callback.
             if (!string.IsNullOrEmpty(unlockDescription))
             {
-                PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, unlockDescription, null, true, true);
+                PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, unlockDescription, (Action)null, true, true);
                 return;
             }
 

@@ -83,13 +83,13 @@ namespace Product.View.Parts
 
             // Both tweens come from the same flash part; the background is swapped in the middle
             // callback of the first half, while the screen is covered.
-            var fromTween = flashParts.Reset(from, to, ViewConst.StoryAnimParam.BackgroundChangeDuration, onMiddle: () => SetBackground(backgroundCommand), priority: 1)
+            var fromTween = flashParts.Reset(from, to, ViewConst.StoryAnimParam.BackgroundChangeDuration, callback: () => SetBackground(backgroundCommand), animationId: 1)
                 .GetTween(false);
-            var toTween = flashParts.Reset(to, from, ViewConst.StoryAnimParam.BackgroundChangeDuration, priority: 1)
+            var toTween = flashParts.Reset(to, from, ViewConst.StoryAnimParam.BackgroundChangeDuration, animationId: 1)
                 .GetTween(false);
             // This third Reset starts no tween; it restores the part to the from-to state before
             // the chain is played.
-            flashParts.Reset(from, to, ViewConst.StoryAnimParam.BackgroundChangeDuration, priority: 1);
+            flashParts.Reset(from, to, ViewConst.StoryAnimParam.BackgroundChangeDuration, animationId: 1);
 
             return new GoTweenChain(screenFadeTweenConfig)
                 .append(fromTween)

@@ -68,7 +68,7 @@ namespace Product.View.Parts
                     // screen's key.
                     ScreenManager.AddScreenWithLoading(
                         ScreenRoot.Content,
-                        new ShopScreen.PathParam(),
+                        new ShopScreen.Loader(),
                         "Screen/ShopScreen",
                         ResourceCacheKey.Shop);
                     NotificationListParts.Hide();
@@ -79,7 +79,7 @@ namespace Product.View.Parts
                 case BannerTransitionType.SupportTop:
                     ScreenManager.AddScreenWithLoading(
                         ScreenRoot.Content,
-                        new SupportScreen.SupportScreenPathParam(false),
+                        new SupportScreen.Preloader(false),
                         "Screen/SupportScreen",
                         ScreenManager.CurrentScreen.CacheKey);
                     NotificationListParts.Hide();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Product.DM;
 using Product.View.Model;
 using Product.UI.Exclusive;
 using UnityEngine.UI;

@@ -37,7 +37,7 @@ namespace Product.View.Parts
             // The mode is set to None so the next tab selection is never taken as "no change", and
             // the Unit content always initializes.
             this.viewMode = ViewMode.None;
-            this.contentTab.SetActive((int)ViewMode.Unit);
+            this.contentTab.SetActive((int)ViewMode.Unit, true);
         }
 
         public void UpdateConsumeCoin()

@@ -30,7 +30,7 @@ namespace Product.View.Scene
                 //対象生徒にフォーカスする
                 if ((bool)data[IsTargetStudentParamKey])
                 {
-                    var param = new DormitoryRoomListScreen.Argument(true);
+                    var param = new DormitoryRoomListScreen.Preloader(true);
                     ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/DormitoryRoomListScreen", ResourceCacheKey.Dormitory, () =>
                     {
                         this.IsReady = true;
@@ -39,7 +39,7 @@ namespace Product.View.Scene
                 //対象妖怪にフォーカスする
                 else
                 {
-                    var param = new YokaiRoomListScreen.Argument(true);
+                    var param = new YokaiRoomListScreen.Preloader(true);
                     ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/YokaiRoomListScreen", ResourceCacheKey.Dormitory, () =>
                     {
                         this.IsReady = true;
@@ -49,7 +49,7 @@ namespace Product.View.Scene
             else
             {
                 //寮TOp
-                var param = new DormitoryTopScreen.Argument();
+                var param = new DormitoryTopScreen.Preloader();
                 ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/DormitoryTopScreen", ResourceCacheKey.Dormitory, () =>
                 {
                     this.IsReady = true;

@@ -52,7 +52,7 @@ namespace Product.View.Scene
             }
 
             //ガチャ結果画面を活性
-            var param = new GachaAnimationScreen.Argument(back, gachaId, result);
+            var param = new GachaAnimationScreen.Preloader(back, gachaId, result);
             ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/Gacha/GachaAnimationScreen", ResourceCacheKey.Gacha, () =>
             {
                 this.IsReady = true;

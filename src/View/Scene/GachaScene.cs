@@ -38,7 +38,7 @@ namespace Product.View.Scene
                 gachaId = (int)data[IdKey];
             }
 
-            var param = new GachaScreen.Argument(category, gachaId);
+            var param = new GachaScreen.ParameterContainer(category, gachaId);
             ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/Gacha/GachaScreen", ResourceCacheKey.Gacha, () =>
             {
                 this.IsReady = true;
@@ -57,7 +57,7 @@ namespace Product.View.Scene
         /// <summary>
         /// Builds the dictionary read by OnRegister; both keys are always set.
         /// </summary>
-        public static Dictionary<string, object> CreateSceneParam(GachaCategory category, int gachaId)
+        public static Dictionary<string, object> CreateSceneParam(GachaCategory category, int gachaId = -1)
         {
             return new Dictionary<string, object> {
                 { CategoryKey, category },

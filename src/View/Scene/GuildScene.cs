@@ -28,7 +28,7 @@ namespace Product.View.Scene
                 if (guild != null && guild.IsMember)
                 {
                     var model = new GuildModel(GuildViewMode.Info, guild);
-                    var param = new GuildTopScreen.Argument(model);
+                    var param = new GuildTopScreen.ar(model);
                     ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/Guild/GuildTopScreen", ResourceCacheKey.Guild, () =>
                     {
                         this.IsReady = true;
@@ -53,7 +53,7 @@ namespace Product.View.Scene
                     }
 
                     var model = new GuildNotJoinModel(mode, guild);
-                    var param = new GuildNotJoinTopScreen.Argument(model);
+                    var param = new GuildNotJoinTopScreen.Preload(model);
                     ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/Guild/GuildNotJoinTopScreen", ResourceCacheKey.Guild, () =>
                     {
                         this.IsReady = true;

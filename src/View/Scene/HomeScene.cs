@@ -16,7 +16,7 @@ namespace Product.View.Scene
         public override void OnRegister(System.Collections.Generic.Dictionary<string, object> data)
         {
             //ホーム画面を活性
-            var param = new HomeScreen.Argument();
+            var param = new HomeScreen.Preloader();
             // Header and footer are shown only after the home screen has loaded, unlike the other
             // scenes which show them first.
             ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/HomeScreen", ResourceCacheKey.Home, () =>

@@ -16,7 +16,7 @@ namespace Product.View.Scene
         public override void OnRegister(System.Collections.Generic.Dictionary<string, object> data)
         {
             //ローディングの活性
-            var param = new LoadingScreen.Argument();
+            var param = new LoadingScreen.Preloader();
             // Ready once the loading screen prefab is added; no data is read.
             ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/LoadingScreen", ResourceCacheKey.Loading, () =>
             {

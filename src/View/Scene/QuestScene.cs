@@ -32,7 +32,7 @@ namespace Product.View.Scene
             var stageId = data.ContainsKey(StageIdParamKey) ? (int)data[StageIdParamKey] : -1;
 
             //クエスト画面を活性
-            var param = new QuestScreen.Argument(vo, category, stageId);
+            var param = new QuestScreen.QuestPreload(vo, category, stageId);
             ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/QuestScreen", ResourceCacheKey.Quest, () =>
             {
                 this.IsReady = true;

@@ -27,7 +27,7 @@ namespace Product.View.Scene
             var stageId = (data != null && data.ContainsKey(StageIdParamKey)) ? (int)data[StageIdParamKey] : -1;
 
             //クエスト選択スクリーン画面を活性
-            var param = new QuestSelectScreen.Argument(category, stageId);
+            var param = new QuestSelectScreen.Preload(category, stageId);
             ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/QuestSelect/QuestSelectScreen", ResourceCacheKey.QuestSelect, () =>
             {
                 this.IsReady = true;

@@ -47,7 +47,7 @@ namespace Product.View.Scene
             }
 
             //シナリオ一覧画面を活性
-            var param = new StoryListScreen.Argument(category, firstSelectedId, isLetter);
+            var param = new StoryListScreen.bf(category, firstSelectedId, isLetter);
             ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/StoryListScreen", ResourceCacheKey.StoryList, () =>
             {
                 this.IsReady = true;

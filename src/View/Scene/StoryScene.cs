@@ -27,7 +27,7 @@ namespace Product.View.Scene
 
             // Episode type, related id and story index are required: null data or a missing key
             // throws; only the event kind may be left out.
-            var sceneParam = new StoryScreen.Argument(
+            var sceneParam = new StoryScreen.Bg(
                 (Model.StoryEpisodeType)((int)data[EpisodeTypeKey]),
                  (int)data[RelatedIdKey], (int)data[StoryIndexKey],
                 data.ContainsKey(EventKindKey) ? (DM.EventKind)((int)data[EventKindKey]) : (System.Nullable<DM.EventKind>)null);

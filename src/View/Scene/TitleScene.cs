@@ -16,7 +16,7 @@ namespace Product.View.Scene
         public override void OnRegister(System.Collections.Generic.Dictionary<string, object> data)
         {
             //タイトル画面を活性
-            var screenParam = new TitleScreen.Argument();
+            var screenParam = new TitleScreen.Preload();
             // Ready once the title screen prefab is added; no data is read.
             ScreenManager.AddScreen(ScreenRoot.Content, screenParam, "Screen/TitleScreen", ResourceCacheKey.Title, () =>
             {

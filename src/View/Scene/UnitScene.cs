@@ -41,7 +41,7 @@ namespace Product.View.Scene
             switch (directMoveScreen)
             {
                 case DirectMoveScreen.None:
-                    var param = new UnitTopScreen.Argument();
+                    var param = new UnitTopScreen.Preloader();
                     ScreenManager.AddScreen(ScreenRoot.Content, param, "Screen/UnitTopScreen", ResourceCacheKey.Unit, () =>
                     {
                         this.IsReady = true;
@@ -49,22 +49,22 @@ namespace Product.View.Scene
                     break;
                 case DirectMoveScreen.StudentStrengthen:
                     // Both strengthen entries share one prefab; isYokai picks student or yokai,
-                    // and isGuide is always true on direct entry.
-                    var paramStuG = new UnitStrengthenScreen.Argument(isYokai: false, isGuide: true);
+                    // and isDirectMove is always true on direct entry.
+                    var paramStuG = new UnitStrengthenScreen.Preload(isYokai: false, isDirectMove: true);
                     ScreenManager.AddScreen(ScreenRoot.Content, paramStuG, "Screen/UnitStrengthenScreen", ResourceCacheKey.Unit, () =>
                     {
                         this.IsReady = true;
                     });
                     break;
                 case DirectMoveScreen.YokaiStrengthen:
-                    var paramYokG = new UnitStrengthenScreen.Argument(isYokai: true, isGuide: true);
+                    var paramYokG = new UnitStrengthenScreen.Preload(isYokai: true, isDirectMove: true);
                     ScreenManager.AddScreen(ScreenRoot.Content, paramYokG, "Screen/UnitStrengthenScreen", ResourceCacheKey.Unit, () =>
                     {
                         this.IsReady = true;
                     });
                     break;
                 case DirectMoveScreen.QuestDeck:
-                    var paramQue = new DeckEditTopScreen.Argument(isQuestList: true);
+                    var paramQue = new DeckEditTopScreen.Preloader(isDirectMove: true);
                     // This entry uses the Deck cache key, not Unit, so scene unloads treat its
                     // resources as the deck's.
                     ScreenManager.AddScreen(ScreenRoot.Content, paramQue, "Screen/DeckEditTopScreen", ResourceCacheKey.Deck, () =>

@@ -187,7 +187,7 @@ namespace Product.View.Screen
 
             // The tab opens on page 0. Initialize then draws with the model's view mode rather
             // than the tab.
-            this.characterTab.SetActive(0);
+            this.characterTab.SetActive(0, true);
             UpdateView(true);
         }
 
@@ -215,7 +215,7 @@ namespace Product.View.Screen
             }
             
             statusParts.UpdateParams(model.DeckInfo, model.SelectedDeckCost);
-            this.unitListParts.UpdateInfoText(model.UnitCount);
+            this.unitListParts.UpdateInfoText(model.UnitCount, string.Empty, string.Empty);
             statusParts.UpdateFrame(model.SelectedStatusPartsIndex, model.EditViewMode.Value == DeckEditModel.ViewMode.Yokai, model.IsMainCardSelected);
         }
 

@@ -133,7 +133,7 @@ namespace Product.View.Screen
             // The edit list opens on the deck chosen here, and its bundles are cached under the
             // Deck key.
             var preload = new DeckEditListScreen.Preloader(model);
-            ScreenManager.AddScreenWithLoading(this.ScreenRoot.Content, preload, "Screen/DeckEditListScreen", ResourceCacheKey.Deck, null);
+            ScreenManager.AddScreenWithLoading(ScreenRoot.Content, preload, "Screen/DeckEditListScreen", ResourceCacheKey.Deck, null);
         }
 
         public void OnBackButton()

@@ -87,7 +87,7 @@ namespace Product.View.Screen
                 ScreenManager.HideLoadingIndicator();
 
                 var preload = new DeviceLinkCodeShowScreen.Preloader(info);
-                ScreenManager.AddScreenWithLoading(this.ScreenRoot.Content, preload, "Screen/DeviceLinkCodeShowScreen", CacheKey, null);
+                ScreenManager.AddScreenWithLoading(ScreenRoot.Content, preload, "Screen/DeviceLinkCodeShowScreen", CacheKey, null);
             });
         }
 

@@ -220,7 +220,7 @@ namespace Product.View.Screen {
 
 		private void OnSelectStudent(DormitoryRoomInfo room, DormitoryStudentInfo student) {
 			SoundManager.PlayVoice(student.EnterVoicePath, ResourceCacheKey.Dormitory);
-			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new DormitoryRoomTopScreen.Preloader(room, student), "Screen/DormitoryRoomTopScreen", ResourceCacheKey.Dormitory, null);
+			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new DormitoryRoomTopScreen.Preload(room, student), "Screen/DormitoryRoomTopScreen", ResourceCacheKey.Dormitory, null);
 		}
 
 		private void Initialize() {

@@ -833,7 +833,7 @@ namespace Product.View.Screen
 		/// </summary>
 		void ShowAlbum()
 		{
-			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new AlbumScreen.Preload(model.SelectCharacterInfo.Id, model.IsYokai), "Screen/AlbumScreen", ResourceCacheKey.Dormitory, null);
+			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new AlbumScreen.Preloader(model.SelectCharacterInfo.Id, model.IsYokai), "Screen/AlbumScreen", ResourceCacheKey.Dormitory, null);
 		}
 
 		/// <summary>
@@ -1182,11 +1182,8 @@ namespace Product.View.Screen
 		void ShowUseTicketConfirm()
 		{
 			PopupBaseParts.CreateSimple(ScreenRoot.Popup, "UI_TITLE_USE_CARETICKET", "UI_DES_USE_CARETICKET",
-				negativeLabel : "UI_BUTTON_CANCEL",
-				positiveLabel : "UI_BUTTON_OK",
-				positiveAction : UseCareTicket,
-				hasBackgroundAction: true,
-				overrideBackAction: true);
+				PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null,
+				PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, UseCareTicket);
 		}
 
 		/// <summary>
@@ -1259,12 +1256,8 @@ namespace Product.View.Screen
 			{
 				// 愛情度最大時は確認する
 				PopupBaseParts.CreateSimple(ScreenRoot.Popup, "UI_TITLE_CARE_LVUP_REWARD", "UI_DES_CARE_LVUP_MAX_CONFIRM",
-					negativeLabel: "UI_BUTTON_CANCEL",
-					positiveLabel: "UI_BUTTON_OK",
-					positiveAction: () => OnGift(info),
-					hasBackgroundAction: true,
-					overrideBackAction: true
-				);
+					PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null,
+					PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, () => OnGift(info));
 				return;
 			}
 

@@ -152,7 +152,7 @@ namespace Product.View.Screen
             // 縁飾りポイント交換
             ScreenManager.AddScreen(
                 ScreenRoot.Content,
-                new ShopItemProductScreen.ParameterContainer(new ShopModel(), ShopItemProductScreen.TabCategory.EnishiPointProduct),
+                new ShopItemProductScreen.Loader(new ShopModel(), ShopItemProductScreen.TabCategory.EnishiPointProduct),
                 "Screen/ShopItemProductScreen",
                 ResourceCacheKey.Shop);
         }
@@ -210,7 +210,7 @@ namespace Product.View.Screen
             parameter.FirstGachaId = gacha.Id;
             ScreenManager.AddScreen(
                 ScreenRoot.Content,
-                new GachaEmissionsScreen.ParameterContainer(model.GetEmissionRates(gacha.Id)),
+                new GachaEmissionsScreen.Preloader(model.GetEmissionRates(gacha.Id)),
                 "Screen/Gacha/GachaEmissionsScreen",
                 CacheKey);
         }

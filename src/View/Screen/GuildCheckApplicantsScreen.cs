@@ -138,7 +138,7 @@ namespace Product.View.Screen
                             PopupBaseParts.CreateSimpleAlert(
                                 ScreenRoot.Popup,
                                 "UI_DES_GROUP_MAX_MEMBER_COUNT_ERROR",
-                                null,
+                                (System.Action)null,
                                 true,
                                 true);
                         },
@@ -149,7 +149,7 @@ namespace Product.View.Screen
                             PopupBaseParts.CreateSimpleAlert(
                                 ScreenRoot.Popup,
                                 "UI_DES_PERMISSION_ERROR",
-                                null,
+                                (System.Action)null,
                                 true,
                                 true);
                         });
@@ -227,7 +227,7 @@ namespace Product.View.Screen
                             PopupBaseParts.CreateSimpleAlert(
                                 ScreenRoot.Popup,
                                 "UI_DES_PERMISSION_ERROR",
-                                null,
+                                (System.Action)null,
                                 true,
                                 true);
                         });

@@ -200,7 +200,7 @@ namespace Product.View.Screen
 			// cast throws.
 			this.model = ((Preload)base.Preload).Model;
 			Initialize();
-			base.ScreenManager.AddBackground("bg001|bg_blur", CacheKey);
+			ScreenManager.AddBackground("bg001|bg_blur", CacheKey);
 		}
 
 		public override void OnActive()
@@ -338,7 +338,7 @@ namespace Product.View.Screen
 			// A mood value of 0 counts as "not chosen yet", so nothing is disabled. Otherwise the
 			// mood picked in the other slot is disabled, which keeps the two moods different.
 			Enum disableType = ((int)otherSelected == 0) ? null : (Enum)otherSelected;
-			PopupBaseParts.Create(base.ScreenRoot.Popup, CommonPopupAttr.None, new IPopup[] { new EnumSelectInfoContent("UI_TITLE_GROUP_MOOD", typeof(GuildMoodType), current, disableType, (Enum v) => ((GuildMoodType)(object)v).GetNameKey(), delegate(Enum v)
+			PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.None, new IPopup[] { new EnumSelectInfoContent("UI_TITLE_GROUP_MOOD", typeof(GuildMoodType), current, disableType, (Enum v) => ((GuildMoodType)(object)v).GetNameKey(), delegate(Enum v)
 			{
 				onDecide.SafeInvoke((GuildMoodType)(object)v);
 				createObj.UpdateView(this.model.CreateInfo);
@@ -387,40 +387,40 @@ namespace Product.View.Screen
 			}
 			EasyTutorialParts.Create(this.model.GetEasyTutorial(EasyTutorialType.GuildNotJoin), delegate
 			{
-				base.ScreenManager.ShowLoadingIndicator(true);
-				this.model.EasyTutorialClear(EasyTutorialType.GuildNotJoin, base.ScreenManager.HideLoadingIndicator);
+				ScreenManager.ShowLoadingIndicator(true);
+				this.model.EasyTutorialClear(EasyTutorialType.GuildNotJoin, ScreenManager.HideLoadingIndicator);
 			});
 		}
 
 		/// <summary>新規作成</summary>
 		private void Create()
 		{
-			PopupBaseParts.CreateSimple(base.ScreenRoot.Popup, "UI_TITLE_CONFIRM_CREATE_GROUP", "UI_DES_CONFIRM_CREATE_GROUP", PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, delegate
+			PopupBaseParts.CreateSimple(ScreenRoot.Popup, "UI_TITLE_CONFIRM_CREATE_GROUP", "UI_DES_CONFIRM_CREATE_GROUP", PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, delegate
 			{
-				base.ScreenManager.ShowLoadingIndicator(true);
+				ScreenManager.ShowLoadingIndicator(true);
 				this.model.Create(delegate(string message)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, message, delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, message, delegate
 					{
 						// After a guild is created, the guild scene is reloaded so the player
 						// leaves this screen.
-						base.SceneManager.MoveScene(SceneName.Guild, null, true);
+						SceneManager.MoveScene(SceneName.Guild, null, true);
 					}, false, true);
 				}, delegate
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimple(base.ScreenRoot.Popup, "UI_DES_INPUT_CONTAINS_EMPTY", PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, null, true, true);
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimple(ScreenRoot.Popup, "UI_DES_INPUT_CONTAINS_EMPTY", PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, null, true, true);
 				}, delegate(NgWordErrorInfo info)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimple(base.ScreenRoot.Popup, info.ErrorMessage, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, null, true, true);
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimple(ScreenRoot.Popup, info.ErrorMessage, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, null, true, true);
 				}, delegate
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_ALREADY_JOIN_GROUP_ERROR", delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_ALREADY_JOIN_GROUP_ERROR", delegate
 					{
-						base.SceneManager.MoveScene(SceneName.Guild, null, true);
+						SceneManager.MoveScene(SceneName.Guild, null, true);
 					}, true, true);
 				});
 			}, true, true);
@@ -438,15 +438,15 @@ namespace Product.View.Screen
 		/// <summary>ギルドIDで検索</summary>
 		private void SearchById(long guildId, Action<GuildInfo> onSuccess)
 		{
-			base.ScreenManager.ShowLoadingIndicator(true);
+			ScreenManager.ShowLoadingIndicator(true);
 			model.SearchGuild(guildId, delegate(GuildInfo info)
 			{
-				base.ScreenManager.HideLoadingIndicator();
+				ScreenManager.HideLoadingIndicator();
 				// A null result shows an alert but is still passed on, so the caller can clear its
 				// display.
 				if (info == null)
 				{
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_GROUP_NOT_FOUND_WITH_ID", null, true, true);
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_GROUP_NOT_FOUND_WITH_ID", (System.Action)null, true, true);
 				}
 				onSuccess.SafeInvoke(info);
 			});
@@ -455,14 +455,14 @@ namespace Product.View.Screen
 		/// <summary>条件で検索</summary>
 		private void SearchByCondition(GuildSeachInfo info)
 		{
-			base.ScreenManager.ShowLoadingIndicator(true);
+			ScreenManager.ShowLoadingIndicator(true);
 			model.SearchGuilds(info, delegate(GuildInfo[] guilds)
 			{
-				base.ScreenManager.HideLoadingIndicator();
+				ScreenManager.HideLoadingIndicator();
 				// Null and an empty array both count as no results.
 				if (guilds == null || guilds.Length == 0)
 				{
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_GROUP_NOT_FOUND_WITH_RECOMMEND", null, true, true);
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_GROUP_NOT_FOUND_WITH_RECOMMEND", (System.Action)null, true, true);
 				}
 				else
 				{
@@ -487,13 +487,13 @@ namespace Product.View.Screen
 		/// <summary>おすすめで検索</summary>
 		private void SearchByRecommend(Action<GuildInfo> onSuccess)
 		{
-			base.ScreenManager.ShowLoadingIndicator(true);
+			ScreenManager.ShowLoadingIndicator(true);
 			model.SearchGuild(delegate(GuildInfo info)
 			{
-				base.ScreenManager.HideLoadingIndicator();
+				ScreenManager.HideLoadingIndicator();
 				if (info == null)
 				{
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_GROUP_NOT_FOUND_WITH_RECOMMEND", null, true, true);
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_GROUP_NOT_FOUND_WITH_RECOMMEND", (System.Action)null, true, true);
 				}
 				onSuccess.SafeInvoke(info);
 			});
@@ -502,20 +502,20 @@ namespace Product.View.Screen
 		/// <summary>申請状態クリア</summary>
 		private void CancelApplying()
 		{
-			PopupBaseParts.CreateSimple(base.ScreenRoot.Popup, "UI_TITLE_CONFIRM_CANCEL_APPLYING", model.LocalizeWithGroup("UI_DES_CONFIRM_CANCEL_APPLYING_FORMAT", model.ApplyingGuild), PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, delegate
+			PopupBaseParts.CreateSimple(ScreenRoot.Popup, "UI_TITLE_CONFIRM_CANCEL_APPLYING", model.LocalizeWithGroup("UI_DES_CONFIRM_CANCEL_APPLYING_FORMAT", model.ApplyingGuild), PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, delegate
 			{
-				base.ScreenManager.ShowLoadingIndicator(true);
+				ScreenManager.ShowLoadingIndicator(true);
 				model.CancelApply(delegate(string message)
 				{
 					// The applying panel is refreshed from the model before the alert appears.
 					// Initialize runs after the alert closes.
 					searchObj.UpdateView(this.model.ApplyingGuild);
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, message, Initialize, false, true);
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, message, Initialize, false, true);
 				}, delegate(GuildInfo info)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_ALREADY_PROCESSED_ERROR", delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_ALREADY_PROCESSED_ERROR", delegate
 					{
 						// A null info means the application is already gone, so only the panel is
 						// refreshed. A non-null info means the player is now in a guild, so the
@@ -526,7 +526,7 @@ namespace Product.View.Screen
 						}
 						else
 						{
-							base.SceneManager.MoveScene(SceneName.Guild, null, true);
+							SceneManager.MoveScene(SceneName.Guild, null, true);
 						}
 					}, true, true);
 				});
@@ -539,16 +539,16 @@ namespace Product.View.Screen
 			// Only one request may be pending, so Apply and Join both stop here while one exists.
 			if (!model.IsAble2JoinRequest)
 			{
-				PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_ALREADY_APPLYING_ERROR", null, true, true);
+				PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_ALREADY_APPLYING_ERROR", (System.Action)null, true, true);
 				return;
 			}
-			PopupBaseParts.CreateSimple(base.ScreenRoot.Popup, "UI_TITLE_CONFIRM_APPLY_GROUP", model.LocalizeWithGroup("UI_DES_CONFIRM_APPLY_GROUP_FORMAT", info), PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, delegate
+			PopupBaseParts.CreateSimple(ScreenRoot.Popup, "UI_TITLE_CONFIRM_APPLY_GROUP", model.LocalizeWithGroup("UI_DES_CONFIRM_APPLY_GROUP_FORMAT", info), PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, delegate
 			{
-				base.ScreenManager.ShowLoadingIndicator(true);
+				ScreenManager.ShowLoadingIndicator(true);
 				model.Apply(info, delegate(string message)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, message, delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, message, delegate
 					{
 						// After a successful application the search stack is closed and the screen
 						// is rebuilt. The pending-application panel then shows the new request.
@@ -559,15 +559,15 @@ namespace Product.View.Screen
 					}, false, true);
 				}, delegate
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_NOT_MEMBER_ERROR", delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_NOT_MEMBER_ERROR", delegate
 					{
-						base.SceneManager.MoveScene(SceneName.Guild, null, true);
+						SceneManager.MoveScene(SceneName.Guild, null, true);
 					}, true, true);
 				}, delegate(string message, GuildInfo applyingFailGuild)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, message, delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, message, delegate
 					{
 						// The open content is refreshed with the guild state the server returned,
 						// so its buttons match the current situation.
@@ -575,8 +575,8 @@ namespace Product.View.Screen
 					}, false, true);
 				}, delegate(string message, GuildInfo applyingFailGuild)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, message, null, false, true);
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, message, (System.Action)null, false, true);
 				});
 			}, false, true);
 		}
@@ -586,41 +586,41 @@ namespace Product.View.Screen
 		{
 			if (!model.IsAble2JoinRequest)
 			{
-				PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_ALREADY_APPLYING_ERROR", null, true, true);
+				PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_ALREADY_APPLYING_ERROR", (System.Action)null, true, true);
 				return;
 			}
-			PopupBaseParts.CreateSimple(base.ScreenRoot.Popup, "UI_TITLE_CONFIRM_JOIN_GROUP", model.LocalizeWithGroup("UI_DES_CONFIRM_JOIN_GROUP_FORMAT", info), PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, delegate
+			PopupBaseParts.CreateSimple(ScreenRoot.Popup, "UI_TITLE_CONFIRM_JOIN_GROUP", model.LocalizeWithGroup("UI_DES_CONFIRM_JOIN_GROUP_FORMAT", info), PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null, PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, delegate
 			{
-				base.ScreenManager.ShowLoadingIndicator(true);
+				ScreenManager.ShowLoadingIndicator(true);
 				model.Join(info, delegate(GuildInfo joiningGuild)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, model.LocalizeWithGroup("UI_DES_COMPLETE_JOIN_GROUP_FORMAT", joiningGuild), delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, model.LocalizeWithGroup("UI_DES_COMPLETE_JOIN_GROUP_FORMAT", joiningGuild), delegate
 					{
 						// The search stack is closed before the guild scene reload.
 						backableParts.BackToRoot();
 						backableParts = null;
 						content = null;
-						base.SceneManager.MoveScene(SceneName.Guild, null, true);
+						SceneManager.MoveScene(SceneName.Guild, null, true);
 					}, false, true);
 				}, delegate
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, "UI_DES_NOT_MEMBER_ERROR", delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_NOT_MEMBER_ERROR", delegate
 					{
-						base.SceneManager.MoveScene(SceneName.Guild, null, true);
+						SceneManager.MoveScene(SceneName.Guild, null, true);
 					}, true, true);
 				}, delegate(string message, GuildInfo joiningGuild)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, message, delegate
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, message, delegate
 					{
 						content.UpdateInfo(joiningGuild);
 					}, false, true);
 				}, delegate(string message, GuildInfo joiningGuild)
 				{
-					base.ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(base.ScreenRoot.Popup, message, null, false, true);
+					ScreenManager.HideLoadingIndicator();
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, message, (System.Action)null, false, true);
 				});
 			}, false, true);
 		}
@@ -628,7 +628,7 @@ namespace Product.View.Screen
 		/// <summary>ギルド情報表示</summary>
 		private void ShowGuildInfo(GuildInfo info)
 		{
-			base.ScreenManager.AddScreen(base.ScreenRoot.Content, new GuildTopScreen.Preload(new GuildModel(GuildViewMode.Info, info)), "Screen/Guild/GuildTopScreen", ResourceCacheKey.Guild, null);
+			ScreenManager.AddScreen(ScreenRoot.Content, new GuildTopScreen.ar(new GuildModel(GuildViewMode.Info, info)), "Screen/Guild/GuildTopScreen", ResourceCacheKey.Guild, null);
 		}
 	}
 }

@@ -617,7 +617,7 @@ namespace Product.View.Screen {
 			ScreenManager.ShowLoadingIndicator();
 			this.model.GetGreet(info, (guildGreets, otherGreets) => {
 				ScreenManager.HideLoadingIndicator();
-				ScreenManager.AddScreen(ScreenRoot.Content, new GuildUserInfoScreen.at(info, guildGreets, otherGreets), "Screen/Guild/GuildUserScreen", ResourceCacheKey.Guild, null);
+				ScreenManager.AddScreen(ScreenRoot.Content, new GuildUserInfoScreen.ScreenPreload(info, guildGreets, otherGreets), "Screen/Guild/GuildUserScreen", ResourceCacheKey.Guild, null);
 			},
 			                    () => {
 				ScreenManager.HideLoadingIndicator();
@@ -758,7 +758,7 @@ namespace Product.View.Screen {
 				PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_NOT_EXIST_APPOINT_TARGET_ERROR");
 				return;
 			}
-			ScreenManager.AddScreen(ScreenRoot.Content, new GuildMemberListScreen.ao(MemberListActionMode.SetSubLeader, this.model), "Screen/Guild/GuildMemberListScreen", ResourceCacheKey.Guild, null);
+			ScreenManager.AddScreen(ScreenRoot.Content, new GuildMemberListScreen.Preload(MemberListActionMode.AppointSubLeader, this.model), "Screen/Guild/GuildMemberListScreen", ResourceCacheKey.Guild, null);
 		}
 
 		void TransferLeader(GuildInfo info)
@@ -767,7 +767,7 @@ namespace Product.View.Screen {
 				PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_NOT_EXIST_TRANSFER_TARGET_ERROR");
 				return;
 			}
-			ScreenManager.AddScreen(ScreenRoot.Content, new GuildMemberListScreen.ao(MemberListActionMode.TransferLeader, this.model), "Screen/Guild/GuildMemberListScreen", ResourceCacheKey.Guild, null);
+			ScreenManager.AddScreen(ScreenRoot.Content, new GuildMemberListScreen.Preload(MemberListActionMode.TransferLeader, this.model), "Screen/Guild/GuildMemberListScreen", ResourceCacheKey.Guild, null);
 		}
 
 		void Dissolve(GuildInfo info)
@@ -804,7 +804,7 @@ namespace Product.View.Screen {
 					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_NOT_EXIST_APPLICANTS_ERROR");
 					return;
 				}
-				ScreenManager.AddScreen(ScreenRoot.Content, new GuildCheckApplicantsScreen.an(this.model, applicants), "Screen/Guild/GuildCheckApplicantsScreen", ResourceCacheKey.Guild, null);
+				ScreenManager.AddScreen(ScreenRoot.Content, new GuildCheckApplicantsScreen.ParameterContainer(this.model, applicants), "Screen/Guild/GuildCheckApplicantsScreen", ResourceCacheKey.Guild, null);
 			},
 			                         () => {
 				ScreenManager.HideLoadingIndicator();

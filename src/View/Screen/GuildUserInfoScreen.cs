@@ -373,7 +373,7 @@ namespace Product.View.Screen
 					// of opening the guild screen.
 					if (guild == null)
 					{
-						PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_GROUP_NOT_FOUND", null, true, true);
+						PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_GROUP_NOT_FOUND", (System.Action)null, true, true);
 						return;
 					}
 					
@@ -493,7 +493,7 @@ namespace Product.View.Screen
 						{
 							ScreenManager.HideLoadingIndicator();
 							ScreenManager.HideLoadingIndicator();
-							PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_ALREADY_MAX_BLOCK_USER_ERROR", null, true, true);
+							PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_ALREADY_MAX_BLOCK_USER_ERROR", (System.Action)null, true, true);
 						},
 						() => //アカウントエラー.
 						{
@@ -598,7 +598,7 @@ namespace Product.View.Screen
 				}, () => // 参加しているギルドではない
 				{
 					ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_USER_NOT_BELONG_GROUP_ERROR", null, true, true);
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_USER_NOT_BELONG_GROUP_ERROR", (System.Action)null, true, true);
 				});
 		}
 
@@ -626,7 +626,7 @@ namespace Product.View.Screen
 				}, () => // 参加しているギルドではない
 				{
 					ScreenManager.HideLoadingIndicator();
-					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_USER_NOT_BELONG_GROUP_ERROR", null, true, true);
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_USER_NOT_BELONG_GROUP_ERROR", (System.Action)null, true, true);
 				});
 		}
 

@@ -56,7 +56,7 @@ namespace Product.View.Screen
                     this.PlayEasyTutorialIfNeed();
 					this.flashParts.Clear();
 					this.flashParts = null;
-				}, 2, this.ScreenRoot.Hud);
+				}, 2, ScreenRoot.Hud);
             }
         }
 			
@@ -513,7 +513,7 @@ namespace Product.View.Screen
                 // Tells the close callback whether the go button already opened the mission list.
                 // This keeps the character line from starting twice.
                 var isMissionOpen = false;
-                PopupBaseParts.CreateSimple(this.ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton, new SimplePopupContent("UI_TITLE_MISSION", "UI_DES_UNREAD_CLEAR_MISSION",
+                PopupBaseParts.CreateSimple(ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton, new SimplePopupContent("UI_TITLE_MISSION", "UI_DES_UNREAD_CLEAR_MISSION",
                         PopupContentColor.Red, PopupContentButton.Positive, PopupContentButtonSize.Middle, "UI_BUTTON_GO_TO_MISSION", ButtonSoundType.Ok, () => {
                             isMissionOpen = true;
                             MissionListParts.Show(()=> {
@@ -560,7 +560,7 @@ namespace Product.View.Screen
                         this.ShowNotificationPopup(bannerInfo);
                     }
                 });
-                this.carousel.Populate();
+                this.carousel.Populate(0);
             });
         }
 
@@ -570,7 +570,7 @@ namespace Product.View.Screen
             // event.
             if (!bannerInfo.IsOpen)
             {
-                PopupBaseParts.CreateSimpleAlert(this.ScreenRoot.Popup, "UI_DES_TIME_OVER_NOT_JUMP", true, true);
+                PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_TIME_OVER_NOT_JUMP", true, true);
                 this.ShowEventBanner();
                 return;
             }
@@ -578,7 +578,7 @@ namespace Product.View.Screen
             {
                 return;
             }
-            PopupBaseParts.Create(this.ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton | CommonPopupAttr.HideFrame, new NotificationContent(bannerInfo.Notification));
+            PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton | CommonPopupAttr.HideFrame, new NotificationContent(bannerInfo.Notification));
         }
 
         /// <summary>

@@ -75,11 +75,19 @@ namespace Product.View.Screen {
       }
     }
 
+    /// <summary>
+    /// 最初に開くタブ (タブの番号)
+    /// </summary>
+    public enum ScreenFunctionType {
+      Character = 0,  // ユーザー設定 (アイコン・お気に入りキャラクター)
+      Background = 1, // ホーム設定 (ホームキャラクター・背景)
+    }
+
     public class Preloader : IPreload {
       private int count, total;
 
-      public Preloader(int firstTab = 0) {
-        FirstTab = firstTab;
+      public Preloader(ScreenFunctionType firstTab = ScreenFunctionType.Character) {
+        FirstTab = (int)firstTab;
       }
 
       #region from IPreload

@@ -252,7 +252,7 @@ namespace Product.View.Screen
         {
             var menu_info = this.model.MenuInfo;
 
-            PopupBaseParts.Create(this.ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton, new IPopup[]
+            PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton, new IPopup[]
                 {
                     new QuestMenuOptionContent(menu_info, this.model.SaveMenuOption),
                     new QuestMenuStudentContent(menu_info, this.Giveup)
@@ -283,7 +283,7 @@ namespace Product.View.Screen
 
         private void OnLongTapStudent(StudentCardInfo student)
         {
-            PopupBaseParts.Create(this.ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton,
+            PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton,
                 new IPopup[]
                 {
                     new QuestCardStatusContent(student),
@@ -311,7 +311,7 @@ namespace Product.View.Screen
             // check below applies only when confirmation is off.
             if (this.model.SkillConfirmEnable)
             {
-                PopupBaseParts.Create(this.ScreenRoot.Popup, CommonPopupAttr.None,
+                PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.None,
                     new IPopup[]
                     {
                         new QuestSkillDetailContent(skill, action),
@@ -319,7 +319,7 @@ namespace Product.View.Screen
             }
             else if (!skill.CanUse)
             {
-                PopupBaseParts.CreateSimpleAlert(this.ScreenRoot.Popup, "UI_DES_NOT_ENOUGH_TP",
+                PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_NOT_ENOUGH_TP",
                     true, true);
             }
             else
@@ -522,7 +522,7 @@ namespace Product.View.Screen
 
         private void ComfirmContinue()
         {
-            PopupBaseParts.Create(this.ScreenRoot.Popup, CommonPopupAttr.None,
+            PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.None,
                 new IPopup[]
                 {
                     new QuestContinueContent(this.model.GetContinueInfo(),

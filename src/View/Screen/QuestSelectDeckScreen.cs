@@ -141,7 +141,7 @@ namespace Product.View.Screen
 				PopupBaseParts.CreateSimple(ScreenRoot.Popup,
 					"UI_TITLE_CAUTION_RANK_OVER_CONFIRM", "UI_DES_CAUTION_RANK_OVER_CONFIRM",
 					PopupContentButton.Negative, "UI_BUTTON_CANCEL", ButtonSoundType.Cancel, null,
-					PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, MoveToQuest, autoClose: true, cancelable: true);
+					PopupContentButton.Positive, "UI_BUTTON_OK", ButtonSoundType.Ok, MoveToQuest, true, true);
 			}
 			else
 			{
@@ -158,7 +158,7 @@ namespace Product.View.Screen
 		/// <summary>編集ボタンクリック時</summary>
 		public void OnClickEdit()
 		{
-			DeckEditListScreen.ac param = new DeckEditListScreen.ac(model.SelectedDeck.Value);
+			DeckEditListScreen.Preloader param = new DeckEditListScreen.Preloader(model.SelectedDeck.Value);
 
 			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, param, "Screen/DeckEditListScreen", ResourceCacheKey.Deck);
 		}
@@ -286,7 +286,7 @@ namespace Product.View.Screen
 				() =>
 				{
 					// 時間超過エラー
-					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_TIME_OVER", autoClose: true, cancelable: true);
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_TIME_OVER", true, true);
 
 					ScreenManager.HideLoadingIndicator();
 				},
@@ -302,12 +302,12 @@ namespace Product.View.Screen
 							{
 								ShopScreen.ShowRepairStamina();
 							},
-							autoClose: true, cancelable: true);
+							true, true);
 					}
 					else
 					{
 						// 消費アイテム不足
-						PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_CONSUME_ITEM_NOT_ENOUGH", autoClose: true, cancelable: true);
+						PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_CONSUME_ITEM_NOT_ENOUGH", true, true);
 					}
 
 					ScreenManager.HideLoadingIndicator();
@@ -315,7 +315,7 @@ namespace Product.View.Screen
 				() =>
 				{
 					// スタミナ超過
-					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_STAMINA_LIMIT_OVER", autoClose: true, cancelable: true);
+					PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_DES_STAMINA_LIMIT_OVER", true, true);
 
 					ScreenManager.HideLoadingIndicator();
 				});

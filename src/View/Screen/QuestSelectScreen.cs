@@ -485,7 +485,7 @@ namespace Product.View.Screen
 
         #region Click Event
 
-        [Product.AuthorizeAccess]
+        [AuthorizeAccess]
         private bool OnValidateCategoryTab(int index)
         {
             var category = ChangeTabIndex2Category(index);
@@ -624,7 +624,7 @@ namespace Product.View.Screen
         /// </summary>
         private void ChangeSelectedQuest(int questId)
         {
-            ScreenManager.AddScreen(ScreenRoot.Content, new QuestSelectDeckScreen.Preload(model), "screen/QuestSelect/QuestSelectDeckScreen",
+            ScreenManager.AddScreen(ScreenRoot.Content, new QuestSelectDeckScreen.PreloadParam(model), "screen/QuestSelect/QuestSelectDeckScreen",
                 ResourceCacheKey.QuestSelect);
         }
 
@@ -686,7 +686,7 @@ namespace Product.View.Screen
             if (info.Kind == EventKind.ItemCollect)
             {
                 var itemCollectInfo = info as ItemCollectEventInfo;
-                ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new QuestSlayersScreen.Preload(itemCollectInfo.Slayers),
+                ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new QuestSlayersScreen.Loader(itemCollectInfo.Slayers),
                     "screen/QuestSelect/QuestSlayersScreen", CacheKey);
             }
             else

@@ -157,11 +157,11 @@ namespace Product.View.Screen
             }
         }
 
-        protected void PlayAnimation(RectTransform target, Vector2 start, Vector2 end, float time, Action onComplete)
+        protected void PlayAnimation(RectTransform target, Vector2 start, Vector2 end, float time, Action onComplete = null)
         {
             // The flow is given id 1, the same as the slide-in and slide-out menu tweens.
             menuTween = new GoTweenFlow(new GoTweenCollectionConfig().setId(1));
-            menuTween.insert(0f, UIAnimationExtentions.AnchoredMoveFromTo(target, start, end, time));
+            menuTween.insert(0f, UIAnimationExtentions.AnchoredMoveFromTo(target, start, end, time, 0f, GoEaseType.Linear));
             menuTween.setOnCompleteHandler(delegate (AbstractGoTween _)
             {
                 // onComplete runs before the tween is torn down, and SafeInvoke lets it be null.
@@ -193,7 +193,7 @@ namespace Product.View.Screen
             Vector2 anchoredPosition = topMenuArea.anchoredPosition;
             float hideMenuPosX = -53f;
             anchoredPosition.x = hideMenuPosX;
-            menuTween.insert(0f, UIAnimationExtentions.AnchoredMoveFromTo(topMenuArea, anchoredPosition, new Vector2(-192f, anchoredPosition.y), 0.3f));
+            menuTween.insert(0f, UIAnimationExtentions.AnchoredMoveFromTo(topMenuArea, anchoredPosition, new Vector2(-192f, anchoredPosition.y), 0.3f, 0f, GoEaseType.Linear));
             menuTween.setOnCompleteHandler(delegate
             {
                 menuTween.complete();
@@ -214,7 +214,7 @@ namespace Product.View.Screen
             Vector2 anchoredPosition = topMenuArea.anchoredPosition;
             float showMenuPosX = -192f;
             anchoredPosition.x = showMenuPosX;
-            menuTween.insert(0f, UIAnimationExtentions.AnchoredMoveFromTo(topMenuArea, anchoredPosition, new Vector2(-53f, anchoredPosition.y), 0.3f));
+            menuTween.insert(0f, UIAnimationExtentions.AnchoredMoveFromTo(topMenuArea, anchoredPosition, new Vector2(-53f, anchoredPosition.y), 0.3f, 0f, GoEaseType.Linear));
             menuTween.setOnCompleteHandler(delegate
             {
                 menuTween.complete();

@@ -265,7 +265,7 @@ namespace Product.View.Screen
 			}else{
 				param =  StoryScene.CreateSceneParam(info.EpisodeType,info.RelatedChapterID, info.Index);
 			}
-			SceneManager.MoveScene(SceneName.Story, param, removeCurrent: true);
+			SceneManager.MoveScene(SceneName.Story, param, showLoading: true);
 		}
 
 		/// <summary>

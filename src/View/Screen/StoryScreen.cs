@@ -368,7 +368,7 @@ namespace Product.View.Screen
         public void OnClickOption()
         {
             this.model.IsAutoMode.Value = false;
-            PopupBaseParts.Create(this.ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton, new IPopup[] { new StoryMenuOptionContent(this.model.MenuInfo, info => {
+            PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton, new IPopup[] { new StoryMenuOptionContent(this.model.MenuInfo, info => {
                 this.model.MenuInfo = info;
                 this.serifParts.UpdateTextSpeed(info);
             })});
@@ -403,7 +403,7 @@ namespace Product.View.Screen
             this.model.IsAutoMode.Value = false;
 
             PopupBaseParts.CreateSimple(
-                this.ScreenRoot.Popup,
+                ScreenRoot.Popup,
                 "UI_TITLE_STORY_SKIP",
                 "UI_DES_STORY_SKIP",
                 PopupContentButton.Negative,
@@ -422,7 +422,7 @@ namespace Product.View.Screen
                     if (isBranch)
                     {
                         PopupBaseParts.CreateSimpleAlert(
-                            this.ScreenRoot.Popup,
+                            ScreenRoot.Popup,
                             "UI_TITLE_STORY_SKIP",
                             "UI_DES_NOT_STORY_SKIP");
 

@@ -12,11 +12,11 @@ namespace Product.View.Screen
 		/// Preloader for the support screen. Its single background load is cached under the key of
 		/// the screen that is current when the load starts.
 		/// </summary>
-		public class bi : IPreload
+		public class Preloader : IPreload
 		{
 			public bool IsShowBackButton { get; private set; }
 
-			public bi(bool isShowBackButton)
+			public Preloader(bool isShowBackButton)
 			{
 				IsShowBackButton = isShowBackButton;
 			}
@@ -51,7 +51,7 @@ namespace Product.View.Screen
 			ScreenManager.AddBackground ("bg001|album_bg", CacheKey);
 
 			//呼出し副模組のみ終了ボタンがあるので、その判断
-			var isShowBackButton = (Preload as bi).IsShowBackButton;
+			var isShowBackButton = (Preload as Preloader).IsShowBackButton;
 			backButtonObj.SetActive(isShowBackButton);
 
 			// Notification transitions are enabled only when there is no back button, so the two

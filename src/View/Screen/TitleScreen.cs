@@ -145,19 +145,19 @@ namespace Product.View.Screen
 		public void Settings()
 		{
 			Product.View.Parts.PopupBaseParts.Create(
-				this.ScreenRoot.Popup, Product.View.Parts.CommonPopupAttr.ShowCloseButton,
+				ScreenRoot.Popup, Product.View.Parts.CommonPopupAttr.ShowCloseButton,
 				new Product.View.Parts.StoryMenuOptionContent(this.model.MenuInfo, menuInfo => this.model.MenuInfo = menuInfo)
 			);
 		}
 
 		public void Contact()
 		{
-			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new SupportScreen.Preload(true), "Screen/SupportScreen", ScreenManager.CurrentScreen.CacheKey);
+			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new SupportScreen.Preloader(true), "Screen/SupportScreen", ScreenManager.CurrentScreen.CacheKey);
 		}
 
 		public void DataTransfer()
 		{
-			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new DeviceLinkScreen.Preload(false), "Screen/DeviceLinkScreen", ScreenManager.CurrentScreen.CacheKey);
+			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new DeviceLinkScreen.Preloader(false), "Screen/DeviceLinkScreen", ScreenManager.CurrentScreen.CacheKey);
 		}
 
 		#endregion
@@ -322,14 +322,14 @@ namespace Product.View.Screen
 				Product.View.Parts.PopupContentColor.Red,
 				Product.View.Parts.PopupContentButton.Negative, "UI_BUTTON_CANCEL", Product.UI.Component.ButtonSoundType.Cancel, null,
 				Product.View.Parts.PopupContentButton.Positive, "UI_BUTTON_OK", Product.UI.Component.ButtonSoundType.Ok, () => { isClickOk = true; },
-				unableCancel: true,
-				onClosed: () => {
+				isUseCustomFont: true, isRichText: true,
+				onClosedCallback: () => {
 					if (isClickOk) {
 						onOkCallback.SafeInvoke();
 					}
 				}
 			);
-			Product.View.Parts.PopupBaseParts.CreateSimple(this.ScreenRoot.Popup, Product.View.Parts.CommonPopupAttr.None, content);
+			Product.View.Parts.PopupBaseParts.CreateSimple(ScreenRoot.Popup, Product.View.Parts.CommonPopupAttr.None, content);
 		}
 	}
 }

@@ -155,8 +155,8 @@ namespace Product.View.Screen
 				this.unitListRoot,
 				this.model.SelectConditionInfo,
 				_ => this.model.GetCardList(),
-				this.viewMode == ViewMode.Sell ? UnitListParts.ViewMode.Sell : UnitListParts.ViewMode.Display,
-				onSelectedCard: this.OnSelectedCard,
+				this.viewMode == ViewMode.Sell ? UnitListParts.ViewMode.Sell : UnitListParts.ViewMode.Simple, null,
+				onSelectCard: this.OnSelectedCard,
 				onValidate: this.OnValidateSelectedCard,
 				onDecide: this.OnCardDecide
 			);
@@ -230,7 +230,7 @@ namespace Product.View.Screen
 				// validation のために disable にできなくなるので、
 				// validation は成功しておき、選択をしないで
 				// ダイアログで説明する
-				PopupBaseParts.CreateSimpleAlert(this.ScreenRoot.Popup, this.model.OverMaxSelectElementText);
+				PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, this.model.OverMaxSelectElementText);
 				return false;
 			}
 
@@ -241,7 +241,7 @@ namespace Product.View.Screen
 		{
 			// 最終確認
 			var info = this.model.ExecuteSellDryrun(this.currentSelectedCards);
-			PopupBaseParts.Create(this.ScreenRoot.Popup, CommonPopupAttr.None, new UnitSellConfirmContent(info, Sell));
+			PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.None, new UnitSellConfirmContent(info, Sell));
 		}
 
 		private void Sell()
@@ -259,7 +259,7 @@ namespace Product.View.Screen
 
 				this.UpdateInfoText(0, 0);
 
-				PopupBaseParts.CreateSimpleAlert(this.ScreenRoot.Popup, "UI_TITLE_UNIT_SELL_COMPLETE");
+				PopupBaseParts.CreateSimpleAlert(ScreenRoot.Popup, "UI_TITLE_UNIT_SELL_COMPLETE");
 
 				ScreenManager.HideLoadingIndicator();
 			});

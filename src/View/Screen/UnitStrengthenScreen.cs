@@ -194,7 +194,7 @@ namespace Product.View.Screen
 			this.viewMode = newViewMode;
 			var isStrengthen = (this.viewMode == ViewMode.Strengthen);
 
-			this.model.ChangeStrengthenType(isStrengthen ? UnitStrengthenModel.StrengthenType.Strengthen : UnitStrengthenModel.StrengthenType.Evolution);
+			this.model.ChangeStrengthenType(isStrengthen ? UnitStrengthenModel.StrengthenType.StrengthenByCard : UnitStrengthenModel.StrengthenType.Evolution);
 			this.informationText.text = this.model.InformationText;
 
 			this.unitStatusParts.gameObject.SetActive(isStrengthen);
@@ -289,7 +289,7 @@ namespace Product.View.Screen
 			// viewMode is set to None first so the switch to page 0 is not skipped as an unchanged
 			// mode.
 			this.OnChangeStrengthenMenu(0);
-			menuTab.SetActive(0);
+			menuTab.SetActive(0, true);
 			this.unitStrengthenParts.UpdateConsumeCoin();
 		}
 
@@ -377,7 +377,7 @@ namespace Product.View.Screen
 				_ => this.model.GetCardList(isBaseCard),
 				mode,
 				currentSelectCards,
-				onSelectedCard: onSelectedCards,
+				onSelectCard: onSelectedCards,
 				onValidate: onValidate,
 				onDecide: onDecide,
 				onClosed: () => {

@@ -30,7 +30,7 @@ namespace Product.View.Screen
         {
             ScreenManager.AddScreenWithLoading(
                 ScreenRoot.Content,
-                new UnitStrengthenScreen.Preloader(false, false),
+                new UnitStrengthenScreen.Preload(false, false),
                 "Screen/UnitStrengthenScreen",
                 ResourceCacheKey.Unit,
                 null);
@@ -40,7 +40,7 @@ namespace Product.View.Screen
         {
             ScreenManager.AddScreen(
                 ScreenRoot.Content,
-                new UnitListScreen.Preloader(UnitListScreen.ViewMode.Sell, false),
+                new UnitListScreen.Preload(UnitListScreen.ViewMode.Sell, false),
                 "Screen/UnitListScreen",
                 ResourceCacheKey.Unit,
                 null);
@@ -50,7 +50,7 @@ namespace Product.View.Screen
         {
             ScreenManager.AddScreen(
                 ScreenRoot.Content,
-                new UnitListScreen.Preloader(UnitListScreen.ViewMode.Simple, false),
+                new UnitListScreen.Preload(UnitListScreen.ViewMode.Simple, false),
                 "Screen/UnitListScreen",
                 ResourceCacheKey.Unit,
                 null);
@@ -62,7 +62,7 @@ namespace Product.View.Screen
             // in the same position.
             ScreenManager.AddScreenWithLoading(
                 ScreenRoot.Content,
-                new UnitStrengthenScreen.Preloader(true, false),
+                new UnitStrengthenScreen.Preload(true, false),
                 "Screen/UnitStrengthenScreen",
                 ResourceCacheKey.Unit,
                 null);
@@ -74,7 +74,7 @@ namespace Product.View.Screen
             // differs.
             ScreenManager.AddScreen(
                 ScreenRoot.Content,
-                new UnitListScreen.Preloader(UnitListScreen.ViewMode.Sell, true),
+                new UnitListScreen.Preload(UnitListScreen.ViewMode.Sell, true),
                 "Screen/UnitListScreen",
                 ResourceCacheKey.Unit,
                 null);
@@ -84,7 +84,7 @@ namespace Product.View.Screen
         {
             ScreenManager.AddScreen(
                 ScreenRoot.Content,
-                new UnitListScreen.Preloader(UnitListScreen.ViewMode.Simple, true),
+                new UnitListScreen.Preload(UnitListScreen.ViewMode.Simple, true),
                 "Screen/UnitListScreen",
                 ResourceCacheKey.Unit,
                 null);
