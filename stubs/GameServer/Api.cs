@@ -53,7 +53,8 @@ namespace GameServer
 
         readonly Dictionary<string, Route> routes = new Dictionary<string, Route>();
         readonly World world;
-        // Answers by request id: a retried request (same rid) gets the first answer again instead of running twice.
+        // Answers by request id: a retried request (same rid) gets the first answer again instead of
+        // running twice (connection-level errors such as maintenance are not kept).
         readonly Dictionary<string, string> answered = new Dictionary<string, string>();
         readonly Queue<string> answeredOrder = new Queue<string>();
 
@@ -100,6 +101,7 @@ namespace GameServer
                 if (!string.IsNullOrEmpty(rid) && answered.TryGetValue(rid, out var again)) { return again; }
 
                 var now = world.Now;
+                var keep = true;
                 ApiResponseData res;
                 try
                 {
@@ -112,6 +114,7 @@ namespace GameServer
                 catch (ApiException e)
                 {
                     GameServerHost.Log?.Invoke(path + " (x-uid " + uidHeader + "): " + (e.ConnectError != ConnectError.None ? "ConnectError." + e.ConnectError : "ApplicationError." + e.ApplicationError));
+                    keep = e.ConnectError == ConnectError.None;
                     res = new ErrorAnswer();
                     ConnectErrorField.SetValue(res, (int)e.ConnectError);
                     ApplicationErrorField.SetValue(res, (int)e.ApplicationError);
@@ -120,7 +123,7 @@ namespace GameServer
                 TimeField.SetValue(res, now);
                 var json = JsonUtility.ToJson(res);
 
-                if (!string.IsNullOrEmpty(rid))
+                if (keep && !string.IsNullOrEmpty(rid))
                 {
                     answered[rid] = json;
                     answeredOrder.Enqueue(rid);

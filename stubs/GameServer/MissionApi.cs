@@ -41,18 +41,19 @@ namespace GameServer
             {
                 throw new ApiException(ApplicationError.MissionCanNotGain);
             }
+            var rewards = missions.SelectMany(m => new[] { 1, 2, 3 }
+                .Where(i => m.IntOrNull("reward_item" + i + "_m_id") != null)
+                .Select(i => (item: m.Int("reward_item" + i + "_m_id"), amount: m.Int("reward_item" + i + "_amount"))))
+                .GroupBy(r => r.item).Select(g => (item: g.Key, amount: g.Sum(r => r.amount))).ToList();
+            if (rewards.Any(r => !Inventory.CanGive(a, s.Master, r.item, r.amount)))
+            {
+                throw new ApiException(ApplicationError.MissionCanNotGain);
+            }
             var changes = new Changes();
+            foreach (var r in rewards) { Inventory.Give(s.World, a, r.item, r.amount, changes); }
             var updated = new List<MissionStatistic>();
             foreach (var mission in missions)
             {
-                foreach (var i in new[] { 1, 2, 3 })
-                {
-                    var item = mission.IntOrNull("reward_item" + i + "_m_id");
-                    if (item != null && !Inventory.Give(s.World, a, item.Value, mission.Int("reward_item" + i + "_amount"), changes))
-                    {
-                        throw new ApiException(ApplicationError.MissionCanNotGain);
-                    }
-                }
                 var stat = Statistic(s, a, mission);
                 stat.IsGainedReward = true;
                 stat.LastUpdatedAt = s.Now;

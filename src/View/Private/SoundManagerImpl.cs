@@ -178,14 +178,14 @@ namespace Product.View.Private
             this.bgmPath = path;
             this.isBgmLoading = true;
             int request = ++this.bgmRequest;
-            ResourceManager.LoadAsync(path, cacheKey, _ =>
+            ResourceManager.GetAsync<AudioClip>(path, cacheKey, clip =>
             {
                 if (request != this.bgmRequest)
                 {
                     return;
                 }
                 this.isBgmLoading = false;
-                this.bgmSource.clip = ResourceManager.GetSync<AudioClip>(path, cacheKey);
+                this.bgmSource.clip = clip;
                 this.bgmSource.loop = true;
                 this.bgmSource.volume = this.bgmVolume;
                 this.bgmSource.Play();
@@ -279,7 +279,7 @@ namespace Product.View.Private
             var source = this.GetFreeSeSource();
             // Reserved now, so another SE asked for during the load takes a different source.
             this.sePaths[source] = path;
-            ResourceManager.LoadAsync(path, cacheKey, _ =>
+            ResourceManager.GetAsync<AudioClip>(path, cacheKey, clip =>
             {
                 string current;
                 // Stopped while loading: the source was freed, or given to another SE.
@@ -287,7 +287,7 @@ namespace Product.View.Private
                 {
                     return;
                 }
-                source.clip = ResourceManager.GetSync<AudioClip>(path, cacheKey);
+                source.clip = clip;
                 source.loop = isLoop;
                 source.volume = this.seVolume;
                 source.Play();
@@ -394,14 +394,14 @@ namespace Product.View.Private
             this.voicePath = path;
             this.isVoiceLoading = true;
             int request = ++this.voiceRequest;
-            ResourceManager.LoadAsync(path, cacheKey, _ =>
+            ResourceManager.GetAsync<AudioClip>(path, cacheKey, clip =>
             {
                 if (request != this.voiceRequest)
                 {
                     return;
                 }
                 this.isVoiceLoading = false;
-                this.voiceSource.clip = ResourceManager.GetSync<AudioClip>(path, cacheKey);
+                this.voiceSource.clip = clip;
                 this.voiceSource.volume = this.voiceVolume;
                 this.voiceSource.Play();
             });
