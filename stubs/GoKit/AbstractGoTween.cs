@@ -162,7 +162,9 @@ public abstract class AbstractGoTween
             if (Aborted(v)) return;
         }
 
-        bool atEnd = final || (finite && run >= totalDuration);
+        // Compared on the clock, not on run: t - delay can fall a float step short of the duration.
+        bool atEnd = final || (finite && t >= delay + totalDuration);
+        if (atEnd && finite) run = totalDuration;
         int lastIndex;
         if (duration <= 0f) lastIndex = finite ? Math.Max(0, iterations - 1) : iterationIndex;
         else if (atEnd) lastIndex = finite ? Math.Max(0, iterations - 1) : Math.Max(0, (int)Math.Ceiling(run / duration) - 1);

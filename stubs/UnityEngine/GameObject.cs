@@ -12,6 +12,8 @@ namespace UnityEngine
         internal bool isAsset;
         internal bool keepOnLoad;
         internal int order;
+        /// <summary>A prefab stand-in no component is named after (art, an animation): it holds whatever component its users ask of it.</summary>
+        internal bool anyComponent;
 
         public GameObject() : this("New Game Object") { }
 
@@ -72,6 +74,7 @@ namespace UnityEngine
             {
                 if (!c.destroyed && type.IsInstanceOfType(c)) { return c; }
             }
+            if (anyComponent && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) { return AddComponent(type); }
             return null;
         }
 

@@ -373,11 +373,18 @@ namespace UnityEngine
             var name = path.Substring(path.LastIndexOfAny(new[] { '/', '|' }) + 1);
             var go = new GameObject(name, true);
             var type = FindType(name, typeof(Component));
+            if (type == null)
+            {
+                // "Parts/Story/CharacterParts": the folder names the area the component's name starts with.
+                var folders = path.Split('/', '|');
+                if (folders.Length > 1) { type = FindType(folders[folders.Length - 2] + name, typeof(Component)); }
+            }
             if (type != null)
             {
                 var c = AddComponent(go, type, false);
                 Fill(c, go, 0, new HashSet<Type> { type });
             }
+            go.anyComponent = type == null;
             return go;
         }
 
@@ -420,23 +427,33 @@ namespace UnityEngine
 
         static void Fill(object target, GameObject owner, int depth, HashSet<Type> path)
         {
+            // Each field's objects stand under a group of their own, as in an editor-made prefab,
+            // so that code hiding a field's parent hides that group only.
+            Func<string, GameObject> group = n =>
+            {
+                var g = new GameObject(n + "Group", true);
+                g.transform.SetParent(owner.transform, false);
+                return g;
+            };
             foreach (var f in ProjectFields(target.GetType()))
             {
                 var ft = f.FieldType;
                 if (IsWireable(ft))
                 {
-                    if (f.GetValue(target) == null) { f.SetValue(target, MakeChild(ft, f.Name, owner, depth, path)); }
+                    if (f.GetValue(target) == null) { f.SetValue(target, MakeChild(ft, f.Name, group(f.Name), depth, path)); }
                 }
                 else if (ft.IsArray && IsWireable(ft.GetElementType()))
                 {
                     var arr = Array.CreateInstance(ft.GetElementType(), PrefabArrayLength);
-                    for (int i = 0; i < arr.Length; i++) { arr.SetValue(MakeChild(ft.GetElementType(), f.Name + "[" + i + "]", owner, depth, path), i); }
+                    var g = group(f.Name);
+                    for (int i = 0; i < arr.Length; i++) { arr.SetValue(MakeChild(ft.GetElementType(), f.Name + "[" + i + "]", g, depth, path), i); }
                     f.SetValue(target, arr);
                 }
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsWireable(ft.GetGenericArguments()[0]))
                 {
                     var list = (IList)Activator.CreateInstance(ft);
-                    for (int i = 0; i < PrefabArrayLength; i++) { list.Add(MakeChild(ft.GetGenericArguments()[0], f.Name + "[" + i + "]", owner, depth, path)); }
+                    var g = group(f.Name);
+                    for (int i = 0; i < PrefabArrayLength; i++) { list.Add(MakeChild(ft.GetGenericArguments()[0], f.Name + "[" + i + "]", g, depth, path)); }
                     f.SetValue(target, list);
                 }
                 else if (IsSerializableClass(ft) && depth < PrefabDepth && !path.Contains(ft))
@@ -504,6 +521,7 @@ namespace UnityEngine
             dst.activeSelfFlag = src.activeSelfFlag;
             dst.tag = src.tag;
             dst.layer = src.layer;
+            dst.anyComponent = src.anyComponent;
             map[src] = dst;
             map[src.transform] = dst.transform;
             var st = (RectTransform)src.transform;

@@ -9,7 +9,7 @@ namespace Product.View.Parts
     /// </summary>
     public class ForceUpdateContent : PopupContentBase
     {
-        SimplePopupContentParts content = null;
+        SimplePopupParts content = null;
         ButtonSoundType[] buttonSound;
         private string url = string.Empty;
 
@@ -45,7 +45,7 @@ namespace Product.View.Parts
         public override void Initialize(BasePopupParts parts)
         {
             base.Initialize(parts);
-            content = contentObj.GetComponent<SimplePopupContentParts>();
+            content = contentObj.GetComponent<SimplePopupParts>();
             content.Initialize("UI_DES_FORCE_UPDATE", IsUseCustomFont, true);
             // Redraws once the parts are ready so Size uses the real content height instead of the
             // 100 fallback.

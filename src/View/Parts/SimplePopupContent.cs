@@ -99,7 +99,7 @@ namespace Product.View.Parts {
         private Action button2Action;
         private Action onClosedCallback;
         private Action closeAction;
-        private SimplePopupContentParts content;
+        private SimplePopupParts content;
         private bool isUseCustomFont = true;
         private bool isRichText = true;
         private string message = string.Empty;
@@ -108,7 +108,7 @@ namespace Product.View.Parts {
         public override void Initialize(BasePopupParts parts) {
             base.Initialize(parts);
             this.closeAction = parts.Close;
-            this.content = contentObj.GetComponent<SimplePopupContentParts>();
+            this.content = contentObj.GetComponent<SimplePopupParts>();
             this.content.Initialize(message, this.isUseCustomFont, this.isRichText);
             // Relayout after the message is set so Size picks up the measured height.
             contentBaseParts.UpdateView();

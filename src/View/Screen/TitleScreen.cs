@@ -3,8 +3,11 @@ using UnityEngine.UI;
 
 namespace Product.View.Screen
 {
-	public class TitleScreen : BaseScreen
+	public class TitleScreen : BaseScreen, UnityEngine.EventSystems.IPointerClickHandler
 	{
+		// A tap anywhere on the title starts the game.
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { this.Click2Start(); }
+
 		[SerializeField]
 		private Image whiteBg;
 		[SerializeField]

@@ -6,7 +6,7 @@ namespace Product.View.Parts
 	/// <summary>
 	/// シンプルなポップアップ
 	/// </summary>
-	public class SimplePopupContentParts : MonoBehaviour
+	public class SimplePopupParts : MonoBehaviour
 	{
 		[SerializeField]
 		BasicText text;
