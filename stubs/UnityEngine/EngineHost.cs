@@ -110,6 +110,13 @@ namespace UnityEngine
                 .SelectMany(g => g.components).Select(c => c.Describe()).Where(d => d != null).ToArray();
         }
 
+        /// <summary>What the tree shows of the components of the active object at <paramref name="path"/> (its text, its sprite), or null.</summary>
+        public static string Describe(string path)
+        {
+            var go = Find(path);
+            return go == null ? null : string.Join(" ", go.components.Select(c => c.Describe()).Where(d => d != null));
+        }
+
         /// <summary>Finds an active object by a '/'-separated path of names (from a root or from any object), or a name alone.</summary>
         public static GameObject Find(string path)
         {

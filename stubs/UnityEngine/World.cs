@@ -347,7 +347,8 @@ namespace UnityEngine
         {
             var key = baseType.Name + ":" + name;
             if (typesByName.TryGetValue(key, out var found)) { return found; }
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            // The game's assemblies are those loaded beside the engine (a host may load several games side by side).
+            foreach (var asm in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(World).Assembly).Assemblies)
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }

@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 namespace Product.Tests
@@ -12,11 +11,11 @@ namespace Product.Tests
         {
             Harness.Start();
             Harness.WaitFor("通信エラー");
-            Assert.Contains(EngineHost.LogLines, l => l.StartsWith("[LogNCrash]"));
-            Assert.Contains(EngineHost.LogLines, l => l.StartsWith("[Android]"));
+            Assert.Contains(Harness.Log(), l => l.StartsWith("[LogNCrash]"));
+            Assert.Contains(Harness.Log(), l => l.StartsWith("[Android]"));
 
-            EngineHost.Tap("buttons[0]");
-            Assert.True(EngineHost.RunUntil(() => !Harness.Shows("通信エラー"), 300));
+            Harness.Tap("buttons[0]");
+            Assert.True(Harness.RunUntil(() => !Harness.Shows("通信エラー"), 300));
             Harness.WaitFor("通信エラー");
         }
     }

@@ -1,6 +1,5 @@
 using System.Linq;
 using GameServer;
-using UnityEngine;
 using Xunit;
 
 namespace Product.Tests
@@ -8,15 +7,69 @@ namespace Product.Tests
     /// <summary>The way in: Opening, Title, account, Loading, Home, against the server stand-in.</summary>
     public class WayInTests
     {
-        [Fact]
-        public void NewAccountReachesHome()
+        /// <summary>From the first start to Home: terms, splash, title, download confirm, new account.</summary>
+        static void FirstRunToHome()
         {
+            Harness.WaitForObject("TermsOfUseParts(Clone)");
+            Harness.Tap("buttons[1]");
+            Harness.TapTitle();
+            Harness.WaitFor("Download");
+            Harness.Tap("buttons[1]");
+            Harness.WaitForObject("HeaderParts(Clone)");
+        }
+
+        [Fact]
+        public void NewAccountIsCreatedAndReachesHome()
+        {
+            GameServerHost.Log = null;
             using (var server = GameServerHost.Start())
             {
                 Harness.Start();
-                Harness.WaitForObject("TermsOfUseParts(Clone)");
-                EngineHost.Tap("buttons[1]");
-                Harness.WaitForObject("TitleScreen(Clone)", 2000);
+                FirstRunToHome();
+
+                var account = server.World.Accounts.Single();
+                Assert.Equal(new[] { "account/startup", "account/login" }, server.World.RequestLog.Where(p => p.StartsWith("account/s") || p.StartsWith("account/l")));
+                Assert.Equal("\"" + account.Level + "\"", Harness.Describe("levelText"));
+                Assert.Equal("\"" + account.Stamina + "/21\"", Harness.Describe("staminaText"));
+            }
+        }
+
+        [Fact]
+        public void StoredAccountLogsInWithoutStartup()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                var data = Harness.Start();
+                FirstRunToHome();
+                Harness.Quit();
+                server.World.RequestLog.Clear();
+
+                Harness.Start(data);
+                Harness.TapTitle();
+                Harness.WaitForObject("HeaderParts(Clone)");
+                Assert.Single(server.World.Accounts);
+                Assert.Contains("account/login", server.World.RequestLog);
+                Assert.DoesNotContain("account/startup", server.World.RequestLog);
+            }
+        }
+
+        [Fact]
+        public void WrongSecretIsRefusedWithTheErrorPopup()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                var data = Harness.Start();
+                FirstRunToHome();
+                Harness.Quit();
+                var account = server.World.Accounts.Single();
+                server.World.Edit(account.UserId, a => a.Secret = "not-the-secret");
+
+                Harness.Start(data);
+                Harness.TapTitle();
+                Harness.WaitFor("System error");
+                Assert.False(Harness.Exists("HeaderParts(Clone)"));
             }
         }
     }
