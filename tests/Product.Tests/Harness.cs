@@ -65,6 +65,7 @@ namespace Product.Tests
         public static void Drag(string path, float dx, float dy) { Call("Drag", path, dx, dy); }
         public static void Frames(int count) { Call("Frames", count); }
         public static void Quit() { Call("Quit"); }
+        public static void Pause(bool paused) { Call("Pause", paused); }
         public static string Tree() { return (string)Call("Tree"); }
         public static string[] Texts() { return (string[])Call("Texts"); }
         public static string[] Log() { return (string[])host.GetProperty("LogLines").GetValue(null); }

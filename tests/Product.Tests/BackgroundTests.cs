@@ -1,0 +1,89 @@
+using System.IO;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+namespace Product.Tests
+{
+    /// <summary>What runs without the player: analytics, crash log, pollers, and the connection errors the server can answer.</summary>
+    public class BackgroundTests
+    {
+        /// <summary>The master data with the footer's chat poller polling every second.</summary>
+        static string FastPollingMaster()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "master-fast-poll.sql");
+            File.WriteAllText(path, File.ReadAllText(GameServerHost.FindMasterSql())
+                .Replace("('FOOTER_CHAT_POLLING_INTERVAL', '30', 1)", "('FOOTER_CHAT_POLLING_INTERVAL', '1', 1)"));
+            return path;
+        }
+
+        static void ToHome(Server server)
+        {
+            GameServerHost.Log = null;
+            server.World.NewAccountsEndTutorial = true;
+            Harness.Start();
+            Harness.WaitForObject("TermsOfUseParts(Clone)");
+            Harness.Tap("buttons[1]");
+            Harness.TapTitle();
+            Harness.WaitFor("Download");
+            Harness.Tap("buttons[1]");
+            Harness.WaitForObject("HeaderParts(Clone)");
+        }
+
+        [Fact]
+        public void AnalyticsAndCrashLogFollowTheAccount()
+        {
+            using (var server = GameServerHost.Start())
+            {
+                ToHome(server);
+                var log = Harness.Log();
+                Assert.Contains("[Android] co.cyberz.fox.support.unity.Fox.trackInstall()", log);
+                Assert.Contains(log, l => l.Contains("FoxEvent(\"_create_account\""));
+                Assert.Contains("[LogNCrash] SetUserId " + server.World.Accounts.Single().UserId, log);
+
+                var sessions = Harness.Log().Count(l => l.EndsWith("Fox.trackSession()"));
+                Harness.Pause(true);
+                Harness.Pause(false);
+                Assert.Equal(sessions + 1, Harness.Log().Count(l => l.EndsWith("Fox.trackSession()")));
+            }
+        }
+
+        [Fact]
+        public void PollersRunAfterLoginAndStopOnRestart()
+        {
+            using (var server = GameServerHost.Start(FastPollingMaster()))
+            {
+                ToHome(server);
+                Assert.True(Harness.RunUntil(() => server.World.RequestLog.Count(p => p == "chat/fetch") >= 3, 6000));
+
+                server.World.MaintenanceMessage = "Back soon";
+                Harness.WaitFor("Back soon");
+                Harness.Tap("buttons[0]");
+                Harness.RunUntil(() => false, 100);
+                var polls = server.World.RequestLog.Count(p => p == "chat/fetch");
+                Harness.RunUntil(() => false, 3000);
+                Assert.Equal(polls, server.World.RequestLog.Count(p => p == "chat/fetch"));
+            }
+        }
+
+        [Fact]
+        public void ErrorsTheServerAnswersShowTheirPopupAndRestart()
+        {
+            using (var server = GameServerHost.Start(FastPollingMaster()))
+            {
+                ToHome(server);
+                var account = server.World.Accounts.Single();
+                server.World.Edit(account.UserId, a => a.AccessToken = "expired");
+                Harness.WaitFor("Session expired");
+                Harness.Tap("buttons[0]");
+                Harness.WaitForObject("OpeningScreen(Clone)");
+
+                server.World.AppVersion = "99.0.0";
+                Harness.TapTitle();
+                Harness.WaitFor("Update required");
+                Harness.Tap("buttons[0]");
+                Assert.Contains(Harness.Log(), l => l.StartsWith("[OpenURL] " + server.World.AndroidStoreUrl));
+            }
+        }
+    }
+}
