@@ -1444,7 +1444,7 @@ CREATE TABLE m_story_main_episode (
     PRIMARY KEY (story_chapter_m_id, story_index)
 );
 INSERT INTO m_story_main_episode (story_chapter_m_id, story_index, name, title, require_user_lv, unlock_character_m_id_list, reward_item_m_id, reward_item_amount) VALUES
-    (1, 1, 'STORY_EPISODE_NAME_1_1', 'STORY_EPISODE_TITLE_1_1', 1, NULL, 1, 10),
+    (1, 1, 'STORY_EPISODE_NAME_1_1', 'STORY_EPISODE_TITLE_1_1', 1, '1,2,3', 1, 10),
     (1, 2, 'STORY_EPISODE_NAME_1_2', 'STORY_EPISODE_TITLE_1_2', 1, NULL, 2, 1000),
     (1, 3, 'STORY_EPISODE_NAME_1_3', 'STORY_EPISODE_TITLE_1_3', 1, NULL, 1, 10);
 
@@ -1646,36 +1646,36 @@ CREATE TABLE m_user_level (
     PRIMARY KEY (level)
 );
 INSERT INTO m_user_level (level, exp, stamina, cost, item_m_id, item_amount) VALUES
-    (1, 0, 21, 32, 1, 5),
-    (2, 100, 22, 34, 1, 5),
-    (3, 300, 23, 36, 1, 5),
-    (4, 600, 24, 38, 1, 5),
-    (5, 1000, 25, 40, 1, 5),
-    (6, 1500, 26, 42, 1, 5),
-    (7, 2100, 27, 44, 1, 5),
-    (8, 2800, 28, 46, 1, 5),
-    (9, 3600, 29, 48, 1, 5),
-    (10, 4500, 30, 50, 1, 5),
-    (11, 5500, 31, 52, 1, 5),
-    (12, 6600, 32, 54, 1, 5),
-    (13, 7800, 33, 56, 1, 5),
-    (14, 9100, 34, 58, 1, 5),
-    (15, 10500, 35, 60, 1, 5),
-    (16, 12000, 36, 62, 1, 5),
-    (17, 13600, 37, 64, 1, 5),
-    (18, 15300, 38, 66, 1, 5),
-    (19, 17100, 39, 68, 1, 5),
-    (20, 19000, 40, 70, 1, 5),
-    (21, 21000, 41, 72, 1, 5),
-    (22, 23100, 42, 74, 1, 5),
-    (23, 25300, 43, 76, 1, 5),
-    (24, 27600, 44, 78, 1, 5),
-    (25, 30000, 45, 80, 1, 5),
-    (26, 32500, 46, 82, 1, 5),
-    (27, 35100, 47, 84, 1, 5),
-    (28, 37800, 48, 86, 1, 5),
-    (29, 40600, 49, 88, 1, 5),
-    (30, 43500, 50, 90, 1, 5);
+    (1, 0, 21, 60, 1, 5),
+    (2, 100, 22, 62, 1, 5),
+    (3, 300, 23, 64, 1, 5),
+    (4, 600, 24, 66, 1, 5),
+    (5, 1000, 25, 68, 1, 5),
+    (6, 1500, 26, 70, 1, 5),
+    (7, 2100, 27, 72, 1, 5),
+    (8, 2800, 28, 74, 1, 5),
+    (9, 3600, 29, 76, 1, 5),
+    (10, 4500, 30, 78, 1, 5),
+    (11, 5500, 31, 80, 1, 5),
+    (12, 6600, 32, 82, 1, 5),
+    (13, 7800, 33, 84, 1, 5),
+    (14, 9100, 34, 86, 1, 5),
+    (15, 10500, 35, 88, 1, 5),
+    (16, 12000, 36, 90, 1, 5),
+    (17, 13600, 37, 92, 1, 5),
+    (18, 15300, 38, 94, 1, 5),
+    (19, 17100, 39, 96, 1, 5),
+    (20, 19000, 40, 98, 1, 5),
+    (21, 21000, 41, 100, 1, 5),
+    (22, 23100, 42, 102, 1, 5),
+    (23, 25300, 43, 104, 1, 5),
+    (24, 27600, 44, 106, 1, 5),
+    (25, 30000, 45, 108, 1, 5),
+    (26, 32500, 46, 110, 1, 5),
+    (27, 35100, 47, 112, 1, 5),
+    (28, 37800, 48, 114, 1, 5),
+    (29, 40600, 49, 116, 1, 5),
+    (30, 43500, 50, 118, 1, 5);
 
 -- m_version: read by VersionMaster
 CREATE TABLE m_version (
@@ -1826,3 +1826,854 @@ INSERT INTO m_yokai_care_lv (lv, point, item_m_id, item_amount) VALUES
     (10, 2250, 1, 30);
 
 COMMIT;
+-- story: main chapter 2, character stories and letters, the sequences and actions of every episode
+-- (tutorial stories 1-3 of chapter 1 included). Sequence jump_index 0 names no sequence: the story ends there.
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('STORY_CHAPTER_NAME_2', 'Chapter 2', 'Chapter 2'),
+    ('STORY_CHAPTER_TITLE_2', 'The Old School Building', 'The Old School Building'),
+    ('STORY_EPISODE_NAME_2_1', 'Episode 1', 'Episode 1'),
+    ('STORY_EPISODE_TITLE_2_1', 'A Voice in the Hall', 'A Voice in the Hall'),
+    ('STORY_EPISODE_NAME_2_2', 'Episode 2', 'Episode 2'),
+    ('STORY_EPISODE_TITLE_2_2', 'Behind the Door', 'Behind the Door'),
+    ('STORY_CHARA_EPISODE_NAME_1_1', 'Story 1', 'Story 1'),
+    ('STORY_CHARA_EPISODE_TITLE_1_1', 'After School', 'After School'),
+    ('STORY_CHARA_EPISODE_NAME_1_2', 'Story 2', 'Story 2'),
+    ('STORY_CHARA_EPISODE_TITLE_1_2', 'A Promise', 'A Promise'),
+    ('STORY_CHARA_EPISODE_NAME_101_1', 'Story 1', 'Story 1'),
+    ('STORY_CHARA_EPISODE_TITLE_101_1', 'Fox Fire', 'Fox Fire'),
+    ('STORY_LETTER_TITLE_1_1', 'A Letter of Thanks', 'A Letter of Thanks'),
+    ('STORY_LETTER_TITLE_1_2', 'A Secret Letter', 'A Secret Letter'),
+    ('STORY_SERIF_T1_1', 'Welcome to the academy, <first_name>.', 'Welcome to the academy, <first_name>.'),
+    ('STORY_SERIF_T2_1', 'Yokai live here beside us.', 'Yokai live here beside us.'),
+    ('STORY_SERIF_T3_1', 'Now you know how to fight. Good luck!', 'Now you know how to fight. Good luck!'),
+    ('STORY_SERIF_2_1_1', 'Did you hear that? Someone is in the old building.', 'Did you hear that? Someone is in the old building.'),
+    ('STORY_SERIF_2_1_2', 'Wait for me! I am coming too!', 'Wait for me! I am coming too!'),
+    ('STORY_SERIF_2_1_3', 'Which way should we go?', 'Which way should we go?'),
+    ('STORY_BRANCH_2_1_A', 'Go upstairs', 'Go upstairs'),
+    ('STORY_BRANCH_2_1_B', 'Go down to the cellar', 'Go down to the cellar'),
+    ('STORY_SERIF_2_1_4', 'The stairs creak... but the voice is above us.', 'The stairs creak... but the voice is above us.'),
+    ('STORY_SERIF_2_1_5', 'It is so dark down here! Something flashed!', 'It is so dark down here! Something flashed!'),
+    ('STORY_SERIF_2_1_6', 'Look, an old key. Let us come back tomorrow.', 'Look, an old key. Let us come back tomorrow.'),
+    ('STORY_SERIF_2_2_1', 'The door opens with the old key.', 'The door opens with the old key.'),
+    ('STORY_SERIF_C1_1_1', 'Do you have a moment after class?', 'Do you have a moment after class?'),
+    ('STORY_SERIF_C1_1_2', 'Then walk me home. I want to show you something.', 'Then walk me home. I want to show you something.'),
+    ('STORY_BRANCH_C1_1_A', 'Of course', 'Of course'),
+    ('STORY_BRANCH_C1_1_B', 'Maybe later', 'Maybe later'),
+    ('STORY_SERIF_C1_1_3', 'Oh... then another day.', 'Oh... then another day.'),
+    ('STORY_SERIF_C1_2_1', 'You kept your promise.', 'You kept your promise.'),
+    ('STORY_SERIF_C101_1_1', 'Hmph. A human who can see me?', 'Hmph. A human who can see me?'),
+    ('STORY_LETTER_TEXT_1_1', 'Dear <first_name>,<br>thank you for helping me today.', 'Dear <first_name>,<br>thank you for helping me today.'),
+    ('STORY_SERIF_L1_1_1', 'A letter was left on your desk.', 'A letter was left on your desk.'),
+    ('STORY_LETTER_TEXT_1_2', 'Meet me at the old building at night.', 'Meet me at the old building at night.');
+
+INSERT INTO m_story_main_chapter (id, name, title, asset_path) VALUES
+    (2, 'STORY_CHAPTER_NAME_2', 'STORY_CHAPTER_TITLE_2', 'ui_story_list|chapter_00002');
+
+INSERT INTO m_story_main_episode (story_chapter_m_id, story_index, name, title, require_user_lv, unlock_character_m_id_list, reward_item_m_id, reward_item_amount) VALUES
+    (2, 1, 'STORY_EPISODE_NAME_2_1', 'STORY_EPISODE_TITLE_2_1', 1, '101', 1, 20),
+    (2, 2, 'STORY_EPISODE_NAME_2_2', 'STORY_EPISODE_TITLE_2_2', 5, NULL, 2, 2000);
+
+INSERT INTO m_story_main_sequence (story_chapter_m_id, story_index, sequence_index, skippable, jump_index, action_m_id) VALUES
+    (1, 1, 1, 1, 0, 1011),
+    (1, 2, 1, 1, 0, 1021),
+    (1, 3, 1, 1, 0, 1031),
+    (2, 1, 1, 1, 2, 2011),
+    (2, 1, 2, 1, 3, 2012),
+    (2, 1, 3, 0, 0, 2013),
+    (2, 1, 4, 1, 6, 2014),
+    (2, 1, 5, 1, 6, 2015),
+    (2, 1, 6, 1, 0, 2016),
+    (2, 2, 1, 1, 0, 2021);
+
+INSERT INTO m_story_main_action (id, turn, number, action_type, param1, param2, param3, param4, param5, param6) VALUES
+    (1011, 1, 1, 3, 'bg_home|bg_00001', '1', NULL, NULL, NULL, NULL),
+    (1011, 2, 1, 101, '1', '101', '4', '1', NULL, NULL),
+    (1011, 3, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_T1_1', NULL, '0', NULL, NULL),
+    (1021, 1, 1, 3, 'bg_home|bg_00001', '0', NULL, NULL, NULL, NULL),
+    (1021, 2, 1, 203, '101', '101', '4', '1', NULL, NULL),
+    (1021, 3, 1, 4, 'CHARACTER_NAME_101', 'STORY_SERIF_T2_1', NULL, '0', NULL, NULL),
+    (1031, 1, 1, 3, 'bg_quest|bg_00001', '0', NULL, NULL, NULL, NULL),
+    (1031, 2, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_T3_1', NULL, '0', NULL, NULL),
+    (2011, 1, 1, 3, 'bg_quest|bg_00001', '1', NULL, NULL, NULL, NULL),
+    (2011, 1, 2, 0, 'common_sound|bgm_common_title_001', NULL, NULL, NULL, NULL, NULL),
+    (2011, 2, 1, 101, '1', '101', '4', '1', NULL, NULL),
+    (2011, 3, 1, 5, '1', NULL, NULL, NULL, NULL, NULL),
+    (2011, 3, 2, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_2_1_1', 'voice_00001|voice_001', '0', NULL, NULL),
+    (2012, 1, 1, 103, '2', '101', '7', '1', '5', NULL),
+    (2012, 1, 2, 2, 'story_se|se_story_001', NULL, NULL, NULL, NULL, NULL),
+    (2012, 2, 1, 105, '1', '3', NULL, NULL, NULL, NULL),
+    (2012, 3, 1, 202, '2', '2', '40', '0.15', NULL, NULL),
+    (2012, 3, 2, 402, '1', '0.5', NULL, NULL, NULL, NULL),
+    (2012, 3, 3, 5, '2', NULL, NULL, NULL, NULL, NULL),
+    (2012, 3, 4, 4, 'CHARACTER_NAME_2', 'STORY_SERIF_2_1_2', NULL, '3', NULL, NULL),
+    (2013, 1, 1, 201, '1', NULL, NULL, NULL, NULL, NULL),
+    (2013, 2, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_2_1_3', NULL, '0', NULL, NULL),
+    (2013, 3, 1, 6, 'STORY_BRANCH_2_1_A', '4', 'STORY_BRANCH_2_1_B', '5', NULL, NULL),
+    (2014, 1, 1, 205, '1', '102', NULL, NULL, NULL, NULL),
+    (2014, 1, 2, 106, '3', '101', '1', '2', '4', NULL),
+    (2014, 2, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_2_1_4', NULL, '0', NULL, NULL),
+    (2015, 1, 1, 401, '2', '2', NULL, NULL, NULL, NULL),
+    (2015, 2, 1, 402, '2', '0.5', NULL, NULL, NULL, NULL),
+    (2015, 2, 2, 4, 'CHARACTER_NAME_2', 'STORY_SERIF_2_1_5', NULL, '0', NULL, NULL),
+    (2016, 1, 1, 3, 'bg_quest|bg_00002', '2', NULL, NULL, NULL, NULL),
+    (2016, 2, 1, 301, 'ui_story|item_00001', NULL, NULL, NULL, NULL, NULL),
+    (2016, 2, 2, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_2_1_6', NULL, '0', NULL, NULL),
+    (2016, 3, 1, 302, 'ui_story|item_00001', NULL, NULL, NULL, NULL, NULL),
+    (2016, 3, 2, 102, '1', NULL, NULL, NULL, NULL, NULL),
+    (2016, 3, 3, 104, '2', '7', NULL, NULL, NULL, NULL),
+    (2016, 3, 4, 107, '3', '1', NULL, NULL, NULL, NULL),
+    (2016, 3, 5, 1, NULL, NULL, NULL, NULL, NULL, NULL),
+    (2021, 1, 1, 3, 'bg_quest|bg_00002', '0', NULL, NULL, NULL, NULL),
+    (2021, 2, 1, 108, '102', '101', '1', '1', '4', NULL),
+    (2021, 3, 1, 4, '', 'STORY_SERIF_2_2_1', NULL, '0', NULL, NULL),
+    (2021, 4, 1, 109, '102', '7', NULL, NULL, NULL, NULL),
+    (2021, 4, 2, 204, '101', NULL, NULL, NULL, NULL, NULL);
+
+INSERT INTO m_story_character_episode (character_m_id, story_index, name, title, require_intimacy_point, require_care_lv, reward_item_m_id, reward_item_amount) VALUES
+    (1, 1, 'STORY_CHARA_EPISODE_NAME_1_1', 'STORY_CHARA_EPISODE_TITLE_1_1', 0, 0, 1, 5),
+    (1, 2, 'STORY_CHARA_EPISODE_NAME_1_2', 'STORY_CHARA_EPISODE_TITLE_1_2', 1000, 0, 1, 10),
+    (101, 1, 'STORY_CHARA_EPISODE_NAME_101_1', 'STORY_CHARA_EPISODE_TITLE_101_1', 0, 0, 2, 500);
+
+INSERT INTO m_story_character_sequence (character_m_id, story_index, sequence_index, skippable, jump_index, action_m_id) VALUES
+    (1, 1, 1, 1, 2, 1011),
+    (1, 1, 2, 0, 0, 1012),
+    (1, 1, 3, 1, 0, 1013),
+    (1, 1, 4, 1, 0, 1014),
+    (1, 2, 1, 1, 0, 1021),
+    (101, 1, 1, 1, 0, 101011);
+
+INSERT INTO m_story_character_action (id, turn, number, action_type, param1, param2, param3, param4, param5, param6) VALUES
+    (1011, 1, 1, 3, 'bg_home|bg_00002', '0', NULL, NULL, NULL, NULL),
+    (1011, 2, 1, 101, '1', '102', '4', '2', NULL, NULL),
+    (1011, 3, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_C1_1_1', 'voice_00001|voice_002', '0', NULL, NULL),
+    (1012, 1, 1, 6, 'STORY_BRANCH_C1_1_A', '3', 'STORY_BRANCH_C1_1_B', '4', NULL, NULL),
+    (1013, 1, 1, 205, '1', '101', NULL, NULL, NULL, NULL),
+    (1013, 2, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_C1_1_2', NULL, '0', NULL, NULL),
+    (1014, 1, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_C1_1_3', NULL, '0', NULL, NULL),
+    (1021, 1, 1, 3, 'bg_home|bg_00001', '0', NULL, NULL, NULL, NULL),
+    (1021, 2, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_C1_2_1', NULL, '0', NULL, NULL),
+    (101011, 1, 1, 3, 'bg_quest|bg_00001', '1', NULL, NULL, NULL, NULL),
+    (101011, 2, 1, 203, '101', '101', '4', '1', NULL, NULL),
+    (101011, 3, 1, 4, 'CHARACTER_NAME_101', 'STORY_SERIF_C101_1_1', NULL, '0', NULL, NULL);
+
+INSERT INTO m_story_letter_episode (character_m_id, story_index, title, require_care_lv, require_item_m_id, require_item_ammount, reward_item_m_id, reward_item_amount) VALUES
+    (1, 1, 'STORY_LETTER_TITLE_1_1', NULL, NULL, NULL, 1, 5),
+    (1, 2, 'STORY_LETTER_TITLE_1_2', NULL, 9, 1, 1, 10);
+
+INSERT INTO m_story_letter_sequence (character_m_id, story_index, sequence_index, skippable, jump_index, action_m_id) VALUES
+    (1, 1, 1, 1, 2, 1011),
+    (1, 1, 2, 1, 3, 1012),
+    (1, 1, 3, 1, 0, 1013),
+    (1, 2, 1, 1, 0, 1021);
+
+INSERT INTO m_story_letter_action (id, turn, number, action_type, param1, param2, param3, param4, param5, param6) VALUES
+    (1011, 1, 1, 3, 'bg_home|bg_00001', '0', NULL, NULL, NULL, NULL),
+    (1011, 2, 1, 4, '', 'STORY_SERIF_L1_1_1', NULL, '0', NULL, NULL),
+    (1012, 1, 1, 501, 'STORY_LETTER_TEXT_1_1', 'ui_story|sign_00001', '1', NULL, NULL, NULL),
+    (1013, 1, 1, 502, NULL, NULL, NULL, NULL, NULL, NULL),
+    (1013, 2, 1, 4, '', 'STORY_SERIF_L1_1_1', NULL, '0', NULL, NULL),
+    (1021, 1, 1, 3, 'bg_home|bg_00001', '0', NULL, NULL, NULL, NULL),
+    (1021, 2, 1, 501, 'STORY_LETTER_TEXT_1_2', 'ui_story|sign_00001', '0', NULL, NULL, NULL);
+
+-- quest: stages, quests of each category (strengthen, challenge, item collect event), enemies and
+-- their acts, enemy sets with their drops, the open item collect event with its rewards, slayers
+-- and tutorial, and the texts of these.
+INSERT INTO m_stage (id, name, description, asset_path) VALUES
+    (11, 'STAGE_NAME_11', 'STAGE_DESC_11', 'bg_quest|stage_00011'),
+    (12, 'STAGE_NAME_12', 'STAGE_DESC_12', 'bg_quest|stage_00012'),
+    (21, 'STAGE_NAME_21', 'STAGE_DESC_21', 'bg_quest|stage_00021'),
+    (22, 'STAGE_NAME_22', 'STAGE_DESC_22', 'bg_quest|stage_00022'),
+    (31, 'STAGE_NAME_31', 'STAGE_DESC_31', 'bg_quest|stage_00031'),
+    (32, 'STAGE_NAME_32', 'STAGE_DESC_32', 'bg_quest|stage_00032');
+
+INSERT INTO m_quest (id, order_index, name, category, event_id, require_level, require_quest_m_id, stage_m_id, difficulty, recommend_rank, consume_item_m_id, consume_resource_amount, intimacy, first_clear_reward_item_m_id, first_clear_reward_item_amount, enemy_set_m_id, daytime_background_asset_path, night_background_asset_path, daytime_bgm_asset_path, night_bgm_asset_path, open_date_start_at, open_date_end_at) VALUES
+    (101, 1, 'QUEST_NAME_101', 1, NULL, NULL, NULL, 11, 1, 1, NULL, 5, 1, 1, 10, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (102, 2, 'QUEST_NAME_102', 1, NULL, NULL, NULL, 11, 3, 1, NULL, 5, 1, NULL, 0, 102, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (103, 3, 'QUEST_NAME_103', 1, NULL, NULL, 101, 11, 5, 3, NULL, 8, 2, 1, 10, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (111, 1, 'QUEST_NAME_111', 1, NULL, NULL, NULL, 12, 1, 1, NULL, 5, 1, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (112, 2, 'QUEST_NAME_112', 1, NULL, 5, NULL, 12, 3, 5, NULL, 10, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (201, 1, 'QUEST_NAME_201', 2, NULL, NULL, NULL, 21, 3, 1, 9, 1, 2, NULL, 0, 102, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (202, 2, 'QUEST_NAME_202', 2, NULL, NULL, NULL, 21, 5, 3, 9, 1, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (211, 1, 'QUEST_NAME_211', 2, NULL, NULL, NULL, 22, 3, 1, 9, 1, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (301, 1, 'QUEST_NAME_301', 4, 1, NULL, NULL, 31, 1, 1, NULL, 5, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (302, 2, 'QUEST_NAME_302', 4, 1, NULL, NULL, 31, 3, 1, NULL, 8, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
+    (311, 1, 'QUEST_NAME_311', 4, 1, NULL, NULL, 32, 5, 1, NULL, 10, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800);
+
+INSERT INTO m_enemy (id, name, hp, offense, defence, avoidance, death_resistance, asset_path, exp, coin, ap, act1_m_id, act1_rate, act1_requirement_type, act1_requirement_type_variable, act2_m_id, act2_rate, act2_requirement_type, act2_requirement_type_variable, act3_m_id, act3_rate, act3_requirement_type, act3_requirement_type_variable, act4_m_id, act4_rate, act4_requirement_type, act4_requirement_type_variable) VALUES
+    (11, 'ENEMY_NAME_11', 200, 50, 20, 0, 0, 'enemy_00001|enemy', 40, 50, 1, 2, 30, 1, '50', 1, 100, 0, NULL, NULL, NULL, 0, NULL, NULL, NULL, 0, NULL),
+    (12, 'ENEMY_NAME_12', 250, 60, 30, 0, 0, 'enemy_00001|enemy', 50, 60, 1, 3, 30, 0, NULL, 1, 100, 0, NULL, NULL, NULL, 0, NULL, NULL, NULL, 0, NULL),
+    (13, 'ENEMY_NAME_13', 400, 70, 40, 0, 0, 'enemy_00001|enemy', 80, 100, 2, 4, 20, 0, NULL, 5, 100, 0, NULL, NULL, NULL, 0, NULL, NULL, NULL, 0, NULL),
+    (14, 'ENEMY_NAME_14', 999999, 9999, 9999, 0, 0, 'enemy_00001|enemy', 500, 500, 5, 5, 100, 0, NULL, NULL, NULL, 0, NULL, NULL, NULL, 0, NULL, NULL, NULL, 0, NULL);
+
+INSERT INTO m_enemy_act (id, name, category, scope, effect_value, effect_turn, effect_asset_path) VALUES
+    (2, 'ENEMY_ACT_NAME_2', 2, 1, 50, 0, 'anim_quest|Repair'),
+    (3, 'ENEMY_ACT_NAME_3', 3, 1, 120, 2, 'anim_quest|Buff'),
+    (4, 'ENEMY_ACT_NAME_4', 4, 2, 80, 2, 'anim_quest|Debuff'),
+    (5, 'ENEMY_ACT_NAME_5', 1, 2, 100, 0, 'anim_quest|Attack');
+
+INSERT INTO m_enemy_set (id, pattern, rate, wave1_enemy1_m_id, wave1_enemy2_m_id, wave1_enemy3_m_id, wave2_enemy1_m_id, wave2_enemy2_m_id, wave2_enemy3_m_id, wave3_enemy1_m_id, wave3_enemy2_m_id, wave3_enemy3_m_id) VALUES
+    (101, 1, 60, 11, 12, NULL, 13, NULL, NULL, NULL, NULL, NULL),
+    (101, 2, 40, 12, 11, NULL, 13, NULL, NULL, NULL, NULL, NULL),
+    (102, 1, 100, 14, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
+    (301, 1, 100, 11, 12, NULL, NULL, NULL, NULL, NULL, NULL, NULL);
+
+INSERT INTO m_enemy_set_reward (enemy_set_id, enemy_set_pattern, "index", is_additional, drop_item_m_id, drop_amount, drop_rate, drop_bonus_rate) VALUES
+    (101, 1, 1, 0, 5, 2, 100, 0),
+    (101, 1, 2, 0, 6, 1, 100, 0),
+    (101, 1, 3, 1, 7, 1, 100, 0),
+    (101, 2, 1, 0, 5, 2, 100, 0),
+    (101, 2, 2, 0, 6, 1, 100, 0),
+    (101, 2, 3, 1, 7, 1, 100, 0),
+    (102, 1, 1, 0, 8, 1, 100, 0),
+    (102, 1, 2, 1, 7, 1, 50, 0),
+    (301, 1, 1, 0, 14, 10, 100, 0),
+    (301, 1, 2, 0, 5, 1, 100, 0),
+    (301, 1, 3, 1, 14, 5, 100, 0);
+
+INSERT INTO m_item (id, item_type, amount_limit, target_value, effect_value, name, description, thumbnail_asset_path) VALUES
+    (14, 13, 999999, NULL, 0, 'ITEM_NAME_14', 'ITEM_DESC_14', 'ui_item|item_00014');
+
+INSERT INTO m_quest_event_item_collect (event_id, name, event_asset_path, item_m_id, loop_reward_require_item_amount, start_at, end_at) VALUES
+    (1, 'EVENT_NAME_1', 'bg_quest|event_00001', 14, 20, 1577836800, 4102444800);
+
+INSERT INTO m_quest_event_item_collect_reward_item (event_id, require_event_item_amount, name, item_m_id, item_amount) VALUES
+    (1, 10, 'EVENT_REWARD_NAME_1_10', 2, 1000),
+    (1, 30, 'EVENT_REWARD_NAME_1_30', 5, 3),
+    (1, 60, 'EVENT_REWARD_NAME_1_60', 1, 10);
+
+INSERT INTO m_quest_event_item_collect_reward_loop (event_id, "index", name, item_m_id, item_amount) VALUES
+    (1, 1, 'EVENT_LOOP_REWARD_NAME_1_1', 2, 500),
+    (1, 2, 'EVENT_LOOP_REWARD_NAME_1_2', 6, 1);
+
+INSERT INTO m_quest_event_item_collect_slayer (event_id, character_type, card_m_id, order_index, rate) VALUES
+    (1, 1, 10001, 1, 150),
+    (1, 1, 10002, 2, 120),
+    (1, 2, 20001, 3, 130);
+
+INSERT INTO m_event_tutorial (event_kind, event_id, title, page_index, asset_path, text) VALUES
+    (1, 1, 'EVENT_TUTORIAL_TITLE_1', 1, 'easy_tutorial|event_1_1', 'EVENT_TUTORIAL_TEXT_1_1'),
+    (1, 1, 'EVENT_TUTORIAL_TITLE_1', 2, 'easy_tutorial|event_1_2', 'EVENT_TUTORIAL_TEXT_1_2');
+
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('STAGE_NAME_11', 'Forest Path', 'Forest Path'),
+    ('STAGE_NAME_12', 'Old Shrine', 'Old Shrine'),
+    ('STAGE_NAME_21', 'Trial Gate', 'Trial Gate'),
+    ('STAGE_NAME_22', 'Trial Tower', 'Trial Tower'),
+    ('STAGE_NAME_31', 'Festival Street', 'Festival Street'),
+    ('STAGE_NAME_32', 'Festival Square', 'Festival Square'),
+    ('QUEST_NAME_101', 'Forest Path 1', 'Forest Path 1'),
+    ('QUEST_NAME_102', 'Forest Path Boss', 'Forest Path Boss'),
+    ('QUEST_NAME_103', 'Forest Path 2', 'Forest Path 2'),
+    ('QUEST_NAME_111', 'Old Shrine 1', 'Old Shrine 1'),
+    ('QUEST_NAME_112', 'Old Shrine 2', 'Old Shrine 2'),
+    ('QUEST_NAME_201', 'Trial Gate 1', 'Trial Gate 1'),
+    ('QUEST_NAME_202', 'Trial Gate 2', 'Trial Gate 2'),
+    ('QUEST_NAME_211', 'Trial Tower 1', 'Trial Tower 1'),
+    ('QUEST_NAME_301', 'Festival Street 1', 'Festival Street 1'),
+    ('QUEST_NAME_302', 'Festival Street 2', 'Festival Street 2'),
+    ('QUEST_NAME_311', 'Festival Square 1', 'Festival Square 1'),
+    ('ENEMY_NAME_11', 'Wisp', 'Wisp'),
+    ('ENEMY_NAME_12', 'Imp', 'Imp'),
+    ('ENEMY_NAME_13', 'Ogre', 'Ogre'),
+    ('ENEMY_NAME_14', 'Great Dragon', 'Great Dragon'),
+    ('ITEM_NAME_14', 'Festival Lantern', 'Festival Lantern'),
+    ('EVENT_NAME_1', 'Lantern Festival', 'Lantern Festival');
+-- gacha: two open gachas of each tab (money, bookmark ticket, gacha point) and one closed money gacha,
+-- their emissions over the student and yokai cards (as card items), the tickets of the ticket gachas.
+INSERT INTO m_item (id, item_type, amount_limit, target_value, effect_value, name, description, thumbnail_asset_path) VALUES
+    (901, 19, 1, 10001, 0, 'CARD_NAME_10001', 'ITEM_DESC_CARD', 'ui_item|item_00901'),
+    (902, 19, 1, 10002, 0, 'CARD_NAME_10002', 'ITEM_DESC_CARD', 'ui_item|item_00902'),
+    (903, 19, 1, 10003, 0, 'CARD_NAME_10003', 'ITEM_DESC_CARD', 'ui_item|item_00903'),
+    (911, 20, 1, 20001, 0, 'CARD_NAME_20001', 'ITEM_DESC_CARD', 'ui_item|item_00911'),
+    (912, 20, 1, 20002, 0, 'CARD_NAME_20002', 'ITEM_DESC_CARD', 'ui_item|item_00912'),
+    (913, 20, 1, 20003, 0, 'CARD_NAME_20003', 'ITEM_DESC_CARD', 'ui_item|item_00913'),
+    (914, 20, 1, 20004, 0, 'CARD_NAME_20004', 'ITEM_DESC_CARD', 'ui_item|item_00914'),
+    (915, 20, 1, 20005, 0, 'CARD_NAME_20005', 'ITEM_DESC_CARD', 'ui_item|item_00915'),
+    (921, 16, 999, 11, 0, 'ITEM_NAME_921', 'ITEM_DESC_921', 'ui_item|item_00921'),
+    (922, 16, 999, 12, 0, 'ITEM_NAME_922', 'ITEM_DESC_922', 'ui_item|item_00922');
+
+INSERT INTO m_gacha (id, order_num, name, description, asset_path, resource_type, resource_amount, additional_count, open_date_start_at, open_date_end_at) VALUES
+    (1, 1, 'GACHA_NAME_1', 'GACHA_DESC_1', 'bg_gacha|banner_001', 1, 30, 0, 1577836800, 4102444800),
+    (2, 2, 'GACHA_NAME_2', 'GACHA_DESC_2', 'bg_gacha|banner_002', 1, 50, 1, 1577836800, 4102444800),
+    (3, 3, 'GACHA_NAME_3', 'GACHA_DESC_3', 'bg_gacha|banner_003', 1, 30, 0, 1577836800, 1580515200),
+    (11, 11, 'GACHA_NAME_11', 'GACHA_DESC_11', 'bg_gacha|banner_011', 3, 1, 0, 1577836800, 4102444800),
+    (12, 12, 'GACHA_NAME_12', 'GACHA_DESC_12', 'bg_gacha|banner_012', 4, 1, 0, 1577836800, 4102444800),
+    (21, 21, 'GACHA_NAME_21', 'GACHA_DESC_21', 'bg_gacha|banner_021', 2, 100, 0, 1577836800, 4102444800),
+    (22, 22, 'GACHA_NAME_22', 'GACHA_DESC_22', 'bg_gacha|banner_022', 2, 200, 0, 1577836800, 4102444800);
+
+INSERT INTO m_gacha_emission (gacha_m_id, item_m_id, weight, contains_confirm, order_num, is_new) VALUES
+    (1, 901, 5, 0, 1, 1),
+    (1, 902, 5, 0, 2, 0),
+    (1, 911, 20, 0, 3, 0),
+    (1, 912, 20, 0, 4, 0),
+    (1, 914, 50, 0, 5, 0),
+    (2, 901, 10, 0, 1, 0),
+    (2, 902, 10, 0, 2, 0),
+    (2, 903, 10, 0, 3, 1),
+    (2, 913, 70, 0, 4, 0),
+    (3, 903, 50, 0, 1, 0),
+    (3, 915, 50, 0, 2, 0),
+    (11, 911, 20, 0, 1, 0),
+    (11, 912, 20, 0, 2, 0),
+    (11, 913, 20, 0, 3, 0),
+    (11, 914, 20, 0, 4, 0),
+    (11, 915, 20, 0, 5, 0),
+    (12, 901, 15, 0, 1, 0),
+    (12, 903, 15, 0, 2, 0),
+    (12, 912, 35, 0, 3, 0),
+    (12, 913, 35, 0, 4, 0),
+    (21, 902, 10, 0, 1, 0),
+    (21, 903, 10, 0, 2, 0),
+    (21, 914, 40, 0, 3, 0),
+    (21, 915, 40, 0, 4, 0),
+    (22, 901, 30, 0, 1, 0),
+    (22, 902, 30, 0, 2, 0),
+    (22, 911, 40, 0, 3, 0);
+
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('ITEM_DESC_CARD', 'A card drawn from the gacha.', 'A card drawn from the gacha.'),
+    ('ITEM_NAME_921', 'Copper Bookmark', 'Copper Bookmark'),
+    ('ITEM_DESC_921', 'Draws the Copper Bookmark gacha.', 'Draws the Copper Bookmark gacha.'),
+    ('ITEM_NAME_922', 'Silver Bookmark', 'Silver Bookmark'),
+    ('ITEM_DESC_922', 'Draws the Silver Bookmark gacha.', 'Draws the Silver Bookmark gacha.'),
+    ('GACHA_NAME_1', 'Starry Gacha', 'Starry Gacha'),
+    ('GACHA_DESC_1', 'Students and yokai of every rarity.', 'Students and yokai of every rarity.'),
+    ('GACHA_NAME_2', 'Moonlit Gacha', 'Moonlit Gacha'),
+    ('GACHA_DESC_2', 'Student C appears more often.', 'Student C appears more often.'),
+    ('GACHA_NAME_3', 'New Year Gacha', 'New Year Gacha'),
+    ('GACHA_DESC_3', 'The New Year lineup (ended).', 'The New Year lineup (ended).'),
+    ('GACHA_NAME_11', 'Copper Bookmark Gacha', 'Copper Bookmark Gacha'),
+    ('GACHA_DESC_11', 'Yokai only, each as likely.', 'Yokai only, each as likely.'),
+    ('GACHA_NAME_12', 'Silver Bookmark Gacha', 'Silver Bookmark Gacha'),
+    ('GACHA_DESC_12', 'Students and yokai.', 'Students and yokai.'),
+    ('GACHA_NAME_21', 'Point Gacha', 'Point Gacha'),
+    ('GACHA_DESC_21', 'Drawn with gacha points.', 'Drawn with gacha points.'),
+    ('GACHA_NAME_22', 'Premium Point Gacha', 'Premium Point Gacha'),
+    ('GACHA_DESC_22', 'More students, for more points.', 'More students, for more points.'),
+    ('UI_TITLE_GACHA_EXECUTE_CONFIRM', 'Draw', 'Draw'),
+    ('UI_DES_GACHA_EXECUTE_CONFIRM_FORMAT', 'Use {0} {1} to draw {2}?', 'Use {0} {1} to draw {2}?'),
+    ('UI_PARAM_GACHA_COUNT_FORMAT', '{0}x', '{0}x'),
+    ('UI_PARAM_GACHA_ADDITIONAL_COUNT_FORMAT', '+{0} bonus', '+{0} bonus'),
+    ('UI_PARAM_GACHA_RATE_FORMAT', '{0:0.00}%', '{0:0.00}%'),
+    ('UI_TITLE_GACHA_ABOUT', 'About the gacha', 'About the gacha'),
+    ('UI_DES_GACHA_ABOUT', 'Each draw gives one card, picked by the rates shown.', 'Each draw gives one card, picked by the rates shown.'),
+    ('UI_DES_GACHA_NOT_OPEN_ERROR', 'This gacha is not open.', 'This gacha is not open.');
+
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_NAME_RESOURCE_MONEY', 'Gems', 'Gems'),
+    ('UI_NAME_RESOURCE_GACHA_POINT', 'Gacha Points', 'Gacha Points'),
+    ('UI_NAME_RESOURCE_COPPER_BOOKMARK', 'Copper Bookmark', 'Copper Bookmark'),
+    ('UI_NAME_RESOURCE_SILVER_BOOKMARK', 'Silver Bookmark', 'Silver Bookmark'),
+    ('UI_PARAM_RESOURCE_AMOUNT_MONEY_FORMAT', '{0}', '{0}'),
+    ('UI_PARAM_RESOURCE_AMOUNT_GACHA_POINT_FORMAT', '{0}', '{0}'),
+    ('UI_PARAM_RESOURCE_AMOUNT_COPPER_BOOKMARK_FORMAT', '{0}', '{0}'),
+    ('UI_PARAM_RESOURCE_AMOUNT_SILVER_BOOKMARK_FORMAT', '{0}', '{0}'),
+    ('UI_DES_NOT_ENOUGH_RESOURCE_ERROR_FORMAT', 'Not enough {0}.', 'Not enough {0}.');
+
+-- home: item amounts (login bonus, present box, rewards)
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_PARAM_ITEM_QUANTITY', 'x{0}', 'x{0}');
+
+-- dormitory: rooms (three floors of three; the new ones vacant), care fever at 12:00-13:00 (app time)
+INSERT INTO m_dormitory_room (room_no, character1_m_id, character2_m_id, list_background_asset_path, background_asset_path) VALUES
+    (103, NULL, NULL, 'bg_dormitory|room_list_103', 'ui_dormitory_room|room_103'),
+    (201, NULL, NULL, 'bg_dormitory|room_list_201', 'ui_dormitory_room|room_201'),
+    (202, NULL, NULL, 'bg_dormitory|room_list_202', 'ui_dormitory_room|room_202'),
+    (203, NULL, NULL, 'bg_dormitory|room_list_203', 'ui_dormitory_room|room_203'),
+    (301, NULL, NULL, 'bg_dormitory|room_list_301', 'ui_dormitory_room|room_301'),
+    (302, NULL, NULL, 'bg_dormitory|room_list_302', 'ui_dormitory_room|room_302'),
+    (303, NULL, NULL, 'bg_dormitory|room_list_303', 'ui_dormitory_room|room_303');
+INSERT INTO m_dormitory_care_fever (id, start_time_at, end_time_at, start_date_at, end_date_at) VALUES
+    (1, '1200', '1300', 0, 4102444800);
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_PARAM_ROOM_NUMBER_FORMAT', '{0}号室', 'Room {0}'),
+    ('UI_TITLE_VACANT_ROOM', '空室', 'Vacant');
+
+-- shop: item shop products (gems, gacha/enishi points, guild points) and the shop's texts
+INSERT INTO m_shop_item_product (id, name, description, custom_thumbnail_asset_path, resource_type, consume_amount, item_m_id, sell_amount, "order", buy_limit, start_date_at, end_date_at) VALUES
+    (1, 'SHOP_ITEM_PRODUCT_NAME_1', 'SHOP_ITEM_PRODUCT_DESC_1', NULL, 1, 10, 3, 1, 1, NULL, 1577836800, 4102444800),
+    (2, 'SHOP_ITEM_PRODUCT_NAME_2', 'SHOP_ITEM_PRODUCT_DESC_2', NULL, 1, 30, 5, 5, 2, 3, 1577836800, 4102444800),
+    (3, 'SHOP_ITEM_PRODUCT_NAME_3', 'SHOP_ITEM_PRODUCT_DESC_3', NULL, 6, 100, 3, 1, 1, NULL, 1577836800, 4102444800),
+    (4, 'SHOP_ITEM_PRODUCT_NAME_4', 'SHOP_ITEM_PRODUCT_DESC_4', NULL, 6, 50, 9, 1, 2, 5, 1577836800, 4102444800),
+    (5, 'SHOP_ITEM_PRODUCT_NAME_5', 'SHOP_ITEM_PRODUCT_DESC_5', NULL, 8, 200, 6, 1, 1, NULL, 1577836800, 4102444800),
+    (6, 'SHOP_ITEM_PRODUCT_NAME_6', 'SHOP_ITEM_PRODUCT_DESC_6', NULL, 8, 300, 10, 1, 2, 1, 1577836800, 4102444800);
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('SHOP_ITEM_PRODUCT_NAME_1', 'Stamina Drink', 'Stamina Drink'),
+    ('SHOP_ITEM_PRODUCT_DESC_1', 'One Stamina Drink.', 'One Stamina Drink.'),
+    ('SHOP_ITEM_PRODUCT_NAME_2', 'Training Set', 'Training Set'),
+    ('SHOP_ITEM_PRODUCT_DESC_2', 'Five student training materials. Up to 3 times.', 'Five student training materials. Up to 3 times.'),
+    ('SHOP_ITEM_PRODUCT_NAME_3', 'Stamina Drink (points)', 'Stamina Drink (points)'),
+    ('SHOP_ITEM_PRODUCT_DESC_3', 'One Stamina Drink for points.', 'One Stamina Drink for points.'),
+    ('SHOP_ITEM_PRODUCT_NAME_4', 'Challenge Ticket', 'Challenge Ticket'),
+    ('SHOP_ITEM_PRODUCT_DESC_4', 'One challenge ticket. Up to 5 times.', 'One challenge ticket. Up to 5 times.'),
+    ('SHOP_ITEM_PRODUCT_NAME_5', 'Yokai Training Material', 'Yokai Training Material'),
+    ('SHOP_ITEM_PRODUCT_DESC_5', 'One yokai training material.', 'One yokai training material.'),
+    ('SHOP_ITEM_PRODUCT_NAME_6', 'Care Reset Ticket', 'Care Reset Ticket'),
+    ('SHOP_ITEM_PRODUCT_DESC_6', 'One care reset ticket. Once only.', 'One care reset ticket. Once only.'),
+    ('UI_NAME_RESOURCE_ENISHI_POINT', 'Enishi Points', 'Enishi Points'),
+    ('UI_NAME_RESOURCE_GVG_POINT', 'Guild Points', 'Guild Points'),
+    ('UI_PARAM_RESOURCE_AMOUNT_ENISHI_POINT_FORMAT', '{0}', '{0}'),
+    ('UI_PARAM_RESOURCE_AMOUNT_GVG_POINT_FORMAT', '{0}', '{0}'),
+    ('UI_PARAM_RESOURCE_TOTAL_AMOUNT_MONEY_FORMAT', '{0} Gems', '{0} Gems'),
+    ('UI_PARAM_BUY_MONEY_BONUS_FORMAT', '+{0} free', '+{0} free'),
+    ('UI_PARAM_REMAIN_BUY_COUNT_FORMAT', '{0} left', '{0} left'),
+    ('UI_TITLE_AGE_VERIFICATION', 'Age verification', 'Age verification'),
+    ('UI_PARAM_AGE_RANGE_FORMAT', 'Age {0} to {1}', 'Age {0} to {1}'),
+    ('UI_PARAM_AGE_OVER_FORMAT', 'Age {0} and over', 'Age {0} and over'),
+    ('UI_PARAM_MAX_PURCHASE_BY_MONTH_FORMAT', 'Up to {0} yen a month', 'Up to {0} yen a month'),
+    ('UI_PARAM_NO_PURCHASE_LIMIT', 'No monthly limit', 'No monthly limit'),
+    ('UI_DES_BUY_SUCCESS', 'Purchase complete.', 'Purchase complete.'),
+    ('UI_DES_STORE_CONNECTION_ERROR', 'The purchase failed. Nothing was charged.', 'The purchase failed. Nothing was charged.'),
+    ('UI_DES_APP_SETTINGS_OFF', 'Purchases are turned off in the settings.', 'Purchases are turned off in the settings.'),
+    ('UI_DES_SHOP_BUYING_ERROR', 'This product cannot be bought now.', 'This product cannot be bought now.'),
+    ('UI_DES_SALES_PERIOD_OVER', 'The sales period is over.', 'The sales period is over.'),
+    ('UI_DES_NOT_BUY_POSSESSION_LIMIT_OVER', 'You would hold more gems than allowed.', 'You would hold more gems than allowed.'),
+    ('UI_DES_MONTH_BUY_LIMIT', 'This passes your monthly purchase limit.', 'This passes your monthly purchase limit.'),
+    ('UI_TITLE_BUY_ITEM', 'Buy item', 'Buy item'),
+    ('UI_DES_BUY_ITEM_CONFIRM_FORMAT', 'Buy {0}?', 'Buy {0}?'),
+    ('UI_DES_BUY_ITEM_FORMAT', '{0}: {1}', '{0}: {1}'),
+    ('UI_DES_BUY_ITEM_SUCCESS_FORMAT', 'You bought {0}.', 'You bought {0}.'),
+    ('UI_TITLE_BUY_ITEM_MONEY_NOT_ENOUGH', 'Not enough gems', 'Not enough gems'),
+    ('UI_DES_BUY_ITEM_MONEY_NOT_ENOUGH', 'You do not have enough gems. Buy gems?', 'You do not have enough gems. Buy gems?'),
+    ('UI_TITLE_BUY_ITEM_ENISHI_NOT_ENOUGH', 'Not enough points', 'Not enough points'),
+    ('UI_DES_BUY_ITEM_ENISHI_NOT_ENOUGH', 'You do not have enough Enishi Points.', 'You do not have enough Enishi Points.'),
+    ('UI_TITLE_BUY_ITEM_GVG_POINT_NOT_ENOUGH', 'Not enough guild points', 'Not enough guild points'),
+    ('UI_DES_BUY_ITEM_GVG_POINT_NOT_ENOUGH', 'You do not have enough Guild Points.', 'You do not have enough Guild Points.'),
+    ('UI_TITLE_SHOP_STAMINA', 'Refill stamina', 'Refill stamina'),
+    ('UI_DES_RECOVER_USE_MONEY', 'Refill stamina with gems.', 'Refill stamina with gems.'),
+    ('UI_DES_RECOVER_USE_ITEM', 'Refill stamina with an item.', 'Refill stamina with an item.'),
+    ('UI_BUTTON_RECOVER_USE_MONEY_FORMAT', 'Use {0} gems', 'Use {0} gems'),
+    ('UI_BUTTON_RECOVER_USE_ITEM_SELECT_FORMAT', 'Use {0}', 'Use {0}'),
+    ('UI_DES_RECOVER_USE_ITEM_CONFIRM_FORMAT', 'Use {0} to refill stamina?', 'Use {0} to refill stamina?'),
+    ('UI_DES_RECOVER_STAMINA_SUCCESS', 'Stamina refilled.', 'Stamina refilled.'),
+    ('UI_DES_STAMINA_FULL_ERROR', 'Your stamina is already full.', 'Your stamina is already full.'),
+    ('UI_TITLE_SHOP_EXPANSION', 'Expand card limit', 'Expand card limit'),
+    ('UI_BUTTON_EXPANSION', 'Expand', 'Expand'),
+    ('UI_PARAM_EXPANSION', 'Card limit', 'Card limit'),
+    ('UI_TITLE_STUDENT_CARD', 'Student cards', 'Student cards'),
+    ('UI_TITLE_MONSTER_CARD', 'Yokai cards', 'Yokai cards'),
+    ('UI_DES_EXPANSION_CONFIRM_FORMAT', 'Add {1} to the {0} limit?', 'Add {1} to the {0} limit?'),
+    ('UI_DES_EXPANSION_SUCCESS_FORMAT', 'The {0} limit was expanded.', 'The {0} limit was expanded.'),
+    ('UI_DES_EXPANSION_MAX', ' (max)', ' (max)'),
+    ('UI_DES_EXPANSION_LIMIT_OVER_ERROR', 'The card limit is already at its maximum.', 'The card limit is already at its maximum.');
+
+-- guild: texts of the guild screens and popups
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_CONFIRM_CREATE_GROUP', 'Create a guild', 'Create a guild'),
+    ('UI_DES_CONFIRM_CREATE_GROUP', 'Create the guild with these settings?', 'Create the guild with these settings?'),
+    ('UI_TITLE_CREATE_GROUP_FORMAT', 'Guild {0} created.', 'Guild {0} created.'),
+    ('UI_DES_ALREADY_JOIN_GROUP_ERROR', 'You already belong to a guild.', 'You already belong to a guild.'),
+    ('UI_TITLE_GROUP_MOOD', 'Mood', 'Mood'),
+    ('UI_NAME_GROUP_MOOD_NONE', 'Any', 'Any'),
+    ('UI_NAME_GROUP_MOOD_HIGH_LOGIN', 'Logs in often', 'Logs in often'),
+    ('UI_NAME_GROUP_MOOD_LOW_LOGIN', 'Logs in now and then', 'Logs in now and then'),
+    ('UI_NAME_GROUP_MOOD_CHATTY', 'Chatty', 'Chatty'),
+    ('UI_NAME_GROUP_MOOD_QUIET', 'Quiet', 'Quiet'),
+    ('UI_NAME_GROUP_MOOD_LIVELY_NIGHT', 'Lively at night', 'Lively at night'),
+    ('UI_NAME_GROUP_MOOD_LIVELY_DAYTIME', 'Lively by day', 'Lively by day'),
+    ('UI_NAME_GROUP_MOOD_EARNEST', 'Earnest', 'Earnest'),
+    ('UI_NAME_GROUP_MOOD_RELAX', 'Relaxed', 'Relaxed'),
+    ('UI_NAME_GROUP_MOOD_FRIENDLY', 'Friendly', 'Friendly'),
+    ('UI_TITLE_GROUP_SORT', 'Sort', 'Sort'),
+    ('UI_NAME_GROUP_SORT_NEWLY', 'Newest', 'Newest'),
+    ('UI_NAME_GROUP_SORT_OLDLY', 'Oldest', 'Oldest'),
+    ('UI_NAME_GROUP_SORT_RANK_AVG_ASC', 'Level, low first', 'Level, low first'),
+    ('UI_NAME_GROUP_SORT_RANK_AVG_DESC', 'Level, high first', 'Level, high first'),
+    ('UI_NAME_GROUP_SORT_MEMBER_COUNT_ASC', 'Members, few first', 'Members, few first'),
+    ('UI_NAME_GROUP_SORT_MEMBER_COUNT_DESC', 'Members, many first', 'Members, many first'),
+    ('UI_TITLE_GROUP_ID', 'Guild ID', 'Guild ID'),
+    ('UI_TITLE_LEADER', 'Leader', 'Leader'),
+    ('UI_TITLE_SUB_LEADER', 'Sub-leader', 'Sub-leader'),
+    ('UI_BUTTON_GROUP_INFO', 'Guild info', 'Guild info'),
+    ('UI_BUTTON_GROUP_JOIN', 'Join', 'Join'),
+    ('UI_BUTTON_APPLYING', 'Apply', 'Apply'),
+    ('UI_BUTTON_CANCEL_APPLYING', 'Cancel application', 'Cancel application'),
+    ('UI_DES_GROUP_NOT_FOUND', 'The guild was not found.', 'The guild was not found.'),
+    ('UI_DES_GROUP_NOT_FOUND_WITH_ID', 'No guild has this ID.', 'No guild has this ID.'),
+    ('UI_DES_GROUP_NOT_FOUND_WITH_RECOMMEND', 'No guild found.', 'No guild found.'),
+    ('UI_TITLE_CONFIRM_JOIN_GROUP', 'Join the guild', 'Join the guild'),
+    ('UI_DES_CONFIRM_JOIN_GROUP_FORMAT', 'Join {0}?', 'Join {0}?'),
+    ('UI_DES_COMPLETE_JOIN_GROUP_FORMAT', 'You joined {0}.', 'You joined {0}.'),
+    ('UI_TITLE_CONFIRM_APPLY_GROUP', 'Apply to the guild', 'Apply to the guild'),
+    ('UI_DES_CONFIRM_APPLY_GROUP_FORMAT', 'Apply to {0}?', 'Apply to {0}?'),
+    ('UI_DES_COMPLETE_APPLY_GROUP_FORMAT', 'You applied to {0}.', 'You applied to {0}.'),
+    ('UI_TITLE_CONFIRM_CANCEL_APPLYING', 'Cancel the application', 'Cancel the application'),
+    ('UI_DES_CONFIRM_CANCEL_APPLYING_FORMAT', 'Cancel your application to {0}?', 'Cancel your application to {0}?'),
+    ('UI_TITLE_SUCCESS_CANCEL_APPLYING_FORMAT', 'Your application to {0} was cancelled.', 'Your application to {0} was cancelled.'),
+    ('UI_DES_ALREADY_APPLYING_ERROR', 'You have already applied to a guild.', 'You have already applied to a guild.'),
+    ('UI_DES_APPLYING_ALREDY_PROCESSED_ERROR', 'The application was already processed.', 'The application was already processed.'),
+    ('UI_DES_APPLYING_ALREDY_DELETED_ERROR', 'The application was withdrawn.', 'The application was withdrawn.'),
+    ('UI_DES_GROUP_SETTINGS_CHANGE_ERROR_FORMAT', 'The settings of {0} have changed.', 'The settings of {0} have changed.'),
+    ('UI_DES_GROUP_MAX_MEMBER_COUNT_ERROR', 'The guild is full.', 'The guild is full.'),
+    ('UI_DES_GROUP_MAX_MEMBER_COUNT_ERROR_FORMAT', '{0} is full.', '{0} is full.'),
+    ('UI_DES_GROUP_MAX_APPLYING_COUNT_ERROR', 'The guild has too many applications.', 'The guild has too many applications.'),
+    ('UI_DES_NOT_MEMBER_ERROR', 'You are not a member of this guild.', 'You are not a member of this guild.'),
+    ('UI_DES_NOT_EXIST_MEMBER_ERROR', 'This member has left the guild.', 'This member has left the guild.'),
+    ('UI_DES_USER_NOT_BELONG_GROUP_ERROR', 'This player belongs to no guild.', 'This player belongs to no guild.'),
+    ('UI_DES_LEADER_ERROR', 'The leader cannot leave the guild.', 'The leader cannot leave the guild.'),
+    ('UI_TITLE_GREET', 'Greet', 'Greet'),
+    ('UI_BUTTON_GREET', 'Greet', 'Greet'),
+    ('UI_DES_GREET', 'Send a greeting.', 'Send a greeting.'),
+    ('UI_TITLE_GREET_PLACEHOLDER', 'Write a greeting', 'Write a greeting'),
+    ('UI_TITLE_GREET_COMPLETE', 'Greeting sent.', 'Greeting sent.'),
+    ('UI_TITLE_DELETE_GREET_CONFIRM', 'Delete the greeting', 'Delete the greeting'),
+    ('UI_DES_DELETE_GREET_CONFIRM', 'Delete this greeting?', 'Delete this greeting?'),
+    ('UI_TITLE_DELETE_GREET_COMPLETE', 'Greeting deleted.', 'Greeting deleted.'),
+    ('UI_TITLE_BLOCK_LIST', 'Block list', 'Block list'),
+    ('UI_TITLE_ADD_BLOCK_LIST_CONFIRM', 'Block', 'Block'),
+    ('UI_DES_ADD_BLOCK_LIST_CONFIRM', 'Block this player?', 'Block this player?'),
+    ('UI_DES_ADD_BLOCK_LIST_ATTENTION', 'You will no longer see their chat or greetings.', 'You will no longer see their chat or greetings.'),
+    ('UI_TITLE_ADD_BLOCK_LIST_COMPLETE', 'Player blocked.', 'Player blocked.'),
+    ('UI_TITLE_REMOVE_BLOCK_LIST_CONFIRM', 'Unblock', 'Unblock'),
+    ('UI_DES_REMOVE_BLOCK_LIST_CONFIRM', 'Unblock this player?', 'Unblock this player?'),
+    ('UI_DES_REMOVE_BLOCK_LIST_ATTENTION', 'Their chat and greetings will show again.', 'Their chat and greetings will show again.'),
+    ('UI_TITLE_REMOVE_BLOCK_LIST_COMPLETE', 'Player unblocked.', 'Player unblocked.'),
+    ('UI_DES_ALREADY_MAX_BLOCK_USER_ERROR', 'The block list is full.', 'The block list is full.'),
+    ('UI_TITLE_APPOINT_TO_SUBLEADER', 'Sub-leader', 'Sub-leader'),
+    ('UI_DES_APPOINT_TO_SUBLEADER', 'Appoint as sub-leader', 'Appoint as sub-leader'),
+    ('UI_TITLE_CONFIRM_APPOINT_TO_SUBLEADER', 'Appoint the sub-leader', 'Appoint the sub-leader'),
+    ('UI_DES_CONFIRM_APPOINT_TO_SUBLEADER', 'Appoint this member as sub-leader?', 'Appoint this member as sub-leader?'),
+    ('UI_DES_CONFIRM_APPOINT_TO_SUBLEADER_ATTENTION', 'The present sub-leader becomes a member.', 'The present sub-leader becomes a member.'),
+    ('UI_DES_COMPLETE_APPOINT_TO_SUBLEADER', 'The sub-leader was appointed.', 'The sub-leader was appointed.'),
+    ('UI_TITLE_TRANSFER_LEADER', 'Leader', 'Leader'),
+    ('UI_DES_TRANSFER_LEADER', 'Hand over the leadership', 'Hand over the leadership'),
+    ('UI_TITLE_CONFIRM_TRANSFER_LEADER', 'Hand over the leadership', 'Hand over the leadership'),
+    ('UI_DES_CONFIRM_TRANSFER_LEADER', 'Make this member the leader?', 'Make this member the leader?'),
+    ('UI_DES_CONFIRM_TRANSFER_LEADER_ATTENTION', 'You become a member.', 'You become a member.'),
+    ('UI_DES_COMPLETE_TRANSFER_LEADER', 'The leadership was handed over.', 'The leadership was handed over.');
+
+-- dormitory: voices (room, care, gift, pat, reward), care types, gifts
+INSERT INTO m_generic_voice (character_m_id, voice_type, id, serif, character_pose_type, voice_asset_path) VALUES
+    (1, 800, 1, 'SERIF_DORMITORY_CARE_INIT_1', 101, 'voice_00001|dormitory_care_init_001'),
+    (1, 801, 1, 'SERIF_DORMITORY_GIFT_INIT_1', 101, 'voice_00001|dormitory_gift_init_001'),
+    (1, 802, 1, 'SERIF_DORMITORY_INFO_INIT_1', 101, 'voice_00001|dormitory_info_init_001'),
+    (1, 803, 1, 'SERIF_DORMITORY_LEFT_1', 101, 'voice_00001|dormitory_left_001'),
+    (1, 910, 1, 'SERIF_DORMITORY_CARE_1_1', 101, 'voice_00001|dormitory_care_1_001'),
+    (1, 911, 1, 'SERIF_DORMITORY_CARE_2_1', 101, 'voice_00001|dormitory_care_2_001'),
+    (1, 912, 1, 'SERIF_DORMITORY_CARE_3_1', 101, 'voice_00001|dormitory_care_3_001'),
+    (1, 920, 1, 'SERIF_DORMITORY_GIFT_1', 101, 'voice_00001|dormitory_gift_001'),
+    (1, 921, 1, 'SERIF_DORMITORY_ENTER_1', 101, 'voice_00001|dormitory_enter_001'),
+    (2, 800, 1, 'SERIF_DORMITORY_CARE_INIT_2', 101, 'voice_00002|dormitory_care_init_001'),
+    (2, 801, 1, 'SERIF_DORMITORY_GIFT_INIT_2', 101, 'voice_00002|dormitory_gift_init_001'),
+    (2, 802, 1, 'SERIF_DORMITORY_INFO_INIT_2', 101, 'voice_00002|dormitory_info_init_001'),
+    (2, 803, 1, 'SERIF_DORMITORY_LEFT_2', 101, 'voice_00002|dormitory_left_001'),
+    (2, 910, 1, 'SERIF_DORMITORY_CARE_1_2', 101, 'voice_00002|dormitory_care_1_001'),
+    (2, 911, 1, 'SERIF_DORMITORY_CARE_2_2', 101, 'voice_00002|dormitory_care_2_001'),
+    (2, 912, 1, 'SERIF_DORMITORY_CARE_3_2', 101, 'voice_00002|dormitory_care_3_001'),
+    (2, 920, 1, 'SERIF_DORMITORY_GIFT_2', 101, 'voice_00002|dormitory_gift_001'),
+    (2, 921, 1, 'SERIF_DORMITORY_ENTER_2', 101, 'voice_00002|dormitory_enter_001'),
+    (3, 800, 1, 'SERIF_DORMITORY_CARE_INIT_3', 101, 'voice_00003|dormitory_care_init_001'),
+    (3, 801, 1, 'SERIF_DORMITORY_GIFT_INIT_3', 101, 'voice_00003|dormitory_gift_init_001'),
+    (3, 802, 1, 'SERIF_DORMITORY_INFO_INIT_3', 101, 'voice_00003|dormitory_info_init_001'),
+    (3, 803, 1, 'SERIF_DORMITORY_LEFT_3', 101, 'voice_00003|dormitory_left_001'),
+    (3, 910, 1, 'SERIF_DORMITORY_CARE_1_3', 101, 'voice_00003|dormitory_care_1_001'),
+    (3, 911, 1, 'SERIF_DORMITORY_CARE_2_3', 101, 'voice_00003|dormitory_care_2_001'),
+    (3, 912, 1, 'SERIF_DORMITORY_CARE_3_3', 101, 'voice_00003|dormitory_care_3_001'),
+    (3, 920, 1, 'SERIF_DORMITORY_GIFT_3', 101, 'voice_00003|dormitory_gift_001'),
+    (3, 921, 1, 'SERIF_DORMITORY_ENTER_3', 101, 'voice_00003|dormitory_enter_001'),
+    (101, 800, 1, 'SERIF_DORMITORY_CARE_INIT_101', 101, 'voice_00101|dormitory_care_init_001'),
+    (101, 801, 1, 'SERIF_DORMITORY_GIFT_INIT_101', 101, 'voice_00101|dormitory_gift_init_001'),
+    (101, 802, 1, 'SERIF_DORMITORY_INFO_INIT_101', 101, 'voice_00101|dormitory_info_init_001'),
+    (101, 803, 1, 'SERIF_DORMITORY_LEFT_101', 101, 'voice_00101|dormitory_left_001'),
+    (101, 910, 1, 'SERIF_DORMITORY_CARE_1_101', 101, 'voice_00101|dormitory_care_1_001'),
+    (101, 911, 1, 'SERIF_DORMITORY_CARE_2_101', 101, 'voice_00101|dormitory_care_2_001'),
+    (101, 912, 1, 'SERIF_DORMITORY_CARE_3_101', 101, 'voice_00101|dormitory_care_3_001'),
+    (101, 920, 1, 'SERIF_DORMITORY_GIFT_101', 101, 'voice_00101|dormitory_gift_001'),
+    (101, 921, 1, 'SERIF_DORMITORY_ENTER_101', 101, 'voice_00101|dormitory_enter_001'),
+    (102, 800, 1, 'SERIF_DORMITORY_CARE_INIT_102', 101, 'voice_00102|dormitory_care_init_001'),
+    (102, 801, 1, 'SERIF_DORMITORY_GIFT_INIT_102', 101, 'voice_00102|dormitory_gift_init_001'),
+    (102, 802, 1, 'SERIF_DORMITORY_INFO_INIT_102', 101, 'voice_00102|dormitory_info_init_001'),
+    (102, 803, 1, 'SERIF_DORMITORY_LEFT_102', 101, 'voice_00102|dormitory_left_001'),
+    (102, 910, 1, 'SERIF_DORMITORY_CARE_1_102', 101, 'voice_00102|dormitory_care_1_001'),
+    (102, 911, 1, 'SERIF_DORMITORY_CARE_2_102', 101, 'voice_00102|dormitory_care_2_001'),
+    (102, 912, 1, 'SERIF_DORMITORY_CARE_3_102', 101, 'voice_00102|dormitory_care_3_001'),
+    (102, 920, 1, 'SERIF_DORMITORY_GIFT_102', 101, 'voice_00102|dormitory_gift_001'),
+    (102, 921, 1, 'SERIF_DORMITORY_ENTER_102', 101, 'voice_00102|dormitory_enter_001'),
+    (103, 800, 1, 'SERIF_DORMITORY_CARE_INIT_103', 101, 'voice_00103|dormitory_care_init_001'),
+    (103, 801, 1, 'SERIF_DORMITORY_GIFT_INIT_103', 101, 'voice_00103|dormitory_gift_init_001'),
+    (103, 802, 1, 'SERIF_DORMITORY_INFO_INIT_103', 101, 'voice_00103|dormitory_info_init_001'),
+    (103, 803, 1, 'SERIF_DORMITORY_LEFT_103', 101, 'voice_00103|dormitory_left_001'),
+    (103, 910, 1, 'SERIF_DORMITORY_CARE_1_103', 101, 'voice_00103|dormitory_care_1_001'),
+    (103, 911, 1, 'SERIF_DORMITORY_CARE_2_103', 101, 'voice_00103|dormitory_care_2_001'),
+    (103, 912, 1, 'SERIF_DORMITORY_CARE_3_103', 101, 'voice_00103|dormitory_care_3_001'),
+    (103, 920, 1, 'SERIF_DORMITORY_GIFT_103', 101, 'voice_00103|dormitory_gift_001'),
+    (103, 921, 1, 'SERIF_DORMITORY_ENTER_103', 101, 'voice_00103|dormitory_enter_001');
+INSERT INTO m_pat_voice (character_m_id, point_type, id, serif, voice_asset_path, character_pose_type, star_at, end_at) VALUES
+    (1, 1, 1, 'SERIF_PAT_FIRST_1', 'voice_00001|pat_first_001', 102, 0, 4102444800),
+    (1, 2, 1, 'SERIF_PAT_MIDDLE_1', 'voice_00001|pat_middle_001', 102, 0, 4102444800),
+    (1, 3, 1, 'SERIF_PAT_LAST_1', 'voice_00001|pat_last_001', 102, 0, 4102444800),
+    (2, 1, 1, 'SERIF_PAT_FIRST_2', 'voice_00002|pat_first_001', 102, 0, 4102444800),
+    (2, 2, 1, 'SERIF_PAT_MIDDLE_2', 'voice_00002|pat_middle_001', 102, 0, 4102444800),
+    (2, 3, 1, 'SERIF_PAT_LAST_2', 'voice_00002|pat_last_001', 102, 0, 4102444800),
+    (3, 1, 1, 'SERIF_PAT_FIRST_3', 'voice_00003|pat_first_001', 102, 0, 4102444800),
+    (3, 2, 1, 'SERIF_PAT_MIDDLE_3', 'voice_00003|pat_middle_001', 102, 0, 4102444800),
+    (3, 3, 1, 'SERIF_PAT_LAST_3', 'voice_00003|pat_last_001', 102, 0, 4102444800),
+    (101, 1, 1, 'SERIF_PAT_FIRST_101', 'voice_00101|pat_first_001', 102, 0, 4102444800),
+    (101, 2, 1, 'SERIF_PAT_MIDDLE_101', 'voice_00101|pat_middle_001', 102, 0, 4102444800),
+    (101, 3, 1, 'SERIF_PAT_LAST_101', 'voice_00101|pat_last_001', 102, 0, 4102444800),
+    (102, 1, 1, 'SERIF_PAT_FIRST_102', 'voice_00102|pat_first_001', 102, 0, 4102444800),
+    (102, 2, 1, 'SERIF_PAT_MIDDLE_102', 'voice_00102|pat_middle_001', 102, 0, 4102444800),
+    (102, 3, 1, 'SERIF_PAT_LAST_102', 'voice_00102|pat_last_001', 102, 0, 4102444800),
+    (103, 1, 1, 'SERIF_PAT_FIRST_103', 'voice_00103|pat_first_001', 102, 0, 4102444800),
+    (103, 2, 1, 'SERIF_PAT_MIDDLE_103', 'voice_00103|pat_middle_001', 102, 0, 4102444800),
+    (103, 3, 1, 'SERIF_PAT_LAST_103', 'voice_00103|pat_last_001', 102, 0, 4102444800);
+INSERT INTO m_reward_voice (character_m_id, id, name, serif, character_pose_type, voice_asset_path, require_care_lv, require_story_index) VALUES
+    (1, 1, 'REWARD_VOICE_NAME_1_1', 'SERIF_REWARD_1_1', 101, 'voice_00001|reward_001', 1, NULL),
+    (1, 2, 'REWARD_VOICE_NAME_1_2', 'SERIF_REWARD_1_2', 105, 'voice_00001|reward_002', 2, NULL),
+    (2, 1, 'REWARD_VOICE_NAME_2_1', 'SERIF_REWARD_2_1', 101, 'voice_00002|reward_001', 1, NULL),
+    (2, 2, 'REWARD_VOICE_NAME_2_2', 'SERIF_REWARD_2_2', 105, 'voice_00002|reward_002', 2, NULL),
+    (3, 1, 'REWARD_VOICE_NAME_3_1', 'SERIF_REWARD_3_1', 101, 'voice_00003|reward_001', 1, NULL),
+    (3, 2, 'REWARD_VOICE_NAME_3_2', 'SERIF_REWARD_3_2', 105, 'voice_00003|reward_002', 2, NULL),
+    (101, 1, 'REWARD_VOICE_NAME_101_1', 'SERIF_REWARD_101_1', 101, 'voice_00101|reward_001', 1, NULL),
+    (101, 2, 'REWARD_VOICE_NAME_101_2', 'SERIF_REWARD_101_2', 105, 'voice_00101|reward_002', 2, NULL),
+    (102, 1, 'REWARD_VOICE_NAME_102_1', 'SERIF_REWARD_102_1', 101, 'voice_00102|reward_001', 1, NULL),
+    (102, 2, 'REWARD_VOICE_NAME_102_2', 'SERIF_REWARD_102_2', 105, 'voice_00102|reward_002', 2, NULL),
+    (103, 1, 'REWARD_VOICE_NAME_103_1', 'SERIF_REWARD_103_1', 101, 'voice_00103|reward_001', 1, NULL),
+    (103, 2, 'REWARD_VOICE_NAME_103_2', 'SERIF_REWARD_103_2', 105, 'voice_00103|reward_002', 2, NULL);
+INSERT INTO m_dormitory_care_type (id, character_type, name, voice_type, se_asset_path) VALUES
+    (1, 1, 'DORMITORY_CARE_NAME_1', 910, 'se_dormitory|care_001'),
+    (2, 1, 'DORMITORY_CARE_NAME_2', 911, 'se_dormitory|care_002'),
+    (3, 1, 'DORMITORY_CARE_NAME_3', 912, 'se_dormitory|care_003'),
+    (4, 2, 'DORMITORY_CARE_NAME_4', 910, 'se_dormitory|care_004'),
+    (5, 2, 'DORMITORY_CARE_NAME_5', 911, 'se_dormitory|care_005'),
+    (6, 2, 'DORMITORY_CARE_NAME_6', 912, 'se_dormitory|care_006');
+INSERT INTO m_item (id, item_type, amount_limit, target_value, effect_value, name, description, thumbnail_asset_path) VALUES
+    (31, 13, 999, NULL, 30, 'ITEM_NAME_31', 'ITEM_DESC_31', 'ui_item|item_00031'),
+    (32, 14, 999, 1, 60, 'ITEM_NAME_32', 'ITEM_DESC_32', 'ui_item|item_00032'),
+    (33, 14, 999, 101, 60, 'ITEM_NAME_33', 'ITEM_DESC_33', 'ui_item|item_00033');
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('ITEM_NAME_31', 'Cookie', 'Cookie'),
+    ('ITEM_NAME_32', 'Hairpin', 'Hairpin'),
+    ('ITEM_NAME_33', 'Bell', 'Bell'),
+    ('ITEM_DESC_31', 'A gift anyone likes.', 'A gift anyone likes.'),
+    ('ITEM_DESC_32', 'A gift for Student A.', 'A gift for Student A.'),
+    ('ITEM_DESC_33', 'A gift for Yokai A.', 'A gift for Yokai A.'),
+    ('DORMITORY_CARE_NAME_1', 'Talk', 'Talk'),
+    ('DORMITORY_CARE_NAME_2', 'Study', 'Study'),
+    ('DORMITORY_CARE_NAME_3', 'Play', 'Play'),
+    ('DORMITORY_CARE_NAME_4', 'Feed', 'Feed'),
+    ('DORMITORY_CARE_NAME_5', 'Brush', 'Brush'),
+    ('DORMITORY_CARE_NAME_6', 'Walk', 'Walk'),
+    ('REWARD_VOICE_NAME_1_1', 'Greeting 1', 'Greeting 1'),
+    ('REWARD_VOICE_NAME_1_2', 'Thanks 1', 'Thanks 1'),
+    ('SERIF_DORMITORY_CARE_INIT_1', 'Care init line of 1.', 'Care init line of 1.'),
+    ('SERIF_DORMITORY_GIFT_INIT_1', 'Gift init line of 1.', 'Gift init line of 1.'),
+    ('SERIF_DORMITORY_INFO_INIT_1', 'Info init line of 1.', 'Info init line of 1.'),
+    ('SERIF_DORMITORY_LEFT_1', 'Left line of 1.', 'Left line of 1.'),
+    ('SERIF_DORMITORY_CARE_1_1', 'Care 1 line of 1.', 'Care 1 line of 1.'),
+    ('SERIF_DORMITORY_CARE_2_1', 'Care 2 line of 1.', 'Care 2 line of 1.'),
+    ('SERIF_DORMITORY_CARE_3_1', 'Care 3 line of 1.', 'Care 3 line of 1.'),
+    ('SERIF_DORMITORY_GIFT_1', 'Gift line of 1.', 'Gift line of 1.'),
+    ('SERIF_DORMITORY_ENTER_1', 'Enter line of 1.', 'Enter line of 1.'),
+    ('SERIF_PAT_FIRST_1', 'Pat first line of 1.', 'Pat first line of 1.'),
+    ('SERIF_PAT_MIDDLE_1', 'Pat middle line of 1.', 'Pat middle line of 1.'),
+    ('SERIF_PAT_LAST_1', 'Pat last line of 1.', 'Pat last line of 1.'),
+    ('SERIF_REWARD_1_1', 'Reward voice 1 of 1.', 'Reward voice 1 of 1.'),
+    ('SERIF_REWARD_1_2', 'Reward voice 2 of 1.', 'Reward voice 2 of 1.'),
+    ('REWARD_VOICE_NAME_2_1', 'Greeting 2', 'Greeting 2'),
+    ('REWARD_VOICE_NAME_2_2', 'Thanks 2', 'Thanks 2'),
+    ('SERIF_DORMITORY_CARE_INIT_2', 'Care init line of 2.', 'Care init line of 2.'),
+    ('SERIF_DORMITORY_GIFT_INIT_2', 'Gift init line of 2.', 'Gift init line of 2.'),
+    ('SERIF_DORMITORY_INFO_INIT_2', 'Info init line of 2.', 'Info init line of 2.'),
+    ('SERIF_DORMITORY_LEFT_2', 'Left line of 2.', 'Left line of 2.'),
+    ('SERIF_DORMITORY_CARE_1_2', 'Care 1 line of 2.', 'Care 1 line of 2.'),
+    ('SERIF_DORMITORY_CARE_2_2', 'Care 2 line of 2.', 'Care 2 line of 2.'),
+    ('SERIF_DORMITORY_CARE_3_2', 'Care 3 line of 2.', 'Care 3 line of 2.'),
+    ('SERIF_DORMITORY_GIFT_2', 'Gift line of 2.', 'Gift line of 2.'),
+    ('SERIF_DORMITORY_ENTER_2', 'Enter line of 2.', 'Enter line of 2.'),
+    ('SERIF_PAT_FIRST_2', 'Pat first line of 2.', 'Pat first line of 2.'),
+    ('SERIF_PAT_MIDDLE_2', 'Pat middle line of 2.', 'Pat middle line of 2.'),
+    ('SERIF_PAT_LAST_2', 'Pat last line of 2.', 'Pat last line of 2.'),
+    ('SERIF_REWARD_2_1', 'Reward voice 1 of 2.', 'Reward voice 1 of 2.'),
+    ('SERIF_REWARD_2_2', 'Reward voice 2 of 2.', 'Reward voice 2 of 2.'),
+    ('REWARD_VOICE_NAME_3_1', 'Greeting 3', 'Greeting 3'),
+    ('REWARD_VOICE_NAME_3_2', 'Thanks 3', 'Thanks 3'),
+    ('SERIF_DORMITORY_CARE_INIT_3', 'Care init line of 3.', 'Care init line of 3.'),
+    ('SERIF_DORMITORY_GIFT_INIT_3', 'Gift init line of 3.', 'Gift init line of 3.'),
+    ('SERIF_DORMITORY_INFO_INIT_3', 'Info init line of 3.', 'Info init line of 3.'),
+    ('SERIF_DORMITORY_LEFT_3', 'Left line of 3.', 'Left line of 3.'),
+    ('SERIF_DORMITORY_CARE_1_3', 'Care 1 line of 3.', 'Care 1 line of 3.'),
+    ('SERIF_DORMITORY_CARE_2_3', 'Care 2 line of 3.', 'Care 2 line of 3.'),
+    ('SERIF_DORMITORY_CARE_3_3', 'Care 3 line of 3.', 'Care 3 line of 3.'),
+    ('SERIF_DORMITORY_GIFT_3', 'Gift line of 3.', 'Gift line of 3.'),
+    ('SERIF_DORMITORY_ENTER_3', 'Enter line of 3.', 'Enter line of 3.'),
+    ('SERIF_PAT_FIRST_3', 'Pat first line of 3.', 'Pat first line of 3.'),
+    ('SERIF_PAT_MIDDLE_3', 'Pat middle line of 3.', 'Pat middle line of 3.'),
+    ('SERIF_PAT_LAST_3', 'Pat last line of 3.', 'Pat last line of 3.'),
+    ('SERIF_REWARD_3_1', 'Reward voice 1 of 3.', 'Reward voice 1 of 3.'),
+    ('SERIF_REWARD_3_2', 'Reward voice 2 of 3.', 'Reward voice 2 of 3.'),
+    ('REWARD_VOICE_NAME_101_1', 'Greeting 101', 'Greeting 101'),
+    ('REWARD_VOICE_NAME_101_2', 'Thanks 101', 'Thanks 101'),
+    ('SERIF_DORMITORY_CARE_INIT_101', 'Care init line of 101.', 'Care init line of 101.'),
+    ('SERIF_DORMITORY_GIFT_INIT_101', 'Gift init line of 101.', 'Gift init line of 101.'),
+    ('SERIF_DORMITORY_INFO_INIT_101', 'Info init line of 101.', 'Info init line of 101.'),
+    ('SERIF_DORMITORY_LEFT_101', 'Left line of 101.', 'Left line of 101.'),
+    ('SERIF_DORMITORY_CARE_1_101', 'Care 1 line of 101.', 'Care 1 line of 101.'),
+    ('SERIF_DORMITORY_CARE_2_101', 'Care 2 line of 101.', 'Care 2 line of 101.'),
+    ('SERIF_DORMITORY_CARE_3_101', 'Care 3 line of 101.', 'Care 3 line of 101.'),
+    ('SERIF_DORMITORY_GIFT_101', 'Gift line of 101.', 'Gift line of 101.'),
+    ('SERIF_DORMITORY_ENTER_101', 'Enter line of 101.', 'Enter line of 101.'),
+    ('SERIF_PAT_FIRST_101', 'Pat first line of 101.', 'Pat first line of 101.'),
+    ('SERIF_PAT_MIDDLE_101', 'Pat middle line of 101.', 'Pat middle line of 101.'),
+    ('SERIF_PAT_LAST_101', 'Pat last line of 101.', 'Pat last line of 101.'),
+    ('SERIF_REWARD_101_1', 'Reward voice 1 of 101.', 'Reward voice 1 of 101.'),
+    ('SERIF_REWARD_101_2', 'Reward voice 2 of 101.', 'Reward voice 2 of 101.'),
+    ('REWARD_VOICE_NAME_102_1', 'Greeting 102', 'Greeting 102'),
+    ('REWARD_VOICE_NAME_102_2', 'Thanks 102', 'Thanks 102'),
+    ('SERIF_DORMITORY_CARE_INIT_102', 'Care init line of 102.', 'Care init line of 102.'),
+    ('SERIF_DORMITORY_GIFT_INIT_102', 'Gift init line of 102.', 'Gift init line of 102.'),
+    ('SERIF_DORMITORY_INFO_INIT_102', 'Info init line of 102.', 'Info init line of 102.'),
+    ('SERIF_DORMITORY_LEFT_102', 'Left line of 102.', 'Left line of 102.'),
+    ('SERIF_DORMITORY_CARE_1_102', 'Care 1 line of 102.', 'Care 1 line of 102.'),
+    ('SERIF_DORMITORY_CARE_2_102', 'Care 2 line of 102.', 'Care 2 line of 102.'),
+    ('SERIF_DORMITORY_CARE_3_102', 'Care 3 line of 102.', 'Care 3 line of 102.'),
+    ('SERIF_DORMITORY_GIFT_102', 'Gift line of 102.', 'Gift line of 102.'),
+    ('SERIF_DORMITORY_ENTER_102', 'Enter line of 102.', 'Enter line of 102.'),
+    ('SERIF_PAT_FIRST_102', 'Pat first line of 102.', 'Pat first line of 102.'),
+    ('SERIF_PAT_MIDDLE_102', 'Pat middle line of 102.', 'Pat middle line of 102.'),
+    ('SERIF_PAT_LAST_102', 'Pat last line of 102.', 'Pat last line of 102.'),
+    ('SERIF_REWARD_102_1', 'Reward voice 1 of 102.', 'Reward voice 1 of 102.'),
+    ('SERIF_REWARD_102_2', 'Reward voice 2 of 102.', 'Reward voice 2 of 102.'),
+    ('REWARD_VOICE_NAME_103_1', 'Greeting 103', 'Greeting 103'),
+    ('REWARD_VOICE_NAME_103_2', 'Thanks 103', 'Thanks 103'),
+    ('SERIF_DORMITORY_CARE_INIT_103', 'Care init line of 103.', 'Care init line of 103.'),
+    ('SERIF_DORMITORY_GIFT_INIT_103', 'Gift init line of 103.', 'Gift init line of 103.'),
+    ('SERIF_DORMITORY_INFO_INIT_103', 'Info init line of 103.', 'Info init line of 103.'),
+    ('SERIF_DORMITORY_LEFT_103', 'Left line of 103.', 'Left line of 103.'),
+    ('SERIF_DORMITORY_CARE_1_103', 'Care 1 line of 103.', 'Care 1 line of 103.'),
+    ('SERIF_DORMITORY_CARE_2_103', 'Care 2 line of 103.', 'Care 2 line of 103.'),
+    ('SERIF_DORMITORY_CARE_3_103', 'Care 3 line of 103.', 'Care 3 line of 103.'),
+    ('SERIF_DORMITORY_GIFT_103', 'Gift line of 103.', 'Gift line of 103.'),
+    ('SERIF_DORMITORY_ENTER_103', 'Enter line of 103.', 'Enter line of 103.'),
+    ('SERIF_PAT_FIRST_103', 'Pat first line of 103.', 'Pat first line of 103.'),
+    ('SERIF_PAT_MIDDLE_103', 'Pat middle line of 103.', 'Pat middle line of 103.'),
+    ('SERIF_PAT_LAST_103', 'Pat last line of 103.', 'Pat last line of 103.'),
+    ('SERIF_REWARD_103_1', 'Reward voice 1 of 103.', 'Reward voice 1 of 103.'),
+    ('SERIF_REWARD_103_2', 'Reward voice 2 of 103.', 'Reward voice 2 of 103.'),
+    ('UI_PARAM_CARE_LV_FORMAT', 'Lv.{0}', 'Lv.{0}');
+-- unit: the texts of the unit list and sell screens
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_UNIT_LIST', 'Units', 'Units'),
+    ('UI_TITLE_UNIT_SELL', 'Sell units', 'Sell units'),
+    ('UI_TITLE_UNIT_COUNT_FORMAT', 'Units {0}', 'Units {0}'),
+    ('UI_TITLE_UNIT_SELL_COUNT_FORMAT', 'Selected {0}/{1}', 'Selected {0}/{1}'),
+    ('UI_TITLE_UNIT_SELL_AMOUNT_FORMAT', 'Sale price {0} coins', 'Sale price {0} coins'),
+    ('UI_BUTTON_UNIT_SELL', 'Sell', 'Sell'),
+    ('UI_DES_UNIT_SELL_CONFIRM', 'Sell the chosen units?', 'Sell the chosen units?'),
+    ('UI_DES_UNIT_SELL_CONFIRM_OVER_REALITY', 'Rare units are among the chosen.<br>Sell them?', 'Rare units are among the chosen.<br>Sell them?'),
+    ('UI_DES_UNIT_SELL_CAUTION', 'Sold units do not come back.', 'Sold units do not come back.'),
+    ('UI_TITLE_UNIT_SELL_COMPLETE', 'The units were sold.', 'The units were sold.');
+-- story: the texts of the story screens (OR IGNORE: other areas may add the shared reward formats too)
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_STORY_CLEAR', 'Story Clear', 'Story Clear'),
+    ('UI_TITLE_LETTER_CLEAR', 'Letter Read', 'Letter Read'),
+    ('UI_TITLE_LETTER_CLEAR_STAGING', 'Letter Read', 'Letter Read'),
+    ('UI_TITLE_STORY_SKIP', 'Skip', 'Skip'),
+    ('UI_DES_STORY_SKIP', 'Skip to the next choice or to the end?', 'Skip to the next choice or to the end?'),
+    ('UI_DES_NOT_STORY_SKIP', 'This scene cannot be skipped.', 'This scene cannot be skipped.'),
+    ('UI_DES_NOTHING_EVENT_STORY', 'There are no event stories now.', 'There are no event stories now.'),
+    ('UI_TITLE_OPEN_CONDITION', 'Locked', 'Locked'),
+    ('UI_DES_OPEN_CONDITION', 'Opens when:', 'Opens when:'),
+    ('UI_PARAM_USER_LV_OPEN_CONDITION', 'Player level {0}', 'Player level {0}'),
+    ('UI_PARAM_CARE_LV_OPEN_CONDITION', 'Care level {0}', 'Care level {0}'),
+    ('UI_PARAM_INTIMACY_OPEN_CONDITION', 'Intimacy {0}', 'Intimacy {0}'),
+    ('UI_PARAM_ITEM_OPEN_CONDITION', '{0} x{1}', '{0} x{1}'),
+    ('UI_REWARD_CHARACTER_FORMAT', 'New character: {0}', 'New character: {0}'),
+    ('UI_REWARD_BACKGROUND_FORMAT', 'New background: {0}', 'New background: {0}'),
+    ('UI_REWARD_VOICE_FORMAT', 'New voice: {0}', 'New voice: {0}');
+
+-- guild: the input checks' texts (empty fields, NG words and the fields that hold them)
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_DES_INPUT_CONTAINS_EMPTY', 'Fill in every field.', 'Fill in every field.'),
+    ('UI_DES_INPUT_CONTAINS_NG', 'Words that cannot be used in: {0}', 'Words that cannot be used in: {0}'),
+    ('UI_NAME_INPUT_GUILD_NAME', 'guild name', 'guild name'),
+    ('UI_NAME_INPUT_GUILD_INTRODUCTION', 'introduction', 'introduction'),
+    ('UI_NAME_INPUT_GUILD_BBS', 'board', 'board'),
+    ('UI_NAME_INPUT_GREET', 'greeting', 'greeting'),
+    ('UI_NAME_INPUT_GUILD_CHAT', 'chat', 'chat');
+
+-- dormitory: bundles of the dormitory voices of student 3 and the yokai, and the care sounds
+INSERT INTO m_asset_bundle (name, platform, path, hash, is_encrypted) VALUES
+    ('voice_00003', 2, 'android/voice_00003', '8e86cb4205a2cc27f61a63e71edada05624f9e44', 0),
+    ('voice_00101', 2, 'android/voice_00101', 'e90de92d7a7df76b8336be25b0ef7ccb8c48bbef', 0),
+    ('voice_00102', 2, 'android/voice_00102', '36f45f55054ec7fa25fcd7a6f1fc70baa764b26a', 0),
+    ('voice_00103', 2, 'android/voice_00103', 'a76f9c1a30a2a59e3a7eeab29e81c79b1f21e2a2', 0),
+    ('se_dormitory', 2, 'android/se_dormitory', '5c6638dcb437743353b32486c7b433bbecc7597c', 0);
+
+-- quest: the help texts of quest select, deck select and the battle menu (m_information).
+INSERT INTO m_information (information_type, title, description) VALUES
+    (4, 'INFORMATION_TITLE_4', 'INFORMATION_DESC_4'),
+    (5, 'INFORMATION_TITLE_5', 'INFORMATION_DESC_5'),
+    (6, 'INFORMATION_TITLE_6', 'INFORMATION_DESC_6'),
+    (7, 'INFORMATION_TITLE_7', 'INFORMATION_DESC_7'),
+    (8, 'INFORMATION_TITLE_8', 'INFORMATION_DESC_8');
+
+-- shop: the stamina shortage prompt at a quest's start, which leads to the refill
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_STAMINA_NOT_ENOUGH', 'Not enough stamina', 'Not enough stamina'),
+    ('UI_DES_STAMINA_NOT_ENOUGH', 'You do not have enough stamina. Refill it?', 'You do not have enough stamina. Refill it?');
+
+-- dormitory: texts of the care menu, care tickets and the care level-up reward
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_CARE_LVUP_REWARD', 'Care level up', 'Care level up'),
+    ('UI_DES_CARE_LVUP_REWARD', 'Care level {0}!', 'Care level {0}!'),
+    ('UI_PARAM_CARETICKET_FORMAT', 'Tickets: {0}', 'Tickets: {0}'),
+    ('UI_TITLE_USE_CARETICKET', 'Care ticket', 'Care ticket'),
+    ('UI_DES_USE_CARETICKET', 'Use a care ticket to care again now?', 'Use a care ticket to care again now?'),
+    ('UI_DES_CARETICKET_NOT_USE', 'You can already care.', 'You can already care.');
+
+-- quest: texts of the battle's continue offer.
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_BUTTON_CONTINUE_NO', 'Give up', 'Give up'),
+    ('UI_BUTTON_CONTINUE_YES', 'Continue', 'Continue');
+-- story: the event stories of the item collect event 1 (m_quest_event_item_collect); episode 2 opens at 10 event items.
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('STORY_EVENT_EPISODE_NAME_1_1_1', 'Event Story 1', 'Event Story 1'),
+    ('STORY_EVENT_EPISODE_TITLE_1_1_1', 'The Festival Begins', 'The Festival Begins'),
+    ('STORY_EVENT_EPISODE_NAME_1_1_2', 'Event Story 2', 'Event Story 2'),
+    ('STORY_EVENT_EPISODE_TITLE_1_1_2', 'Lanterns at Night', 'Lanterns at Night'),
+    ('STORY_SERIF_E1_1_1', 'The school festival starts today!', 'The school festival starts today!'),
+    ('STORY_SERIF_E1_2_1', 'The lanterns are lit. Thank you for collecting them.', 'The lanterns are lit. Thank you for collecting them.');
+
+INSERT INTO m_story_event_chapter (event_kind, event_id, name, sort_id, event_asset_path, start_at) VALUES
+    (1, 1, 'EVENT_NAME_1', 1, 'bg_quest|event_00001', 1577836800);
+
+INSERT INTO m_story_event_episode (event_kind, event_id, story_index, name, title, require_variable1, require_variable2, require_variable3, reward_item_m_id, reward_item_amount) VALUES
+    (1, 1, 1, 'STORY_EVENT_EPISODE_NAME_1_1_1', 'STORY_EVENT_EPISODE_TITLE_1_1_1', '0', NULL, NULL, 1, 5),
+    (1, 1, 2, 'STORY_EVENT_EPISODE_NAME_1_1_2', 'STORY_EVENT_EPISODE_TITLE_1_1_2', '10', NULL, NULL, 1, 10);
+
+INSERT INTO m_story_event_sequence (event_kind, event_id, story_index, sequence_index, skippable, jump_index, action_m_id) VALUES
+    (1, 1, 1, 1, 1, 0, 1011),
+    (1, 1, 2, 1, 1, 0, 1021);
+
+INSERT INTO m_story_event_action (id, turn, number, action_type, param1, param2, param3, param4, param5, param6) VALUES
+    (1011, 1, 1, 3, 'bg_quest|event_00001', '0', NULL, NULL, NULL, NULL),
+    (1011, 2, 1, 101, '3', '101', '4', '1', NULL, NULL),
+    (1011, 3, 1, 4, 'CHARACTER_NAME_3', 'STORY_SERIF_E1_1_1', NULL, '0', NULL, NULL),
+    (1021, 1, 1, 3, 'bg_quest|event_00001', '2', NULL, NULL, NULL, NULL),
+    (1021, 2, 1, 4, 'CHARACTER_NAME_3', 'STORY_SERIF_E1_2_1', NULL, '0', NULL, NULL);
+
+-- home: notice types, present box texts
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_NOTIFICATION_IMPORTANT', 'Important', 'Important'),
+    ('UI_TITLE_NOTIFICATION_EVENT', 'Event', 'Event'),
+    ('UI_TITLE_NOTIFICATION_UPDATE', 'Update', 'Update'),
+    ('UI_TITLE_RECEIVE_RESULT', 'Received', 'Received'),
+    ('UI_DES_PRESENT_LIMIT', 'Presents are kept for 30 days.', 'Presents are kept for 30 days.'),
+    ('UI_DES_RECEIVE_LIMIT', 'The latest received presents are shown.', 'The latest received presents are shown.'),
+    ('UI_DES_POSSESSION_LIMIT_OVER', 'You cannot hold any more of these items.', 'You cannot hold any more of these items.'),
+    ('UI_DES_POSSESSION_SOME_LIMIT_OVER', 'Some items could not be received: you cannot hold any more of them.', 'Some items could not be received: you cannot hold any more of them.'),
+    ('UI_CATEGORY_PRESENT_LIST', 'Presents', 'Presents'),
+    ('UI_CATEGORY_RECEIVE_LIST', 'History', 'History');
+
+-- tutorial: the tutorial clear reward (given into the present box by account/end_tutorial)
+INSERT INTO m_tutorial_clear_reward (id, reason_message, start_at, end_at) VALUES
+    (1, 'TUTORIAL_CLEAR_REWARD_REASON_1', 1577836800, 4102444800),
+    (2, 'TUTORIAL_CLEAR_REWARD_REASON_2', 1577836800, 1577923200);
+INSERT INTO m_tutorial_clear_reward_item (tutorial_clear_reward_m_id, item_m_id, amount) VALUES
+    (1, 1, 50),
+    (1, 5, 3),
+    (2, 1, 999);
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('TUTORIAL_CLEAR_REWARD_REASON_1', 'Tutorial clear reward', 'Tutorial clear reward'),
+    ('TUTORIAL_CLEAR_REWARD_REASON_2', 'Launch campaign tutorial reward', 'Launch campaign tutorial reward');

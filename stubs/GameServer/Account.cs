@@ -70,9 +70,18 @@ namespace GameServer
         public UserPurchasedInfo PurchaseInfo = new UserPurchasedInfo(0, 0);
         public readonly Dictionary<int, UserShopItemSummary> ShopItemSummaries = new Dictionary<int, UserShopItemSummary>();
         public readonly Dictionary<int, UserShopMoneySummary> ShopMoneySummaries = new Dictionary<int, UserShopMoneySummary>();
+        /// <summary>Developer payloads shop_money/pre_purchase handed out and no purchase used yet, to their money product id.</summary>
+        public readonly Dictionary<string, int> PurchasePayloads = new Dictionary<string, int>();
         public readonly List<int> BlockUserIds = new List<int>();
         /// <summary>The guild the player belongs to, if any (World.Guilds).</summary>
         public long? GuildId;
+        /// <summary>The guild the player has applied to and waits on (World.GuildRecords), if any.</summary>
+        public long? AppliedGuildId;
+        /// <summary>The guild markers the client sends (guild/read_member) and the applicants' one.</summary>
+        public long ReadMembersAt;
+        public long ReadApplicantsAt;
+        /// <summary>Greetings left on this player's page (newest last).</summary>
+        public readonly List<Greet> Greets = new List<Greet>();
         public readonly Dictionary<int, MissionStatistic> MissionStatistics = new Dictionary<int, MissionStatistic>();
         public int TagLastReadAt;
 
@@ -81,6 +90,12 @@ namespace GameServer
         public readonly List<PresentItem> Presents = new List<PresentItem>();
         /// <summary>Login bonus id to progress.</summary>
         public readonly Dictionary<int, LoginBonusProgress> LoginBonuses = new Dictionary<int, LoginBonusProgress>();
+        /// <summary>The quest battle under way (battle_quest/start .. save/give_up), as last started or saved; null when none.</summary>
+        public BattleSaveData Battle;
+        /// <summary>When the player last started a quest battle (the guild bonus counts recent players).</summary>
+        public long LastPlayQuestAt;
+        /// <summary>Every card drawn from a gacha, oldest first (gacha/get_history).</summary>
+        public readonly List<GachaHistory> GachaHistories = new List<GachaHistory>();
 
         public UserStatus Status()
         {

@@ -34,6 +34,9 @@ namespace GameServer
         public readonly string Options;
 
         public ApiException(ApplicationError error, string options = null) : base(error.ToString()) { ApplicationError = error; Options = options; }
+        /// <summary>An application error whose detail the client reads as the response's ErrorOptionObj (error_option_obj).</summary>
+        public ApiException(ApplicationError error, object optionObj) : base(error.ToString()) { ApplicationError = error; OptionObj = optionObj; }
+        public readonly object OptionObj;
         public ApiException(ConnectError error, string options = null) : base(error.ToString()) { ConnectError = error; Options = options; }
     }
 
@@ -61,6 +64,7 @@ namespace GameServer
         static readonly FieldInfo ConnectErrorField = Envelope("connect_error");
         static readonly FieldInfo ApplicationErrorField = Envelope("application_error");
         static readonly FieldInfo ErrorOptionsField = Envelope("error_options");
+        static readonly FieldInfo ErrorOptionObjField = Envelope("error_option_obj");
         static readonly FieldInfo TimeField = Envelope("t");
 
         public Api(World world)
@@ -119,6 +123,7 @@ namespace GameServer
                     ConnectErrorField.SetValue(res, (int)e.ConnectError);
                     ApplicationErrorField.SetValue(res, (int)e.ApplicationError);
                     ErrorOptionsField.SetValue(res, e.Options);
+                    ErrorOptionObjField.SetValue(res, e.OptionObj == null ? null : JsonUtility.ToJson(e.OptionObj));
                 }
                 TimeField.SetValue(res, now);
                 var json = JsonUtility.ToJson(res);

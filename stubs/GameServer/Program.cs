@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the console entry. `dotnet run --project stubs/GameServer`
 // starts it on http://127.0.0.1:80/ and serves until Ctrl+C / SIGTERM (or `quit`).
-// Options: --master PATH (default data/master.sql), --prefix URL, --tutorial (new accounts start
-// the tutorial instead of having ended it).
+// Options: --master PATH (default data/master.sql), --prefix URL, --skip-tutorial (new accounts
+// have ended the tutorial instead of starting it; --tutorial, the default, starts it).
 // Commands on standard input: maintenance MESSAGE | open | accounts | quit.
 using System;
 using System.Linq;
@@ -15,7 +15,7 @@ namespace GameServer
         public static int Main(string[] args)
         {
             string master = null, prefix = GameServerHost.DefaultPrefix;
-            var tutorial = false;
+            var tutorial = true;
             for (var i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -23,7 +23,8 @@ namespace GameServer
                     case "--master": master = args[++i]; break;
                     case "--prefix": prefix = args[++i]; break;
                     case "--tutorial": tutorial = true; break;
-                    default: Console.Error.WriteLine("usage: GameServer [--master PATH] [--prefix URL] [--tutorial]"); return 2;
+                    case "--skip-tutorial": tutorial = false; break;
+                    default: Console.Error.WriteLine("usage: GameServer [--master PATH] [--prefix URL] [--tutorial|--skip-tutorial]"); return 2;
                 }
             }
 

@@ -46,10 +46,16 @@ namespace GameServer
         /// <summary>Whether account/startup creates an account whose tutorial is over (its tutorial
         /// stories read, its tutorial quest cleared), so login goes on to Home. False: the client
         /// goes into the tutorial.</summary>
-        public bool NewAccountsEndTutorial = true;
+        public bool NewAccountsEndTutorial = false;
+
+        /// <summary>Store orders (Google orderId) whose money was granted: each is granted once.</summary>
+        public readonly HashSet<string> GrantedOrders = new HashSet<string>();
 
         /// <summary>Every API path handled, in order ("account/login", ...).</summary>
         public readonly List<string> RequestLog = new List<string>();
+
+        /// <summary>The gacha's draws (gacha/execute): a test may replace it with a seeded one.</summary>
+        public Random GachaRandom = new Random();
 
         // ---------------------------------------------------------------- notices
 
@@ -73,6 +79,11 @@ namespace GameServer
         /// <summary>Guilds by id (Account.GuildId points here), and each guild's chat, oldest first.</summary>
         public readonly Dictionary<long, Guild> Guilds = new Dictionary<long, Guild>();
         public readonly Dictionary<long, List<ChatMessage>> GuildChats = new Dictionary<long, List<ChatMessage>>();
+        /// <summary>What the server keeps of each guild (Guilds holds the client's view of it, rebuilt after each change).</summary>
+        public readonly Dictionary<long, GuildRecord> GuildRecords = new Dictionary<long, GuildRecord>();
+        public long NextGuildId = 1001;
+        public long NextChatId = 1;
+        public long NextGreetId = 1;
 
         // ---------------------------------------------------------------- accounts
 
@@ -105,6 +116,9 @@ namespace GameServer
 
         public int NewUserId() { lock (Lock) { return nextUserId++; } }
         public long NewCardId() { lock (Lock) { return nextCardId++; } }
+        /// <summary>Ids of quest battles (BattleSaveData.id), and the rolls of enemy patterns, drops and luck.</summary>
+        public long NextBattleId = 1;
+        public Random BattleRandom = new Random();
 
         /// <summary>Puts a present in the player's box (what operators, login bonuses and rewards do).</summary>
         public PresentItem AddPresent(Account account, int itemMId, int amount, ItemHistoryReason reason, long reasonId = 0, long reasonSubId = 0, string description = "")

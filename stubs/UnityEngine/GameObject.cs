@@ -14,6 +14,9 @@ namespace UnityEngine
         internal int order;
         /// <summary>A prefab stand-in no component is named after (art, an animation): it holds whatever component its users ask of it.</summary>
         internal bool anyComponent;
+        /// <summary>The root of a prefab stand-in (or of its clone): it also holds the engine's own components (a CanvasGroup,
+        /// an Animator, ...) its users ask of it, as the editor-made prefab did beside its named component.</summary>
+        internal bool engineComponents;
 
         public GameObject() : this("New Game Object") { }
 
@@ -74,7 +77,8 @@ namespace UnityEngine
             {
                 if (!c.destroyed && type.IsInstanceOfType(c)) { return c; }
             }
-            if (anyComponent && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) { return AddComponent(type); }
+            if (anyComponent && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) { return World.AddPrefabComponent(this, type); }
+            if (engineComponents && type.Assembly == typeof(GameObject).Assembly && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) { return AddComponent(type); }
             return null;
         }
 
@@ -85,6 +89,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var all = GetComponentsInChildren<T>(includeInactive);
+            if (all.Length == 0 && anyComponent && includeInactive && typeof(Component).IsAssignableFrom(typeof(T)) && typeof(T).Assembly != typeof(GameObject).Assembly) { return (T)(object)GetComponent(typeof(T)); }
             return all.Length > 0 ? all[0] : default(T);
         }
 

@@ -106,7 +106,8 @@ namespace UnityEngine
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
+        // No editor sizes: a rect is as large as the screen until code sizes it.
+        public Vector2 sizeDelta { get; set; } = new Vector2(Screen.width, Screen.height);
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 

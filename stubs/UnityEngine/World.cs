@@ -71,16 +71,20 @@ namespace UnityEngine
 
         internal static GameObject FindPath(GameObject root, string path, bool includeInactive)
         {
+            // "name#n" (n from 1) is the n-th object of that name where several share it (cards in a hand).
             var parts = path.Split('/');
+            string Name(string part) { var k = part.LastIndexOf('#'); return k > 0 && int.TryParse(part.Substring(k + 1), out _) ? part.Substring(0, k) : part; }
+            int Nth(string part) { var k = part.LastIndexOf('#'); return k > 0 && int.TryParse(part.Substring(k + 1), out var n) ? n : 1; }
+            var skip = Nth(parts[0]);
             foreach (var start in Subtree(root))
             {
-                if (start.name != parts[0] || (!includeInactive && !start.activeInHierarchy)) { continue; }
+                if (start.name != Name(parts[0]) || (!includeInactive && !start.activeInHierarchy)) { continue; }
                 var t = start.transform;
                 for (int i = 1; i < parts.Length && t != null; i++)
                 {
-                    t = t.children.FirstOrDefault(c => c.name == parts[i] && (includeInactive || c.gameObject.activeInHierarchy));
+                    t = t.children.Where(c => c.name == Name(parts[i]) && (includeInactive || c.gameObject.activeInHierarchy)).Skip(Nth(parts[i]) - 1).FirstOrDefault();
                 }
-                if (t != null) { return t.gameObject; }
+                if (t != null && --skip == 0) { return t.gameObject; }
             }
             return null;
         }
@@ -101,6 +105,25 @@ namespace UnityEngine
             c.gameObjectRef = go;
             go.components.Add(c);
             if (live && go.activeInHierarchy) { Activate(c); }
+            return c;
+        }
+
+        /// <summary>A component asked of a prefab stand-in that names none (anyComponent): added with its editor-wired
+        /// fields filled, as on a prefab carrying it, before its Awake.</summary>
+        internal static Component AddPrefabComponent(GameObject go, Type type)
+        {
+            var c = AddComponent(go, type, false);
+            var before = new HashSet<GameObject>(Subtree(go));
+            Fill(c, go, 0, new HashSet<Type> { type });
+            if (go.isAsset) { return c; }
+            // On a live object (a clone) the objects made for the fields are live too, and wake as on Instantiate.
+            var made = Subtree(go).Where(g => !before.Contains(g)).ToList();
+            foreach (var g in made) { g.isAsset = false; }
+            if (go.activeInHierarchy) { Activate(c); }
+            foreach (var g in made.Where(g => g.activeInHierarchy))
+            {
+                foreach (var mc in g.components.ToArray()) { Activate(mc); }
+            }
             return c;
         }
 
@@ -368,6 +391,8 @@ namespace UnityEngine
 
         const int PrefabDepth = 4;
         const int PrefabArrayLength = 3;
+        // Arrays of records are often indexed by the rows the editor made (a status panel's six parameters).
+        const int RecordArrayLength = 6;
 
         internal static GameObject BuildPrefab(string path)
         {
@@ -386,6 +411,7 @@ namespace UnityEngine
                 Fill(c, go, 0, new HashSet<Type> { type });
             }
             go.anyComponent = type == null;
+            go.engineComponents = type != null;
             return go;
         }
 
@@ -423,6 +449,15 @@ namespace UnityEngine
                 Fill(c, child, depth + 1, path);
                 path.Remove(t);
             }
+            else
+            {
+                // Past the depth no more objects are made, but Unity still gives every serialized
+                // plain class field (UnityEvents, settings) a value.
+                foreach (var f in ProjectFields(t))
+                {
+                    if (IsSerializableClass(f.FieldType) && f.GetValue(c) == null) { f.SetValue(c, NewInstance(f.FieldType)); }
+                }
+            }
             return t == typeof(Transform) || t == typeof(RectTransform) ? child.transform : c;
         }
 
@@ -445,7 +480,7 @@ namespace UnityEngine
                 }
                 else if (ft.IsArray && IsWireable(ft.GetElementType()))
                 {
-                    var arr = Array.CreateInstance(ft.GetElementType(), PrefabArrayLength);
+                    var arr = Array.CreateInstance(ft.GetElementType(), DeckSlots(f) ?? PrefabArrayLength);
                     var g = group(f.Name);
                     for (int i = 0; i < arr.Length; i++) { arr.SetValue(MakeChild(ft.GetElementType(), f.Name + "[" + i + "]", g, depth, path), i); }
                     f.SetValue(target, arr);
@@ -457,15 +492,64 @@ namespace UnityEngine
                     for (int i = 0; i < PrefabArrayLength; i++) { list.Add(MakeChild(ft.GetGenericArguments()[0], f.Name + "[" + i + "]", g, depth, path)); }
                     f.SetValue(target, list);
                 }
-                else if (IsSerializableClass(ft) && depth < PrefabDepth && !path.Contains(ft))
+                else if (ft.IsArray && ft.GetElementType().IsValueType && IsSerializableRecord(ft.GetElementType()) && depth < PrefabDepth && !path.Contains(ft.GetElementType()))
+                {
+                    // An array of serializable structs (e.g. one per row of a parameter list): RecordArrayLength of them, each
+                    // filled like a serializable field, under a group per element.
+                    var et = ft.GetElementType();
+                    var arr = Array.CreateInstance(et, RecordArrayLength);
+                    var g = group(f.Name);
+                    path.Add(et);
+                    for (int i = 0; i < arr.Length; i++)
+                    {
+                        var value = NewInstance(et);
+                        var sub = new GameObject(f.Name + "[" + i + "]", true);
+                        sub.transform.SetParent(g.transform, false);
+                        Fill(value, sub, depth + 1, path);
+                        arr.SetValue(value, i);
+                    }
+                    path.Remove(et);
+                    f.SetValue(target, arr);
+                }
+                else if ((IsSerializableClass(ft) || IsSerializableStruct(ft)) && depth < PrefabDepth && !path.Contains(ft))
                 {
                     var value = f.GetValue(target) ?? NewInstance(ft);
                     path.Add(ft);
-                    Fill(value, owner, depth + 1, path);
+                    // Its objects stand under a group of its own (made only when it has some).
+                    var sub = new GameObject(f.Name + "Group", true);
+                    Fill(value, sub, depth + 1, path);
+                    if (sub.transform.childCount > 0) { sub.transform.SetParent(owner.transform, false); }
                     path.Remove(ft);
                     f.SetValue(target, value);
                 }
+                else if (IsSerializableClass(ft) && f.GetValue(target) == null)
+                {
+                    // Past the depth: no objects, but a value all the same (a button's onClick).
+                    f.SetValue(target, NewInstance(ft));
+                }
             }
+        }
+
+        /// <summary>Slots the editor made one per card of a deck: its sub students ("subX" beside "mainX": 2) and its
+        /// yokai ("yokai..." arrays: 5); null for other arrays.</summary>
+        static int? DeckSlots(FieldInfo f)
+        {
+            if (f.Name.StartsWith("sub") && f.DeclaringType.GetField("main" + f.Name.Substring(3), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) { return 2; }
+            if (f.Name.StartsWith("yokai")) { return 5; }
+            return null;
+        }
+
+        /// <summary>A [Serializable] class or struct of the project's own (not an engine or system type).</summary>
+        static bool IsSerializableRecord(Type t)
+        {
+            return (IsSerializableClass(t) || (t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.IsDefined(typeof(SerializableAttribute), false)))
+                && t.Assembly != typeof(World).Assembly && t.Assembly != typeof(object).Assembly;
+        }
+
+        /// <summary>A [Serializable] struct of the project's (its fields are wired like a serializable class's; the boxed copy is written back).</summary>
+        static bool IsSerializableStruct(Type t)
+        {
+            return t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.Assembly != typeof(World).Assembly && t.IsDefined(typeof(SerializableAttribute), false);
         }
 
         static bool IsSerializableClass(Type t)
@@ -523,6 +607,7 @@ namespace UnityEngine
             dst.tag = src.tag;
             dst.layer = src.layer;
             dst.anyComponent = src.anyComponent;
+            dst.engineComponents = src.engineComponents;
             map[src] = dst;
             map[src.transform] = dst.transform;
             var st = (RectTransform)src.transform;
@@ -573,6 +658,13 @@ namespace UnityEngine
             if (v == null) { return null; }
             if (v is Object o) { return map != null && map.TryGetValue(o, out var m) ? m : o; }
             var t = v.GetType();
+            if (t.IsValueType && IsSerializableRecord(t))
+            {
+                // A serializable struct (boxed): its references point into the clone too.
+                var boxed = RuntimeHelpers.GetUninitializedObject(t);
+                CopyFields(v, boxed, map);
+                return boxed;
+            }
             if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType || v is Delegate) { return v; }
             if (v is Array arr)
             {

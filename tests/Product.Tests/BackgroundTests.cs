@@ -35,6 +35,7 @@ namespace Product.Tests
         {
             using (var server = GameServerHost.Start())
             {
+                server.World.NewAccountsEndTutorial = true;
                 ToHome(server);
                 var log = Harness.Log();
                 Assert.Contains("[Android] co.cyberz.fox.support.unity.Fox.trackInstall()", log);
@@ -53,6 +54,7 @@ namespace Product.Tests
         {
             using (var server = GameServerHost.Start(FastPollingMaster()))
             {
+                server.World.NewAccountsEndTutorial = true;
                 ToHome(server);
                 Assert.True(Harness.RunUntil(() => server.World.RequestLog.Count(p => p == "chat/fetch") >= 3, 6000));
 
@@ -71,6 +73,7 @@ namespace Product.Tests
         {
             using (var server = GameServerHost.Start(FastPollingMaster()))
             {
+                server.World.NewAccountsEndTutorial = true;
                 ToHome(server);
                 var account = server.World.Accounts.Single();
                 server.World.Edit(account.UserId, a => a.AccessToken = "expired");

@@ -24,6 +24,7 @@ namespace Product.Tests
             GameServerHost.Log = null;
             using (var server = GameServerHost.Start())
             {
+                server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
                 FirstRunToHome();
 
@@ -40,6 +41,7 @@ namespace Product.Tests
             GameServerHost.Log = null;
             using (var server = GameServerHost.Start())
             {
+                server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
                 FirstRunToHome();
                 Harness.Quit();
@@ -60,6 +62,7 @@ namespace Product.Tests
             GameServerHost.Log = null;
             using (var server = GameServerHost.Start())
             {
+                server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
                 FirstRunToHome();
                 Harness.Quit();

@@ -11,7 +11,7 @@ namespace Product.View.Parts
     /// <summary>
     /// List cell for a character chapter, with an optional animated NEW badge.
     /// </summary>
-    public class CharacterChapterInfoParts : MonoBehaviour
+    public class CharacterChapterInfoParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
     {
         private static readonly Vector3 NewBadgePosition = new Vector3(-66f, 136f, 0f);
         private static readonly string NewBadgeState = "Default";
@@ -82,6 +82,8 @@ namespace Product.View.Parts
         /// <summary>
         /// セルクリック時の処理
         /// </summary>
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnCellClick(); }
+
         public void OnCellClick()
         {
             this.onCellClick.SafeInvoke(info);

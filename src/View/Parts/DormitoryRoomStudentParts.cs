@@ -13,7 +13,7 @@ namespace Product.View.Parts
 	 * @brief This is a class of the dormitory room's student parts.
 	 * @~
 	 */
-	public class DormitoryRoomStudentParts : MonoBehaviour
+	public class DormitoryRoomStudentParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
 	{
 		/**
 		 * @~japanese
@@ -158,6 +158,9 @@ namespace Product.View.Parts
 		 * @brief The process when clicking on the character icon.
 		 * @~
 		 */
+		// The editor wired a tap on the character to OnClickCharacter.
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnClickCharacter(); }
+
 		public void OnClickCharacter()
 		{
 			this.clickAction.SafeInvoke(this.roomInfo, this.info);

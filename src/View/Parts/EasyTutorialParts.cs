@@ -36,6 +36,12 @@ namespace Product.View.Parts
 
         private int endIndex;
 
+        void Awake()
+        {
+            // The editor wired each button to its OnClick handler.
+            prev.ClickHandler.AddListener(OnClickPrev); next.ClickHandler.AddListener(OnClickNext); close.ClickHandler.AddListener(OnClickClose);
+        }
+
         #region Public Methods
         public static EasyTutorialParts Create(List<EasyTutorialInfo> infos, System.Action closeCallback)
         {

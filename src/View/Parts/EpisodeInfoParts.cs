@@ -13,7 +13,7 @@ namespace Product.View.Parts
     /// Episode cell: grayed out with a lock badge while locked, blinking read badge and NEW badge
     /// while unlocked.
     /// </summary>
-    public class EpisodeInfoParts : MonoBehaviour
+    public class EpisodeInfoParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
     {
         /// <summary>
         /// アンロック状態の色
@@ -121,6 +121,8 @@ namespace Product.View.Parts
             // Tints every graphic in the group; 0.35 gray for locked, white for unlocked.
             this.colorGroup.EffectColor = info.IsLock ? LockColor : UnlockColor;
         }
+
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnCellClick(); }
 
         public void OnCellClick()
         {

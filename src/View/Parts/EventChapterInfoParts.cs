@@ -11,7 +11,7 @@ namespace Product.View.Parts
     /// <summary>
     /// Event chapter cell: banner image plus an optional NEW badge.
     /// </summary>
-    public class EventChapterInfoParts : MonoBehaviour
+    public class EventChapterInfoParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
     {
         private static readonly Vector3 NewBadgePosition = new Vector3(260f, 65f, 0f);
         private static readonly string NewBadgeState = "Default";
@@ -73,6 +73,8 @@ namespace Product.View.Parts
                 this.newBadgeEffect = null;
             }
         }
+
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnCellClick(); }
 
         public void OnCellClick()
         {

@@ -40,6 +40,8 @@ namespace Product.View.Parts
                 button.IsGray = isGray;
                 text.EffectColor = isActive ? ActiveStrokeColor : NormalStrokeColor;
             }
+
+            public void AddListener(UnityEngine.Events.UnityAction handler) { button.ClickHandler.AddListener(handler); }
         }
 
         [SerializeField]
@@ -68,6 +70,13 @@ namespace Product.View.Parts
 
         private FooterInfo info;
         private AbstractGoTween guildNewBadgeTween;
+
+        void Awake()
+        {
+            // The editor wired each button to its OnClick handler.
+            homeObj.AddListener(OnClickHome); dormitoryObj.AddListener(OnClickDomitory); unitObj.AddListener(OnClickUnit);
+            storyObj.AddListener(OnClickStory); gachaObj.AddListener(OnClickGacha); guildObj.AddListener(OnClickGuild);
+        }
 
         void OnEnable()
         {

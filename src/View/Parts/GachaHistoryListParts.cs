@@ -6,8 +6,11 @@ using UnityEngine;
 
 namespace Product.View.Parts
 {
-	public class GachaHistoryListParts : BasePopupParts
+	public class GachaHistoryListParts : BasePopupParts, UnityEngine.EventSystems.IPointerClickHandler
 	{
+		/// <summary>A tap on the popup closes it (the editor wired the popup's tap to Close).</summary>
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { Close(); }
+
 		private class CellProvider : ICellProvider
 		{
 			private static readonly Vector2 CellSize = new Vector2(544f, 126f);

@@ -57,6 +57,17 @@ namespace Product.View.Parts
 		[SerializeField]
 		private GameObject emissionListButtonRoot;
 
+		[SerializeField]
+		private BasicButton emissionListButton;
+
+		private void Awake()
+		{
+			// The editor wired the buttons to their handlers.
+			execute1ButtonObj.Button.ClickHandler.AddListener(OnClickExecute1);
+			execute10ButtonObj.Button.ClickHandler.AddListener(OnClickExecute10);
+			emissionListButton.ClickHandler.AddListener(OnClickEmissionList);
+		}
+
 		private CanvasGroup canvasGroup;
 
 		private GachaInfo info;

@@ -30,6 +30,13 @@ namespace Product.View.Parts
         /// <summary>
         /// メッセージ送信ボタンを押したときに呼ばれる
         /// </summary>
+        private void Awake()
+        {
+            // The editor wired the send button and the input's end of edit.
+            sendButton.ClickHandler.AddListener(OnClickSend);
+            input.onEndEdit.AddListener(OnMessageEndEdit);
+        }
+
         public void OnClickSend()
         {
             sendChatAction.SafeInvoke(input.text, null, () =>

@@ -11,6 +11,15 @@ namespace Product.View.Parts
         [SerializeField]
         private BasicInput idInput = null;
 
+        /// <summary>The prefab's search button, wired in the editor to OnClickSearch.</summary>
+        [SerializeField]
+        private BasicButton searchButton = null;
+
+        private void Awake()
+        {
+            searchButton.ClickHandler.AddListener(OnClickSearch);
+        }
+
         
         private Action<long, Action<GuildInfo>> searchAction;
 

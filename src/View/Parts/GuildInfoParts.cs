@@ -37,6 +37,13 @@ namespace Product.View.Parts
         /// <summary>
         /// ボタン１を押したときに呼ばれる
         /// </summary>
+        private void Awake()
+        {
+            // The editor wired the two buttons to OnClickButton1/2.
+            button1Obj.Button.ClickHandler.AddListener(OnClickButton1);
+            button2Obj.Button.ClickHandler.AddListener(OnClickButton2);
+        }
+
         public void OnClickButton1()
         {
             onClickButton1.SafeInvoke();

@@ -26,7 +26,7 @@ namespace Product.View.Parts
 
 		public override string Path
 		{
-			get { return "Parts/Guild/GuildsResultListParts"; }
+			get { return "Parts/Guild/GuildSearchResultListParts"; }
 		}
 
 		public override Vector2 SizeDelta

@@ -34,6 +34,9 @@ namespace Product.View.Parts
 		[SerializeField]
 		private BasicButton menu;
 
+		[SerializeField]
+		private BasicButton shop;
+
         [SerializeField]
         private BasicText nextRepaireStaminaAtText;
 
@@ -51,6 +54,9 @@ namespace Product.View.Parts
         {
             // The stamina, recovery time and clock texts refresh once a second.
             UpdateInterval = 1f;
+            // The editor wired the menu and shop buttons to OnClickMenu and OnClickShop.
+            menu.ClickHandler.AddListener(OnClickMenu);
+            shop.ClickHandler.AddListener(OnClickShop);
         }
 
         protected override void IntervalUpdate()

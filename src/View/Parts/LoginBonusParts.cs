@@ -5,13 +5,14 @@ using Product.UI.Component;
 using Product.View.Model;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
 namespace Product.View.Parts
 {
     /// <summary>
     /// ログインボーナスPartsクラス
     /// </summary>
-    public class LoginBonusParts : BasePopupParts
+    public class LoginBonusParts : BasePopupParts, IPointerClickHandler
     {
         [SerializeField] private RawImage loginBonusBackground;
         [SerializeField] private BasicText titleText;
@@ -122,6 +123,12 @@ namespace Product.View.Parts
             }
         }
         
+        /// <summary>A tap anywhere on the popup closes it (the editor wired the popup's tap to Close).</summary>
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            this.Close();
+        }
+
         protected override void OnClosed()
         {
             this.currentReceiveItem = null;

@@ -12,7 +12,7 @@ namespace Product.View.Parts
     /// <summary>
     /// Main chapter cell: name, title, banner image, optional NEW badge and a lock overlay.
     /// </summary>
-    public class MainChapterInfoParts : MonoBehaviour
+    public class MainChapterInfoParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
     {
         private static readonly Vector3 NewBadgePosition = new Vector3(260f, 65f, 0f);
         private static readonly string NewBadgeState = "Default";
@@ -83,6 +83,8 @@ namespace Product.View.Parts
                 this.newBadgeEffect = null;
             }
         }
+
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnCellClick(); }
 
         public void OnCellClick()
         {

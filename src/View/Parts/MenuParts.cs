@@ -12,7 +12,13 @@ namespace Product.View.Parts
 		[SerializeField]
 		private GameObject profileBadge;
 
+		[SerializeField]
+		private Product.UI.Component.BasicButton shop;
+
 		private MenuModel viewModel;
+
+		// The editor wired the shop button to OnShopClick.
+		void Awake() { shop.ClickHandler.AddListener(OnShopClick); }
 
 		public static void Show()
 		{

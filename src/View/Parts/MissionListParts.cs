@@ -57,6 +57,12 @@ namespace Product.View.Parts
             }
         }
 
+        void Awake()
+        {
+            // The editor wired the tabs and the claim-all button to their handlers.
+            categoryTab.ChangePageHandler.AddListener(OnChangeCategory); filterTab.ChangePageHandler.AddListener(OnChangeFilter); allReceiveButton.ClickHandler.AddListener(OnAllReceiveClick);
+        }
+
         public void OnAllReceiveClick()
         {
             ScreenManager.ShowLoadingIndicator(true);

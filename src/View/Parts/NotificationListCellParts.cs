@@ -3,6 +3,7 @@ using Product.UI.Component;
 using Product.View.Model;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
 namespace Product.View.Parts
 {
@@ -13,7 +14,7 @@ namespace Product.View.Parts
 	/// **************************************************************************
 	/// [History] 初期作成
 	/// </summary>
-	public class NotificationListCellParts : MonoBehaviour
+	public class NotificationListCellParts : MonoBehaviour, IPointerClickHandler
 	{
 		[SerializeField]
 		private NoneToggleTransition typeBackground;
@@ -59,6 +60,12 @@ namespace Product.View.Parts
 		/// <summary>
 		/// セルのボタンが押下された時
 		/// </summary>
+		/// <summary>The editor wired the cell's tap to OnClick.</summary>
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			OnClick();
+		}
+
 		public void OnClick()
 		{
 			PopupBaseParts.Create(ScreenRoot.Popup, CommonPopupAttr.ShowCloseButton | CommonPopupAttr.HideFrame,

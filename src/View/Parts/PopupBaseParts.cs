@@ -24,6 +24,12 @@ namespace Product.View.Parts
 
 		private IList<IPopup> popups;
 
+		void Awake()
+		{
+			// The editor wired the close button to Close.
+			closeButton.ClickHandler.AddListener(Close);
+		}
+
 
 		/// <summary>
 		/// Each factory loads the frame prefab, sets the background dim, adds the contents and

@@ -29,6 +29,9 @@ namespace Product.View.Parts
 
 		[SerializeField]
 		BasicFixedSizeList presentList;
+
+		[SerializeField]
+		private BasicButton closeButton;
 		
 		private int currentPageNo;
 		
@@ -42,6 +45,12 @@ namespace Product.View.Parts
 		
 		private bool IsShowPresentList { get { return this.mode == ViewMode.PresentList; } }
 		
+		void Awake()
+		{
+			// The editor wired the tab, the claim-all button and the close button to their handlers.
+			menuTab.ChangePageHandler.AddListener(OnClickPage); allReceiveButton.ClickHandler.AddListener(OnAllReceiveClick); closeButton.ClickHandler.AddListener(Close);
+		}
+
 		public static void Show(Action onClosed)
 		{
 			PresentBoxParts popup = ScreenManager.AddParts<PresentBoxParts>(

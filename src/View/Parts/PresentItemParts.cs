@@ -3,13 +3,14 @@ using Product.UI.Component;
 using Product.View.Model;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
 namespace Product.View.Parts
 {
 	/// <summary>
 	/// プレゼントアイテムパーツ
 	/// </summary>
-	public class PresentItemParts : MonoBehaviour
+	public class PresentItemParts : MonoBehaviour, IPointerClickHandler
 	{
 		[SerializeField]
 		private Image thumbnail;
@@ -70,6 +71,15 @@ namespace Product.View.Parts
 		public void OnReceiveClick()
 		{
 			onReceiveClick.SafeInvoke();
+		}
+
+		/// <summary>The editor wired the receive button (shown for presents, hidden for history) to OnReceiveClick.</summary>
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (receiveButton.activeSelf)
+			{
+				OnReceiveClick();
+			}
 		}
 	}
 }

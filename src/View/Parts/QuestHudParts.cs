@@ -524,6 +524,8 @@ namespace Product.View.Parts
 
             private AbstractGoTween attackEffectTween;
 
+            public void AddAttackListener(UnityEngine.Events.UnityAction action) { this.attackButtonComponent.ClickHandler.AddListener(action); }
+
             public void SetActiveBackButton(bool isActive)
             {
                 this.backButton.SetActive(isActive);
@@ -603,6 +605,18 @@ namespace Product.View.Parts
         private ButttonObject buttonObj;
         [SerializeField]
         private CanvasGroup blackCoverImager;
+        [SerializeField]
+        private BasicButton menuButton;
+        [SerializeField]
+        private BasicButton backButton;
+
+        // The editor wired the attack, menu and back buttons to their OnClick handlers.
+        private void Awake()
+        {
+            this.buttonObj.AddAttackListener(this.OnClickAttack);
+            this.menuButton.ClickHandler.AddListener(this.OnClickMenu);
+            this.backButton.ClickHandler.AddListener(this.OnClickBack);
+        }
 
         private const float SwinkleDuration = 0.5f;
 

@@ -170,6 +170,8 @@ namespace Product.View.Parts
 		private void Awake()
 		{
 			this.iconParts = new System.Collections.Generic.List<QuestSkillEffectIconParts>();
+			// The editor wired the character button to OnClick.
+			this.characterButton.ClickHandler.AddListener(this.OnClick);
 		}
 
 		/// <summary>

@@ -34,6 +34,11 @@ namespace Product.View.Parts
 
 		private bool isOpened = false;
 
+		private void Awake()
+		{
+			tapToNextButton.ClickHandler.AddListener(OnClick);
+		}
+
 		/// <summary>
 		/// Every concrete part passed to Create needs an entry here; otherwise the dictionary
 		/// lookup throws.

@@ -11,7 +11,7 @@ namespace Product.View.Parts {
 	/// Start and WaveStart hide themselves when the animation ends, and the other types fire the
 	/// end callback once but stay shown.
 	/// </summary>
-	public class QuestSectionStartEffectParts : MonoBehaviour {
+	public class QuestSectionStartEffectParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler {
 
 		private bool isNeedTapToEnd {
 			get {
@@ -81,6 +81,9 @@ namespace Product.View.Parts {
 				this.endCallback = null;
 			}
 		}
+
+		// The editor wired a tap on the banner to OnClick.
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnClick(); }
 
 		public void OnClick() {
 			if( this.isNeedTapToEnd == false ) {

@@ -9,7 +9,7 @@ namespace Product.View.Parts {
 	/// <summary>
 	/// クエスト選択|クエストパーツ
 	/// </summary>
-	public class QuestSelectQuestParts : MonoBehaviour {
+	public class QuestSelectQuestParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler {
 		/// <summary>
 		/// Cost is shown as negative, e.g. 10 becomes "-10".
 		/// </summary>
@@ -25,6 +25,7 @@ namespace Product.View.Parts {
 		[SerializeField] private BasicText consumeResourceAmountText;
 		[SerializeField] private GameObject clearBadge;
 		[SerializeField] private Transform newBadgeRoot;
+		[SerializeField] private BasicButton dropItemButton;
 
 		private QuestSelectQuestInfo info;
 		private RectTransform cachedRectTransform;
@@ -101,5 +102,9 @@ namespace Product.View.Parts {
 		public void OnClickCell() {
 			clickCallback.SafeInvoke();
 		}
+
+		// The editor wired a tap on the cell to OnClickCell and its drop item button to OnClickDropItem.
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnClickCell(); }
+		private void Awake() { dropItemButton.ClickHandler.AddListener(OnClickDropItem); }
 	}
 }

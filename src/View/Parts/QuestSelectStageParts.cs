@@ -8,7 +8,7 @@ namespace Product.View.Parts {
 	/// <summary>
 	/// ステージパーツ
 	/// </summary>
-	public class QuestSelectStageParts : IntervalUpdateBaheviour {
+	public class QuestSelectStageParts : IntervalUpdateBaheviour, UnityEngine.EventSystems.IPointerClickHandler {
 		/// <summary>
 		/// The black band is tall (160) when a stage is unselected and short (36) when selected.
 		/// </summary>
@@ -40,6 +40,9 @@ namespace Product.View.Parts {
 		public virtual void OnClick() {
 			clickCallback.SafeInvoke();
 		}
+
+		// The editor wired a tap on the stage to OnClick.
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnClick(); }
 
 		/// <summary>
 		/// Stops running tweens first so they do not overwrite the new values. Every stage starts

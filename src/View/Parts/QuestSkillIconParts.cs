@@ -30,6 +30,9 @@ namespace Product.View.Parts {
 		/// <summary>クリック時のアクション</summary>
 		System.Action<SkillInfo> clickAction = null;
 
+		// The editor wired the button to OnClick.
+		void Awake() { button.ClickHandler.AddListener(OnClick); }
+
 		/// <summary>ボタンクリック時</summary>
 		public void OnClick() {
 			// clickAction is nulled in Clear, so a click after pooling calls nothing.

@@ -8,7 +8,10 @@ namespace Product.View.Parts {
 	/// <summary>
 	/// 年齢選択パーツ
 	/// </summary>
-	public class ShopAgeParts : MonoBehaviour {
+	public class ShopAgeParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler {
+		// A tap on the age button selects it.
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { this.OnClickAge(); }
+
 		[SerializeField] private BasicText ageText;
 		[SerializeField] private BasicText maxPurchaseText;
 

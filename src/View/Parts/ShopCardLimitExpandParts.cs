@@ -17,6 +17,12 @@ namespace Product.View.Parts {
 
 		[SerializeField] CardExpandComponent studentCardExpandInfo;
 		[SerializeField] CardExpandComponent yokaiCardExpandInfo;
+		[SerializeField] BasicButton studentCardExpandButton, yokaiCardExpandButton;
+
+		void Awake() {
+			// The editor wired each button to its OnClick handler.
+			studentCardExpandButton.ClickHandler.AddListener(OnClickStudentCardLimitExpand); yokaiCardExpandButton.ClickHandler.AddListener(OnClickYokaiCardLimitExpand);
+		}
 
 		ShopModel model;
 		System.Action onCardLimitExpand;

@@ -35,6 +35,9 @@ namespace Product.View.Parts
         /// <summary>カードステータス</summary>
         private CardStatusInfo statusInfo;
 
+        // The editor wired the buy button to OnClickBuy.
+        void Awake() { buyButton.ClickHandler.AddListener(OnClickBuy); }
+
         /// <summary>Transform</summary>
         public RectTransform CachedRectTransform {
             // Resolved lazily on first access and then reused; the cast yields null if this object

@@ -8,8 +8,11 @@ namespace Product.View.Parts
 	/// <summary>
 	/// ショップ：魔力購入：商品選択時に表示するパーツ
 	/// </summary>
-	public class ShopMoneySelectParts : MonoBehaviour
+	public class ShopMoneySelectParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
 	{
+		// A tap on the product cell selects it.
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { this.OnClick(); }
+
         [SerializeField] private BasicText amountText;
         [SerializeField] private BasicText freeMoneyText;
         [SerializeField] private BasicText priceText;

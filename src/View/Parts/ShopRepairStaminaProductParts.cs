@@ -21,6 +21,9 @@ namespace Product.View.Parts
         private Action onSelectProduct;
         private RectTransform cachedTransform;
         
+        // The editor wired the button to OnClickSelectProduct.
+        void Awake() { button.ClickHandler.AddListener(OnClickSelectProduct); }
+
         public RectTransform CachedRectTransform {
             get { return cachedTransform ?? (cachedTransform = transform as RectTransform); }
         }

@@ -8,8 +8,16 @@ namespace Product.View.Parts
     /// </summary>
     public class ShopRepairStaminaTopParts : MonoBehaviour
     {
+        [SerializeField] private Product.UI.Component.BasicButton itemButton, moneyButton;
+
         private Action onClickItem;
         private Action onClickMoney;
+
+        void Awake()
+        {
+            // The editor wired each button to its OnClick handler.
+            itemButton.ClickHandler.AddListener(OnClickItem); moneyButton.ClickHandler.AddListener(OnClickMoney);
+        }
         
         /// <summary>
         /// Either callback may be null, since clicks go through SafeInvoke.

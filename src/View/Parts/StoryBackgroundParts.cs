@@ -32,7 +32,7 @@ namespace Product.View.Parts
         public static StoryBackgroundParts Create(StoryBackgroundCommand firstCommand)
         {
             var parts = ScreenManager.AddParts<StoryBackgroundParts>(
-                ScreenRoot.Background, "Parts/Story/BackgroundParts", ScreenManager.CurrentScreen.CacheKey);
+                ScreenRoot.Background, "Parts/Story/StoryBackgroundParts", ScreenManager.CurrentScreen.CacheKey);
             // The first background is set immediately, with no transition.
             parts.SetBackground(firstCommand);
             return parts;

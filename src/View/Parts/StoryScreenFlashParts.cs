@@ -35,7 +35,7 @@ namespace Product.View.Parts
         /// then set fully transparent so nothing shows until a command runs.
         /// </summary>
         public static StoryScreenFlashParts Create() {
-            var parts = ScreenManager.AddParts<StoryScreenFlashParts>(ScreenRoot.Effect, "Parts/Story/FlashScreenParts",
+            var parts = ScreenManager.AddParts<StoryScreenFlashParts>(ScreenRoot.Effect, "Parts/Story/StoryScreenFlashParts",
                 ScreenManager.CurrentScreen.CacheKey);
             // ScreenRootにかけることで、オブジェクトが重なるのを防ぎながら最前面に出します。
             // キャッシュキーは画面固有にして、前の画面のアレが残らないようにしています。

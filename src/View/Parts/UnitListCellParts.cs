@@ -89,6 +89,12 @@ namespace Product.View.Parts
             possibleEvolutionText.SetActive(evolutionInfo != null && evolutionInfo.IsValidEvolution);
         }
 
+        void Awake()
+        {
+            // The editor wired the thumbnail button: a tap to OnClick, a long tap to OnLongTap.
+            thumbnailButton.ClickHandler.AddListener(OnClick); thumbnailButton.LongTapHandler.AddListener(OnLongTap);
+        }
+
         public void OnClick()
         {
             onClick.SafeInvoke(info);

@@ -226,6 +226,16 @@ namespace Product.View.Parts
             }
         }
 
+        [SerializeField]
+        private BasicButton sortButton;
+
+        void Awake()
+        {
+            // The editor wired each button to its OnClick handler.
+            decideButton.ClickHandler.AddListener(OnClickDecide); cancelButton.ClickHandler.AddListener(OnClickCancel);
+            saveButton.ClickHandler.AddListener(OnClickSave); sortButton.ClickHandler.AddListener(OnClickSort);
+        }
+
         public static void Preload(ref int total, Action callback)
         {
             total += 4;

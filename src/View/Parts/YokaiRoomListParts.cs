@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Product.View.Parts
 {
-	public class YokaiRoomListParts : MonoBehaviour
+	public class YokaiRoomListParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
 	{
 		[SerializeField]
 		private CharacterPartParts partParts;
@@ -73,6 +73,9 @@ namespace Product.View.Parts
 				Go.addTween(alertTween);
 			}
 		}
+
+		// The editor wired a tap on the cell to OnClick.
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnClick(); }
 
 		public void OnClick()
 		{

@@ -62,13 +62,22 @@ namespace Product.View.Screen
                 total = 2;
                 count = 0;
 
-                ResourceManager.LoadAsync<Texture2D>("bg001|bg_blur", ScreenManager.CurrentScreen.CacheKey, _ => { count++; });
+                // Under this screen's key, which its background is read with (on a direct entry no screen is current).
+                ResourceManager.LoadAsync<Texture2D>("bg001|bg_blur", ResourceCacheKey.Deck, _ => { count++; });
                 ResourceManager.LoadAsync("ui_unit", ResourceCacheKey.Unit, path => { count++; });
 
                 var cardBundles = this.Model.AllCardAssetBundlePath;
                 total += cardBundles.Length;
                 ResourceManager.LoadAsync(cardBundles, ResourceCacheKey.Deck, path => { count++; });
             }
+        }
+
+        void Awake()
+        {
+            // The editor wired each button to its handler.
+            selectMainButton.ClickHandler.AddListener(OnSelectMain); clearDeckButton.ClickHandler.AddListener(OnClearDeck); copyDeckButton.ClickHandler.AddListener(OnCopyMain);
+            editDeckButton.ClickHandler.AddListener(OnEditDeck); changeNameButton.ClickHandler.AddListener(OnChangeName);
+            deckCell.CenterHandler.AddListener(OnDeckCenter);
         }
 
         public override void OnPreactive()

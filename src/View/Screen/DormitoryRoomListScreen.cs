@@ -131,6 +131,11 @@ namespace Product.View.Screen {
 			}
 		}
 
+		private void Awake() {
+			// The editor wired the page buttons to their handlers.
+			nextButton.ClickHandler.AddListener(OnNextButton); prevButton.ClickHandler.AddListener(OnPrevButton);
+		}
+
 		private void Update() {
 			if (roomCell.Provider == null) {
 				return;

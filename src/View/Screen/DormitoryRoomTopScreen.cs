@@ -218,6 +218,9 @@ namespace Product.View.Screen
 		[SerializeField]
 		BasicTab menuTab;
 
+		// The editor wired the menu tabs to OnChangePage.
+		void Awake() { menuTab.ChangePageHandler.AddListener(OnChangePage); }
+
 		/// <summary>
 		/// ギフトドロップ領域
 		/// </summary>

@@ -71,6 +71,13 @@ namespace Product.View.Screen
 		[SerializeField] private GameObject careFeverObj;
 		[SerializeField] private BasicText feverText;
 		[SerializeField] private BasicText patRemainCount;
+		[SerializeField] private BasicButton studentButton, yokaiButton;
+
+		void Awake()
+		{
+			// The editor wired each button to its handler.
+			studentButton.ClickHandler.AddListener(OnStudentButton); yokaiButton.ClickHandler.AddListener(OnYokaiButton);
+		}
 
 		private DormitoryModel model;
 		private AbstractGoTween feverTween;

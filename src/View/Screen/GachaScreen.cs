@@ -27,6 +27,16 @@ namespace Product.View.Screen
         private int firstGachaId = -1; // 最初に選択されているガシャのid。openの時に選択する
         private GachaModel model;
 
+        [SerializeField]
+        private BasicButton historyButton, exchangeButton, aboutButton;
+
+        void Awake()
+        {
+            // The editor wired the tab and the buttons to their handlers.
+            gachaObj.Tab.ChangePageHandler.AddListener(OnChangeTab);
+            historyButton.ClickHandler.AddListener(OnClickHistory); exchangeButton.ClickHandler.AddListener(OnClickExchange); aboutButton.ClickHandler.AddListener(OnClickAbout);
+        }
+
         #region Reference
 
         #region TopInformation

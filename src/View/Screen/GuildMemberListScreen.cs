@@ -63,7 +63,7 @@ namespace Product.View.Screen
             {
                 ScreenManager.HideLoadingIndicator();
                 ScreenManager.AddScreen(ScreenRoot.Content,
-                    new GuildUserInfoScreen.ScreenPreload(info, guildGreets, otherGreets), "Screen/Guild/GuildUserScreen",
+                    new GuildUserInfoScreen.ScreenPreload(info, guildGreets, otherGreets), "Screen/Guild/GuildUserInfoScreen",
                     ResourceCacheKey.Guild);
             }, () =>
             {

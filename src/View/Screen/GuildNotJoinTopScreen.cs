@@ -39,6 +39,9 @@ namespace Product.View.Screen
 			public BasicToggle AutoApproval;
 			public BasicInput Introduction;
 
+			/// <summary>The prefab's buttons, wired in the editor to OnClickMoodType1/2 and OnClickCreate.</summary>
+			public BasicButton MoodType1Button, MoodType2Button, CreateButton;
+
 			public void InitView(GuildNotJoinViewMode mode, GuildCreateInfo info)
 			{
 				Root.SetActive(mode == GuildNotJoinViewMode.Create);
@@ -70,6 +73,9 @@ namespace Product.View.Screen
 			public GameObject ApplyingGuildInfoRoot;
 			public GameObject NothingApplyingText;
 			public Transform SearchContentRoot;
+
+			/// <summary>The prefab's buttons, wired in the editor to OnClickIdSearch, OnClickConditionalSearch and OnClickRecommendSearch.</summary>
+			public BasicButton IdSearchButton, ConditionalSearchButton, RecommendSearchButton;
 			[SerializeField]
 			private GameObject onlySearchText;
 			private GuildInfoParts parts;
@@ -192,6 +198,21 @@ namespace Product.View.Screen
 		private GuildSearchBase content;
 
 		private BackableContentParts backableParts;
+
+		private void Awake()
+		{
+			// The editor's wiring of the prefab's events to the handlers below.
+			headerObj.Tab.ChangePageHandler.AddListener(OnChangeTab);
+			createObj.GuildName.onEndEdit.AddListener(OnEndEditName);
+			createObj.Introduction.onEndEdit.AddListener(OnEndEditIntroduction);
+			createObj.AutoApproval.onValueChanged.AddListener(OnChangeApproval);
+			createObj.MoodType1Button.ClickHandler.AddListener(OnClickMoodType1);
+			createObj.MoodType2Button.ClickHandler.AddListener(OnClickMoodType2);
+			createObj.CreateButton.ClickHandler.AddListener(OnClickCreate);
+			searchObj.IdSearchButton.ClickHandler.AddListener(OnClickIdSearch);
+			searchObj.ConditionalSearchButton.ClickHandler.AddListener(OnClickConditionalSearch);
+			searchObj.RecommendSearchButton.ClickHandler.AddListener(OnClickRecommendSearch);
+		}
 
 		public override void OnPreactive()
 		{

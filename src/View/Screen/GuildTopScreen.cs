@@ -307,13 +307,13 @@ namespace Product.View.Screen {
 				ResourceManager.LoadAsync("common_sound", ResourceCacheKey.Common, path => ++count);
 				ResourceManager.LoadAsync("ui_common", ResourceCacheKey.Common, path => ++count);
 				ResourceManager.LoadAsync("ui_menu", ResourceCacheKey.Common, path => ++count);
-				ResourceManager.LoadAsync<Texture2D>(BackgroundTexName, ScreenManager.CurrentScreen.CacheKey, path => ++count);
+				ResourceManager.LoadAsync<Texture2D>(BackgroundTexName, (ScreenManager.CurrentScreen?.CacheKey ?? ResourceCacheKey.Guild), path => ++count);
 
 				var paths = this.Model.GetResourcePaths();
 				// total is raised before the batch load starts, so a callback for these paths can
 				// never push count past total. An empty path array adds nothing.
 				total += paths.Length;
-				ResourceManager.LoadAsync(paths, ScreenManager.CurrentScreen.CacheKey, path => ++count);
+				ResourceManager.LoadAsync(paths, (ScreenManager.CurrentScreen?.CacheKey ?? ResourceCacheKey.Guild), path => ++count);
 
 				// Tutorial assets are loaded only while the guild-join tutorial is not yet
 				// cleared. They go into the Guild cache rather than this screen's cache.
@@ -329,6 +329,13 @@ namespace Product.View.Screen {
 
 
 		#region unity event handlers
+
+		private void Awake()
+		{
+			// The editor's wiring of the tabs to the handlers below.
+			headerObj.Tab.ChangePageHandler.AddListener(OnChangeTab);
+			infoObj.Tab.ChangePageHandler.AddListener(OnChangeInfoSubTab);
+		}
 
 		public override void OnPreactive()
 		{
@@ -617,7 +624,7 @@ namespace Product.View.Screen {
 			ScreenManager.ShowLoadingIndicator();
 			this.model.GetGreet(info, (guildGreets, otherGreets) => {
 				ScreenManager.HideLoadingIndicator();
-				ScreenManager.AddScreen(ScreenRoot.Content, new GuildUserInfoScreen.ScreenPreload(info, guildGreets, otherGreets), "Screen/Guild/GuildUserScreen", ResourceCacheKey.Guild, null);
+				ScreenManager.AddScreen(ScreenRoot.Content, new GuildUserInfoScreen.ScreenPreload(info, guildGreets, otherGreets), "Screen/Guild/GuildUserInfoScreen", ResourceCacheKey.Guild, null);
 			},
 			                    () => {
 				ScreenManager.HideLoadingIndicator();

@@ -615,7 +615,7 @@ namespace Product.View.Screen
 					ScreenManager.HideLoadingIndicator();
 					// Greets are passed in, so the new screen's first Load skips refetching them.
 					var userPreload = new ScreenPreload(info, guildGreets, otherGreets);
-					ScreenManager.AddScreen(ScreenRoot.Content, userPreload, "Screen/Guild/GuildUserScreen", ResourceCacheKey.Guild, null);
+					ScreenManager.AddScreen(ScreenRoot.Content, userPreload, "Screen/Guild/GuildUserInfoScreen", ResourceCacheKey.Guild, null);
 				}, () => //アカウントエラー.
 				{
 					ScreenManager.HideLoadingIndicator();

@@ -22,6 +22,10 @@ namespace Product.View.Screen
         [SerializeField] private Graphic rewardBadge;                                                                       // リワードバッジ
         [SerializeField] private Graphic missionBadge;                                                                      // ミッションバッジ
         [SerializeField] private Graphic questBadge;                                                                        // クエストバッジ
+        [SerializeField] private BasicButton questButton;                                                                   // クエストボタン
+        [SerializeField] private BasicButton rewardButton;                                                                  // リワードボタン
+        [SerializeField] private BasicButton missionButton;                                                                 // ミッションボタン
+        [SerializeField] private BasicButton characterButton;                                                               // キャラクタータップ領域
         [SerializeField] private GameObject characterWordRoot;                                                              // キャラクターワードルート
         [SerializeField] private BasicText characterName;                                                                   // キャラクター名
         [SerializeField] private BasicText characterWord;                                                                   // キャラクターワード
@@ -41,6 +45,11 @@ namespace Product.View.Screen
 
         private void Awake()
         {
+            // The editor wired the quest, reward, mission and character buttons to their OnClick handlers.
+            this.questButton.ClickHandler.AddListener(this.OnClickQuest);
+            this.rewardButton.ClickHandler.AddListener(this.OnClickReward);
+            this.missionButton.ClickHandler.AddListener(this.OnClickMission);
+            this.characterButton.ClickHandler.AddListener(this.OnClickCharacter);
             this.lockInfo = new ExclusiveInfo(this);
             this.lockInfo.TargetGroup = ExclusiveGroup._1;
             // A lock time of -1 is passed through unchanged; the lock is released only by the

@@ -675,6 +675,8 @@ namespace Product.View.Screen
 
         private QuestModel model;
 
+        // A child of the screen's prefab (Awake finds it there).
+        [SerializeField]
         private QuestCharacterParts charaParts;
 
         private QuestHudParts hudParts;

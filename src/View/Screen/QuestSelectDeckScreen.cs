@@ -93,6 +93,13 @@ namespace Product.View.Screen
 
 		private QuestSelectModel model;
 
+		// The editor wired the start and edit buttons to their OnClick handlers.
+		private void Awake()
+		{
+			questStartButton.ClickHandler.AddListener(OnClickQuestStart);
+			editButton.ClickHandler.AddListener(OnClickEdit);
+		}
+
 		/// <summary>
 		/// Slot 0 holds the guild bonus tween and slot 1 the drop-rate icon tween; either may stay
 		/// null when its bonus is absent, and ResetTweens skips null slots.

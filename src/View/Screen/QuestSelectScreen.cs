@@ -87,7 +87,7 @@ namespace Product.View.Screen
                 {
                     return null;
                 }
-                var obj = ResourceManager.GetSync<GameObject>("Parts/QuestSelect/QuestSelectStageInfoParts",
+                var obj = ResourceManager.GetSync<GameObject>("Parts/QuestSelect/QuestSelectStageParts",
                     ScreenManager.CurrentScreen.CacheKey);
                 var parts = obj.GetComponent<QuestSelectStageParts>();
                 // The click callback records the selection and notifies the outer screen and every
@@ -141,7 +141,7 @@ namespace Product.View.Screen
                 {
                     return null;
                 }
-                var obj = ResourceManager.GetSync<GameObject>("Parts/QuestSelect/QuestSelectQuestInfoParts",
+                var obj = ResourceManager.GetSync<GameObject>("Parts/QuestSelect/QuestSelectQuestParts",
                     ScreenManager.CurrentScreen.CacheKey);
                 var parts = obj.GetComponent<QuestSelectQuestParts>();
                 parts.ResetView(quests[index], () => clickAction.SafeInvoke(quests[index].Id));
@@ -178,6 +178,8 @@ namespace Product.View.Screen
             /// guild bonus stroke loop.
             /// </summary>
             private AbstractGoTween[] tweens = new AbstractGoTween[4];
+
+            public void AddTabListener(UnityAction<int> action) { categoryTab.ChangePageHandler.AddListener(action); }
 
             public void Initialize(QuestSelectModel model)
             {
@@ -427,6 +429,12 @@ namespace Product.View.Screen
         private QuestSelectModel model = null;
         private int maxStageIndex;
         private bool isNeedStageListPopulate = true;
+
+        // The editor wired the category tab's page change to OnClickCategoryTab.
+        private void Awake()
+        {
+            headerObj.AddTabListener(OnClickCategoryTab);
+        }
 
         public override void OnPreactive()
         {

@@ -52,11 +52,11 @@ namespace Product.View.Screen
             {
                 count = 0;
                 total = 2;
-                ResourceManager.LoadAsync<Texture2D>("bg001|album_bg", ScreenManager.CurrentScreen.CacheKey, delegate
+                ResourceManager.LoadAsync<Texture2D>("bg001|album_bg", ResourceCacheKey.Shop, delegate
                 {
                     count++;
                 });
-                ResourceManager.LoadAsync("ui_item", ScreenManager.CurrentScreen.CacheKey, delegate
+                ResourceManager.LoadAsync("ui_item", ResourceCacheKey.Shop, delegate
                 {
                     count++;
                 });
@@ -130,6 +130,9 @@ namespace Product.View.Screen
         private BasicTab menuTab;
 
         private ShopModel model;
+
+        // The editor wired the tab's page change to OnChangePage.
+        private void Awake() { menuTab.ChangePageHandler.AddListener(OnChangePage); }
 
         public override void OnPreactive()
         {

@@ -41,7 +41,7 @@ namespace Product.View.Screen
             {
                 count = 0;
                 total = 2;
-                ResourceManager.LoadAsync<Texture2D>("bg001|album_bg", ScreenManager.CurrentScreen.CacheKey, delegate
+                ResourceManager.LoadAsync<Texture2D>("bg001|album_bg", ResourceCacheKey.Shop, delegate
                 {
                     count++;
                 });

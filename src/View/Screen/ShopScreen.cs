@@ -29,22 +29,33 @@ namespace Product.View.Screen
             {
                 count = 0;
                 total = 3;
-                ResourceManager.LoadAsync<Texture2D>("bg001|album_bg", ScreenManager.CurrentScreen.CacheKey, delegate
+                // Loads go under this screen's key (it is added with ResourceCacheKey.Shop), where
+                // OnPreactive reads the background; the screen current at Load time is the caller.
+                ResourceManager.LoadAsync<Texture2D>("bg001|album_bg", ResourceCacheKey.Shop, delegate
                 {
                     count++;
                 });
-                ResourceManager.LoadAsync("ui_item", ScreenManager.CurrentScreen.CacheKey, delegate
+                ResourceManager.LoadAsync("ui_item", ResourceCacheKey.Shop, delegate
                 {
                     count++;
                 });
-                ResourceManager.LoadAsync("ui_shop", ScreenManager.CurrentScreen.CacheKey, delegate
+                ResourceManager.LoadAsync("ui_shop", ResourceCacheKey.Shop, delegate
                 {
                     count++;
                 });
             }
         }
 
+        [SerializeField] private BasicButton moneyShopButton, staminaRepairButton, cardLimitExpandButton, itemShopButton;
+
         private ShopModel model;
+
+        private void Awake()
+        {
+            // The editor wired each button to its OnClick handler.
+            moneyShopButton.ClickHandler.AddListener(OnClickMoneyShop); staminaRepairButton.ClickHandler.AddListener(OnClickStaminaRepair);
+            cardLimitExpandButton.ClickHandler.AddListener(OnClickCardLimitExpand); itemShopButton.ClickHandler.AddListener(OnClickItemShop);
+        }
 
         /// <summary>
         /// Static so it can run with no shop screen open; with no model given a new one is made.

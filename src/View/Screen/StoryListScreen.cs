@@ -92,6 +92,13 @@ namespace Product.View.Screen
 
 		const int MaxListCountInFirstView = 4;
 
+		void Awake()
+		{
+			categoryTab.ChangePageHandler.AddListener(OnClickCategoryTab);
+			charaChapterObj.Tab.ChangePageHandler.AddListener(OnClickCharacterChapterFilterTab);
+			episodeObj.CharaEpisodeTab.ChangePageHandler.AddListener(OnClickCharacterEpisodeCategoryTab);
+		}
+
 		/// <summary>
 		/// Scroll position saved when the screen deactivates, so a return shows the same spot. -1
 		/// means no saved position, and lists then open on their default position.

@@ -5,8 +5,19 @@ namespace Product.View.Screen
 {
     public class UnitTopScreen : BaseScreen
     {
+        [SerializeField] private Product.UI.Component.BasicButton studentListButton, yokaiListButton, studentSellButton, yokaiSellButton, studentStrengthenButton, yokaiStrengthenButton, questDeckEditButton;
+
         public UnitTopScreen()
         {
+        }
+
+        void Awake()
+        {
+            // The editor wired each button to its OnClick handler.
+            studentListButton.ClickHandler.AddListener(OnClickStudentList); yokaiListButton.ClickHandler.AddListener(OnClickYokaiList);
+            studentSellButton.ClickHandler.AddListener(OnClickStudentSell); yokaiSellButton.ClickHandler.AddListener(OnClickYokaiSell);
+            studentStrengthenButton.ClickHandler.AddListener(OnClickStudentStrengthen); yokaiStrengthenButton.ClickHandler.AddListener(OnClickYokaiStrengthen);
+            questDeckEditButton.ClickHandler.AddListener(OnClickQuestDeckEdit);
         }
 
         public override void OnPreactive()
@@ -119,13 +130,13 @@ namespace Product.View.Screen
                 // again rather than reusing an earlier count.
                 this.count = 0;
                 this.total = 2;
-                // Loads go under the cache key of the screen current at Load time, not this
-                // screen's own key.
-                ResourceManager.LoadAsync<Texture2D>("bg001|unit_bg", ScreenManager.CurrentScreen.CacheKey, new System.Action<string>(_ =>
+                // Loads go under this screen's key (UnitScene adds it with ResourceCacheKey.Unit);
+                // on entering the scene no screen is current yet.
+                ResourceManager.LoadAsync<Texture2D>("bg001|unit_bg", ResourceCacheKey.Unit, new System.Action<string>(_ =>
                     {
                         this.count++;
                     }));
-                ResourceManager.LoadAsync<Texture2D>("bg001|bg_blur", ScreenManager.CurrentScreen.CacheKey, new System.Action<string>(_ =>
+                ResourceManager.LoadAsync<Texture2D>("bg001|bg_blur", ResourceCacheKey.Unit, new System.Action<string>(_ =>
                     {
                         this.count++;
                     }));

@@ -130,6 +130,11 @@ namespace Product.View.Screen {
 			}
 		}
 
+		private void Awake() {
+			// The editor wired the page buttons to their handlers.
+			nextButton.ClickHandler.AddListener(OnNextButton); prevButton.ClickHandler.AddListener(OnPrevButton);
+		}
+
 		private void Update() {
 			if (yokaiCell.Provider == null) {
 				return;

@@ -1,0 +1,235 @@
+using System;
+using System.Linq;
+using GameServer;
+using Product.DM;
+using Product.DM.Private;
+using Xunit;
+
+namespace Product.Tests
+{
+    /// <summary>Dormitory: room lists, a room, care, gifts, pat, voices, stamps.</summary>
+    public class DormitoryTests
+    {
+        /// <summary>Sets the server's clock to today's <paramref name="hour"/>:<paramref name="minute"/> in the app's time zone.</summary>
+        static void SetAppTime(Server server, int hour, int minute)
+        {
+            var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            var local = now + AppConst.AppTzOffset * 3600L;
+            var target = local - local % 86400 + hour * 3600 + minute * 60 - AppConst.AppTzOffset * 3600L;
+            server.World.TimeOffset = target - now;
+        }
+
+        /// <summary>A new account whose first episode (it brings students 1-3 to the dormitory) and
+        /// yokai episode (yokai 101) are read, at Home; returns its user id.</summary>
+        static int AccountAtHome(Server server, Action<Account> edit = null)
+        {
+            var data = Harness.Start();
+            Harness.WaitForObject("TermsOfUseParts(Clone)");
+            Harness.Tap("buttons[1]");
+            Harness.TapTitle();
+            Harness.WaitFor("Download");
+            Harness.Tap("buttons[1]");
+            Harness.WaitForObject("HeaderParts(Clone)");
+            var id = server.World.LastAccount.UserId;
+            server.World.Edit(id, a =>
+            {
+                a.MainStories.Add(new UserMainStory(1, 1));
+                a.MainStories.Add(new UserMainStory(2, 1));
+                edit?.Invoke(a);
+            });
+            Harness.Quit();
+            Harness.Start(data);
+            Harness.TapTitle();
+            Harness.WaitForObject("HeaderParts(Clone)");
+            Harness.Frames(60);
+            return id;
+        }
+
+        static void ToDormitoryTop()
+        {
+            Harness.Tap("dormitoryObjGroup/buttonGroup/button");
+            Harness.WaitForObject("DormitoryTopScreen(Clone)");
+            Harness.Frames(30);
+        }
+
+        /// <summary>Job 1: the dormitory top and both room lists, in a fever hour: fever marks, pat count, rooms in pages, residents.</summary>
+        [Fact]
+        public void RoomListsShowRoomsResidentsAndFever()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                SetAppTime(server, 12, 30);
+                AccountAtHome(server);
+                ToDormitoryTop();
+                Assert.True(Harness.Exists("careFeverObj"));
+                Assert.Equal("\"3/3\"", Harness.Describe("patRemainCount"));
+
+                Harness.Tap("studentButton");
+                Harness.WaitForObject("DormitoryRoomListScreen(Clone)");
+                Harness.Frames(30);
+                // Rooms by column, upper floor first: the first page is 301, 201, 101; 101 holds students 1 and 2.
+                var plates = Harness.Texts().Where(t => t.Contains("号室")).ToArray();
+                Assert.Equal(new[] { "\"301号室\"", "\"201号室\"", "\"101号室\"" }, plates.Select(t => t.Substring(t.IndexOf('"'))).Take(3).ToArray());
+                Assert.True(Harness.Exists("characterParts[0]/iconImage") && Harness.Exists("characterParts[1]/iconImage"));
+                Assert.True(Harness.Exists("eventBadge"));
+
+                ToDormitoryTop();
+                Harness.Tap("yokaiButton");
+                Harness.WaitForObject("YokaiRoomListScreen(Clone)");
+                Harness.Frames(30);
+                Assert.Equal("\"Yokai A\"", Harness.Describe("YokaiRoomListParts(Clone)/partPartsGroup/partParts/characterNameGroup/characterName"));
+                Assert.True(Harness.Exists("eventBadge"));
+            }
+        }
+
+        /// <summary>Outside the fever hours neither the top nor the lists show the fever marks.</summary>
+        [Fact]
+        public void NoFeverOutsideItsHours()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                SetAppTime(server, 13, 0);
+                AccountAtHome(server);
+                ToDormitoryTop();
+                Assert.False(Harness.Exists("careFeverObj"));
+                Assert.True(Harness.Exists("patRemainCount"));
+            }
+        }
+
+        /// <summary>Job 2: a student's room and a yokai's room: the character, its pose and enter voice; marked read on the server.</summary>
+        [Fact]
+        public void VisitingARoomShowsTheCharacterAndMarksItRead()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var id = AccountAtHome(server);
+                ToDormitoryTop();
+                Harness.Tap("studentButton");
+                Harness.WaitForObject("DormitoryRoomListScreen(Clone)");
+                Harness.Frames(30);
+                Assert.True(Harness.Exists("characterParts[0]/alertImageGroup/alertImage"));
+                Harness.Tap("characterParts[0]");
+                Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
+                Harness.Frames(60);
+                Assert.Equal("\"Student A\"", Harness.Describe("roomPlateName"));
+                Assert.Equal("\"101号室\"", Harness.Describe("roomPlateNumber"));
+                Assert.Contains("pose_101", Harness.Describe("DormitoryCharacterPoseParts(Clone)/poseImageGroup/poseImage"));
+                Assert.Contains("[Sound] Play dormitory_enter_001", Harness.Log());
+                Assert.True(server.World.FindAccount(id).Characters[1].IsRead);
+
+                ToDormitoryTop();
+                Harness.Tap("yokaiButton");
+                Harness.WaitForObject("YokaiRoomListScreen(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("YokaiRoomListParts(Clone)");
+                Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
+                Harness.Frames(60);
+                Assert.Equal("\"Yokai A\"", Harness.Describe("roomPlateName"));
+                Assert.True(server.World.FindAccount(id).Characters[101].IsRead);
+                Assert.DoesNotContain(Harness.Log(), l => l.StartsWith("[Exception]"));
+            }
+        }
+
+        static void ToStudentRoom()
+        {
+            ToDormitoryTop();
+            Harness.Tap("studentButton");
+            Harness.WaitForObject("DormitoryRoomListScreen(Clone)");
+            Harness.Frames(30);
+            Harness.Tap("characterParts[0]");
+            Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
+            Harness.Frames(60);
+        }
+
+        /// <summary>Opens the care menu (the room opens on it: another tab, then back).</summary>
+        static void OpenCareMenu()
+        {
+            Harness.Tap("menuTab/buttonsGroup/buttons[1]");
+            Harness.Frames(30);
+            Harness.Tap("menuTab/buttonsGroup/buttons[0]");
+            Harness.WaitForObject("DormitoryCareParts(Clone)");
+            Harness.Frames(60);
+        }
+
+        /// <summary>Job 3: care in a fever hour (level up, its reward voice, the care voice), then a care
+        /// ticket ends the wait and the next care adds points again; the server's points and items match.</summary>
+        [Fact]
+        public void CareLevelsUpAndATicketEndsTheWait()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                SetAppTime(server, 12, 30);
+                var id = AccountAtHome(server, a => Inventory.Give(server.World, a, 10, 2, null));
+                ToStudentRoom();
+                OpenCareMenu();
+                Assert.Equal("\"Tickets: 2\"", Harness.Describe("careTicketText"));
+
+                Harness.Tap("DormitoryCareParts(Clone)/buttonGroup/button");
+                Harness.WaitFor("Care level 2!");
+                Assert.True(Harness.Shows("New voice: Thanks 1"));
+                Assert.Contains("[Sound] Play dormitory_care_1_001", Harness.Log());
+                Assert.Equal(50, server.World.FindAccount(id).CareInfos[1].Point);
+                Assert.Equal("\"Lv.2\"", Harness.Describe("CarePointGaugeParts(Clone)/lvTextGroup/lvText"));
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300));
+                Assert.True(Harness.Exists("nextAtDialogObj"));
+
+                Harness.Tap("useTicketButton");
+                Harness.WaitFor("Use a care ticket to care again now?");
+                Harness.Frames(30);
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.WaitFor("Tickets: 1");
+                Assert.Equal(1, server.World.FindAccount(id).Items[10].Amount);
+                Harness.Frames(30);
+
+                Harness.Tap("DormitoryCareParts(Clone)/buttonGroup/button");
+                Assert.True(Harness.RunUntil(() => server.World.FindAccount(id).CareInfos[1].Point == 100, 300));
+                Assert.DoesNotContain(Harness.Log(), l => l.StartsWith("[Exception]"));
+            }
+        }
+
+        /// <summary>Outside the fever hours a care gives DORMITORY_CARE_POINT1 (no level up, no reward
+        /// popup); a care ticket while care is already possible is refused with its popup and nothing is taken.</summary>
+        [Fact]
+        public void CareOutsideFeverGivesTheBasePointsAndATicketIsKeptWhenNotNeeded()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                SetAppTime(server, 18, 0);
+                var id = AccountAtHome(server, a => Inventory.Give(server.World, a, 10, 1, null));
+                ToStudentRoom();
+                OpenCareMenu();
+                Assert.False(Harness.Exists("feverPlateObj"));
+
+                Harness.Tap("useTicketButton");
+                Harness.WaitFor("Use a care ticket to care again now?");
+                Harness.Frames(30);
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.WaitFor("You can already care.");
+                Assert.Equal(1, server.World.FindAccount(id).Items[10].Amount);
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300));
+
+                Harness.Tap("DormitoryCareParts(Clone)/buttonGroup/button");
+                Assert.True(Harness.RunUntil(() => server.World.FindAccount(id).CareInfos.ContainsKey(1), 300));
+                Harness.Frames(60);
+                Assert.Equal(10, server.World.FindAccount(id).CareInfos[1].Point);
+                Assert.False(Harness.Exists("PopupBaseParts(Clone)"));
+                Assert.Equal("\"Lv.1\"", Harness.Describe("CarePointGaugeParts(Clone)/lvTextGroup/lvText"));
+            }
+        }
+
+    }
+}

@@ -1,0 +1,418 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+using GameServer;
+using Xunit;
+
+namespace Product.Tests
+{
+    /// <summary>The shop: hub, money shop through the billing stand-in, item shop, stamina refill, card limit.</summary>
+    public class ShopTests
+    {
+        static void FirstRunToHome()
+        {
+            Harness.WaitForObject("TermsOfUseParts(Clone)");
+            Harness.Tap("buttons[1]");
+            Harness.TapTitle();
+            Harness.WaitFor("Download");
+            Harness.Tap("buttons[1]");
+            Harness.WaitForObject("HeaderParts(Clone)");
+        }
+
+        /// <summary>Waits for the object, lets the last tap's button lock (0.1 s) pass as a player's pause would, and taps it.</summary>
+        static void TapWhenShown(string path)
+        {
+            Harness.WaitForObject(path);
+            Harness.Frames(10);
+            Harness.Tap(path);
+        }
+
+        /// <summary>Home → header menu → Shop: the hub screen with its four entries.</summary>
+        static void OpenShopFromMenu()
+        {
+            TapWhenShown("HeaderParts(Clone)/menuGroup/menu");
+            TapWhenShown("MenuParts(Clone)/shopGroup/shop");
+            Harness.WaitForObject("ShopScreen(Clone)");
+            Harness.RunUntil(() => !Harness.Exists("LoadingParts(Clone)"), 300);
+        }
+
+        /// <summary>The billing stand-in (StandInStore) of the game's own engine assembly: the game runs in its own load context.</summary>
+        static Type Store()
+        {
+            var context = (AssemblyLoadContext)typeof(Harness).GetField("context", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return context.Assemblies.First(a => a.GetName().Name == "UnityEngine").GetType("UnityEngine.Purchasing.StandInStore", true);
+        }
+
+        static object StoreCall(string method, params object[] args)
+        {
+            return Store().GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+        }
+
+        static int StoreCount(string property) { return ((System.Collections.ICollection)Store().GetProperty(property).GetValue(null)).Count; }
+
+        /// <summary>Hub → money shop: the age question answered with the first range, then the product list.</summary>
+        static void OpenMoneyShop()
+        {
+            OpenShopFromMenu();
+            TapWhenShown("moneyShopButton");
+            Harness.WaitFor("Age verification");
+            TapWhenShown("ShopAgeParts(Clone)");
+            Harness.WaitFor("100 Gems");
+        }
+
+        /// <summary>Restarts the game on the same data folder and logs in again (the client reads the server's state anew).</summary>
+        static void Relogin(string data)
+        {
+            Harness.Quit();
+            Harness.Start(data);
+            Harness.TapTitle();
+            Harness.WaitForObject("HeaderParts(Clone)");
+        }
+
+        [Fact]
+        public void ShopHubOpensFromTheMenuAndTheHeaderShopAsksTheAge()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                OpenShopFromMenu();
+                foreach (var entry in new[] { "moneyShopButton", "staminaRepairButton", "cardLimitExpandButton", "itemShopButton" })
+                {
+                    Assert.True(Harness.Exists("ShopScreen(Clone)/" + entry + "Group/" + entry), entry);
+                }
+
+                TapWhenShown("HeaderParts(Clone)/shopGroup/shop");
+                Harness.WaitFor("Age verification");
+                // One button per age range of m_shop_purchase_limit (15, 19, 99) and one over the last.
+                Assert.True(Harness.Shows("Age 0 to 15"));
+                Assert.True(Harness.Shows("Age 100 and over"));
+            }
+        }
+
+        [Fact]
+        public void MoneyPurchaseTheStoreDoesNotPayFailsWithNothingCharged()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                OpenMoneyShop();
+                Assert.True(Harness.Shows("¥120"));
+
+                TapWhenShown("ShopMoneySelectParts(Clone)");
+                Harness.WaitFor("The purchase failed. Nothing was charged.");
+
+                var account = server.World.Accounts.Single();
+                Assert.Contains("shop_money/pre_purchase", server.World.RequestLog);
+                Assert.DoesNotContain("shop_money/google_purchase", server.World.RequestLog);
+                Assert.Equal(0, account.Money);
+                Assert.Empty(account.ShopMoneySummaries);
+                Assert.Equal(0, StoreCount("PendingPurchases") + StoreCount("ConfirmedPurchases"));
+                Assert.Equal("\"0\"", Harness.Describe("moneyText"));
+            }
+        }
+
+        [Fact]
+        public void MoneyPurchaseTheStorePaysAddsTheGemsOnTheServer()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                OpenMoneyShop();
+
+                StoreCall("PayNextPurchase");
+                TapWhenShown("ShopMoneySelectParts(Clone)");
+                Harness.WaitFor("Purchase complete.");
+
+                var account = server.World.Accounts.Single();
+                Assert.Equal(100, account.GoogleMoney);
+                Assert.Equal(1, account.ShopMoneySummaries[1].BoughtAmount);
+                Assert.Equal(120, account.PurchaseInfo.TotalPurchasedAmountAtMonth);
+                Assert.Equal(1, StoreCount("ConfirmedPurchases"));
+                Assert.Equal(0, StoreCount("PendingPurchases"));
+                Assert.Equal("\"100\"", Harness.Describe("moneyText"));
+            }
+        }
+
+        [Fact]
+        public void PurchaseTheStoreRedeliversAtStartIsGrantedOnceAndRefreshesTheHeader()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var data = Harness.Start();
+                FirstRunToHome();
+                Harness.Quit();
+
+                Harness.Start(data);
+                // A purchase paid before the app could confirm it: the store hands it over again at start-up.
+                StoreCall("AddPendingPurchase", "com.example.game.gem500", null);
+                Harness.TapTitle();
+                Harness.WaitForObject("HeaderParts(Clone)");
+                Assert.True(Harness.RunUntil(() => Harness.Describe("moneyText") == "\"500\"", 600), Harness.Describe("moneyText"));
+
+                var account = server.World.Accounts.Single();
+                Assert.Equal(500, account.Money);
+                Assert.Equal(1, StoreCount("ConfirmedPurchases"));
+                Assert.Equal(0, StoreCount("PendingPurchases"));
+            }
+        }
+
+        /// <summary>A new account at Home whose server state <paramref name="edit"/> changed before it logged in again.</summary>
+        static Account HomeWith(Server server, Action<Account> edit)
+        {
+            var data = Harness.Start();
+            FirstRunToHome();
+            var account = server.World.Accounts.Single();
+            server.World.Edit(account.UserId, edit);
+            Relogin(data);
+            return account;
+        }
+
+        /// <summary>Taps the OK of the popup that shows <paramref name="text"/> (the last popup opened).</summary>
+        static void Confirm(string text)
+        {
+            Harness.WaitFor(text);
+            TapWhenShown("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+        }
+
+        [Fact]
+        public void ItemBoughtForGemsTakesThePriceAndGivesTheItem()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => a.FreeMoney = 25);
+                OpenShopFromMenu();
+                TapWhenShown("itemShopButton");
+                Harness.WaitFor("Stamina Drink");
+
+                TapWhenShown("ShopItemProductParts(Clone)/buyButtonGroup/buyButton");
+                Confirm("Buy Stamina Drink?");
+                Harness.WaitFor("You bought Stamina Drink.");
+
+                Assert.Equal(15, account.Money);
+                Assert.Equal(1, account.Items[3].Amount);
+                Assert.Equal(1, account.ShopItemSummaries[1].BoughtAmount);
+                Assert.Equal("\"15\"", Harness.Describe("moneyText"));
+            }
+        }
+
+        [Fact]
+        public void StaminaRefilledWithGemsFromTheShop()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => { a.FreeMoney = 12; a.Stamina = 3; a.StaminaUpdatedAt = server.World.Now; });
+                OpenShopFromMenu();
+                TapWhenShown("staminaRepairButton");
+                Harness.WaitFor("Refill stamina");
+                TapWhenShown("moneyButton");
+                Harness.WaitFor("Use 5 gems");
+                TapWhenShown("moneyRoot/buttonGroup/button");
+                Confirm("Use 5 gems");
+                Harness.WaitFor("Stamina refilled.");
+
+                // A full bar (21 at level 1) on top of the 3 left.
+                Assert.Equal(24, account.CurrentStamina(server.World.Master, server.World.Now));
+                Assert.Equal(7, account.Money);
+                Assert.Equal("\"24/21\"", Harness.Describe("staminaText"));
+            }
+        }
+
+        [Fact]
+        public void StudentCardLimitExpandedForGems()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => a.FreeMoney = 30);
+                OpenShopFromMenu();
+                TapWhenShown("cardLimitExpandButton");
+                Harness.WaitFor("Expand card limit");
+                TapWhenShown("studentCardExpandButton");
+                Confirm("Add 10 to the Student cards limit?");
+                Harness.WaitFor("The Student cards limit was expanded.");
+
+                Assert.Equal(1, account.StudentCardLimitByCount);
+                Assert.Equal(0, account.YokaiCardLimitByCount);
+                Assert.Equal(20, account.Money);
+                Assert.Equal("\"20\"", Harness.Describe("moneyText"));
+            }
+        }
+
+        [Fact]
+        public void StaminaShortAtAQuestsStartIsRefilledFromThePrompt()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => { a.FreeMoney = 5; a.Stamina = 0; a.StaminaUpdatedAt = server.World.Now; });
+                // Home finishes coming in (the scene move) before the quest button answers.
+                Harness.Frames(200);
+                TapWhenShown("questButton");
+                TapWhenShown("QuestSelectQuestParts(Clone)");
+                TapWhenShown("QuestSelectDeckScreen(Clone)/questStartButtonGroup/questStartButton");
+                Confirm("You do not have enough stamina. Refill it?");
+                Harness.WaitFor("Refill stamina");
+                TapWhenShown("moneyButton");
+                Harness.WaitFor("Use 5 gems");
+                TapWhenShown("moneyRoot/buttonGroup/button");
+                Confirm("Use 5 gems");
+                Harness.WaitFor("Stamina refilled.");
+
+                Assert.Equal(21, account.CurrentStamina(server.World.Master, server.World.Now));
+                Assert.Equal(0, account.Money);
+                Assert.DoesNotContain("battle/start", server.World.RequestLog);
+            }
+        }
+
+        // ---------------------------------------------------------------- rules the jobs rest on
+
+        [Fact]
+        public void ItemBoughtForGuildPointsOnItsTabTakesThePoints()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => a.Items[13] = new Product.DM.Private.UserItem(13, 500, server.World.Now));
+                OpenShopFromMenu();
+                TapWhenShown("itemShopButton");
+                Harness.WaitFor("Stamina Drink");
+                TapWhenShown("menuTab/buttonsGroup/buttons[2]");
+                Harness.WaitFor("Yokai Training Material");
+                Assert.Equal("\"500\"", Harness.Describe("gvgPointText"));
+
+                TapWhenShown("ShopItemProductParts(Clone)/buyButtonGroup/buyButton");
+                Confirm("Buy Yokai Training Material?");
+                Harness.WaitFor("You bought Yokai Training Material.");
+
+                Assert.Equal(300, account.Items[13].Amount);
+                Assert.Equal(1, account.Items[6].Amount);
+                Assert.Equal(0, account.Money);
+                Assert.True(Harness.RunUntil(() => Harness.Describe("gvgPointText") == "\"300\"", 100), Harness.Describe("gvgPointText"));
+            }
+        }
+
+        [Fact]
+        public void ItemTheGemsDoNotCoverIsNotBoughtAndLeadsToTheGemShop()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => a.FreeMoney = 9);
+                OpenShopFromMenu();
+                TapWhenShown("itemShopButton");
+                Harness.WaitFor("Stamina Drink");
+                TapWhenShown("ShopItemProductParts(Clone)/buyButtonGroup/buyButton");
+                Confirm("Buy Stamina Drink?");
+                Harness.WaitFor("You do not have enough gems. Buy gems?");
+                Confirm("You do not have enough gems. Buy gems?");
+                Harness.WaitFor("Age verification");
+
+                Assert.DoesNotContain("shop_item/buy", server.World.RequestLog);
+                Assert.Equal(9, account.Money);
+                Assert.False(account.Items.ContainsKey(3));
+            }
+        }
+
+        [Fact]
+        public void MoneyPurchaseOverTheAgesMonthlyLimitNeverReachesTheStore()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                // Age 0 to 15 may spend 5000 yen a month; 4950 are spent this month, the 100 gems cost 120.
+                HomeWith(server, a => a.PurchaseInfo = new Product.DM.Private.UserPurchasedInfo(server.World.Now, 4950));
+                OpenMoneyShop();
+                TapWhenShown("ShopMoneySelectParts(Clone)");
+                Harness.WaitFor("This passes your monthly purchase limit.");
+
+                Assert.DoesNotContain("shop_money/pre_purchase", server.World.RequestLog);
+                Assert.DoesNotContain(Harness.Log(), l => l.StartsWith("[Store] InitiatePurchase"));
+            }
+        }
+
+        [Fact]
+        public void StaminaRefilledWithAnItemGivesItsShareOfTheBar()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => { a.Items[3] = new Product.DM.Private.UserItem(3, 2, server.World.Now); a.Stamina = 0; a.StaminaUpdatedAt = server.World.Now; });
+                OpenShopFromMenu();
+                TapWhenShown("staminaRepairButton");
+                Harness.WaitFor("Refill stamina");
+                TapWhenShown("itemButton");
+                Harness.WaitFor("Use Stamina Drink");
+                TapWhenShown("ShopRepairStaminaProductParts(Clone)/buttonGroup/button");
+                Confirm("Use Stamina Drink to refill stamina?");
+                Harness.WaitFor("Stamina refilled.");
+
+                // The drink's effect_value is 50: half of the 21 of level 1, rounded down.
+                Assert.Equal(10, account.CurrentStamina(server.World.Master, server.World.Now));
+                Assert.Equal(1, account.Items[3].Amount);
+                Assert.Equal("\"10/21\"", Harness.Describe("staminaText"));
+            }
+        }
+
+        [Fact]
+        public void StaminaAlreadyFullIsNotRefilled()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => a.FreeMoney = 10);
+                OpenShopFromMenu();
+                TapWhenShown("staminaRepairButton");
+                Harness.WaitFor("Refill stamina");
+                TapWhenShown("moneyButton");
+                Harness.WaitFor("Your stamina is already full.");
+
+                Assert.DoesNotContain("user/repair_stamina", server.World.RequestLog);
+                Assert.Equal(10, account.Money);
+            }
+        }
+
+        [Fact]
+        public void CardLimitAtItsMaximumIsNotExpanded()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                // 100 + 20 x 10 = MAX_CARD_LIMIT (300).
+                var account = HomeWith(server, a => { a.FreeMoney = 30; a.StudentCardLimitByCount = 20; });
+                OpenShopFromMenu();
+                TapWhenShown("cardLimitExpandButton");
+                Harness.WaitFor("Expand card limit");
+                TapWhenShown("studentCardExpandButton");
+                Harness.WaitFor("The card limit is already at its maximum.");
+
+                Assert.DoesNotContain("user/card_limit_expand", server.World.RequestLog);
+                Assert.Equal(20, account.StudentCardLimitByCount);
+                Assert.Equal(30, account.Money);
+            }
+        }
+    }
+}

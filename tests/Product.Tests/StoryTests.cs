@@ -1,0 +1,289 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameServer;
+using Product.DM;
+using Xunit;
+
+namespace Product.Tests
+{
+    /// <summary>The story area: the story list, playing an episode, and reading it on the server.</summary>
+    public class StoryTests
+    {
+        const string PopupOk = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]";
+        const string PopupTitle = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/titleTextGroup/titleText";
+        const string PopupText = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/contentParentGroup/contentParent/SimplePopupParts(Clone)/textGroup/text";
+        const string EpisodeCell = "episodeObjGroup/ListGroup/List/Viewport/Content/EpisodeInfoParts(Clone)";
+
+        static void FirstRunToHome()
+        {
+            Harness.WaitForObject("TermsOfUseParts(Clone)");
+            Harness.Tap("buttons[1]");
+            Harness.TapTitle();
+            Harness.WaitFor("Download");
+            Harness.Tap("buttons[1]");
+            Harness.WaitForObject("HeaderParts(Clone)");
+            Harness.Frames(60);
+        }
+
+        /// <summary>Home → footer Story → the Chara tab → Student A's chapter: its story episodes.</summary>
+        static void OpenStudentA()
+        {
+            Harness.Tap("storyObjGroup/buttonGroup/button");
+            Harness.WaitForObject("StoryListScreen(Clone)");
+            Harness.Frames(30);
+            Harness.Tap("categoryTabGroup/categoryTab/buttonsGroup/buttons[1]");
+            Harness.WaitFor("Student A");
+            Harness.Tap("CharacterChapterInfoParts(Clone)");
+            Harness.WaitForObject(EpisodeCell);
+        }
+
+        /// <summary>Waits until the story list is back and its loading cover gone.</summary>
+        static void BackOnList()
+        {
+            Harness.WaitForObject(EpisodeCell);
+            Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+            Harness.Frames(30);
+        }
+
+        static string Line() => Harness.Describe("serifParts/serifTextGroup/serifText");
+
+        /// <summary>Taps the screen (or, at a choice, the branch showing <paramref name="choice"/>) until the
+        /// end-of-story popup is up; returns the lines shown on the way.</summary>
+        static List<string> PlayToEnd(string choice = null)
+        {
+            var lines = new List<string>();
+            for (var i = 0; i < 30 && !Harness.Exists(PopupOk); i++)
+            {
+                var line = Line();
+                if (line != null && line != "\"\"" && !lines.Contains(line)) { lines.Add(line); }
+                var branch = Enumerable.Range(0, 3).FirstOrDefault(b => Harness.Describe("branchTexts[" + b + "]") == "\"" + choice + "\"", -1);
+                if (choice != null && branch >= 0) { Harness.Tap("branchs[" + branch + "]"); }
+                else { Harness.Tap("StoryScreen(Clone)"); }
+                Harness.Frames(60);
+            }
+            Assert.True(Harness.Exists(PopupOk), "the story never ended");
+            return lines;
+        }
+
+        /// <summary>Calls the server as the client would, for <paramref name="a"/>; returns its application_error.</summary>
+        static int Read(Server server, Account a, string path, string story)
+        {
+            var json = server.Api.Handle("story/" + path, new Dictionary<string, string> { { "p", "{\"story\":{\"n\":true," + story + "}}" }, { "t", a.AccessToken } }, a.UserId.ToString());
+            var m = System.Text.RegularExpressions.Regex.Match(json, "\"application_error\":(\\d+)");
+            return m.Success ? int.Parse(m.Groups[1].Value) : 0;
+        }
+
+        [Fact]
+        public void ServerReadsEpisodesInOrderOnlyWhenOpenAndRewardsOnce()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                var a = server.World.Accounts.Single();
+                const int refused = (int)ApplicationError.InvalidInputData;
+
+                // Main: 2-2 waits for 2-1, then for level 5; an episode the master lacks is refused.
+                Assert.Equal(refused, Read(server, a, "read_main_story", "\"story_chapter_m_id\":2,\"story_index\":2"));
+                Assert.Equal(refused, Read(server, a, "read_main_story", "\"story_chapter_m_id\":9,\"story_index\":1"));
+                Assert.Equal(0, Read(server, a, "read_main_story", "\"story_chapter_m_id\":2,\"story_index\":1"));
+                Assert.Equal(refused, Read(server, a, "read_main_story", "\"story_chapter_m_id\":2,\"story_index\":2"));
+                server.World.Edit(a.UserId, x => x.Level = 5);
+                Assert.Equal(0, Read(server, a, "read_main_story", "\"story_chapter_m_id\":2,\"story_index\":2"));
+
+                // Character: story 2 needs intimacy 1000 even after story 1.
+                Assert.Equal(0, Read(server, a, "read_character_story", "\"character_m_id\":1,\"story_index\":1"));
+                Assert.Equal(refused, Read(server, a, "read_character_story", "\"character_m_id\":1,\"story_index\":2"));
+
+                // Letter 2 opens only while the player holds its item.
+                Assert.Equal(refused, Read(server, a, "read_letter_story", "\"character_m_id\":1,\"story_index\":2"));
+                server.World.Edit(a.UserId, x => Inventory.Give(server.World, x, 9, 1, new Changes()));
+                Assert.Equal(0, Read(server, a, "read_letter_story", "\"character_m_id\":1,\"story_index\":2"));
+
+                // Event: episode 2 opens at 10 of the event's item (14).
+                Assert.Equal(0, Read(server, a, "read_event_story", "\"event_kind\":1,\"event_id\":1,\"story_index\":1"));
+                Assert.Equal(refused, Read(server, a, "read_event_story", "\"event_kind\":1,\"event_id\":1,\"story_index\":2"));
+                server.World.Edit(a.UserId, x => Inventory.Give(server.World, x, 14, 10, new Changes()));
+                Assert.Equal(0, Read(server, a, "read_event_story", "\"event_kind\":1,\"event_id\":1,\"story_index\":2"));
+
+                // Reading again is allowed but rewards nothing more.
+                var presents = a.PresentBox.Count();
+                Assert.Equal(0, Read(server, a, "read_main_story", "\"story_chapter_m_id\":2,\"story_index\":1"));
+                Assert.Equal(0, Read(server, a, "read_letter_story", "\"character_m_id\":1,\"story_index\":2"));
+                Assert.Equal(presents, a.PresentBox.Count());
+                Assert.Single(a.PresentBox, p => p.Reason == (int)ItemHistoryReason.MainStory && p.ItemMId == 2 && p.Amount == 2000);
+                Assert.Single(a.MainStories, s => s.StoryChapterMId == 2 && s.StoryIndex == 1);
+            }
+        }
+
+        [Fact]
+        public void StoryListShowsMainCharacterAndEventChaptersWithTheirEpisodes()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                Harness.Tap("storyObjGroup/buttonGroup/button");
+                Harness.WaitFor("Prologue");
+                // Main: chapter 1 (the tutorial, read), its episodes read, so without NEW.
+                Harness.Tap("MainChapterInfoParts(Clone)");
+                Harness.WaitForObject(EpisodeCell);
+                Assert.Equal("\"Tutorial 1\"", Harness.Describe(EpisodeCell + "/storyTitleGroup/storyTitle"));
+                Assert.False(Harness.Exists(EpisodeCell + "/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
+
+                // Event: the item collect event's chapter, its first episode open and new.
+                Harness.Frames(30);
+                Harness.Tap("categoryTabGroup/categoryTab/buttonsGroup/buttons[2]");
+                Harness.WaitForObject("EventChapterInfoParts(Clone)");
+                Assert.Equal("sprite=event_00001", Harness.Describe("EventChapterInfoParts(Clone)/chapterImageGroup/chapterImage"));
+                Harness.Tap("EventChapterInfoParts(Clone)");
+                Harness.WaitFor("The Festival Begins");
+                Assert.True(Harness.Exists(EpisodeCell + "/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
+                Assert.False(Harness.Exists(EpisodeCell + "/lockBadgeGroup/lockBadge"));
+
+                // Character: Student A's chapter is new (an unread open story).
+                Harness.Frames(30);
+                Harness.Tap("categoryTabGroup/categoryTab/buttonsGroup/buttons[1]");
+                Harness.WaitFor("Student A");
+                Assert.True(Harness.Exists("CharacterChapterInfoParts(Clone)/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
+            }
+        }
+
+        [Fact]
+        public void TutorialStoryOnePlaysAndIsReadWithItsReward()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = false;
+                Harness.Start();
+                Harness.WaitForObject("TermsOfUseParts(Clone)");
+                Harness.Tap("buttons[1]");
+                Harness.TapTitle();
+                Harness.WaitFor("Download");
+                Harness.Tap("buttons[1]");
+                Harness.WaitForObject("StoryScreen(Clone)");
+
+                // The line names the player by the story name the account was given.
+                Harness.WaitFor("Welcome to the academy, Sam.");
+                Assert.Equal("\"Student A\"", Harness.Describe("serifParts/nameTextGroup/nameText"));
+                Assert.Equal("sprite=pose_101", Harness.Describe("poseImage"));
+                PlayToEnd();
+
+                Assert.Equal("\"Story Clear\"", Harness.Describe(PopupTitle));
+                Assert.Contains("Gems x10", Harness.Describe(PopupText));
+                var account = server.World.Accounts.Single();
+                Assert.True(account.HasReadMainStory(1, 1));
+                Assert.False(account.HasReadMainStory(1, 2));
+                Assert.Single(account.PresentBox, p => p.ItemMId == 1 && p.Amount == 10 && p.Reason == (int)ItemHistoryReason.MainStory);
+            }
+        }
+
+        [Fact]
+        public void CharacterEpisodeGoesThroughTheChosenBranchAndComesBackRead()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                OpenStudentA();
+                Assert.Equal("\"Story 1\"", Harness.Describe(EpisodeCell + "/storyNameGroup/storyName"));
+                Assert.Equal("\"After School\"", Harness.Describe(EpisodeCell + "/storyTitleGroup/storyTitle"));
+                Assert.True(Harness.Exists(EpisodeCell + "/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
+
+                Harness.Tap(EpisodeCell);
+                Harness.WaitFor("Do you have a moment after class?");
+                Assert.Contains(Harness.Log(), l => l.Contains("Play voice_002"));
+                var lines = PlayToEnd("Of course");
+
+                Assert.Contains("\"Then walk me home. I want to show you something.\"", lines);
+                Assert.DoesNotContain("\"Oh... then another day.\"", lines);
+                Assert.Contains("Gems x5", Harness.Describe(PopupText));
+                var account = server.World.Accounts.Single();
+                Assert.Contains(account.CharacterStories, s => s.CharacterMId == 1 && s.StoryIndex == 1);
+                Assert.Single(account.PresentBox, p => p.Reason == (int)ItemHistoryReason.CharacterStory && p.ItemMId == 1 && p.Amount == 5);
+
+                // Back on the list, on Student A's episodes: the first one is no longer new.
+                Harness.Tap(PopupOk);
+                BackOnList();
+                Assert.Equal("\"Story 1\"", Harness.Describe(EpisodeCell + "/storyNameGroup/storyName"));
+                Assert.False(Harness.Exists(EpisodeCell + "/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
+            }
+        }
+
+        [Fact]
+        public void ReplayingAReadEpisodeSendsNoReadAndGivesNoReward()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                OpenStudentA();
+                Harness.Tap(EpisodeCell);
+                Harness.WaitFor("Do you have a moment after class?");
+                PlayToEnd("Maybe later");
+                Harness.Tap(PopupOk);
+                BackOnList();
+                var presents = server.World.Accounts.Single().PresentBox.Count();
+
+                // Played again, the other way: the story ends straight back on the list.
+                Harness.Tap(EpisodeCell);
+                Harness.WaitFor("Do you have a moment after class?");
+                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+                var lines = new List<string>();
+                for (var i = 0; i < 30 && !Harness.Exists("SceneLoadingParts(Clone)") && !Harness.Exists("StoryListScreen(Clone)"); i++)
+                {
+                    lines.Add(Line());
+                    Assert.False(Harness.Exists(PopupOk));
+                    if (Harness.Describe("branchTexts[0]") == "\"Of course\"") { Harness.Tap("branchs[0]"); }
+                    else { Harness.Tap("StoryScreen(Clone)"); }
+                    Harness.Frames(60);
+                }
+                BackOnList();
+                Assert.Contains("\"Then walk me home. I want to show you something.\"", lines);
+                Assert.Single(server.World.RequestLog, p => p == "story/read_character_story");
+                Assert.Equal(presents, server.World.Accounts.Single().PresentBox.Count());
+            }
+        }
+
+        [Fact]
+        public void LetterIsShownAndReadWithItsReward()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                OpenStudentA();
+                Harness.Frames(30);
+                Harness.Tap("episodeObjGroup/CharaEpisodeTabGroup/CharaEpisodeTab/buttonsGroup/buttons[1]");
+                Harness.WaitFor("A Letter of Thanks");
+
+                Harness.Tap(EpisodeCell);
+                Harness.WaitFor("A letter was left on your desk.");
+                var letter = false;
+                for (var i = 0; i < 30 && !Harness.Exists(PopupOk); i++)
+                {
+                    letter |= Harness.Describe("letterContent") is string text && text.Contains("Dear Sam,") && text.Contains("thank you for helping me today.");
+                    Harness.Tap("StoryScreen(Clone)");
+                    Harness.Frames(60);
+                }
+                Assert.True(letter, "the letter was never shown");
+                Assert.Equal("\"Letter Read\"", Harness.Describe(PopupTitle));
+                Assert.Contains("Gems x5", Harness.Describe(PopupText));
+                var account = server.World.Accounts.Single();
+                Assert.Contains(account.LetterStories, s => s.CharacterMId == 1 && s.StoryIndex == 1);
+                Assert.Single(account.PresentBox, p => p.Reason == (int)ItemHistoryReason.LetterStory);
+            }
+        }
+    }
+}

@@ -1,0 +1,221 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameServer;
+using Product.DM;
+using Xunit;
+
+namespace Product.Tests
+{
+    /// <summary>The new player's tutorial (Story 1, Story 2, the tutorial quest, Story 3, name entry) and the easy tutorials.</summary>
+    public class TutorialTests
+    {
+        const string PopupOk = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]";
+
+        /// <summary>From the first start to the first tutorial scene: terms, title, download confirm, new account.</summary>
+        static void FirstRunToTutorial()
+        {
+            Harness.WaitForObject("TermsOfUseParts(Clone)");
+            Harness.Tap("buttons[1]");
+            Harness.TapTitle();
+            Harness.WaitFor("Download");
+            Harness.Tap("buttons[1]");
+            Harness.WaitForObject("StoryScreen(Clone)");
+        }
+
+        /// <summary>Taps through the story until its end popup, then closes it.</summary>
+        static void PlayStory()
+        {
+            Harness.WaitForObject("StoryScreen(Clone)");
+            Harness.Frames(60);
+            for (var i = 0; i < 40 && !Harness.Exists(PopupOk); i++)
+            {
+                Harness.Tap("StoryScreen(Clone)");
+                Harness.Frames(60);
+            }
+            Assert.True(Harness.Exists(PopupOk), "the story never ended");
+            Harness.Tap(PopupOk);
+            Harness.Frames(60);
+        }
+
+        /// <summary>One turn: attack mode, then the hand's first three cards (left to right: no cross points).</summary>
+        static void AttackTurn()
+        {
+            Harness.Tap("attackButtonComponent");
+            Harness.RunUntil(() => false, 60);
+            foreach (var card in new[] { 5, 4, 3 })
+            {
+                Harness.Tap("cardParent/QuestEjectedCardParts(Clone)#" + card + "/buttonGroup/button");
+                Harness.RunUntil(() => false, 30);
+            }
+        }
+
+        /// <summary>Plays the tutorial quest's battle to its result and taps through the result panels.</summary>
+        static void WinTutorialQuest()
+        {
+            Harness.WaitForObject("QuestHudParts(Clone)");
+            Harness.RunUntil(() => false, 300);
+            for (var turn = 0; turn < 10 && !Harness.Exists("QuestResultExpParts(Clone)"); turn++)
+            {
+                AttackTurn();
+                Harness.RunUntil(() => Harness.Exists("QuestResultExpParts(Clone)"), 600);
+            }
+            Harness.WaitForObject("QuestResultExpParts(Clone)");
+            for (var i = 0; i < 20 && Harness.Exists("QuestScreen(Clone)"); i++)
+            {
+                if (Harness.Exists("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton")) { Harness.Tap("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
+                Harness.Frames(60);
+                if (Harness.Exists("QuestResultGainItemParts(Clone)/tapToNextButtonGroup/tapToNextButton")) { Harness.Tap("QuestResultGainItemParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
+                Harness.Frames(60);
+            }
+        }
+
+        const string UserNameInput = "UserNameParts(Clone)/inputGroup/input";
+        const string FirstNameInput = "StoryNameParts(Clone)/firstNameInputGroup/firstNameInput";
+        const string LastNameInput = "StoryNameParts(Clone)/lastNameInputGroup/lastNameInput";
+        const string SaveButton = "StoryNameParts(Clone)/buttonGroup/button";
+
+        /// <summary>Types the three names into the name entry popup and saves.</summary>
+        static void EnterNames(string user, string first, string last)
+        {
+            Harness.Type(UserNameInput, user);
+            Harness.Type(FirstNameInput, first);
+            Harness.Type(LastNameInput, last);
+            Harness.Tap(SaveButton);
+            Harness.Frames(60);
+        }
+
+        [Fact]
+        public void NewAccountPlaysTheWholeTutorialAndReachesHome()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = false;
+                Harness.Start();
+                FirstRunToTutorial();
+                PlayStory();
+                PlayStory();
+                WinTutorialQuest();
+                PlayStory();
+                Harness.WaitForObject(SaveButton);
+                var account = server.World.Accounts.Single();
+                Assert.True(account.HasReadMainStory(1, 3));
+                Assert.Equal(QuestProgress.Clear, account.Quests[1].Progress);
+                Assert.False(account.IsEndTutorial);
+
+                // An NG word is refused on the device: its message, nothing sent, the form stays.
+                EnterNames("Player", "ngword", "Doe");
+                Assert.DoesNotContain("account/end_tutorial", server.World.RequestLog);
+                Assert.True(Harness.Exists(SaveButton));
+                Harness.Tap(PopupOk);
+                Harness.Frames(30);
+
+                EnterNames("Player", "Jane", "Doe");
+                Harness.WaitForObject("HeaderParts(Clone)");
+                Harness.WaitForObject("EasyTutorialParts(Clone)");
+                Assert.True(account.IsEndTutorial);
+                Assert.Equal(new[] { "Player", "Jane", "Doe" }, new[] { account.Name, account.StoryFirstName, account.StoryLastName });
+            }
+        }
+
+        [Fact]
+        public void AStoppedTutorialResumesAtTheStepReached()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = false;
+                var data = Harness.Start();
+                FirstRunToTutorial();
+                PlayStory();
+                PlayStory();
+                Harness.WaitForObject("QuestHudParts(Clone)");
+                Harness.Quit();
+                server.World.RequestLog.Clear();
+
+                // Both stories read: the next start goes from Title straight to the tutorial quest.
+                Harness.Start(data);
+                Harness.TapTitle();
+                Harness.WaitForObject("QuestHudParts(Clone)");
+                Assert.False(Harness.Exists("StoryScreen(Clone)"));
+                Assert.Contains("battle_quest/start", server.World.RequestLog);
+                Assert.DoesNotContain("story/read_main_story", server.World.RequestLog);
+            }
+        }
+
+        /// <summary>Pages through the easy tutorial shown and closes it.</summary>
+        static void CloseEasyTutorial()
+        {
+            Harness.WaitForObject("EasyTutorialParts(Clone)");
+            for (var i = 0; i < 10 && !Harness.Exists("EasyTutorialParts(Clone)/closeGroup/close"); i++)
+            {
+                Harness.Tap("EasyTutorialParts(Clone)/nextGroup/next");
+                Harness.Frames(30);
+            }
+            Harness.Tap("EasyTutorialParts(Clone)/closeGroup/close");
+            Harness.Frames(60);
+        }
+
+        [Fact]
+        public void HomeEasyTutorialIsShownOnceAndEndedOnTheServer()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var data = Harness.Start();
+                Harness.WaitForObject("TermsOfUseParts(Clone)");
+                Harness.Tap("buttons[1]");
+                Harness.TapTitle();
+                Harness.WaitFor("Download");
+                Harness.Tap("buttons[1]");
+                Harness.WaitForObject("HeaderParts(Clone)");
+                var account = server.World.Accounts.Single();
+                Assert.DoesNotContain(EasyTutorialType.Home, account.EasyTutorials);
+                CloseEasyTutorial();
+                Assert.Contains("easy_tutorial/end_easy_tutorial", server.World.RequestLog);
+                Assert.Contains(EasyTutorialType.Home, account.EasyTutorials);
+
+                Harness.Quit();
+                Harness.Start(data);
+                Harness.TapTitle();
+                Harness.WaitForObject("HeaderParts(Clone)");
+                Harness.Frames(300);
+                Assert.False(Harness.Exists("EasyTutorialParts(Clone)"));
+            }
+        }
+
+        /// <summary>Calls account/end_tutorial as the client would; returns its application_error (0 when taken).</summary>
+        static int EndTutorial(Server server, Account a, string user, string first, string last)
+        {
+            var p = "{\"n\":true,\"user_name\":\"" + user + "\",\"story_first_name\":\"" + first + "\",\"story_last_name\":\"" + last + "\"}";
+            var json = server.Api.Handle("account/end_tutorial", new Dictionary<string, string> { { "p", p }, { "t", a.AccessToken } }, a.UserId.ToString());
+            var m = System.Text.RegularExpressions.Regex.Match(json, "\"application_error\":(\\d+)");
+            return m.Success ? int.Parse(m.Groups[1].Value) : 0;
+        }
+
+        [Fact]
+        public void ServerEndsTheTutorialOnlyWithValidNamesAndRewardsOnce()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                Harness.Start();
+                FirstRunToTutorial();
+                var account = server.World.Accounts.Single();
+
+                Assert.Equal((int)ApplicationError.InvalidInputData, EndTutorial(server, account, "", "Jane", "Doe"));
+                Assert.Equal((int)ApplicationError.InvalidInputData, EndTutorial(server, account, "Player", "Jane", "xbadwordx"));
+                Assert.False(account.IsEndTutorial);
+                Assert.NotEqual("Jane", account.StoryFirstName);
+
+                Assert.Equal(0, EndTutorial(server, account, "Player", "Jane", "Doe"));
+                Assert.Equal(0, EndTutorial(server, account, "Player", "Jane", "Doe"));
+                Assert.True(account.IsEndTutorial);
+                // Only the reward open now (not the ended campaign one), and only once.
+                var rewards = account.PresentBox.Where(p => p.Reason == (int)ItemHistoryReason.TutorialClear).Select(p => (p.ItemMId, p.Amount)).OrderBy(x => x).ToArray();
+                Assert.Equal(new[] { (1, 50), (5, 3) }, rewards);
+            }
+        }
+    }
+}
