@@ -163,7 +163,8 @@ namespace Product.Tests
                 Assert.False(Harness.Exists("PresentItemParts(Clone)/receiveButtonGroup/receiveButton"));
                 Harness.Tap("PresentBoxParts(Clone)/closeButtonGroup/closeButton");
                 Harness.RunUntil(() => !Harness.Exists("PresentBoxParts(Clone)"), 300);
-                Assert.False(Harness.Exists("rewardBadge"));
+                // The badge follows the present count the next request answers.
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("rewardBadge"), 600));
             }
         }
 
