@@ -17,6 +17,14 @@ namespace Product.Tests
             return path;
         }
 
+        /// <summary>The master data of a new version (and the fast-polling footer).</summary>
+        static string NextVersionMaster()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "master-next-version.sql");
+            File.WriteAllText(path, File.ReadAllText(FastPollingMaster()).Replace("INSERT INTO m_version (version) VALUES\n    (1);", "INSERT INTO m_version (version) VALUES\n    (2);"));
+            return path;
+        }
+
         static void ToHome(Server server)
         {
             GameServerHost.Log = null;
@@ -86,6 +94,26 @@ namespace Product.Tests
                 Harness.WaitFor("Update required");
                 Harness.Tap("buttons[0]");
                 Assert.Contains(Harness.Log(), l => l.StartsWith("[OpenURL] " + server.World.AndroidStoreUrl));
+            }
+        }
+
+        [Fact]
+        public void NewMasterDataOnTheServerShowsTheDataUpdatePopup()
+        {
+            var server = GameServerHost.Start(FastPollingMaster());
+            try
+            {
+                ToHome(server);
+            }
+            finally
+            {
+                server.Dispose();
+            }
+            using (var updated = GameServerHost.Start(NextVersionMaster()))
+            {
+                Harness.WaitFor("Data update");
+                Harness.Tap("buttons[0]");
+                Harness.WaitForObject("OpeningScreen(Clone)");
             }
         }
     }
