@@ -105,11 +105,11 @@ namespace GameServer
                 if (!string.IsNullOrEmpty(rid) && answered.TryGetValue(rid, out var again)) { return again; }
 
                 var now = world.Now;
+                var session = new Session { World = world, Now = now, Form = form };
                 var keep = true;
                 ApiResponseData res;
                 try
                 {
-                    var session = new Session { World = world, Now = now, Form = form };
                     Check(route, session, form, uidHeader);
                     form.TryGetValue("p", out var p);
                     var req = (ApiRequestData)JsonUtility.FromJson(string.IsNullOrEmpty(p) ? "{}" : p, route.RequestType);
@@ -125,7 +125,8 @@ namespace GameServer
                     ErrorOptionsField.SetValue(res, e.Options);
                     ErrorOptionObjField.SetValue(res, e.OptionObj == null ? null : JsonUtility.ToJson(e.OptionObj));
                 }
-                TimeField.SetValue(res, now);
+                // A handler that moves the clock (backdoor/update_debug_time) moves Now.
+                TimeField.SetValue(res, session.Now);
                 var json = JsonUtility.ToJson(res);
 
                 if (keep && !string.IsNullOrEmpty(rid))
