@@ -13,12 +13,12 @@ namespace Product.View.Parts
 		private GameObject profileBadge;
 
 		[SerializeField]
-		private Product.UI.Component.BasicButton shop;
+		private Product.UI.Component.BasicButton shop, support;
 
 		private MenuModel viewModel;
 
-		// The editor wired the shop button to OnShopClick.
-		void Awake() { shop.ClickHandler.AddListener(OnShopClick); }
+		// The editor wired the shop and support buttons to OnShopClick and OnSupportClick.
+		void Awake() { shop.ClickHandler.AddListener(OnShopClick); support.ClickHandler.AddListener(OnSupportClick); }
 
 		public static void Show()
 		{

@@ -11,6 +11,12 @@ namespace Product.View.Parts
         [SerializeField]
         private BasicText title;
 
+        [SerializeField]
+        private BasicButton button;
+
+        // The editor wired the button to OnClick.
+        void Awake() { button.ClickHandler.AddListener(OnClick); }
+
         private SupportEasyTutorialInfo viewInfo;
         private RectTransform cachedRectTransform;
 

@@ -41,6 +41,12 @@ namespace Product.View.Screen
 		[SerializeField]
 		private GameObject backButtonObj;
 
+		[SerializeField]
+		private BasicButton easyTutorial;
+
+		// The editor wired the easy tutorial button to OnClickEasyTutorial.
+		void Awake() { easyTutorial.ClickHandler.AddListener(OnClickEasyTutorial); }
+
 
 		/* モデル */
 		private SupportModel viewModel;
