@@ -30,12 +30,7 @@ namespace Product.Tests
                 GameServerHost.Log = null;
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                Harness.WaitForObject("TermsOfUseParts(Clone)");
-                Harness.Tap("buttons[1]");
-                Harness.TapTitle();
-                Harness.WaitFor("Download");
-                Harness.Tap("buttons[1]");
-                Harness.WaitForObject("HeaderParts(Clone)");
+                Harness.FirstRunToHome();
                 var a = server.World.Accounts.Single();
                 int money = a.Money, coin = a.Coin;
 

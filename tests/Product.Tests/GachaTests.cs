@@ -21,12 +21,7 @@ namespace Product.Tests
         static Account ToGacha(Server server, Action<Account> setup)
         {
             var data = Harness.Start();
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("HeaderParts(Clone)");
+            Harness.FirstRunToHome();
             Harness.Quit();
             var account = server.World.Accounts.Single();
             server.World.Edit(account.UserId, setup);

@@ -13,12 +13,7 @@ namespace Product.Tests
         static int NewAccountAtHome(Server server, int level = 10)
         {
             var data = Harness.Start();
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("HeaderParts(Clone)");
+            Harness.FirstRunToHome();
             var id = server.World.LastAccount.UserId;
             server.World.Edit(id, a => a.Level = level);
             Harness.Quit();

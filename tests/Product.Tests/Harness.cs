@@ -94,6 +94,17 @@ namespace Product.Tests
             if (!RunUntil(() => Exists(path), maxFrames)) { throw Failure("no object at '" + path + "'"); }
         }
 
+        /// <summary>A first run from the terms to Home: agree, tap the title, confirm the first download.</summary>
+        public static void FirstRunToHome()
+        {
+            WaitForObject("TermsOfUseParts(Clone)");
+            Tap("buttons[1]");
+            TapTitle();
+            WaitFor("Download");
+            Tap("buttons[1]");
+            WaitForObject("HeaderParts(Clone)");
+        }
+
         /// <summary>Waits for the title screen to be up and taps it to start.</summary>
         public static void TapTitle()
         {

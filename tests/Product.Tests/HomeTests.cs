@@ -8,17 +8,6 @@ namespace Product.Tests
     /// <summary>Home, its header, footer and menu: what a player does around the home screen.</summary>
     public class HomeTests
     {
-        /// <summary>From the first start to Home: terms, title, download confirm, new account.</summary>
-        static void FirstRunToHome()
-        {
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("HeaderParts(Clone)");
-        }
-
         /// <summary>Pages through Home's first-visit guide and closes it.</summary>
         static void CloseHomeGuide()
         {
@@ -48,7 +37,7 @@ namespace Product.Tests
             var server = GameServerHost.Start();
             server.World.NewAccountsEndTutorial = true;
             data = Harness.Start();
-            FirstRunToHome();
+            Harness.FirstRunToHome();
             CloseHomeGuide();
             CloseLoginBonus();
             return server;
@@ -106,7 +95,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 CloseHomeGuide();
                 Harness.WaitForObject("LoginBonusParts(Clone)");
                 Harness.Frames(150);

@@ -10,16 +10,6 @@ namespace Product.Tests
     {
         const string StartButton = "QuestSelectDeckScreen(Clone)/questStartButtonGroup/questStartButton";
 
-        /// <summary>From the first start to Home: terms, splash, title, download confirm, new account.</summary>
-        static void FirstRunToHome()
-        {
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("HeaderParts(Clone)");
-        }
 
         /// <summary>Home's quest button: the quest select screen with its first stage's quests.</summary>
         static void HomeToQuestSelect()
@@ -58,7 +48,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 HomeToQuestSelect();
 
                 Assert.Equal("\"Forest Path\"", Harness.Describe("stageName"));
@@ -83,7 +73,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 HomeToQuestSelect();
                 StartFirstQuest();
                 Harness.WaitForObject("QuestHudParts(Clone)");
@@ -103,7 +93,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 // The client still counts the stamina of its login (21); the server has spent it elsewhere.
                 var account = server.World.Accounts.Single();
                 server.World.Edit(account.UserId, a => { a.Stamina = 3; a.StaminaUpdatedAt = server.World.Now; });
@@ -125,7 +115,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 HomeToQuestSelect();
                 StartFirstQuest();
                 Harness.WaitForObject("QuestHudParts(Clone)");
@@ -159,7 +149,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 var account = server.World.Accounts.Single();
                 server.World.Edit(account.UserId, a => a.Items[9] = new Product.DM.Private.UserItem(9, 2, server.World.Now));
                 HomeToQuestSelect();

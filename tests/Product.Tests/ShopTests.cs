@@ -10,16 +10,6 @@ namespace Product.Tests
     /// <summary>The shop: hub, money shop through the billing stand-in, item shop, stamina refill, card limit.</summary>
     public class ShopTests
     {
-        static void FirstRunToHome()
-        {
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("HeaderParts(Clone)");
-        }
-
         /// <summary>Waits for the object, lets the last tap's button lock (0.1 s) pass as a player's pause would, and taps it.</summary>
         static void TapWhenShown(string path)
         {
@@ -78,7 +68,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 OpenShopFromMenu();
                 foreach (var entry in new[] { "moneyShopButton", "staminaRepairButton", "cardLimitExpandButton", "itemShopButton" })
                 {
@@ -101,7 +91,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 OpenMoneyShop();
                 Assert.True(Harness.Shows("¥120"));
 
@@ -126,7 +116,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 OpenMoneyShop();
 
                 StoreCall("PayNextPurchase");
@@ -151,7 +141,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 Harness.Quit();
 
                 Harness.Start(data);
@@ -172,7 +162,7 @@ namespace Product.Tests
         static Account HomeWith(Server server, Action<Account> edit)
         {
             var data = Harness.Start();
-            FirstRunToHome();
+            Harness.FirstRunToHome();
             var account = server.World.Accounts.Single();
             server.World.Edit(account.UserId, edit);
             Relogin(data);

@@ -16,12 +16,7 @@ namespace Product.Tests
 
         static void FirstRunToHome()
         {
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("HeaderParts(Clone)");
+            Harness.FirstRunToHome();
             Harness.Frames(60);
         }
 

@@ -164,12 +164,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
-                Harness.WaitForObject("TermsOfUseParts(Clone)");
-                Harness.Tap("buttons[1]");
-                Harness.TapTitle();
-                Harness.WaitFor("Download");
-                Harness.Tap("buttons[1]");
-                Harness.WaitForObject("HeaderParts(Clone)");
+                Harness.FirstRunToHome();
                 var account = server.World.Accounts.Single();
                 Assert.DoesNotContain(EasyTutorialType.Home, account.EasyTutorials);
                 CloseEasyTutorial();

@@ -7,21 +7,11 @@ namespace Product.Tests
     /// <summary>Unit: card lists, sell, strengthen, limit break, evolution, decks, album.</summary>
     public class UnitTests
     {
-        static void FirstRunToHome()
-        {
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("HeaderParts(Clone)");
-        }
-
         /// <summary>From a first start to Home, then <paramref name="edit"/> on the server and a new login, so the client holds the edited state.</summary>
         static Account HomeWith(Server server, System.Action<Account> edit)
         {
             var data = Harness.Start();
-            FirstRunToHome();
+            Harness.FirstRunToHome();
             var account = server.World.Accounts.Single();
             server.World.Edit(account.UserId, edit);
             Harness.Quit();

@@ -7,17 +7,6 @@ namespace Product.Tests
     /// <summary>The way in: Opening, Title, account, Loading, Home, against the server stand-in.</summary>
     public class WayInTests
     {
-        /// <summary>From the first start to Home: terms, splash, title, download confirm, new account.</summary>
-        static void FirstRunToHome()
-        {
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("HeaderParts(Clone)");
-        }
-
         [Fact]
         public void NewAccountIsCreatedAndReachesHome()
         {
@@ -26,7 +15,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
 
                 var account = server.World.Accounts.Single();
                 Assert.Equal(new[] { "account/startup", "account/login" }, server.World.RequestLog.Where(p => p.StartsWith("account/s") || p.StartsWith("account/l")));
@@ -43,7 +32,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 Harness.Quit();
                 server.World.RequestLog.Clear();
 
@@ -64,7 +53,7 @@ namespace Product.Tests
             {
                 server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
-                FirstRunToHome();
+                Harness.FirstRunToHome();
                 Harness.Quit();
                 var account = server.World.Accounts.Single();
                 server.World.Edit(account.UserId, a => a.Secret = "not-the-secret");
