@@ -81,8 +81,16 @@ namespace Player
                         var d = rest.Split(' ');
                         EngineHost.Drag(d[0], float.Parse(d[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(d[2], System.Globalization.CultureInfo.InvariantCulture));
                         break;
+                    case "hold":
+                        var held = rest.Split(' ');
+                        EngineHost.Hold(held[0], int.Parse(held[1]));
+                        break;
+                    case "drop":
+                        var dropped = rest.Split(' ');
+                        EngineHost.Drop(dropped[0], dropped[1]);
+                        break;
                     default:
-                        Console.Error.WriteLine("unknown command: " + parts[0] + " (frames N, tree, tap PATH, type PATH TEXT, drag PATH DX DY, quit)");
+                        Console.Error.WriteLine("unknown command: " + parts[0] + " (frames N, tree, tap PATH, type PATH TEXT, drag PATH DX DY, hold PATH FRAMES, drop PATH TARGET, quit)");
                         break;
                 }
             }

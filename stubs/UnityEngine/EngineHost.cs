@@ -42,6 +42,7 @@ namespace UnityEngine
             Directory.CreateDirectory(dataFolder);
             PlayerPrefs.Unload();
             pressed = null;
+            Input.heldPhase = null;
         }
 
         /// <summary>Loads a scene as the build's first scene: at the next frame.</summary>
@@ -192,6 +193,66 @@ namespace UnityEngine
                     foreach (var h in Handlers<IDragHandler>(go, out var drag)) { h.OnDrag(data); }
                     World.Frame();
                 }
+                foreach (var h in Handlers<IEndDragHandler>(go, out var end)) { h.OnEndDrag(data); }
+                data.dragging = false;
+                foreach (var h in Handlers<IPointerUpHandler>(go, out var up)) { h.OnPointerUp(data); }
+            }
+            finally
+            {
+                pressed = null;
+            }
+        }
+
+        /// <summary>Presses the object at <paramref name="path"/> with one finger held down while
+        /// <paramref name="frames"/> frames run, then releases it (a long tap).</summary>
+        public static void Hold(string path, int frames)
+        {
+            var go = Require(path);
+            var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+            data.pressPosition = data.position;
+            pressed = go;
+            try
+            {
+                foreach (var h in Handlers<IPointerDownHandler>(go, out var down)) { h.OnPointerDown(data); }
+                data.pointerPress = go;
+                Input.heldPhase = TouchPhase.Began;
+                for (int i = 0; i < frames; i++)
+                {
+                    World.Frame();
+                    Input.heldPhase = TouchPhase.Stationary;
+                }
+                Input.heldPhase = null;
+                foreach (var h in Handlers<IPointerUpHandler>(go, out var up)) { h.OnPointerUp(data); }
+                foreach (var h in Handlers<IPointerClickHandler>(go, out var click)) { h.OnPointerClick(data); }
+            }
+            finally
+            {
+                Input.heldPhase = null;
+                pressed = null;
+            }
+        }
+
+        /// <summary>Drags the object at <paramref name="path"/> and releases it over the object at
+        /// <paramref name="target"/>, whose drop handler gets the dragged object.</summary>
+        public static void Drop(string path, string target)
+        {
+            var go = Require(path);
+            var over = Require(target);
+            var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+            data.pressPosition = data.position;
+            pressed = go;
+            try
+            {
+                foreach (var h in Handlers<IPointerDownHandler>(go, out var down)) { h.OnPointerDown(data); }
+                var dragHandlers = Handlers<IDragHandler>(go, out var dragged);
+                data.pointerDrag = dragged;
+                data.dragging = true;
+                foreach (var h in Handlers<IBeginDragHandler>(go, out var begin)) { h.OnBeginDrag(data); }
+                foreach (var h in dragHandlers) { h.OnDrag(data); }
+                World.Frame();
+                data.pointerEnter = over;
+                data.pointerCurrentRaycast = new RaycastResult { gameObject = over, screenPosition = data.position };
+                foreach (var h in Handlers<IDropHandler>(over, out var dropped)) { h.OnDrop(data); }
                 foreach (var h in Handlers<IEndDragHandler>(go, out var end)) { h.OnEndDrag(data); }
                 data.dragging = false;
                 foreach (var h in Handlers<IPointerUpHandler>(go, out var up)) { h.OnPointerUp(data); }

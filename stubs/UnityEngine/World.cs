@@ -492,24 +492,39 @@ namespace UnityEngine
                     for (int i = 0; i < PrefabArrayLength; i++) { list.Add(MakeChild(ft.GetGenericArguments()[0], f.Name + "[" + i + "]", g, depth, path)); }
                     f.SetValue(target, list);
                 }
-                else if (ft.IsArray && ft.GetElementType().IsValueType && IsSerializableRecord(ft.GetElementType()) && depth < PrefabDepth && !path.Contains(ft.GetElementType()))
+                else if (RecordElement(ft) is Type et && depth < PrefabDepth && !path.Contains(et))
                 {
-                    // An array of serializable structs (e.g. one per row of a parameter list): RecordArrayLength of them, each
-                    // filled like a serializable field, under a group per element.
-                    var et = ft.GetElementType();
-                    var arr = Array.CreateInstance(et, RecordArrayLength);
+                    // An array or list of serializable records: the rows the editor made, each filled like a serializable
+                    // field, under a group per row. A row keyed by an enum (its first field) stands once for each of the
+                    // enum's values, one keyed by an int for each index; other lists have RecordArrayLength rows.
+                    var key = ProjectFields(et).FirstOrDefault();
+                    var keys = key != null && key.FieldType.IsEnum ? Enum.GetValues(key.FieldType) : null;
+                    var rows = new object[keys != null ? keys.Length : RecordArrayLength];
                     var g = group(f.Name);
                     path.Add(et);
-                    for (int i = 0; i < arr.Length; i++)
+                    for (int i = 0; i < rows.Length; i++)
                     {
                         var value = NewInstance(et);
+                        if (keys != null) { key.SetValue(value, keys.GetValue(i)); }
+                        else if (key != null && key.FieldType == typeof(int)) { key.SetValue(value, i); }
                         var sub = new GameObject(f.Name + "[" + i + "]", true);
                         sub.transform.SetParent(g.transform, false);
                         Fill(value, sub, depth + 1, path);
-                        arr.SetValue(value, i);
+                        rows[i] = value;
                     }
                     path.Remove(et);
-                    f.SetValue(target, arr);
+                    if (ft.IsArray)
+                    {
+                        var arr = Array.CreateInstance(et, rows.Length);
+                        for (int i = 0; i < rows.Length; i++) { arr.SetValue(rows[i], i); }
+                        f.SetValue(target, arr);
+                    }
+                    else
+                    {
+                        var list = (IList)Activator.CreateInstance(ft);
+                        foreach (var row in rows) { list.Add(row); }
+                        f.SetValue(target, list);
+                    }
                 }
                 else if ((IsSerializableClass(ft) || IsSerializableStruct(ft)) && depth < PrefabDepth && !path.Contains(ft))
                 {
@@ -537,6 +552,13 @@ namespace UnityEngine
             if (f.Name.StartsWith("sub") && f.DeclaringType.GetField("main" + f.Name.Substring(3), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) { return 2; }
             if (f.Name.StartsWith("yokai")) { return 5; }
             return null;
+        }
+
+        /// <summary>The record type of an array or list of serializable records; null for other types.</summary>
+        static Type RecordElement(Type t)
+        {
+            var et = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+            return et != null && IsSerializableRecord(et) ? et : null;
         }
 
         /// <summary>A [Serializable] class or struct of the project's own (not an engine or system type).</summary>

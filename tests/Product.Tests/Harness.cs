@@ -63,6 +63,8 @@ namespace Product.Tests
         public static void Tap(string path) { Call("Tap", path); }
         public static void Type(string path, string text) { Call("Type", path, text); }
         public static void Drag(string path, float dx, float dy) { Call("Drag", path, dx, dy); }
+        public static void Hold(string path, int frames) { Call("Hold", path, frames); }
+        public static void Drop(string path, string target) { Call("Drop", path, target); }
         public static void Frames(int count) { Call("Frames", count); }
         public static void Quit() { Call("Quit"); }
         public static void Pause(bool paused) { Call("Pause", paused); }
