@@ -1495,9 +1495,9 @@ CREATE TABLE m_student_card (
     PRIMARY KEY (id)
 );
 INSERT INTO m_student_card (id, character_m_id, name, rare, cost, hp_min, hp_max, offense_min, offense_max, defence_min, defence_max, avoidance_min, avoidance_max, death_resistance_min, death_resistance_max, quest_skill1_m_id, quest_skill2_m_id, quest_skill3_m_id, gvg_skill_m_id, student_card_m_id_after_evolution) VALUES
-    (10001, 1, 'CARD_NAME_10001', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 1, NULL, NULL, NULL, NULL),
-    (10002, 2, 'CARD_NAME_10002', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 2, NULL, NULL, NULL, NULL),
-    (10003, 3, 'CARD_NAME_10003', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 1, NULL, NULL, NULL, NULL);
+    (10001, 1, 'CARD_NAME_10001', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 1, NULL, NULL, NULL, 10011),
+    (10002, 2, 'CARD_NAME_10002', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 2, NULL, NULL, NULL, 10012),
+    (10003, 3, 'CARD_NAME_10003', 3, 10, 300, 900, 100, 300, 80, 240, 5, 15, 5, 15, 1, NULL, NULL, NULL, 10013);
 
 -- m_student_card_lv: read by StudentCardLvMaster
 CREATE TABLE m_student_card_lv (
@@ -1711,11 +1711,11 @@ CREATE TABLE m_yokai_card (
     PRIMARY KEY (id)
 );
 INSERT INTO m_yokai_card (id, character_m_id, name, rare, cost, hp_min, hp_max, offense_min, offense_max, defence_min, defence_max, avoidance_min, avoidance_max, death_resistance_min, death_resistance_max, quest_skill1_m_id, gvg_skill1_m_id, gvg_skill2_m_id, gvg_skill3_m_id, gvg_skill4_m_id, yokai_card_m_id_after_evolution) VALUES
-    (20001, 101, 'CARD_NAME_20001', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
-    (20002, 102, 'CARD_NAME_20002', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
-    (20003, 103, 'CARD_NAME_20003', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
-    (20004, 101, 'CARD_NAME_20004', 1, 3, 100, 300, 50, 150, 40, 120, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
-    (20005, 102, 'CARD_NAME_20005', 1, 3, 100, 300, 50, 150, 40, 120, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL);
+    (20001, 101, 'CARD_NAME_20001', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, 20011),
+    (20002, 102, 'CARD_NAME_20002', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, 20012),
+    (20003, 103, 'CARD_NAME_20003', 2, 6, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, 20013),
+    (20004, 101, 'CARD_NAME_20004', 1, 3, 100, 300, 50, 150, 40, 120, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, 20014),
+    (20005, 102, 'CARD_NAME_20005', 1, 3, 100, 300, 50, 150, 40, 120, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, 20015);
 
 -- m_yokai_card_lv: read by YokaiCardLvMaster
 CREATE TABLE m_yokai_card_lv (
@@ -1906,7 +1906,7 @@ INSERT INTO m_story_main_action (id, turn, number, action_type, param1, param2, 
     (2012, 3, 2, 402, '1', '0.5', NULL, NULL, NULL, NULL),
     (2012, 3, 3, 5, '2', NULL, NULL, NULL, NULL, NULL),
     (2012, 3, 4, 4, 'CHARACTER_NAME_2', 'STORY_SERIF_2_1_2', NULL, '3', NULL, NULL),
-    (2013, 1, 1, 201, '1', NULL, NULL, NULL, NULL, NULL),
+    (2013, 1, 1, 201, '1', '2', NULL, NULL, NULL, NULL),
     (2013, 2, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_2_1_3', NULL, '0', NULL, NULL),
     (2013, 3, 1, 6, 'STORY_BRANCH_2_1_A', '4', 'STORY_BRANCH_2_1_B', '5', NULL, NULL),
     (2014, 1, 1, 205, '1', '102', NULL, NULL, NULL, NULL),
@@ -1924,9 +1924,9 @@ INSERT INTO m_story_main_action (id, turn, number, action_type, param1, param2, 
     (2016, 3, 4, 107, '3', '1', NULL, NULL, NULL, NULL),
     (2016, 3, 5, 1, NULL, NULL, NULL, NULL, NULL, NULL),
     (2021, 1, 1, 3, 'bg_quest|bg_00002', '0', NULL, NULL, NULL, NULL),
-    (2021, 2, 1, 108, '102', '101', '1', '1', '4', NULL),
+    (2021, 2, 1, 109, '102', '101', '1', '1', '4', NULL),
     (2021, 3, 1, 4, '', 'STORY_SERIF_2_2_1', NULL, '0', NULL, NULL),
-    (2021, 4, 1, 109, '102', '7', NULL, NULL, NULL, NULL),
+    (2021, 4, 1, 108, '102', '7', NULL, NULL, NULL, NULL),
     (2021, 4, 2, 204, '101', NULL, NULL, NULL, NULL, NULL);
 
 INSERT INTO m_story_character_episode (character_m_id, story_index, name, title, require_intimacy_point, require_care_lv, reward_item_m_id, reward_item_amount) VALUES
@@ -2042,8 +2042,8 @@ INSERT INTO m_quest_event_item_collect_reward_item (event_id, require_event_item
     (1, 60, 'EVENT_REWARD_NAME_1_60', 1, 10);
 
 INSERT INTO m_quest_event_item_collect_reward_loop (event_id, "index", name, item_m_id, item_amount) VALUES
-    (1, 1, 'EVENT_LOOP_REWARD_NAME_1_1', 2, 500),
-    (1, 2, 'EVENT_LOOP_REWARD_NAME_1_2', 6, 1);
+    (1, 0, 'EVENT_LOOP_REWARD_NAME_1_1', 2, 500),
+    (1, 1, 'EVENT_LOOP_REWARD_NAME_1_2', 6, 1);
 
 INSERT INTO m_quest_event_item_collect_slayer (event_id, character_type, card_m_id, order_index, rate) VALUES
     (1, 1, 10001, 1, 150),
@@ -2677,3 +2677,334 @@ INSERT INTO m_tutorial_clear_reward_item (tutorial_clear_reward_m_id, item_m_id,
 INSERT INTO m_dictionary (dic_key, ja, en) VALUES
     ('TUTORIAL_CLEAR_REWARD_REASON_1', 'Tutorial clear reward', 'Tutorial clear reward'),
     ('TUTORIAL_CLEAR_REWARD_REASON_2', 'Launch campaign tutorial reward', 'Launch campaign tutorial reward');
+-- story: a second event chapter, the guild battle (GvG point) event 2 (event ids are unique across kinds: the
+-- story list finds a chapter by its id), whose episode 2 opens at 100 guild battle points (item 13); the guild
+-- battle 3, which starts in 2100, is not listed yet; the texts of the event lock conditions.
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('EVENT_NAME_GVG_2', 'Guild Battle', 'Guild Battle'),
+    ('EVENT_NAME_GVG_3', 'Guild Battle 2', 'Guild Battle 2'),
+    ('STORY_EVENT_EPISODE_NAME_100_2_1', 'Battle Story 1', 'Battle Story 1'),
+    ('STORY_EVENT_EPISODE_TITLE_100_2_1', 'Rival Guilds', 'Rival Guilds'),
+    ('STORY_EVENT_EPISODE_NAME_100_2_2', 'Battle Story 2', 'Battle Story 2'),
+    ('STORY_EVENT_EPISODE_TITLE_100_2_2', 'The Victory Feast', 'The Victory Feast'),
+    ('STORY_EVENT_EPISODE_NAME_100_3_1', 'Battle Story 1', 'Battle Story 1'),
+    ('STORY_EVENT_EPISODE_TITLE_100_3_1', 'A New Season', 'A New Season'),
+    ('STORY_SERIF_E100_2_1_1', 'The other guilds are strong this year.', 'The other guilds are strong this year.'),
+    ('STORY_SERIF_E100_2_1_2', 'Then we fight together!', 'Then we fight together!'),
+    ('STORY_SERIF_E100_2_2_1', 'We won! Let us celebrate.', 'We won! Let us celebrate.');
+
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_PARAM_ITEM_COLLECTION_OPEN_CONDITION', '{0}: {1} x{2}', '{0}: {1} x{2}'),
+    ('UI_PARAM_GVG_POINT_OPEN_CONDITION', '{0} x{1}', '{0} x{1}');
+
+INSERT INTO m_story_event_chapter (event_kind, event_id, name, sort_id, event_asset_path, start_at) VALUES
+    (100, 2, 'EVENT_NAME_GVG_2', 2, 'bg_quest|event_00002', 1577836800),
+    (100, 3, 'EVENT_NAME_GVG_3', 3, 'bg_quest|event_00003', 4102444800);
+
+INSERT INTO m_story_event_episode (event_kind, event_id, story_index, name, title, require_variable1, require_variable2, require_variable3, reward_item_m_id, reward_item_amount) VALUES
+    (100, 2, 1, 'STORY_EVENT_EPISODE_NAME_100_2_1', 'STORY_EVENT_EPISODE_TITLE_100_2_1', '13', '0', NULL, 1, 15),
+    (100, 2, 2, 'STORY_EVENT_EPISODE_NAME_100_2_2', 'STORY_EVENT_EPISODE_TITLE_100_2_2', '13', '100', NULL, 1, 20),
+    (100, 3, 1, 'STORY_EVENT_EPISODE_NAME_100_3_1', 'STORY_EVENT_EPISODE_TITLE_100_3_1', '13', '0', NULL, 1, 15);
+
+INSERT INTO m_story_event_sequence (event_kind, event_id, story_index, sequence_index, skippable, jump_index, action_m_id) VALUES
+    (100, 2, 1, 1, 1, 2, 100011),
+    (100, 2, 1, 2, 1, 0, 100012),
+    (100, 2, 2, 1, 1, 0, 100021),
+    (100, 3, 1, 1, 1, 0, 100011);
+
+INSERT INTO m_story_event_action (id, turn, number, action_type, param1, param2, param3, param4, param5, param6) VALUES
+    (100011, 1, 1, 3, 'bg_quest|event_00002', '0', NULL, NULL, NULL, NULL),
+    (100011, 2, 1, 101, '2', '101', '4', '1', NULL, NULL),
+    (100011, 3, 1, 4, 'CHARACTER_NAME_2', 'STORY_SERIF_E100_2_1_1', NULL, '0', NULL, NULL),
+    (100012, 1, 1, 4, 'CHARACTER_NAME_1', 'STORY_SERIF_E100_2_1_2', NULL, '0', NULL, NULL),
+    (100021, 1, 1, 3, 'bg_quest|event_00002', '2', NULL, NULL, NULL, NULL),
+    (100021, 2, 1, 4, 'CHARACTER_NAME_2', 'STORY_SERIF_E100_2_2_1', NULL, '0', NULL, NULL);
+
+-- tutorial: the battle menu's give-up confirmation (its button is disabled in the tutorial quest)
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_GIVEUP', 'Give Up', 'Give Up'),
+    ('UI_DES_GIVEUP', 'Give up this quest?', 'Give up this quest?');
+
+-- quest: texts of the stages, difficulties and the item collect event (tutorial, reward list, slayers)
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('STAGE_DESC_11', 'A quiet path through the woods.', 'A quiet path through the woods.'),
+    ('STAGE_DESC_12', 'An old shrine deep in the hills.', 'An old shrine deep in the hills.'),
+    ('STAGE_DESC_21', 'A gate only the strong pass.', 'A gate only the strong pass.'),
+    ('STAGE_DESC_22', 'A tower of hard trials.', 'A tower of hard trials.'),
+    ('STAGE_DESC_31', 'The festival street, full of lanterns.', 'The festival street, full of lanterns.'),
+    ('STAGE_DESC_32', 'The square where the festival ends.', 'The square where the festival ends.'),
+    ('UI_NAME_DIFFICULTY_EASY', 'Easy', 'Easy'),
+    ('UI_NAME_DIFFICULTY_NORMAL', 'Normal', 'Normal'),
+    ('UI_NAME_DIFFICULTY_HARD', 'Hard', 'Hard'),
+    ('EVENT_TUTORIAL_TITLE_1', 'Lantern Festival', 'Lantern Festival'),
+    ('EVENT_TUTORIAL_TEXT_1_1', 'Collect Festival Lanterns in the event quests.', 'Collect Festival Lanterns in the event quests.'),
+    ('EVENT_TUTORIAL_TEXT_1_2', 'Slayer cards in your deck bring more lanterns.', 'Slayer cards in your deck bring more lanterns.'),
+    ('UI_TITLE_EVENT_REWARD_STORY_LIST_FORMAT', 'Story: {0}', 'Story: {0}'),
+    ('UI_PARAM_SLAYER_RATE_FORMAT', 'Lanterns {0}%', 'Lanterns {0}%'),
+    ('UI_PARAM_SLAYER_BONUS_FORMAT', 'Slayer +{0}', 'Slayer +{0}'),
+    ('UI_TITLE_GUILD_BONUS_FORMAT', 'Guild bonus {0}%', 'Guild bonus {0}%'),
+    ('UI_TITLE_CARD_STATUS_DETAIL', 'Status', 'Status'),
+    ('UI_TITLE_CARD_TALENT_DETAIL', 'Skills', 'Skills'),
+    ('UI_PARAM_LEVEL', 'Lv.', 'Lv.'),
+    ('UI_PARAM_NEXT_EXP_FORMAT', 'Next {0}', 'Next {0}'),
+    ('UI_DES_RANK_MAX', 'Max rank', 'Max rank'),
+    ('UI_TITLE_EVENT_RESULT', 'Event rewards', 'Event rewards'),
+    ('UI_TITLE_FIRST_QUEST_CLEAR', 'First clear', 'First clear'),
+    ('UI_DES_FIRST_QUEST_CLEAR', 'The first clear reward was sent.', 'The first clear reward was sent.');
+
+-- home: missions of the Normal and Character categories (none cleared by a new account: level 4, the point gacha, two character stories)
+INSERT INTO m_mission (id, mission_category_type, order_index, description, asset_path, view_require_mission_m_id, mission_type, mission_variable1, mission_variable2, mission_variable3, require_count, reward_item1_m_id, reward_item1_amount, reward_item2_m_id, reward_item2_amount, reward_item3_m_id, reward_item3_amount, start_at, end_at) VALUES
+    (4, 1, 4, 'MISSION_DESC_4', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 4, 2, 300, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
+    (5, 1, 5, 'MISSION_DESC_5', 'ui_common|mission_icon', NULL, 402, 0, 0, 0, 1, 1, 5, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
+    (6, 4, 6, 'MISSION_DESC_6', 'ui_common|mission_icon', NULL, 103, 2, 1, 0, 1, 2, 200, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
+    (7, 4, 7, 'MISSION_DESC_7', 'ui_common|mission_icon', NULL, 103, 1, 1, 0, 1, 1, 5, NULL, NULL, NULL, NULL, 1577836800, 4102444800);
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('MISSION_DESC_4', 'Reach player level 4.', 'Reach player level 4.'),
+    ('MISSION_DESC_5', 'Draw the point gacha once.', 'Draw the point gacha once.'),
+    ('MISSION_DESC_6', 'Read Student B''s first story.', 'Read Student B''s first story.'),
+    ('MISSION_DESC_7', 'Read Student A''s first story.', 'Read Student A''s first story.');
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_DES_MISSION_BEGINNER', 'Beginner missions: clear them all for a bonus.', 'Beginner missions: clear them all for a bonus.'),
+    ('UI_DES_MISSION_DAILY', 'Daily missions start over at 4:00 every day.', 'Daily missions start over at 4:00 every day.'),
+    ('UI_DES_MISSION_NORMAL', 'Missions of the whole game.', 'Missions of the whole game.'),
+    ('UI_DES_MISSION_CHARA', 'Missions of each character.', 'Missions of each character.'),
+    ('UI_TITLE_MISSION_DETAIL', 'Mission', 'Mission'),
+    ('UI_BUTTON_CHALLENGE', 'Go', 'Go'),
+    ('UI_DES_MISSION_DAILY_UPDATE_ERROR', 'The missions have been updated.', 'The missions have been updated.');
+
+-- unit: the texts of the strengthen, limit break and evolution screens (OR IGNORE: the unit names and status labels are shared)
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_STUDENT', 'Student', 'Student'),
+    ('UI_TITLE_MONSTER', 'Yokai', 'Yokai'),
+    ('UI_DES_STRENGTHENING', 'Choose a base unit and what to feed it.', 'Choose a base unit and what to feed it.'),
+    ('UI_DES_AWAKENING', 'Choose a unit at its max level to evolve.', 'Choose a unit at its max level to evolve.'),
+    ('UI_PARAM_PAY_COIN_FORMAT', 'Cost {0} coins', 'Cost {0} coins'),
+    ('UI_PARAM_COST', 'Cost', 'Cost'),
+    ('UI_PARAM_ATTACK', 'Attack', 'Attack'),
+    ('UI_PARAM_DEFENSE', 'Defence', 'Defence'),
+    ('UI_PARAM_STATUS_HP', 'HP', 'HP'),
+    ('UI_PARAM_TRUST', 'Trust', 'Trust'),
+    ('UI_PARAM_LIMIT_BREAK_COUNT', 'Limit break', 'Limit break'),
+    ('UI_PARAM_LIMIT_BREAK_COUNT_FORMAT', '{0} times', '{0} times'),
+    ('UI_PARAM_MAX', 'MAX', 'MAX'),
+    ('UI_TITLE_EXPERIENCE', 'Experience', 'Experience'),
+    ('UI_TITLE_LIMIT_BREAK', 'Limit break', 'Limit break'),
+    ('UI_TITLE_STRENGTHENING_CONFIRM', 'Strengthen', 'Strengthen'),
+    ('UI_TITLE_STRENGTHENING_RESULT', 'Strengthened', 'Strengthened'),
+    ('UI_TITLE_LIMIT_BREAK_CONFIRM', 'Break the limit', 'Break the limit'),
+    ('UI_TITLE_LIMIT_BREAK_RESULT', 'Limit broken', 'Limit broken'),
+    ('UI_TITLE_AWAKENING_CONFIRM', 'Evolve', 'Evolve'),
+    ('UI_TITLE_AWAKENING_RESULT', 'Evolved', 'Evolved'),
+    ('UI_TITLE_AWAKENING_REQUIRED_ITEM', 'Required items', 'Required items'),
+    ('UI_TITLE_LEVEL_UPPER_LIMIT', 'Max level', 'Max level'),
+    ('UI_TITLE_TRUST_UPPER_LIMIT', 'Max trust', 'Max trust'),
+    ('UI_BUTTON_TO_AWAKENING', 'To evolution', 'To evolution'),
+    ('UI_DES_STRENGTHENING_CONFIRM', 'Strengthen the unit?', 'Strengthen the unit?'),
+    ('UI_DES_STRENGTHENING_ATTENTION_FORMAT', 'The fed {0} units are gone for good.', 'The fed {0} units are gone for good.'),
+    ('UI_DES_STRENGTHENING_OVER_REALITY', 'Units of rarity {0} or higher ({1}) are among the feeds.', 'Units of rarity {0} or higher ({1}) are among the feeds.'),
+    ('UI_DES_LEVEL_UPPER_LIMIT', 'The unit reaches its max level; the experience past it is lost.', 'The unit reaches its max level; the experience past it is lost.'),
+    ('UI_DES_SKILL_LV1_NOT_ONLY_CONFIRM', 'Some fed {0} units have raised skills.', 'Some fed {0} units have raised skills.'),
+    ('UI_DES_LIMIT_BREAK_CONFIRM', 'Break the unit''s limit?', 'Break the unit''s limit?'),
+    ('UI_DES_LIMIT_BREAK_UPPER_LIMIT', 'The unit reaches its last limit break.', 'The unit reaches its last limit break.'),
+    ('UI_DES_AWAKENING_CONFIRM', 'Evolve the unit?', 'Evolve the unit?'),
+    ('UI_DES_AWAKENING_NOT_ENOUGH_CONDITIONS', 'The unit can''t evolve yet.', 'The unit can''t evolve yet.'),
+    ('UI_DES_AWAKENING_IN_DECK', 'The unit is in a deck.', 'The unit is in a deck.'),
+    ('UI_DES_AWAKENING_TRUST_MAX_CAUTION', 'Trust is not at its max yet. Evolve anyway?', 'Trust is not at its max yet. Evolve anyway?'),
+    ('UI_DES_NOT_ENOUGH_AWAKENING_LEVEL_ERROR', 'A rarity {0} unit evolves at level {1}.', 'A rarity {0} unit evolves at level {1}.'),
+    ('UI_DES_ALREADY_AWAKENING_ERROR', 'The unit has evolved already.', 'The unit has evolved already.'),
+    ('UI_DES_BASE_NOTHING_ERROR', 'Choose a base unit first.', 'Choose a base unit first.'),
+    ('UI_DES_BASE_LEVEL_MAX_ERROR', 'The base {0} is at its max level.', 'The base {0} is at its max level.'),
+    ('UI_DES_SELECT_BASE_LEVEL_MAX_ERROR', 'The chosen feeds already bring the base to its max level.', 'The chosen feeds already bring the base to its max level.'),
+    ('UI_DES_SELECT_LIMIT_OVER_ERROR', 'Up to {0} units can be fed at once.', 'Up to {0} units can be fed at once.'),
+    ('UI_DES_LIMIT_BREAK_MAX_ERROR', 'The unit''s limit can''t be broken further.', 'The unit''s limit can''t be broken further.'),
+    ('UI_DES_SKILL_LEVEL_ALL_MAX_ERROR', 'Every skill is at its max level.', 'Every skill is at its max level.'),
+    ('UI_DES_NOTHING_HAPPENS', 'Nothing would change.', 'Nothing would change.'),
+    ('UI_DES_STRENGTHENING_NOT_ENOUGH_COIN_ERROR', 'Not enough coins to strengthen.', 'Not enough coins to strengthen.'),
+    ('UI_DES_LIMIT_BREAK_NOT_ENOUGH_COIN_ERROR', 'Not enough coins to break the limit.', 'Not enough coins to break the limit.'),
+    ('UI_DES_AWAKENING_NOT_ENOUGH_COIN_ERROR', 'Not enough coins to evolve.', 'Not enough coins to evolve.'),
+    ('UI_BUTTON_USE_ITEM_AMOUNT', 'Use {0}', 'Use {0}'),
+    ('UI_NAME_CHARACTER_TYPE_STUDENT', 'student', 'student'),
+    ('UI_NAME_CHARACTER_TYPE_YOKAI', 'yokai', 'yokai');
+
+-- guild: texts of the member list, the member pages, the leader's tools and leaving
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_BUTTON_APPOINT', 'Appoint', 'Appoint'),
+    ('UI_BUTTON_DETAIL', 'Details', 'Details'),
+    ('UI_BUTTON_KICK', 'Remove', 'Remove'),
+    ('UI_BUTTON_TRANSFER', 'Hand over', 'Hand over'),
+    ('UI_DES_ALREADY_PROCESSED_ERROR', 'This was already done.', 'This was already done.'),
+    ('UI_DES_COMPLETE_APPROVE', '{0} joined the guild.', '{0} joined the guild.'),
+    ('UI_DES_COMPLETE_REJECT', 'The application of {0} was declined.', 'The application of {0} was declined.'),
+    ('UI_DES_CONDITIONAL_SEARCH', 'Search by conditions', 'Search by conditions'),
+    ('UI_DES_CONFIRM_APPROVE', 'Let this player join?', 'Let this player join?'),
+    ('UI_DES_CONFIRM_REJECT', 'Decline this application?', 'Decline this application?'),
+    ('UI_DES_DISSOLVE_ATTENTION', 'The guild and its chat are deleted.', 'The guild and its chat are deleted.'),
+    ('UI_DES_DISSOLVE_CONFIRM', 'Dissolve the guild?', 'Dissolve the guild?'),
+    ('UI_DES_DISSOLVE_ERROR', 'A guild with members cannot be dissolved.', 'A guild with members cannot be dissolved.'),
+    ('UI_DES_EDIT_BBS', 'Write a note for the members.', 'Write a note for the members.'),
+    ('UI_DES_EDIT_SETTING_CONFIRM', 'Save these settings?', 'Save these settings?'),
+    ('UI_DES_ID_SEARCH', 'Search by guild ID', 'Search by guild ID'),
+    ('UI_DES_KICK_ATTENTION', 'They can apply again later.', 'They can apply again later.'),
+    ('UI_DES_KICK_CONFIRM', 'Remove this member from the guild?', 'Remove this member from the guild?'),
+    ('UI_DES_LEAVE_ATTENTION', 'You can join another guild afterwards.', 'You can join another guild afterwards.'),
+    ('UI_DES_LEAVE_CONFIRM', 'Leave the guild?', 'Leave the guild?'),
+    ('UI_DES_NOT_EXIST_APPLICANTS_ERROR', 'No one has applied.', 'No one has applied.'),
+    ('UI_DES_NOT_EXIST_APPOINT_TARGET_ERROR', 'No member can be appointed.', 'No member can be appointed.'),
+    ('UI_DES_NOT_EXIST_TRANSFER_TARGET_ERROR', 'No member can take over.', 'No member can take over.'),
+    ('UI_DES_PERMISSION_ERROR', 'Only the leader can do this.', 'Only the leader can do this.'),
+    ('UI_DES_RECOMMEND_SEARCH', 'Recommended guild', 'Recommended guild'),
+    ('UI_TITLE_CONFIRM_APPROVE', 'Approve', 'Approve'),
+    ('UI_TITLE_CONFIRM_REJECT', 'Decline', 'Decline'),
+    ('UI_TITLE_DISSOLVE_COMPLETE', '{0} was dissolved.', '{0} was dissolved.'),
+    ('UI_TITLE_DISSOLVE_CONFIRM', 'Dissolve', 'Dissolve'),
+    ('UI_TITLE_EDIT_BBS', 'Board', 'Board'),
+    ('UI_TITLE_EDIT_BBS_PLACEHOLDER', 'Write on the board', 'Write on the board'),
+    ('UI_TITLE_EDIT_SETTING_COMPLETE', 'Saved.', 'Saved.'),
+    ('UI_TITLE_EDIT_SETTING_CONFIRM', 'Guild settings', 'Guild settings'),
+    ('UI_TITLE_FAVORITE_CHARACTER', 'Favourite', 'Favourite'),
+    ('UI_TITLE_KICK_COMPLETE', '{0} was removed.', '{0} was removed.'),
+    ('UI_TITLE_KICK_CONFIRM', 'Remove', 'Remove'),
+    ('UI_TITLE_LEAVE_COMPLETE', 'You left {0}.', 'You left {0}.'),
+    ('UI_TITLE_LEAVE_CONFIRM', 'Leave', 'Leave'),
+    ('UI_TITLE_NONE_SELECT', 'None', 'None');
+
+-- unit: skill books, one quest skill level an item, of students and of yokai (the item strengthen list's second kind)
+INSERT INTO m_item (id, item_type, amount_limit, target_value, effect_value, name, description, thumbnail_asset_path) VALUES
+    (41, 3, 999, NULL, 1, 'ITEM_NAME_41', 'ITEM_DESC_41', 'ui_item|item_00041'),
+    (42, 9, 999, NULL, 1, 'ITEM_NAME_42', 'ITEM_DESC_42', 'ui_item|item_00042');
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('ITEM_NAME_41', 'Student Skill Book', 'Student Skill Book'),
+    ('ITEM_DESC_41', 'Raises a quest skill of a student card by one level.', 'Raises a quest skill of a student card by one level.'),
+    ('ITEM_NAME_42', 'Yokai Skill Book', 'Yokai Skill Book'),
+    ('ITEM_DESC_42', 'Raises the quest skill of a yokai card by one level.', 'Raises the quest skill of a yokai card by one level.');
+
+-- gacha: the alert of a draw refused while a card list is full
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_DES_CARD_OVER_LIMIT_ERROR', 'Your units are at their limit. Sell or strengthen some before drawing.', 'Your units are at their limit. Sell or strengthen some before drawing.');
+
+-- dormitory: the info menu's buttons, the profile's labels and the characters' stamps
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_BUTTON_PROFILE', 'Profile', 'Profile'),
+    ('UI_BUTTON_ALBUM', 'Album', 'Album'),
+    ('UI_BUTTON_VOICE', 'Voices', 'Voices'),
+    ('UI_BUTTON_STAMP', 'Stamps', 'Stamps'),
+    ('UI_BUTTON_STORY', 'Story', 'Story'),
+    ('UI_TITLE_CHARACTER_VOICE', 'CV: ', 'CV: '),
+    ('UI_TITLE_THEME', 'Theme', 'Theme'),
+    ('UI_TITLE_HEIGHT', 'Height', 'Height'),
+    ('UI_TITLE_SPECIAL_SKILL', 'Talent', 'Talent'),
+    ('UI_TITLE_AFFILIATION', 'Class', 'Class'),
+    ('UI_TITLE_BIRTHDAY', 'Birthday', 'Birthday'),
+    ('UI_TITLE_ROOM_NUMBER', 'Room', 'Room'),
+    ('UI_TITLE_MONSTER_CATEGORY', 'Kind', 'Kind'),
+    ('UI_TITLE_MONSTER_FAVORITE', 'Favorite', 'Favorite'),
+    ('UI_TITLE_MONSTER_ROUTINE', 'Routine', 'Routine'),
+    ('STAMP_NAME_1', 'Hello', 'Hello'),
+    ('STAMP_NAME_2', 'Thanks', 'Thanks'),
+    ('STAMP_NAME_3', 'Boo', 'Boo');
+INSERT OR IGNORE INTO m_stamp (id, order_index, name, character_m_id1, character_m_id2, character_m_id3, character_m_id4, character_m_id5) VALUES
+    (1, 1, 'STAMP_NAME_1', 1, 2, NULL, NULL, NULL),
+    (2, 2, 'STAMP_NAME_2', 1, NULL, NULL, NULL, NULL),
+    (3, 3, 'STAMP_NAME_3', 101, 102, NULL, NULL, NULL);
+
+-- dormitory: the confirmation before a gift at the top care level
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_DES_CARE_LVUP_MAX_CONFIRM', 'The care level is at its top. Give the gift anyway?', 'The care level is at its top. Give the gift anyway?');
+
+-- home: the help texts of the mission list and the profile (m_information)
+INSERT OR IGNORE INTO m_information (information_type, title, description) VALUES
+    (1, 'INFORMATION_TITLE_1', 'INFORMATION_DESC_1'),
+    (12, 'INFORMATION_TITLE_12', 'INFORMATION_DESC_12');
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('INFORMATION_TITLE_1', 'Profile', 'Profile'),
+    ('INFORMATION_DESC_1', 'Set your name, comment, icon card, favourite, home characters and background. Other players see them.', 'Set your name, comment, icon card, favourite, home characters and background. Other players see them.'),
+    ('INFORMATION_TITLE_12', 'Missions', 'Missions'),
+    ('INFORMATION_DESC_12', 'Clear missions to earn rewards. Daily missions start over every day at 4:00.', 'Clear missions to earn rewards. Daily missions start over every day at 4:00.');
+
+-- unit: the evolved cards (every card that is not one evolves: students rare 3 -> 4, yokai rare 2 -> 3 and 1 -> 2,
+-- with the items m_evolution_required_item names by kind and rarity)
+INSERT INTO m_student_card (id, character_m_id, name, rare, cost, hp_min, hp_max, offense_min, offense_max, defence_min, defence_max, avoidance_min, avoidance_max, death_resistance_min, death_resistance_max, quest_skill1_m_id, quest_skill2_m_id, quest_skill3_m_id, gvg_skill_m_id, student_card_m_id_after_evolution) VALUES
+    (10011, 1, 'CARD_NAME_10011', 4, 12, 400, 1200, 150, 450, 120, 360, 5, 15, 5, 15, 1, NULL, NULL, NULL, NULL),
+    (10012, 2, 'CARD_NAME_10012', 4, 12, 400, 1200, 150, 450, 120, 360, 5, 15, 5, 15, 2, NULL, NULL, NULL, NULL),
+    (10013, 3, 'CARD_NAME_10013', 4, 12, 400, 1200, 150, 450, 120, 360, 5, 15, 5, 15, 1, NULL, NULL, NULL, NULL);
+INSERT INTO m_yokai_card (id, character_m_id, name, rare, cost, hp_min, hp_max, offense_min, offense_max, defence_min, defence_max, avoidance_min, avoidance_max, death_resistance_min, death_resistance_max, quest_skill1_m_id, gvg_skill1_m_id, gvg_skill2_m_id, gvg_skill3_m_id, gvg_skill4_m_id, yokai_card_m_id_after_evolution) VALUES
+    (20011, 101, 'CARD_NAME_20011', 3, 8, 300, 900, 150, 450, 120, 360, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
+    (20012, 102, 'CARD_NAME_20012', 3, 8, 300, 900, 150, 450, 120, 360, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
+    (20013, 103, 'CARD_NAME_20013', 3, 8, 300, 900, 150, 450, 120, 360, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
+    (20014, 101, 'CARD_NAME_20014', 2, 5, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL),
+    (20015, 102, 'CARD_NAME_20015', 2, 5, 200, 600, 100, 300, 80, 240, 5, 10, 5, 10, 3, NULL, NULL, NULL, NULL, NULL);
+INSERT INTO m_dictionary (dic_key, ja, en) VALUES
+    ('CARD_NAME_10011', 'Student A (Awakened)', 'Student A (Awakened)'),
+    ('CARD_NAME_10012', 'Student B (Awakened)', 'Student B (Awakened)'),
+    ('CARD_NAME_10013', 'Student C (Awakened)', 'Student C (Awakened)'),
+    ('CARD_NAME_20011', 'Yokai A (Awakened)', 'Yokai A (Awakened)'),
+    ('CARD_NAME_20012', 'Yokai B (Awakened)', 'Yokai B (Awakened)'),
+    ('CARD_NAME_20013', 'Yokai C (Awakened)', 'Yokai C (Awakened)'),
+    ('CARD_NAME_20014', 'Yokai A (Grown)', 'Yokai A (Grown)'),
+    ('CARD_NAME_20015', 'Yokai B (Grown)', 'Yokai B (Grown)');
+
+-- unit: the art bundles of the evolved cards
+INSERT OR IGNORE INTO m_asset_bundle (name, platform, path, hash, is_encrypted) VALUES
+    ('card_s_m10011', 2, 'android/card_s_m10011', 'a616f29d9151c19231faf7d193f346e07c9d8a8e', 0),
+    ('card_s_l10011', 2, 'android/card_s_l10011', 'cf550571a11c2109591b6fea7741d29db7db9e03', 0),
+    ('card_no_bg_s10011', 2, 'android/card_no_bg_s10011', '82aa0d0c1bb82672f7d10fe27982a5ddbfd92c54', 0),
+    ('card_s_m10012', 2, 'android/card_s_m10012', '31e55e23c497a37812f1d43131142d6b3dae5a39', 0),
+    ('card_s_l10012', 2, 'android/card_s_l10012', 'c4f8f219e76e777278d49f5e39a134ac1a64a738', 0),
+    ('card_no_bg_s10012', 2, 'android/card_no_bg_s10012', 'e43879fbc4c69cb4fd959400270cdb69aa7f323c', 0),
+    ('card_s_m10013', 2, 'android/card_s_m10013', 'dae3a99a93b2c03d6e27cc98c2ff11abb5c737fb', 0),
+    ('card_s_l10013', 2, 'android/card_s_l10013', '9227570d2843d0730eabbf44f1a01e8d49583621', 0),
+    ('card_no_bg_s10013', 2, 'android/card_no_bg_s10013', 'a5a594036f9cd7b1f646dc78f55274b07704683f', 0),
+    ('card_m_m20011', 2, 'android/card_m_m20011', 'cbe4a60e51ebcd5c30cfebcb270c251089b74461', 0),
+    ('card_m_l20011', 2, 'android/card_m_l20011', '0bd4c96566fcbff0d4bb42847f82aeee200869e3', 0),
+    ('card_no_bg_m20011', 2, 'android/card_no_bg_m20011', 'ff990787b01362f647b2e06af99422a96f91f219', 0),
+    ('card_m_m20012', 2, 'android/card_m_m20012', '34bd13e4e1dcb6955650160deb66cf106d9161bc', 0),
+    ('card_m_l20012', 2, 'android/card_m_l20012', '85d97da765eebfa7e801985c594992e3d9085050', 0),
+    ('card_no_bg_m20012', 2, 'android/card_no_bg_m20012', '3162c1192940ffa29e40cc513211b937aa023a50', 0),
+    ('card_m_m20013', 2, 'android/card_m_m20013', '9ec52862ac62c223a88bb43297e1d94155d7c15b', 0),
+    ('card_m_l20013', 2, 'android/card_m_l20013', '5bea4280b7cd58b4dc5a73f6db504b91ee0d717d', 0),
+    ('card_no_bg_m20013', 2, 'android/card_no_bg_m20013', 'b7cceb3fd960171a54b2fb81abb0956d0305051a', 0),
+    ('card_m_m20014', 2, 'android/card_m_m20014', '149fda21f0a39ad14ab07ef7b247608f1017d118', 0),
+    ('card_m_l20014', 2, 'android/card_m_l20014', '7e7beb78269cf58a5dd923e10b90adbc427ac76c', 0),
+    ('card_no_bg_m20014', 2, 'android/card_no_bg_m20014', 'da769893f2a19c7d7ad582901971f752bccf7f63', 0),
+    ('card_m_m20015', 2, 'android/card_m_m20015', '94c66e704004fbfb65b7590609e4bbdc0b5f5b3c', 0),
+    ('card_m_l20015', 2, 'android/card_m_l20015', 'fa242726369c749dbab610dade3bcc3a97148dc1', 0),
+    ('card_no_bg_m20015', 2, 'android/card_no_bg_m20015', 'b1598fe88fe7650a92b67dec86c25d0dfefd5856', 0);
+
+-- unit: the texts of the deck screen's copy, clear and recommend confirmations
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_TITLE_MAIN_COPY', 'Copy the main unit', 'Copy the main unit'),
+    ('UI_DES_MAIN_COPY', 'Copy the main unit''s members into {0}?', 'Copy the main unit''s members into {0}?'),
+    ('UI_TITLE_UNIT_CLEAR', 'Clear the unit', 'Clear the unit'),
+    ('UI_DES_UNIT_CLEAR', 'Take every member out of {0}?', 'Take every member out of {0}?'),
+    ('UI_TITLE_RECOMMENDED_UNIT', 'Recommended unit', 'Recommended unit'),
+    ('UI_DES_RECOMMENDED_UNIT', 'Fill {0} with the strongest members?', 'Fill {0} with the strongest members?');
+
+-- home: texts of the profile screen (input names in the NG word alert, the save notice, the pickers)
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('UI_NAME_INPUT_USER_NAME_AFTER_AT', 'Name', 'Name'),
+    ('UI_NAME_INPUT_MESSAGE', 'Comment', 'Comment'),
+    ('UI_NAME_INPUT_LAST_NAME', 'Last name', 'Last name'),
+    ('UI_NAME_INPUT_FIRST_NAME', 'First name', 'First name'),
+    ('UI_DES_SETTINGS_SAVE', 'Your settings were saved.', 'Your settings were saved.'),
+    ('UI_TITLE_HOME_CHARACTER_SETTINGS', 'Home character', 'Home character'),
+    ('UI_TITLE_HOME_BACKGROUND_SETTINGS', 'Home background', 'Home background'),
+    ('UI_TITLE_ICON_SETTINGS', 'Icon', 'Icon'),
+    ('UI_BUTTON_GO_ALBUM', 'Album', 'Album');
+
+-- home: a second background open to every player (the profile's home background picker lists two)
+INSERT OR IGNORE INTO m_background (id, character_m_id, name, thumbnail_asset_path, asset_path, require_care_lv, require_story_index) VALUES
+    (5, NULL, 'BACKGROUND_NAME_5', 'bg_home|thumb_00005', 'bg_home|bg_00005', NULL, NULL);
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('BACKGROUND_NAME_5', 'Background 5', 'Background 5');
+
+-- home: profile tags (sticker tags, m_item type 27), shown in the profile's tag list
+INSERT OR IGNORE INTO m_item (id, item_type, amount_limit, target_value, effect_value, name, description, thumbnail_asset_path) VALUES
+    (71, 27, 1, 1, 0, 'ITEM_NAME_71', 'ITEM_DESC_71', 'ui_item|item_00071'),
+    (72, 27, 1, 2, 0, 'ITEM_NAME_72', 'ITEM_DESC_72', 'ui_item|item_00072');
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('ITEM_NAME_71', 'Early Bird', 'Early Bird'),
+    ('ITEM_DESC_71', 'A tag for players who joined early.', 'A tag for players who joined early.'),
+    ('ITEM_NAME_72', 'Collector', 'Collector'),
+    ('ITEM_DESC_72', 'A tag for card collectors.', 'A tag for card collectors.'),
+    ('UI_TITLE_NO_TAG_PLACEHOLDER', 'No tag', 'No tag'),
+    ('UI_BUTTON_NOT_GET_TAG', 'Not yet earned', 'Not yet earned');

@@ -29,6 +29,15 @@ public class GachaBookAnimationParts : MonoBehaviour
 	[SerializeField]
 	private Animator bookController;
 
+	[SerializeField]
+	private Product.UI.Component.BasicButton skipButton;
+
+	private void Awake()
+	{
+		// The editor wired the skip button to OnClickSkip.
+		skipButton.ClickHandler.AddListener(OnClickSkip);
+	}
+
 	private Queue<GachaPageAnimationParts> pages = new Queue<GachaPageAnimationParts>();
 
 	private List<GameObject> consumePages = new List<GameObject>();

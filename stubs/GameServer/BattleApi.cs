@@ -2,7 +2,8 @@
 // the server starts it (battle_quest/start: the quest open and unlocked, the deck complete, the stamina
 // or the ticket taken, the enemy pattern and the additional-drop lottery drawn), records it
 // (battle_quest/save: a continue is paid in gems; a won battle gives the enemies' experience and
-// coins, level-ups, drops, the first-clear reward and intimacy, and marks the quest cleared) and
+// coins, level-ups, drops, the first-clear reward, the item collect event's rewards and intimacy,
+// and marks the quest cleared) and
 // ends it (battle_quest/give_up). All from m_quest, m_enemy_set, m_enemy, m_enemy_set_reward,
 // m_user_level and the battle's record.
 using System;
@@ -256,9 +257,17 @@ namespace GameServer
                     gained[i] = new BattleClearItem(g.ItemMId, g.Amount + bonus, g.IsAdditional, bonus);
                 }
             }
+            var eventBefore = eventItem == null ? 0 : Inventory.Held(a, m, eventItem.Int("item_m_id"));
             foreach (var g in gained)
             {
                 Give(g.ItemMId, g.Amount);
+            }
+            if (eventItem != null)
+            {
+                foreach (var (itemMId, amount) in EventRewards(m, eventItem, eventBefore, Inventory.Held(a, m, eventItem.Int("item_m_id"))))
+                {
+                    Give(itemMId, amount);
+                }
             }
 
             // The quest cleared, with the drops gained in it; its first clear gives its reward.
@@ -297,6 +306,31 @@ namespace GameServer
             var since = now - m.IntParam("GUILD_BONUS_TIME", 3600);
             var active = guild.Members.Keys.Where(id => id != a.UserId).Select(w.FindAccount).Count(o => o != null && since < o.LastPlayQuestAt);
             return 100 + Math.Min(m.IntParam("GUILD_BONUS_MAX_RATE", 30), active * m.IntParam("GUILD_BONUS_AT_ONE", 5));
+        }
+
+        /// <summary>The event's rewards for its item count going from <paramref name="before"/> to <paramref name="after"/>: each
+        /// m_quest_event_item_collect_reward_item whose requirement it passed; past the last requirement of all the event's
+        /// rewards (items, voices, backgrounds, stories, stamps), each loop_reward_require_item_amount more gives the next loop reward in turn.</summary>
+        static List<(int itemMId, int amount)> EventRewards(MasterData m, Row eventRow, int before, int after)
+        {
+            var eventId = eventRow.Int("event_id");
+            var items = m.Table("m_quest_event_item_collect_reward_item").Where(r => r.Int("event_id") == eventId).ToList();
+            var rewards = items.Where(r => before < r.Int("require_event_item_amount") && r.Int("require_event_item_amount") <= after)
+                .OrderBy(r => r.Int("require_event_item_amount")).Select(r => (r.Int("item_m_id"), r.Int("item_amount"))).ToList();
+            var unlocks = new[] { "m_reward_voice_event", "m_background_event", "m_story_event_episode", "m_stamp_event" }
+                .SelectMany(t => m.Table(t).Where(r => r.Int("event_kind") == (int)EventKind.ItemCollect && r.Int("event_id") == eventId))
+                .Select(r => int.Parse(r.Str("require_variable1")));
+            var last = items.Select(r => r.Int("require_event_item_amount")).Concat(unlocks).DefaultIfEmpty(0).Max();
+            var loop = m.Table("m_quest_event_item_collect_reward_loop").Where(r => r.Int("event_id") == eventId).OrderBy(r => r.Int("index")).ToList();
+            var step = eventRow.Int("loop_reward_require_item_amount");
+            if (loop.Count > 0 && step > 0 && last < after)
+            {
+                for (var i = Math.Max(0, (before - last) / step); i < (after - last) / step; i++)
+                {
+                    rewards.Add((loop[i % loop.Count].Int("item_m_id"), loop[i % loop.Count].Int("item_amount")));
+                }
+            }
+            return rewards;
         }
 
         /// <summary>The best slayer rate (percent) of the deck's cards for the quest's event; 100 when none.</summary>

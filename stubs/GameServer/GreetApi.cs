@@ -29,13 +29,15 @@ namespace GameServer
             return s.World.FindAccount(userId) ?? throw new ApiException(ApplicationError.GuildMemberAlreadyLeaved);
         }
 
-        /// <summary>The greetings on <paramref name="owner"/>'s page as the caller sees them: from the owner's guild (null
-        /// when the owner has none) and from the others, newest first.</summary>
+        /// <summary>The greetings on <paramref name="owner"/>'s page as the caller sees them, newest first. On the caller's own
+        /// page (in a guild): those from the guild apart from the others (the page's two tabs); on another player's page
+        /// (one list, the client's "other" mode) or without a guild: all in the others, the guild's null.</summary>
         static T Greets<T>(Session s, Account owner, System.Func<Greet[], Greet[], T> answer)
         {
             var seen = owner.Greets.Where(g => !s.Account.BlockUserIds.Contains(g.SendUser?.Id ?? 0)).OrderByDescending(g => g.SendAt).ThenByDescending(g => g.Id).ToList();
-            bool FromGuild(Greet g) => owner.GuildId.HasValue && s.World.FindAccount(g.SendUser.Id)?.GuildId == owner.GuildId;
-            return answer(owner.GuildId.HasValue ? seen.Where(FromGuild).ToArray() : null, seen.Where(g => !FromGuild(g)).ToArray());
+            var split = owner.UserId == s.Account.UserId && owner.GuildId.HasValue;
+            bool FromGuild(Greet g) => split && s.World.FindAccount(g.SendUser.Id)?.GuildId == owner.GuildId;
+            return answer(split ? seen.Where(FromGuild).ToArray() : null, seen.Where(g => !FromGuild(g)).ToArray());
         }
 
         static ApiResponseData Greet(GreetRequest req, Session s)

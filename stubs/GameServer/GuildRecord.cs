@@ -32,7 +32,7 @@ namespace GameServer
             long joinedAt = 0;
             if (g != null) { g.Members.TryGetValue(a.UserId, out joinedAt); }
             return new GuildUser(a.UserId, a.Name ?? "", a.NameAfterAt ?? "", a.Message ?? "", a.TagItemMId, a.FavoriteCharacterMId,
-                a.ProfileCharacterType, a.ProfileCardMId, a.Level, (int)a.LastLoginAt, g?.Id ?? 0, g?.Name ?? "", joinedAt, 0);
+                a.ProfileCharacterType, a.ProfileCardMId, a.Level, (int)a.LastLoginAt, g?.Id ?? 0, g?.Name ?? "", joinedAt, a.LastPlayQuestAt);
         }
 
         /// <summary>A user as seen by others: with the guild they belong to, if any.</summary>

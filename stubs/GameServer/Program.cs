@@ -2,7 +2,7 @@
 // starts it on http://127.0.0.1:80/ and serves until Ctrl+C / SIGTERM (or `quit`).
 // Options: --master PATH (default data/master.sql), --prefix URL, --skip-tutorial (new accounts
 // have ended the tutorial instead of starting it; --tutorial, the default, starts it).
-// Commands on standard input: maintenance MESSAGE | open | accounts | quit.
+// Commands on standard input: maintenance MESSAGE | open | notice TITLE | accounts | quit.
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -47,6 +47,7 @@ namespace GameServer
                         case "quit": stop.Set(); break;
                         case "maintenance": server.World.MaintenanceMessage = parts.Length > 1 ? parts[1] : "Under maintenance."; break;
                         case "open": server.World.MaintenanceMessage = null; break;
+                        case "notice": server.World.AddNotification(parts.Length > 1 ? parts[1] : "Notice", parts.Length > 1 ? parts[1] : "Notice"); break;
                         case "accounts":
                             foreach (var a in server.World.Accounts)
                             {

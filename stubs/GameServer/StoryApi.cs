@@ -99,6 +99,13 @@ namespace GameServer
                 int.TryParse(episodes[at].Str("require_variable1"), out var need);
                 if (collect == null || Inventory.Held(a, s.Master, collect.Int("item_m_id")) < need) { throw new ApiException(ApplicationError.InvalidInputData); }
             }
+            // A guild battle event's episode opens once the player holds require_variable2 of the item require_variable1.
+            if (story.EventKind == EventKind.GvgPoint)
+            {
+                int.TryParse(episodes[at].Str("require_variable1"), out var item);
+                int.TryParse(episodes[at].Str("require_variable2"), out var need);
+                if (Inventory.Held(a, s.Master, item) < need) { throw new ApiException(ApplicationError.InvalidInputData); }
+            }
             if (!Read(story.StoryIndex))
             {
                 a.EventStories.Add(new UserEventStory(story.EventKind, story.EventId, story.StoryIndex));

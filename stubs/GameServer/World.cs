@@ -64,11 +64,12 @@ namespace GameServer
         public readonly List<HomeBanner> HomeBanners = new List<HomeBanner>();
 
         public Notification AddNotification(string title, string description, NotificationType type = NotificationType.Important,
-            string bannerAssetPath = "", long? startAt = null, long endAt = 4102444800)
+            string bannerAssetPath = "", long? startAt = null, long endAt = 4102444800, BannerTransitionType transition = BannerTransitionType.None)
         {
             lock (Lock)
             {
-                var n = new Notification(nextNotificationId++, type, title, description, bannerAssetPath ?? "", BannerTransitionType.None, 0, startAt ?? Now - 1, endAt);
+                // The banner's move stays open as long as the notice.
+                var n = new Notification(nextNotificationId++, type, title, description, bannerAssetPath ?? "", transition, endAt, startAt ?? Now - 1, endAt);
                 Notifications.Insert(0, n);
                 return n;
             }

@@ -146,6 +146,14 @@ namespace UnityEngine
             return new T[0];
         }
 
+        /// <summary>A pointer pressed at the middle of the screen (no renderer: the object asked for is the one hit).</summary>
+        static PointerEventData Pointer()
+        {
+            var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+            data.pressPosition = data.position;
+            return data;
+        }
+
         static GameObject Require(string path)
         {
             var go = Find(path);
@@ -154,31 +162,13 @@ namespace UnityEngine
         }
 
         /// <summary>Press, release and click the object at <paramref name="path"/>, as the event system would.</summary>
-        public static void Tap(string path)
-        {
-            var go = Require(path);
-            var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
-            data.pressPosition = data.position;
-            pressed = go;
-            try
-            {
-                foreach (var h in Handlers<IPointerDownHandler>(go, out var down)) { h.OnPointerDown(data); }
-                data.pointerPress = go;
-                foreach (var h in Handlers<IPointerUpHandler>(go, out var up)) { h.OnPointerUp(data); }
-                foreach (var h in Handlers<IPointerClickHandler>(go, out var click)) { h.OnPointerClick(data); }
-            }
-            finally
-            {
-                pressed = null;
-            }
-        }
+        public static void Tap(string path) { Hold(path, 0); }
 
         /// <summary>Drags the object at <paramref name="path"/> by (dx, dy) in five steps.</summary>
         public static void Drag(string path, float dx, float dy)
         {
             var go = Require(path);
-            var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
-            data.pressPosition = data.position;
+            var data = Pointer();
             pressed = go;
             try
             {
@@ -208,8 +198,7 @@ namespace UnityEngine
         public static void Hold(string path, int frames)
         {
             var go = Require(path);
-            var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
-            data.pressPosition = data.position;
+            var data = Pointer();
             pressed = go;
             try
             {
@@ -238,8 +227,7 @@ namespace UnityEngine
         {
             var go = Require(path);
             var over = Require(target);
-            var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
-            data.pressPosition = data.position;
+            var data = Pointer();
             pressed = go;
             try
             {

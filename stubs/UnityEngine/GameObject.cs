@@ -78,8 +78,19 @@ namespace UnityEngine
                 if (!c.destroyed && type.IsInstanceOfType(c)) { return c; }
             }
             if (anyComponent && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) { return World.AddPrefabComponent(this, type); }
-            if (engineComponents && type.Assembly == typeof(GameObject).Assembly && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) { return AddComponent(type); }
+            if (InPrefab() && type.Assembly == typeof(GameObject).Assembly && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) { return AddComponent(type); }
             return null;
+        }
+
+        /// <summary>Whether the object stands in a prefab stand-in's tree (its root or an object made for its fields): the editor-made
+        /// objects of a prefab also carried the engine's own components (a CanvasGroup on a thumbnail, ...) their users ask of them.</summary>
+        bool InPrefab()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                if (t.gameObject.engineComponents) { return true; }
+            }
+            return false;
         }
 
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }

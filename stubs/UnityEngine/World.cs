@@ -476,13 +476,20 @@ namespace UnityEngine
                 var ft = f.FieldType;
                 if (IsWireable(ft))
                 {
-                    if (f.GetValue(target) == null) { f.SetValue(target, MakeChild(ft, f.Name, group(f.Name), depth, path)); }
+                    if (f.GetValue(target) == null) { f.SetValue(target, OwnComponent(target, f) ?? MakeChild(ft, f.Name, group(f.Name), depth, path)); }
                 }
                 else if (ft.IsArray && IsWireable(ft.GetElementType()))
                 {
-                    var arr = Array.CreateInstance(ft.GetElementType(), DeckSlots(f) ?? PrefabArrayLength);
+                    // Elements keyed by an enum (their first field) stand once for each of its values, as a row does.
+                    var keys = Keys(ft.GetElementType(), out var key);
+                    var arr = Array.CreateInstance(ft.GetElementType(), keys?.Length ?? DeckSlots(f) ?? PrefabArrayLength);
                     var g = group(f.Name);
-                    for (int i = 0; i < arr.Length; i++) { arr.SetValue(MakeChild(ft.GetElementType(), f.Name + "[" + i + "]", g, depth, path), i); }
+                    for (int i = 0; i < arr.Length; i++)
+                    {
+                        var element = MakeChild(ft.GetElementType(), f.Name + "[" + i + "]", g, depth, path);
+                        if (keys != null) { key.SetValue(element, keys.GetValue(i)); }
+                        arr.SetValue(element, i);
+                    }
                     f.SetValue(target, arr);
                 }
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsWireable(ft.GetGenericArguments()[0]))
@@ -497,8 +504,7 @@ namespace UnityEngine
                     // An array or list of serializable records: the rows the editor made, each filled like a serializable
                     // field, under a group per row. A row keyed by an enum (its first field) stands once for each of the
                     // enum's values, one keyed by an int for each index; other lists have RecordArrayLength rows.
-                    var key = ProjectFields(et).FirstOrDefault();
-                    var keys = key != null && key.FieldType.IsEnum ? Enum.GetValues(key.FieldType) : null;
+                    var keys = Keys(et, out var key);
                     var rows = new object[keys != null ? keys.Length : RecordArrayLength];
                     var g = group(f.Name);
                     path.Add(et);
@@ -545,6 +551,22 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The owner's own component for a field that names it: a component the owner's class requires, a mesh effect
+        /// of a graphic (it changes the mesh of the graphic on its own object), or an engine component the field is named after
+        /// (`rectTransform`, `cachedCanvasGroup`); null for other fields, whose objects the editor put under the owner.</summary>
+        static Object OwnComponent(object target, FieldInfo f)
+        {
+            var ft = f.FieldType;
+            if (!(target is Component owner) || ft == typeof(GameObject)) { return null; }
+            var name = f.Name.StartsWith("cached") ? f.Name.Substring(6) : f.Name;
+            var own = target.GetType().GetCustomAttributes<RequireComponent>(true).Any(r => r.m_Type0 == ft || r.m_Type1 == ft || r.m_Type2 == ft)
+                || (owner is UI.Graphic && typeof(UI.BaseMeshEffect).IsAssignableFrom(ft))
+                || (ft.Assembly == typeof(World).Assembly && string.Equals(name, ft.Name, StringComparison.OrdinalIgnoreCase));
+            if (!own) { return null; }
+            if (ft == typeof(Transform) || ft == typeof(RectTransform)) { return owner.transform; }
+            return owner.gameObject.GetComponent(ft) ?? AddComponent(owner.gameObject, ft, false);
+        }
+
         /// <summary>Slots the editor made one per card of a deck: its sub students ("subX" beside "mainX": 2) and its
         /// yokai ("yokai..." arrays: 5); null for other arrays.</summary>
         static int? DeckSlots(FieldInfo f)
@@ -552,6 +574,15 @@ namespace UnityEngine
             if (f.Name.StartsWith("sub") && f.DeclaringType.GetField("main" + f.Name.Substring(3), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) { return 2; }
             if (f.Name.StartsWith("yokai")) { return 5; }
             return null;
+        }
+
+        /// <summary>The values of the enum that keys a row or element (its type's first serialized field), but "None",
+        /// which names no row; null where the first field is no enum.</summary>
+        static Array Keys(Type et, out FieldInfo key)
+        {
+            key = ProjectFields(et).FirstOrDefault();
+            if (key == null || !key.FieldType.IsEnum) { return null; }
+            return Enum.GetValues(key.FieldType).Cast<object>().Where(v => v.ToString() != "None").ToArray();
         }
 
         /// <summary>The record type of an array or list of serializable records; null for other types.</summary>

@@ -226,5 +226,214 @@ namespace Product.Tests
             }
         }
 
+        /// <summary>Job 3: gifts dropped on the character (points, the items taken), then pats in pat mode
+        /// (press and hold until the gauge is full) until a level-up: its reward and voice; the server's points, pats and items match.</summary>
+        [Fact]
+        public void GiftsAndPatsUntilALevelUp()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                SetAppTime(server, 18, 0);
+                var id = AccountAtHome(server, a =>
+                {
+                    Inventory.Give(server.World, a, 31, 1, null);
+                    a.CareInfos[1] = new CharacterCareInfo(1, 10, 0);
+                });
+                ToStudentRoom();
+                OpenGiftMenu();
+
+                DropGift();
+                Assert.True(Harness.RunUntil(() => server.World.FindAccount(id).CareInfos[1].Point == 40, 300));
+                Harness.Frames(60);
+                Assert.False(server.World.FindAccount(id).Items.ContainsKey(31));
+                Assert.Contains("[Sound] Play dormitory_gift_001", Harness.Log());
+                Assert.False(Harness.Exists("DormitoryGiftParts(Clone)"));
+
+                Harness.Tap("patModeButton");
+                Harness.Frames(30);
+                for (int pats = 1; pats <= 4 && !Harness.Shows("Care level 2!"); pats++)
+                {
+                    Harness.Hold("poseButton", 180);
+                    Harness.Frames(60);
+                }
+                Harness.WaitFor("Care level 2!");
+                Assert.True(Harness.Shows("New voice: Thanks 1"));
+                Assert.Contains("[Sound] Play pat_last_001", Harness.Log());
+                var account = server.World.FindAccount(id);
+                Assert.Equal(50, account.CareInfos[1].Point);
+                Assert.Equal(2, account.PatInfo.PatCount);
+                Assert.Equal("\"Lv.2\"", Harness.Describe("CarePointGaugeParts(Clone)/lvTextGroup/lvText"));
+                Assert.DoesNotContain(Harness.Log(), l => l.StartsWith("[Exception]"));
+            }
+        }
+
+        static void OpenGiftMenu()
+        {
+            Harness.Tap("menuTab/buttonsGroup/buttons[1]");
+            Harness.WaitForObject("DormitoryGiftParts(Clone)");
+            Harness.Frames(30);
+        }
+
+        /// <summary>Drags the gift under the finger from the gift menu onto the character.</summary>
+        static void DropGift() { Harness.Drop("DormitoryRoomGiftMenuParts(Clone)", "giftDropArea"); }
+
+        /// <summary>Opens the info menu of the room (a tab of its own).</summary>
+        static void OpenInfoMenu()
+        {
+            Harness.Tap("menuTab/buttonsGroup/buttons[2]");
+            Harness.WaitForObject("DormitoryRoomInfoMenuParts(Clone)");
+            Harness.Frames(30);
+        }
+
+        static string InfoButton(int n) { return "DormitoryMenuParts(Clone)#" + n + "/buttonGroup/button"; }
+
+        /// <summary>Job 4: the info menu: the voices unlocked by the care level played, the character's stamps,
+        /// its album and its story list.</summary>
+        [Fact]
+        public void InfoMenuPlaysVoicesAndShowsStampsAlbumAndStories()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                AccountAtHome(server, a => a.CareInfos[1] = new CharacterCareInfo(1, 60, 0));
+                ToStudentRoom();
+                OpenInfoMenu();
+                Assert.True(Harness.Shows("Voices") && Harness.Shows("Stamps") && Harness.Shows("Album") && Harness.Shows("Story"));
+
+                Harness.Tap(InfoButton(3));
+                Harness.WaitForObject("DormitoryVoiceParts(Clone)#2");
+                Harness.Frames(30);
+                Assert.Equal("\"Thanks 1\"", Harness.Describe("DormitoryVoiceParts(Clone)#2/voiceNameGroup/voiceName"));
+                Harness.Tap("DormitoryVoiceParts(Clone)#2/voiceButtonGroup/voiceButton");
+                Harness.Frames(10);
+                Assert.Equal("[Sound] Play reward_002", Harness.Log().Last());
+                Assert.True(Harness.Shows("Reward voice 2 of 1."));
+                Harness.Tap("DormitoryRoomVoiceMenuParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("DormitoryRoomVoiceMenuParts(Clone)"), 300));
+                Harness.Frames(30);
+
+                Harness.Tap(InfoButton(4));
+                Harness.WaitForObject("DormitoryStampParts(Clone)");
+                Harness.Frames(30);
+                Assert.Contains("n_00001", Harness.Describe("DormitoryStampParts(Clone)#1/buttonImageGroup/buttonImage"));
+                Assert.Contains("n_00002", Harness.Describe("DormitoryStampParts(Clone)#2/buttonImageGroup/buttonImage"));
+                Harness.Tap("DormitoryRoomStampMenuParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("DormitoryRoomStampMenuParts(Clone)"), 300));
+                Harness.Frames(30);
+
+                Harness.Tap(InfoButton(2));
+                Harness.WaitForObject("AlbumScreen(Clone)/cardListGroup/cardList/AlbumGridParts(Clone)");
+                Harness.Frames(60);
+
+                ToStudentRoom();
+                OpenInfoMenu();
+                Harness.Tap(InfoButton(5));
+                Harness.WaitForObject("StoryListScreen(Clone)");
+                Harness.WaitFor("After School");
+                Assert.DoesNotContain(Harness.Log(), l => l.StartsWith("[Exception]"));
+            }
+        }
+
+        /// <summary>A character's gift list holds the common gifts and its own, not another character's; with
+        /// the amount toggle off a drop gives one at a time, and only that one is taken.</summary>
+        [Fact]
+        public void GiftListHoldsTheCharactersOwnGiftsAndTheToggleGivesOne()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var id = AccountAtHome(server, a =>
+                {
+                    Inventory.Give(server.World, a, 32, 3, null);
+                    Inventory.Give(server.World, a, 33, 1, null);
+                });
+                ToStudentRoom();
+                OpenGiftMenu();
+                Assert.Single(Harness.Tree().Split('\n'), l => l.Contains("DormitoryGiftParts(Clone)"));
+                Assert.Contains("item_00032", Harness.Describe("DormitoryGiftParts(Clone)/giftImageGroup/giftImage"));
+
+                Harness.Tap("amountToggle");
+                DropGift();
+                Assert.True(Harness.RunUntil(() => server.World.FindAccount(id).CareInfos.ContainsKey(1), 300));
+                Assert.Equal(60, server.World.FindAccount(id).CareInfos[1].Point);
+                Assert.Equal(2, server.World.FindAccount(id).Items[32].Amount);
+                Assert.Equal(1, server.World.FindAccount(id).Items[33].Amount);
+            }
+        }
+
+        /// <summary>Pats are counted by the day, days changing at DORMITORY_PAT_RESET_HOUR: three pats of last
+        /// night (before 4:00) leave today's three; after them a full gauge sends nothing and adds no points.</summary>
+        [Fact]
+        public void PatsStopAtTheDailyLimitCountedFromTheResetHour()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                SetAppTime(server, 10, 0);
+                var lastNight = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + server.World.TimeOffset - 7 * 3600;
+                var id = AccountAtHome(server, a => a.PatInfo = new PatInfo(3, lastNight));
+                ToDormitoryTop();
+                Assert.Equal("\"3/3\"", Harness.Describe("patRemainCount"));
+                ToStudentRoom();
+                Harness.Tap("patModeButton");
+                Harness.Frames(30);
+                for (int i = 0; i < 4; i++)
+                {
+                    Harness.Hold("poseButton", 180);
+                    Harness.Frames(90);
+                }
+                var account = server.World.FindAccount(id);
+                Assert.Equal(3, account.PatInfo.PatCount);
+                Assert.Equal(3 * 5, account.CareInfos[1].Point);
+                Assert.DoesNotContain(Harness.Log(), l => l.StartsWith("[Exception]"));
+            }
+        }
+
+        /// <summary>A gift that reaches the top care level sends that level's items to the present box; at the
+        /// top level a gift asks first (cancel keeps the gift, OK gives it).</summary>
+        [Fact]
+        public void GiftToTheTopLevelSendsItsRewardToThePresentBoxAndThenAsksFirst()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var id = AccountAtHome(server, a =>
+                {
+                    Inventory.Give(server.World, a, 31, 3, null);
+                    a.CareInfos[1] = new CharacterCareInfo(1, 2240, 0);
+                });
+                ToStudentRoom();
+                OpenGiftMenu();
+                Harness.Tap("amountToggle");
+                DropGift();
+                Harness.WaitFor("Care level 10!");
+                Assert.Equal(2270, server.World.FindAccount(id).CareInfos[1].Point);
+                Assert.Single(server.World.FindAccount(id).PresentBox, p => p.ItemMId == 1 && p.Amount == 30 && p.Reason == (int)ItemHistoryReason.DormitoryCareLvUp);
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300));
+                Assert.True(Harness.Exists("warningLimitObj"));
+
+                DropGift();
+                Harness.WaitFor("The care level is at its top.");
+                Harness.Frames(30);
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[0]");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300));
+                Assert.Equal(2, server.World.FindAccount(id).Items[31].Amount);
+
+                DropGift();
+                Harness.WaitFor("The care level is at its top.");
+                Harness.Frames(30);
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Assert.True(Harness.RunUntil(() => server.World.FindAccount(id).Items[31].Amount == 1, 300));
+                Assert.Equal(2300, server.World.FindAccount(id).CareInfos[1].Point);
+            }
+        }
     }
 }

@@ -202,6 +202,27 @@ namespace Product.Tests
             }
         }
 
+        /// <summary>Rule: a full card list refuses a confirmed draw on the client (before the cost check); nothing is asked of the server.</summary>
+        [Fact]
+        public void FullYokaiListRefusesTheDraw()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var limit = Inventory.CardLimit(server.World.Master, 0);
+                var account = ToGacha(server, a =>
+                {
+                    a.FreeMoney = 100;
+                    while (a.Yokais.Count < limit) { Inventory.AddYokai(server.World, a, 20005, null); }
+                });
+                Draw(Execute1);
+                Harness.WaitFor("Your units are at their limit.");
+                Assert.DoesNotContain("gacha/execute", server.World.RequestLog);
+                Assert.Equal(100, account.Money);
+            }
+        }
+
         [Fact]
         public void TicketGachaTakesItsTicketNotGems()
         {

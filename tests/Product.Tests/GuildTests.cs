@@ -9,14 +9,16 @@ namespace Product.Tests
     /// <summary>Guild: create, search and join, chat, members and greetings, leader tools, leave.</summary>
     public class GuildTests
     {
-        /// <summary>A new account at <paramref name="level"/> reaches Home; returns its user id.</summary>
-        static int NewAccountAtHome(Server server, int level = 10)
+        /// <summary>A new account at <paramref name="level"/> reaches Home (logging in again after its first run, after
+        /// <paramref name="whileAway"/>); returns its user id.</summary>
+        static int NewAccountAtHome(Server server, int level = 10, Action<int> whileAway = null)
         {
             var data = Harness.Start();
             Harness.FirstRunToHome();
             var id = server.World.LastAccount.UserId;
             server.World.Edit(id, a => a.Level = level);
             Harness.Quit();
+            whileAway?.Invoke(id);
             Harness.Start(data);
             Harness.TapTitle();
             Harness.WaitForObject("HeaderParts(Clone)");
@@ -51,19 +53,33 @@ namespace Product.Tests
             Harness.RunUntil(() => Harness.Describe(GuildName) == "\"" + name + "\"", 600);
         }
 
-        /// <summary>Taps OK (once) on the popup showing <paramref name="text"/> once it takes taps (its opening ended).</summary>
-        static void TapOk(string text)
+        /// <summary>Taps OK (once) on the popup showing <paramref name="text"/> once it takes taps (its opening ended);
+        /// <paramref name="under"/> popups stay open beneath it.</summary>
+        static void TapOk(string text, int under = 0)
         {
             Harness.WaitFor(text);
-            // The popup before it closes first (taps reach the first popup on the path).
-            Harness.RunUntil(() => Harness.Tree().Split("PopupBaseParts(Clone) [").Length == 2, 600);
+            // The popup before it closes first.
+            Harness.RunUntil(() => Harness.Tree().Split("PopupBaseParts(Clone) [").Length == under + 2, 600);
             Harness.Frames(15);
             // A confirmation's OK (once); an alert (no buttons) closes with its close button, tapped again while an
-            // earlier tap's lock holds.
-            var confirm = Harness.Describe("PopupContentBaseParts(Clone)/buttonTextsGroup/buttonTexts[1]") == "\"OK\"";
+            // earlier tap's lock holds. Whether the popup has buttons is told by their root being shown: the prefab
+            // stand-in leaves the buttons themselves outside that root, and on a popup parts reused from the pool
+            // they still carry the earlier popup's text and action (a tap there would run that action again).
+            // The popup on top is the last one showing the control.
+            string Last(string path)
+            {
+                var n = 0;
+                while (Harness.Exists("PopupBaseParts(Clone)#" + (n + 1) + "/" + path)) { n++; }
+                return n == 0 ? null : "PopupBaseParts(Clone)#" + n + "/" + path;
+            }
+            const string Content = "rootGroup/root/PopupContentBaseParts(Clone)/";
+            var confirm = Last(Content + "buttonRootGroup/buttonRoot") != null && (under == 0 || Last("closeButtonGroup/closeButton") == null
+                || Harness.Tree().LastIndexOf("buttonRoot\n") > Harness.Tree().LastIndexOf("closeButton ["));
             for (var i = 0; i < (confirm ? 1 : 5) && Harness.Shows(text); i++)
             {
-                Press(confirm ? Ok : "PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                var target = confirm ? Last(Content + "buttonsGroup/buttons[1]") : Last("closeButtonGroup/closeButton");
+                if (target == null) { break; }
+                Press(target);
                 Harness.RunUntil(() => !Harness.Shows(text), confirm ? 600 : 60);
             }
             if (Harness.Shows(text)) { Assert.Fail("the popup '" + text + "' stayed:\n" + Harness.Tree()); }
@@ -188,6 +204,37 @@ namespace Product.Tests
             }
         }
 
+        const string ChatBadge = "FooterParts(Clone)/guildNewBadgeGroup/guildNewBadge";
+
+        [Fact]
+        public void FooterBadgeShowsAnUnreadChatUntilTheChatIsSeen()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var leader = NewAccountAtHome(server);
+                CreateGuild("Night Owls");
+                SendChat("Welcome, everyone");
+                var guild = server.World.GuildRecords.Values.Single();
+                Harness.Quit();
+
+                // The member, joined while away, logs in: the footer's chat poller finds the leader's message.
+                NewAccountAtHome(server, whileAway: id => Post(server, id, "guild/direct_join", "{\"guild_id\":" + guild.Id + "}"));
+                Harness.WaitForObject(ChatBadge, 600);
+
+                // Seen in the chat; leaving the chat tab marks it read, and the badge goes.
+                Harness.Tap(FooterGuild);
+                Harness.WaitForObject("GuildTopScreen(Clone)");
+                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+                Assert.True(Harness.Exists(ChatBadge));
+                Press("GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]");
+                Harness.WaitFor("Welcome, everyone");
+                Press("GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[2]");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists(ChatBadge), 60), Harness.Tree());
+            }
+        }
+
         [Fact]
         public void NgWordInTheGuildNameIsRefusedBeforeAnyRequest()
         {
@@ -240,6 +287,256 @@ namespace Product.Tests
                 Assert.Null(server.World.FindAccount(leader).GuildId);
             }
         }
+
+        /// <summary>A guild "Night Owls" led by a player named Lu, with Mo (the player now on Home) as its second member.</summary>
+        static (int leader, int member, GuildRecord guild) GuildOfTwo(Server server)
+        {
+            var leader = NewAccountAtHome(server);
+            server.World.Edit(leader, a => a.Name = "Lu");
+            CreateGuild("Night Owls");
+            var guild = server.World.GuildRecords.Values.Single();
+            Harness.Quit();
+            var member = NewAccountAtHome(server);
+            server.World.Edit(member, a => a.Name = "Mo");
+            Post(server, member, "guild/direct_join", "{\"guild_id\":" + guild.Id + "}");
+            return (leader, member, guild);
+        }
+
+        /// <summary>From Home, through the footer, to the top screen of the player's guild.</summary>
+        static void OpenJoined()
+        {
+            Harness.Tap(FooterGuild);
+            Harness.WaitForObject("GuildTopScreen(Clone)");
+            Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+            Harness.Frames(15);
+        }
+
+        /// <summary>From the guild screen to Home and back to a fresh guild screen (info tab, top). Also what a test
+        /// does instead of going back to the info tab's top: that redraws the member carousel, and the carousel's
+        /// cells can't be given back in the prefab stand-in (their CanvasGroup, which a real cell carries on its root,
+        /// is a child object there, so the carousel takes it out of the cell, and ReturnCell finds no cell on it).</summary>
+        static void HomeAndBack()
+        {
+            Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+            Harness.Frames(30);
+            Harness.Tap("homeObjGroup/buttonGroup/button");
+            Harness.WaitForObject("HomeScreen(Clone)");
+            Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+            OpenJoined();
+        }
+
+        const string MemberRow = "InfoMemberParts/listGroup/list/Viewport/Content/GuildMemberListParts(Clone)";
+
+        /// <summary>Writes <paramref name="text"/> in the open message popup (greeting, board) and sends it.</summary>
+        static void WriteMessage(string text)
+        {
+            Harness.WaitForObject("EditMessageParts(Clone)");
+            Harness.Frames(15);
+            Harness.Type("EditMessageParts(Clone)/inputGroup/input", text);
+            Press(Ok);
+        }
+
+        [Fact]
+        public void MemberGreetsTheLeaderAndAllThenBlocksTheLeader()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var (leader, member, guild) = GuildOfTwo(server);
+                OpenJoined();
+
+                // The member list (leader first): the leader's row offers greet and detail.
+                Press("GuildTopScreen(Clone)/infoObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]");
+                Harness.WaitFor("Lu");
+                Press(MemberRow + "/button1ObjGroup/ButtonGroup/Button");
+                WriteMessage("Hello Lu");
+                TapOk("Greeting sent.");
+                Assert.Equal(new[] { (member, "Hello Lu") }, server.World.FindAccount(leader).Greets.Select(g => (g.SendUser.Id, g.Message)));
+
+                // Greet all: every other member gets it.
+                Press("InfoMemberParts/allGreetButtonGroup/allGreetButton");
+                WriteMessage("Hi all");
+                TapOk("Greeting sent.");
+                Assert.Equal(new[] { "Hello Lu", "Hi all" }, server.World.FindAccount(leader).Greets.Select(g => g.Message));
+                Assert.Empty(server.World.FindAccount(member).Greets);
+
+                // The leader's page shows the greetings left there; the member blocks the leader.
+                Press(MemberRow + "/button2ObjGroup/ButtonGroup/Button");
+                Harness.WaitForObject("GuildUserInfoScreen(Clone)");
+                Harness.WaitFor("Hi all");
+                Assert.Equal("\"Lu\"", Harness.Describe("GuildUserInfoScreen(Clone)/userInfoObjGroup/UserNameGroup/UserName"));
+                Press("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockButtonGroup/BlockButton");
+                TapOk("Block this player?");
+                TapOk("Player blocked.");
+                Assert.Equal(new[] { leader }, server.World.FindAccount(member).BlockUserIds);
+                Harness.WaitForObject("GuildUserInfoScreen(Clone)/userInfoObjGroup/ReleaseBlockButtonGroup/ReleaseBlockButton");
+                Assert.False(Harness.Exists("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockButtonGroup/BlockButton"));
+
+                // The member's own page (through a greeting's icon): the block list, where the leader is unblocked.
+                Press("GreetMyListParts(Clone)/iconImageGroup/iconImage");
+                Harness.WaitForObject("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockListButtonGroup/BlockListButton");
+                Assert.Equal("\"Mo\"", Harness.Describe("GuildUserInfoScreen(Clone)/userInfoObjGroup/UserNameGroup/UserName"));
+                Press("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockListButtonGroup/BlockListButton");
+                Harness.WaitForObject("BlockUserListParts(Clone)");
+                Assert.Equal("\"Lu\"", Harness.Describe("BlockUserListParts(Clone)/userNameGroup/userName"));
+                Press("BlockUserListParts(Clone)/releaseButtonGroup/releaseButton");
+                TapOk("Unblock this player?", 1);
+                TapOk("Player unblocked.", 1);
+                Assert.Empty(server.World.FindAccount(member).BlockUserIds);
+                Assert.Equal(2, server.World.RequestLog.Count(p => p == "greet/greet"));
+            }
+        }
+
+        const string Settings = "GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[2]";
+        const string SettingButtons = "SettingsParts/buttonsGroup/listGroup/list";
+
+        [Fact]
+        public void LeaderApprovesAnApplicantFromTheSettings()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var applicant = NewAccountAtHome(server);
+                server.World.Edit(applicant, a => a.Name = "Mo");
+                Harness.Quit();
+                var leader = NewAccountAtHome(server);
+                CreateGuild("Night Owls", approval: true);
+                var guild = server.World.GuildRecords.Values.Single();
+                Post(server, applicant, "guild/apply", "{\"guild_id\":" + guild.Id + "}");
+
+                // Settings, then the applicants (the fourth of the setting buttons: check applying).
+                Press(Settings);
+                Press(SettingButtons + "[3]/ValueGroup/Value");
+                Harness.WaitForObject("GuildCheckApplicantsScreen(Clone)");
+                Harness.WaitFor("Mo");
+                Assert.Equal("\"1/10\"", Harness.Describe("GuildCheckApplicantsScreen(Clone)/applyingCountGroup/applyingCount"));
+                Press("ApplicantInfoParts(Clone)/approveButtonGroup/approveButton");
+                TapOk("Let this player join?");
+                TapOk("Mo joined the guild.");
+                Assert.Equal(new[] { leader, applicant }.OrderBy(k => k), guild.Members.Keys.OrderBy(k => k));
+                Assert.Empty(guild.Applicants);
+                Assert.Equal(guild.Id, server.World.FindAccount(applicant).GuildId);
+            }
+        }
+
+        [Fact]
+        public void LeaderAppointsAndKicksTheMemberThenDissolvesTheGuild()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var member = NewAccountAtHome(server);
+                server.World.Edit(member, a => a.Name = "Mo");
+                Harness.Quit();
+                var leader = NewAccountAtHome(server);
+                CreateGuild("Night Owls");
+                var guild = server.World.GuildRecords.Values.Single();
+                Post(server, member, "guild/direct_join", "{\"guild_id\":" + guild.Id + "}");
+                guild.Members[member] = guild.Members[leader] + 60; // joined a minute later: listed second
+                HomeAndBack(); // the guild screen reads the guild afresh, the member in
+
+                // Settings: the sub-leader (the first of the setting buttons) picked from the other members.
+                Press(Settings);
+                Press(SettingButtons + "[0]/ValueGroup/Value");
+                Harness.WaitForObject("GuildMemberListScreen(Clone)");
+                Harness.WaitFor("Mo");
+                Press("GuildMemberListScreen(Clone)/listGroup/list/Viewport/Content/GuildMemberListParts(Clone)/button1ObjGroup/ButtonGroup/Button");
+                TapOk("Appoint this member as sub-leader?");
+                TapOk("The sub-leader was appointed.");
+                Harness.RunUntil(() => !Harness.Exists("GuildMemberListScreen(Clone)"), 600);
+                Assert.Equal(member, guild.SubLeaderId);
+
+                // The member list: the member's row (the second) offers kick, greet and detail to the leader.
+                HomeAndBack();
+                Press("GuildTopScreen(Clone)/infoObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]");
+                Harness.WaitFor("Mo");
+                Assert.Equal("\"Remove\"", Harness.Describe(MemberRow + "#2/button1ObjGroup/ButtonTextGroup/ButtonText"));
+                Press(MemberRow + "#2/button1ObjGroup/ButtonGroup/Button");
+                TapOk("Remove this member from the guild?");
+                TapOk("Mo was removed.");
+                Assert.Equal(new[] { leader }, guild.Members.Keys);
+                Assert.Null(server.World.FindAccount(member).GuildId);
+
+                // Alone, the leader dissolves the guild (the third of the setting buttons) and is back to no guild.
+                // (Home and back first: leaving the member list redraws the member carousel, whose cells the prefab
+                // stand-in can't give back; see HomeAndBack.)
+                HomeAndBack();
+                Press(Settings);
+                Press(SettingButtons + "[2]/ValueGroup/Value");
+                TapOk("Dissolve the guild?");
+                TapOk("Night Owls was dissolved.");
+                Harness.WaitForObject("GuildNotJoinTopScreen(Clone)");
+                Assert.Empty(server.World.GuildRecords);
+                Assert.Null(server.World.FindAccount(leader).GuildId);
+            }
+        }
+
+        [Fact]
+        public void MemberLeavesTheGuild()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var (leader, member, guild) = GuildOfTwo(server);
+                OpenJoined();
+
+                // A member's settings offer leaving (the seventh of the setting buttons).
+                Press(Settings);
+                Press(SettingButtons + "[6]/ValueGroup/Value");
+                TapOk("Leave the guild?");
+                TapOk("You left Night Owls.");
+                Harness.WaitForObject("GuildNotJoinTopScreen(Clone)");
+                Assert.Equal(new[] { leader }, guild.Members.Keys);
+                Assert.Null(server.World.FindAccount(member).GuildId);
+                Assert.Equal(1, server.World.RequestLog.Count(p => p == "guild/leave"));
+            }
+        }
+
+        [Fact]
+        public void ServerKeepsGreetingsAndChatByTheBlockAndPageRules()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var (leader, member, guild) = GuildOfTwo(server);
+                int Error(int user, string path, string p) => UnityEngine.JsonUtility.FromJson<ErrorEnvelope>(Post(server, user, path, p)).application_error;
+                GreetsEnvelope Page(int viewer, int owner) => UnityEngine.JsonUtility.FromJson<GreetsEnvelope>(Post(server, viewer, "greet/get_greet", "{\"user_id\":" + owner + "}"));
+                string[] Messages(GreetEntry[] greets) => greets?.Select(g => g.message).ToArray();
+
+                // Greetings: an NG word or an empty one refused; greeting oneself leaves nothing.
+                Assert.Equal((int)Product.DM.ApplicationError.InvalidInputData, Error(member, "greet/greet", "{\"user_ids\":[" + leader + "],\"message\":\"badword\"}"));
+                Assert.Equal((int)Product.DM.ApplicationError.InvalidInputData, Error(member, "greet/greet", "{\"user_ids\":[" + leader + "],\"message\":\" \"}"));
+                Assert.Equal(0, Error(member, "greet/greet", "{\"user_ids\":[" + leader + "," + member + "],\"message\":\"Hello Lu\"}"));
+                Assert.Empty(server.World.FindAccount(member).Greets);
+
+                // The owner's page splits the guild's greetings from the others; another player sees one list.
+                var own = Page(leader, leader);
+                Assert.Equal(new[] { "Hello Lu" }, Messages(own.guild_greets));
+                Assert.Empty(own.other_greets);
+                Assert.Equal(new[] { "Hello Lu" }, Messages(Page(member, leader).other_greets));
+
+                // Blocked: the sender's greetings and chat are left out for the blocker only; the block can't be self.
+                Post(server, member, "chat/send", "{\"room_type\":1,\"message\":\"Hi from Mo\"}");
+                Assert.Equal((int)Product.DM.ApplicationError.InvalidInputData, Error(leader, "greet/add_block_list", "{\"user_id\":" + leader + "}"));
+                Assert.Equal(0, Error(leader, "greet/add_block_list", "{\"user_id\":" + member + "}"));
+                Assert.Empty(Page(leader, leader).guild_greets);
+                Assert.DoesNotContain("Hi from Mo", Post(server, leader, "chat/fetch", "{\"room_type\":1,\"from_id\":0}"));
+                Assert.Contains("Hi from Mo", Post(server, member, "chat/fetch", "{\"room_type\":1,\"from_id\":0}"));
+
+                // Deleting: the page's owner may, even a blocked sender's greeting; a deleted one is gone.
+                var id = server.World.FindAccount(leader).Greets.Single().Id;
+                Assert.Equal(0, Error(leader, "greet/delete_greet", "{\"user_id\":" + leader + ",\"id\":" + id + "}"));
+                Assert.Equal((int)Product.DM.ApplicationError.GreetAlreadyDeleted, Error(member, "greet/delete_greet", "{\"user_id\":" + leader + ",\"id\":" + id + "}"));
+            }
+        }
+
+        [System.Serializable] sealed class GreetEntry { public string message; }
+        [System.Serializable] sealed class GreetsEnvelope { public GreetEntry[] guild_greets; public GreetEntry[] other_greets; }
 
         [System.Serializable]
         sealed class ErrorEnvelope { public int application_error; }

@@ -31,11 +31,12 @@ namespace Product.Tests
         }
 
         /// <summary>A new account on Home with its opening popups closed.</summary>
-        static Server StartOnHome(out string data)
+        static Server StartOnHome(out string data, System.Action<World> before = null)
         {
             GameServerHost.Log = null;
             var server = GameServerHost.Start();
             server.World.NewAccountsEndTutorial = true;
+            before?.Invoke(server.World);
             data = Harness.Start();
             Harness.FirstRunToHome();
             CloseHomeGuide();
@@ -134,24 +135,23 @@ namespace Product.Tests
                 Harness.WaitForObject("PresentReceiveResultParts(Clone)");
                 Assert.Equal(gems + 10, account.FreeMoney);
                 Assert.Equal(waiting - 1, account.PresentBox.Count());
-                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
-                Harness.RunUntil(() => !Harness.Exists("PresentReceiveResultParts(Clone)"), 300);
+                CloseResult();
                 Assert.Equal("\"Coins\"", Harness.Describe("PresentItemParts(Clone)/itemNameGroup/itemName"));
 
                 Harness.Tap("allReceiveButton");
                 Assert.True(Harness.RunUntil(() => !account.PresentBox.Any() && Harness.Exists("PresentReceiveResultParts(Clone)"), 600), Harness.Tree());
                 Assert.Equal(coins + waitingCoins, account.Coin);
                 Assert.Equal(gems + waitingGems, account.FreeMoney);
-                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
-                Harness.RunUntil(() => !Harness.Exists("PresentReceiveResultParts(Clone)"), 300);
+                CloseResult();
 
                 // The history tab lists what was received; the Home badge goes once the box is empty.
                 Harness.Tap("menuTab/buttonsGroup/buttons[1]");
                 Harness.RunUntil(() => server.World.RequestLog.Contains("present_box/history_list") && Harness.Exists("PresentItemParts(Clone)"), 600);
                 Assert.Contains(Harness.Describe("PresentItemParts(Clone)/itemNameGroup/itemName"), new[] { "\"Gems\"", "\"Coins\"" });
                 Assert.False(Harness.Exists("PresentItemParts(Clone)/receiveButtonGroup/receiveButton"));
+                Harness.Frames(30);
                 Harness.Tap("PresentBoxParts(Clone)/closeButtonGroup/closeButton");
-                Harness.RunUntil(() => !Harness.Exists("PresentBoxParts(Clone)"), 300);
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("PresentBoxParts(Clone)"), 300));
                 // The badge follows the present count the next request answers.
                 Assert.True(Harness.RunUntil(() => !Harness.Exists("rewardBadge"), 600));
             }
@@ -263,6 +263,303 @@ namespace Product.Tests
                 Harness.Frames(120);
                 Assert.False(Harness.Shows("You have cleared missions."));
                 Assert.True(Harness.Exists("missionBadge"));
+            }
+        }
+
+        [Fact]
+        public void NoticesFromTheMenuOpenAndTheirBannerMovesToItsScene()
+        {
+            // Notices seen on the first run no longer pop up by themselves: the menu lists them.
+            using (var server = StartOnHome(out var data, w =>
+            {
+                w.AddNotification("Maintenance on Friday", "The game stops from 2:00 to 4:00.");
+                w.AddNotification("Gacha week", "New cards are in the gacha.", Product.DM.NotificationType.Event, "banner|home_banner_002",
+                    transition: Product.DM.BannerTransitionType.GachaTop);
+            }))
+            {
+                Restart(data);
+                Assert.False(Harness.Exists("NotificationListParts(Clone)"));
+
+                // Home's banner opens the notice it carries.
+                Harness.Tap("SimpleBannerParts(Clone)");
+                Harness.WaitFor("Thank you for playing.");
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
+
+                Harness.Tap("HeaderParts(Clone)/menuGroup/menu");
+                Harness.WaitForObject("MenuParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("MenuParts(Clone)/newsGroup/news");
+                Harness.WaitFor("Maintenance on Friday");
+                // Newest first.
+                Assert.Equal("\"Gacha week\"", Harness.Describe("NotificationListCellParts(Clone)/titleTextGroup/titleText"));
+                Assert.Equal("\"Event\"", Harness.Describe("NotificationListCellParts(Clone)/typeNameTextGroup/typeNameText"));
+
+                Harness.Tap("NotificationListCellParts(Clone)");
+                Harness.WaitFor("New cards are in the gacha.");
+                Harness.Frames(30);
+                Assert.Equal("sprite=home_banner_002", Harness.Describe("NotificationParts(Clone)/bannerGroup/banner/bannerGroup/banner"));
+                Harness.Tap("NotificationParts(Clone)/bannerGroup/banner/bannerButtonGroup/bannerButton");
+                Harness.WaitForObject("GachaScreen(Clone)");
+                Assert.False(Harness.Exists("NotificationParts(Clone)"));
+            }
+        }
+
+        [Fact]
+        public void MissionsByCategoryAndFilterAreClaimedOneThenAllAndGoToTheirTarget()
+        {
+            using (var server = StartOnHome(out var data))
+            {
+                var account = server.World.Accounts.Single();
+                var gems = account.FreeMoney;
+                var coins = account.Coin;
+                // Level 5 clears beginner missions 1 and 2 and normal mission 4; Student B's first story character mission 6.
+                server.World.Edit(account.UserId, a => { a.Level = 5; a.CharacterStories.Add(new Product.DM.Private.UserCharacterStory(2, 1)); });
+                Restart(data);
+                Harness.WaitFor("You have cleared missions.");
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
+                Harness.Frames(30);
+
+                Harness.Tap("missionButton");
+                Harness.WaitFor("Reach player level 5.");
+                Harness.Frames(30);
+                Assert.Equal("\"Reach player level 2.\"", Harness.Describe("MissionParts(Clone)/detailTextGroup/detailText"));
+                Harness.Tap("MissionParts(Clone)/receiveButtonGroup/receiveButton");
+                Harness.WaitForObject("PresentReceiveResultParts(Clone)");
+                Assert.Equal(gems + 10, account.FreeMoney);
+                Assert.True(account.MissionStatistic(1, server.World.Now).IsGainedReward);
+                CloseResult();
+
+                // The gained filter lists what was claimed; the character tab its own missions.
+                Harness.Tap("filterTab/buttonsGroup/buttons[1]");
+                Harness.Frames(10);
+                Assert.Equal(new[] { "\"Reach player level 2.\"" }, MissionTexts());
+                Harness.Tap("categoryTab/buttonsGroup/buttons[2]");
+                Harness.Frames(10);
+                Assert.Equal(new[] { "\"Read Student B's first story.\"", "\"Read Student A's first story.\"" }, MissionTexts());
+
+                // Claim all takes every cleared mission of every category: 2 (1000 coins), 4 (300), 6 (200).
+                Harness.Tap("allReceiveButton");
+                Assert.True(Harness.RunUntil(() => Harness.Exists("PresentReceiveResultParts(Clone)"), 600), Harness.Tree());
+                Assert.Equal(coins + 1500, account.Coin);
+                Assert.All(new[] { 2, 4, 6 }, id => Assert.True(account.MissionStatistic(id, server.World.Now).IsGainedReward));
+                CloseResult();
+                Harness.Frames(10);
+
+                // "Go" on a mission not yet cleared moves to its target: the character stories.
+                Assert.Equal(new[] { "\"Read Student A's first story.\"" }, MissionTexts());
+                Harness.Tap("MissionParts(Clone)/detailButtonGroup/detailButton");
+                Harness.WaitForObject("MissionDetailParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[0]");
+                Harness.WaitForObject("StoryListScreen(Clone)");
+                Assert.False(Harness.Exists("MissionListParts(Clone)"));
+            }
+        }
+
+        /// <summary>Lets the received-items popup finish opening and closes it.</summary>
+        static void CloseResult()
+        {
+            Harness.Frames(30);
+            Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+            Assert.True(Harness.RunUntil(() => !Harness.Exists("PresentReceiveResultParts(Clone)"), 300), Harness.Tree());
+        }
+
+        /// <summary>The descriptions of the missions the list shows, top to bottom.</summary>
+        static string[] MissionTexts()
+        {
+            return Harness.Tree().Split('\n').Where(l => l.TrimStart().StartsWith("detailText [")).Select(l => l.Substring(l.IndexOf('"'))).ToArray();
+        }
+
+        [Fact]
+        public void SettingsFromTheMenuAreKeptAcrossRuns()
+        {
+            using (var server = StartOnHome(out var data))
+            {
+                OpenSettings();
+                Assert.Equal("\"50%\"", Harness.Describe("bgmSliderValue"));
+                // The BGM slider dragged to the left end, the slowest text speed picked; closing saves them.
+                Harness.Drag("bgmSlider", -2000, 0);
+                Harness.Tap("toggles[0]");
+                Assert.Equal("\"0%\"", Harness.Describe("bgmSliderValue"));
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("MenuOptionParts(Clone)"), 300));
+
+                Restart(data);
+                OpenSettings();
+                Assert.Equal("\"0%\"", Harness.Describe("bgmSliderValue"));
+                Assert.Equal("\"50%\"", Harness.Describe("seSliderValue"));
+                // The device keeps them: BGM 0 and the slowest text speed (1).
+                var prefs = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(System.IO.Path.Combine(data, "playerprefs.json")));
+                Assert.Equal(("0", "1"), (prefs[((int)Product.PlayerPrefsKeys.SoundVolumeBgm).ToString()], prefs[((int)Product.PlayerPrefsKeys.TextSpeed).ToString()]));
+            }
+        }
+
+        static void OpenSettings()
+        {
+            Harness.Tap("HeaderParts(Clone)/menuGroup/menu");
+            Harness.WaitForObject("MenuParts(Clone)");
+            Harness.Frames(30);
+            Harness.Tap("MenuParts(Clone)/optionGroup/option");
+            Harness.WaitForObject("MenuOptionParts(Clone)");
+            Harness.Frames(30);
+        }
+
+        [Fact]
+        public void ScreenHelpOpensFromTheInfoButton()
+        {
+            using (var server = StartOnHome(out _))
+            {
+                Harness.Tap("missionButton");
+                Harness.WaitFor("Reach player level 2.");
+                Harness.Frames(30);
+                Harness.Tap("MissionListParts(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Clear missions to earn rewards.");
+                Assert.Equal("\"Missions\"", Harness.Describe("PopupContentBaseParts(Clone)/titleTextGroup/titleText"));
+                CloseAlert();
+                Harness.Tap("FooterParts(Clone)/homeObjGroup/buttonGroup/button");
+                Harness.WaitForObject("HomeScreen(Clone)");
+                Harness.Frames(60);
+
+                // The profile screen's own help.
+                OpenProfile();
+                Harness.Tap("MenuUserProfileScreen(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Set your name, comment, icon card");
+                Assert.Equal("\"Profile\"", Harness.Describe("PopupContentBaseParts(Clone)/titleTextGroup/titleText"));
+            }
+        }
+
+        [Fact]
+        public void ProfileRefusesNgWordsAndSavesNameCommentTagHomeCharacterAndBackground()
+        {
+            using (var server = StartOnHome(out var data))
+            {
+                var account = server.World.Accounts.Single();
+                // A name with an NG word is refused before anything is sent.
+                OpenProfile();
+                Harness.Type("nameAfterAtInput", "ngword");
+                Harness.Tap("menuTab/buttonsGroup/buttons[1]");
+                Harness.Frames(30);
+                Harness.Tap("saveButton");
+                Harness.WaitFor("Words that cannot be used");
+                Assert.True(Harness.Shows("Name"));
+                Assert.DoesNotContain("user/update_profile", server.World.RequestLog);
+                CloseAlert();
+
+                // A tag earned meanwhile is marked new until the tag list has been seen.
+                server.World.Edit(account.UserId, a => a.Items[71] = new Product.DM.Private.UserItem(71, 1, server.World.Now));
+                Restart(data);
+                OpenProfile();
+                Harness.Type("nameAfterAtInput", "Sam");
+                Harness.Type("messageInput", "Hello there");
+                Assert.True(Harness.Exists("newTagBadge"));
+                Harness.Tap("tagChangeButton");
+                Harness.WaitForObject("MenuProfileTagListCellParts(Clone)");
+                Harness.Frames(30);
+                Assert.Equal(new[] { "\"Early Bird\"", "\"Not yet earned\"" },
+                    Harness.Tree().Split('\n').Where(l => l.TrimStart().StartsWith("tagName [")).Select(l => l.Substring(l.IndexOf('"'))).ToArray());
+                Harness.Tap("MenuProfileTagListCellParts(Clone)/cellButtonGroup/cellButton");
+                Harness.Frames(30);
+                Harness.Tap("MenuProfileTagListParts(Clone)/okButtonGroup/okButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("MenuProfileTagListParts(Clone)") && !Harness.Exists("newTagBadge"), 600), Harness.Tree());
+                Assert.Equal("\"Early Bird\"", Harness.Describe("tagText"));
+                Assert.True(account.TagLastReadAt > 0);
+                // The home tab: Student C on the left, the second background.
+                Harness.Tap("menuTab/buttonsGroup/buttons[1]");
+                Harness.Frames(30);
+                Harness.Tap("leftCharacter/characterButtonGroup/characterButton");
+                Harness.WaitForObject("MenuProfileElementSelectParts(Clone)");
+                Harness.Frames(30);
+                Assert.Equal("\"Student C\"", Harness.Describe("MenuProfileCharacterParts(Clone)#4/characterNameGroup/characterName"));
+                Harness.Tap("MenuProfileCharacterParts(Clone)#4/characterButtonGroup/characterButton");
+                Harness.Frames(30);
+                Harness.Tap("okButton");
+                Harness.RunUntil(() => !Harness.Exists("MenuProfileElementSelectParts(Clone)"), 300);
+                Assert.Equal("\"Student C\"", Harness.Describe("leftCharacter/characterNameGroup/characterName"));
+                Harness.Frames(30);
+                Harness.Tap("currentBackground");
+                Harness.WaitForObject("MenuProfileElementSelectParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("MenuProfileBackgroundThumbParts(Clone)#2");
+                Harness.Frames(30);
+                Harness.Tap("okButton");
+                Harness.RunUntil(() => !Harness.Exists("MenuProfileElementSelectParts(Clone)"), 300);
+                Assert.Equal("\"Background 5\"", Harness.Describe("currentBackground/backgroundNameGroup/backgroundName"));
+                Harness.Frames(30);
+                Harness.Tap("saveButton");
+                Harness.WaitFor("Your settings were saved.");
+                Assert.Equal(("Sam", "Hello there", (int?)71, (int?)3, 5), (account.NameAfterAt, account.Message, account.TagItemMId, account.HomeCharacterMId1, account.BackgroundMId));
+                CloseAlert();
+
+                // Shown again on the next run: the new background on Home, the profile as saved.
+                Restart(data);
+                Assert.Contains("texture=bg_00005", Harness.Texts());
+                OpenProfile();
+                Assert.Contains("input=\"Sam\"", Harness.Describe("nameAfterAtInput"));
+                Assert.Contains("input=\"Hello there\"", Harness.Describe("messageInput"));
+            }
+        }
+
+        static void OpenProfile()
+        {
+            Harness.Tap("HeaderParts(Clone)/menuGroup/menu");
+            Harness.WaitForObject("MenuParts(Clone)");
+            Harness.Frames(30);
+            Harness.Tap("MenuParts(Clone)/userProfileGroup/userProfile");
+            Harness.WaitForObject("MenuUserProfileScreen(Clone)");
+            Harness.Frames(60);
+        }
+
+        static void CloseAlert()
+        {
+            Harness.Frames(30);
+            Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+            Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300), Harness.Tree());
+        }
+
+        [Fact]
+        public void MissionClaimedMeanwhileIsRefusedAndDailyMissionsStartOverNextDay()
+        {
+            using (var server = StartOnHome(out var data))
+            {
+                var account = server.World.Accounts.Single();
+                // Level 2 clears beginner mission 1; three quest wins today clear daily mission 3.
+                server.World.Edit(account.UserId, a => { a.Level = 2; var d = a.MissionStatistic(3, server.World.Now); d.CurrentCount = 3; d.LastUpdatedAt = server.World.Now; });
+                Restart(data);
+                Harness.WaitFor("You have cleared missions.");
+                CloseAlert();
+                Harness.Tap("missionButton");
+                Harness.WaitFor("Reach player level 2.");
+                Harness.Frames(30);
+
+                // Mission 1's reward is taken elsewhere meanwhile: the server refuses the claim, the client says the list changed.
+                var gems = account.FreeMoney;
+                server.World.Edit(account.UserId, a => a.MissionStatistic(1, server.World.Now).IsGainedReward = true);
+                Harness.Tap("MissionParts(Clone)/receiveButtonGroup/receiveButton");
+                Harness.WaitFor("The missions have been updated.");
+                Assert.Equal(gems, account.FreeMoney);
+                Assert.False(Harness.Exists("PresentReceiveResultParts(Clone)"));
+                CloseAlert();
+
+                Harness.Tap("categoryTab/buttonsGroup/buttons[1]");
+                Harness.Frames(30);
+                Assert.Equal("\"3/3\"", Harness.Describe("MissionParts(Clone)/progressTextGroup/progressText"));
+                Harness.Tap("MissionParts(Clone)/receiveButtonGroup/receiveButton");
+                Harness.WaitForObject("PresentReceiveResultParts(Clone)");
+                Assert.True(account.MissionStatistic(3, server.World.Now).IsGainedReward);
+
+                // The next day the daily mission starts over: no progress, nothing to claim.
+                server.World.TimeOffset += 86400;
+                Restart(data);
+                Harness.Tap("missionButton");
+                Harness.WaitForObject("MissionParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("categoryTab/buttonsGroup/buttons[1]");
+                Harness.Frames(30);
+                Assert.Equal("\"0/3\"", Harness.Describe("MissionParts(Clone)/progressTextGroup/progressText"));
+                Assert.False(Harness.Exists("MissionParts(Clone)/receiveButtonGroup/receiveButton"));
             }
         }
     }

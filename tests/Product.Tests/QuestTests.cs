@@ -11,6 +11,21 @@ namespace Product.Tests
         const string StartButton = "QuestSelectDeckScreen(Clone)/questStartButtonGroup/questStartButton";
 
 
+        /// <summary>A new account to Home, given <paramref name="setup"/> on the server and logged in again (so the client holds it).</summary>
+        static Account NewAccountLoggedInAgain(Server server, System.Action<Account> setup)
+        {
+            var data = Harness.Start();
+            Harness.FirstRunToHome();
+            Harness.Quit();
+            var account = server.World.LastAccount;
+            server.World.Edit(account.UserId, setup);
+            Harness.Start(data);
+            Harness.TapTitle();
+            Harness.WaitForObject("HeaderParts(Clone)");
+            Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+            return account;
+        }
+
         /// <summary>Home's quest button: the quest select screen with its first stage's quests.</summary>
         static void HomeToQuestSelect()
         {
@@ -28,16 +43,30 @@ namespace Product.Tests
             Harness.Tap(StartButton);
         }
 
-        /// <summary>One turn: attack mode, then the hand's first three cards (left to right: no cross points).</summary>
-        static void AttackTurn()
+        /// <summary>One turn: attack mode, then the hand's first three cards (left to right: no cross points;
+        /// right to left, crossing: three).</summary>
+        static void AttackTurn(bool crossing = false)
         {
             Harness.Tap("attackButtonComponent");
             Harness.RunUntil(() => false, 60);
-            foreach (var card in new[] { 5, 4, 3 })
+            foreach (var card in crossing ? new[] { 3, 4, 5 } : new[] { 5, 4, 3 })
             {
                 Harness.Tap("cardParent/QuestEjectedCardParts(Clone)#" + card + "/buttonGroup/button");
                 Harness.RunUntil(() => false, 30);
             }
+        }
+
+        /// <summary>Attack turns until the result's experience part is up.</summary>
+        static void WinBattle()
+        {
+            Harness.WaitForObject("QuestHudParts(Clone)");
+            Harness.RunUntil(() => false, 300);
+            for (var turn = 0; turn < 10 && !Harness.Exists("QuestResultExpParts(Clone)"); turn++)
+            {
+                AttackTurn();
+                Harness.RunUntil(() => Harness.Exists("QuestResultExpParts(Clone)"), 600);
+            }
+            Harness.WaitForObject("QuestResultExpParts(Clone)");
         }
 
         [Fact]
@@ -62,6 +91,30 @@ namespace Product.Tests
                 var account = server.World.Accounts.Single();
                 Assert.Contains("quest/read", server.World.RequestLog);
                 Assert.Equal(new[] { 101, 102 }, account.Quests.Values.Where(q => q.Progress == QuestProgress.Playing).Select(q => q.QuestMId).OrderBy(i => i));
+            }
+        }
+
+        [Fact]
+        public void QuestSelectCountsTheGuildBonusOfMembersWhoPlayedWithinTheHour()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var w = server.World;
+                // A guild (open from level 10) with two other members: one played a quest ten minutes ago, one two hours ago.
+                var recent = new Account { UserId = w.NewUserId(), Name = "Recent", Level = 12, LastPlayQuestAt = w.Now - 600 };
+                var earlier = new Account { UserId = w.NewUserId(), Name = "Earlier", Level = 12, LastPlayQuestAt = w.Now - 7200 };
+                w.Add(recent);
+                w.Add(earlier);
+                var guild = new GuildRecord { Id = w.NextGuildId++, Name = "Night Owls", CreatedAt = w.Now, LeaderId = recent.UserId };
+                w.GuildRecords[guild.Id] = guild;
+                foreach (var member in new[] { recent, earlier }) { guild.Members[member.UserId] = w.Now; member.GuildId = guild.Id; }
+                NewAccountLoggedInAgain(server, a => { a.Level = 10; a.GuildId = guild.Id; guild.Members[a.UserId] = w.Now; });
+                HomeToQuestSelect();
+
+                Assert.Contains("guild/get_my_guild", w.RequestLog);
+                Assert.Equal("\"Guild bonus 105%\"", Harness.Describe("guildBonusText"));
             }
         }
 
@@ -118,14 +171,7 @@ namespace Product.Tests
                 Harness.FirstRunToHome();
                 HomeToQuestSelect();
                 StartFirstQuest();
-                Harness.WaitForObject("QuestHudParts(Clone)");
-                Harness.RunUntil(() => false, 300);
-                for (var turn = 0; turn < 10 && !Harness.Exists("QuestResultExpParts(Clone)"); turn++)
-                {
-                    AttackTurn();
-                    Harness.RunUntil(() => Harness.Exists("QuestResultExpParts(Clone)"), 600);
-                }
-                Harness.WaitForObject("QuestResultExpParts(Clone)");
+                WinBattle();
 
                 // Wave 1 (Wisp 40 + Imp 50) and wave 2 (Ogre 80): 170 experience, 210 coins, level 2.
                 var account = server.World.Accounts.Single();
@@ -171,6 +217,158 @@ namespace Product.Tests
                 Assert.Null(account.Battle);
                 Assert.Equal(1, account.Items[9].Amount);
                 Assert.False(account.Quests.TryGetValue(201, out var q) && q.Progress == QuestProgress.Clear);
+            }
+        }
+
+        [Fact]
+        public void ABattleShowsCardDetailsCountsCrossPointsAndContinuesForGemsWhenLost()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                // Gems for one continue (5 each) and a challenge ticket.
+                var account = NewAccountLoggedInAgain(server, a => { a.FreeMoney = 7; a.Items[9] = new Product.DM.Private.UserItem(9, 1, server.World.Now); });
+                HomeToQuestSelect();
+                Harness.Tap("categoryTab/buttonsGroup/buttons[1]");
+                Harness.WaitFor("Trial Gate 1");
+                StartFirstQuest();
+                Harness.WaitForObject("QuestHudParts(Clone)");
+                Harness.RunUntil(() => false, 300);
+                // A long tap on a card of the hand shows its details.
+                Harness.Hold("cardParent/QuestEjectedCardParts(Clone)#5/buttonGroup/button", 45);
+                Harness.WaitForObject("QuestCardStatusParts(Clone)");
+                Assert.Matches("^\"Yokai [A-E]", Harness.Describe("cardName"));
+                Assert.True(Harness.Shows("Skills"));
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 120);
+                AttackTurn(crossing: true);
+                Harness.WaitFor("Continue");
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+
+                // The continue is saved and paid on the server; the battle goes on with the students revived.
+                Assert.True(Harness.RunUntil(() => account.Battle != null && account.Battle.History.Length > 0, 300));
+                Assert.Equal(2, account.Money);
+                Assert.Contains("battle_quest/save", server.World.RequestLog);
+                Assert.NotNull(account.Battle);
+                // The crossing picks of the first turn (the HUD drew their crossings) counted three cross points.
+                Assert.Equal(3, account.Battle.CrossPoint);
+                Harness.RunUntil(() => !Harness.Shows("Continue"), 300);
+                Harness.RunUntil(() => false, 300);
+                AttackTurn();
+                Harness.WaitFor("Give up");
+                Assert.Equal(1, account.Battle.History.Sum(t => t.CommandSets.Count(c => c.Command.CommandType == BattleCommandType.Resurrection)));
+            }
+        }
+
+        [Fact]
+        public void TheItemCollectEventShowsItsTutorialRewardsAndSlayersAndCountsItsItemsAfterABattle()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                Harness.FirstRunToHome();
+                HomeToQuestSelect();
+                var account = server.World.Accounts.Single();
+
+                // The event tab: its tutorial on the first visit, sent as read when closed.
+                Harness.Tap("categoryTab/buttonsGroup/buttons[2]");
+                Harness.WaitFor("Collect Festival Lanterns in the event quests.");
+                Harness.RunUntil(() => false, 60);
+                Harness.Tap("EasyTutorialParts(Clone)/nextGroup/next");
+                Harness.WaitFor("Slayer cards in your deck bring more lanterns.");
+                Harness.Tap("EasyTutorialParts(Clone)/closeGroup/close");
+                Assert.True(Harness.RunUntil(() => account.QuestEventTutorialInfos.Any(t => t.EventKind == EventKind.ItemCollect && t.EventId == 1), 300));
+                Assert.Contains("quest/read_event_tutorial", server.World.RequestLog);
+                Harness.RunUntil(() => false, 60);
+                Assert.Equal("\"Festival Street 1\"", Harness.Describe("QuestSelectQuestParts(Clone)/nameTextGroup/nameText"));
+                Assert.Equal("\"0\"", Harness.Describe("collectAmountText"));
+                Assert.Equal("\"10\"", Harness.Describe("restAmountText"));
+
+                // The reward table (10, 30, 60 lanterns); its button opens the loop table (every 20 past the last).
+                Harness.Tap("rewardButton");
+                Harness.WaitFor("x60");
+                Assert.False(Harness.Shows("x40"));
+                Harness.Tap("NonLoopTypeRoot");
+                Harness.WaitFor("x40");
+                Harness.Tap("QuestSelectEventRewardListParts(Clone)#2");
+                Harness.Tap("QuestSelectEventRewardListParts(Clone)");
+                Harness.RunUntil(() => !Harness.Exists("QuestSelectEventRewardListParts(Clone)"), 120);
+
+                // The slayers and their rates.
+                Harness.Tap("slayerButton");
+                Harness.WaitFor("Lanterns 150%");
+                Assert.True(Harness.Shows("Yokai A"));
+                Harness.Tap("backButton");
+                Harness.WaitForObject("rewardButton");
+
+                // A won event quest: the starter deck's slayer (150%) makes the 10 lanterns dropped 15, which pass
+                // the 10-lantern rewards (1000 coins, the second event story).
+                StartFirstQuest();
+                WinBattle();
+                Harness.RunUntil(() =>
+                {
+                    if (Harness.Exists("QuestResultExpParts(Clone)")) { Harness.Tap("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
+                    return Harness.Shows("Event rewards");
+                }, 1500);
+                Assert.True(Harness.Shows("Coins x1000"));
+                Assert.True(Harness.Shows("Story: Event Story 2 x1"));
+                Assert.True(Harness.Shows("Slayer +5"));
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => false, 60);
+                Harness.Tap("QuestResultGainItemParts(Clone)/tapToNextButtonGroup/tapToNextButton");
+                Harness.WaitForObject("QuestSelectQuestParts(Clone)");
+                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 300);
+                Harness.RunUntil(() => false, 30);
+
+                Assert.Equal(110 + 1000, account.Coin);
+                Assert.True(account.Items[14].Amount >= 15);
+                Assert.Equal("\"" + account.Items[14].Amount + "\"", Harness.Describe("collectAmountText"));
+
+                // The event's story button opens the story list on the event's episodes.
+                Harness.Tap("goToStoryButton");
+                Harness.WaitFor("Event Story 1");
+                Assert.Equal("\"Lantern Festival\"", Harness.Describe("ChapterName"));
+            }
+        }
+
+        [Fact]
+        public void PastTheLastEventRewardEveryTwentyLanternsGiveTheNextLoopReward()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                // 76 lanterns (16 past the last reward at 60) and the event's tutorial read before.
+                var account = NewAccountLoggedInAgain(server, a =>
+                {
+                    a.Items[14] = new Product.DM.Private.UserItem(14, 76, server.World.Now);
+                    a.QuestEventTutorialInfos.Add(new Product.DM.Private.QuestEventTutorialInfo(EventKind.ItemCollect, 1));
+                });
+                HomeToQuestSelect();
+                Harness.Tap("categoryTab/buttonsGroup/buttons[2]");
+                Harness.WaitFor("Festival Street 1");
+                Harness.RunUntil(() => false, 60);
+                Assert.False(Harness.Exists("EasyTutorialParts(Clone)"));
+                Assert.Equal("\"76\"", Harness.Describe("collectAmountText"));
+                Assert.Equal("\"4\"", Harness.Describe("restAmountText"));
+
+                // 15 more (the slayer's bonus included; 7 more for each additional drop won by luck) reach 91 or more: one loop
+                // reward for each 20 past 60 (500 coins, then a scroll), nothing of the fixed table.
+                StartFirstQuest();
+                WinBattle();
+                Harness.RunUntil(() =>
+                {
+                    if (Harness.Exists("QuestResultExpParts(Clone)")) { Harness.Tap("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
+                    return Harness.Shows("Event rewards");
+                }, 1500);
+                var lanterns = account.Items[14].Amount;
+                Assert.InRange(lanterns, 91, 112);
+                Assert.True(Harness.Shows("Coins x500"));
+                Assert.Equal((lanterns - 60) / 20, System.Text.RegularExpressions.Regex.Matches(Harness.Tree(), @"ReceiveResultItemParts\(Clone\)").Count);
+                Assert.Equal(110 + 500, account.Coin);
             }
         }
     }

@@ -103,6 +103,13 @@ namespace Product.Tests
                 server.World.Edit(a.UserId, x => Inventory.Give(server.World, x, 14, 10, new Changes()));
                 Assert.Equal(0, Read(server, a, "read_event_story", "\"event_kind\":1,\"event_id\":1,\"story_index\":2"));
 
+                // Guild battle: episode 2 opens at 100 guild battle points (item 13); an event not started yet is refused.
+                Assert.Equal(0, Read(server, a, "read_event_story", "\"event_kind\":100,\"event_id\":2,\"story_index\":1"));
+                Assert.Equal(refused, Read(server, a, "read_event_story", "\"event_kind\":100,\"event_id\":2,\"story_index\":2"));
+                server.World.Edit(a.UserId, x => Inventory.Give(server.World, x, 13, 100, new Changes()));
+                Assert.Equal(0, Read(server, a, "read_event_story", "\"event_kind\":100,\"event_id\":2,\"story_index\":2"));
+                Assert.Equal(refused, Read(server, a, "read_event_story", "\"event_kind\":100,\"event_id\":3,\"story_index\":1"));
+
                 // Reading again is allowed but rewards nothing more.
                 var presents = a.PresentBox.Count();
                 Assert.Equal(0, Read(server, a, "read_main_story", "\"story_chapter_m_id\":2,\"story_index\":1"));
@@ -145,6 +152,132 @@ namespace Product.Tests
                 Harness.Tap("categoryTabGroup/categoryTab/buttonsGroup/buttons[1]");
                 Harness.WaitFor("Student A");
                 Assert.True(Harness.Exists("CharacterChapterInfoParts(Clone)/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
+
+                // The filter tabs: all shows the student and the yokai; high school only the student; junior high none.
+                Assert.True(Harness.Exists("CharacterChapterInfoParts(Clone)#2"));
+                Harness.Frames(30);
+                Harness.Tap(FilterTab + "[2]");
+                Harness.Frames(30);
+                Assert.True(Harness.Exists("CharacterChapterInfoParts(Clone)"));
+                Assert.False(Harness.Exists("CharacterChapterInfoParts(Clone)#2"));
+                Assert.True(Harness.Shows("Student A"));
+                Harness.Tap(FilterTab + "[1]");
+                Harness.Frames(30);
+                Assert.False(Harness.Exists("CharacterChapterInfoParts(Clone)"));
+            }
+        }
+
+        const string FilterTab = "charaChapterObjGroup/TabGroup/Tab/buttonsGroup/buttons";
+        const string StoryMenu = "StoryScreen(Clone)/menuPartsGroup/menuParts";
+
+        /// <summary>Taps the story menu's <paramref name="button"/>.</summary>
+        static void MenuTap(string button)
+        {
+            Harness.Frames(30);
+            Harness.Tap(StoryMenu + "/" + button + "Group/" + button);
+            Harness.Frames(30);
+        }
+
+
+        [Fact]
+        public void StoryMenuHidesLogsAndSkipsToTheChoiceThenToTheEnd()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                Harness.Tap("storyObjGroup/buttonGroup/button");
+                Harness.WaitFor("Prologue");
+                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+                Harness.Frames(30);
+                Harness.Tap("MainChapterInfoParts(Clone)#2");
+                Harness.WaitFor("A Voice in the Hall");
+                Harness.Frames(30);
+                Harness.Tap(EpisodeCell);
+                Harness.WaitFor("Did you hear that? Someone is in the old building.");
+                Harness.RunUntil(() => Harness.Exists(StoryMenu + "/menuButtonGroup/menuButton"), 600);
+                Harness.Frames(30);
+                MenuTap("menuButton");
+
+                // Hide: the line's box goes; a tap on the screen brings it back without moving on.
+                MenuTap("hideButton");
+                Assert.False(Harness.Exists("serifParts/serifTextGroup/serifText"));
+                Harness.Tap("StoryScreen(Clone)");
+                Harness.Frames(30);
+                Assert.Equal("\"Did you hear that? Someone is in the old building.\"", Line());
+
+                // Skip runs on to the sequence with the choice and stops there.
+                MenuTap("skipButton");
+                Harness.WaitFor("Skip to the next choice or to the end?");
+                Harness.Tap(PopupOk);
+                Harness.Frames(60);
+                Assert.Equal("\"Go upstairs\"", Harness.Describe("branchTexts[0]"));
+                Assert.False(Harness.Exists(PopupOk));
+                Harness.Tap("branchs[0]");
+                Harness.WaitFor("The stairs creak... but the voice is above us.");
+
+                // The log lists the lines read, the skipped one too, and not the other branch's.
+                MenuTap("logButton");
+                Harness.WaitForObject("LogInfoParts(Clone)");
+                Harness.Frames(30);
+                var log = Harness.Texts();
+                Assert.Contains("\"Wait for me! I am coming too!\"", log);
+                Assert.Contains("\"Which way should we go?\"", log);
+                Assert.DoesNotContain("\"It is so dark down here! Something flashed!\"", log);
+                Harness.Tap("closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("LogInfoParts(Clone)"), 120);
+
+                // Skip again: to the end, read on the server.
+                MenuTap("skipButton");
+                Harness.WaitFor("Skip to the next choice or to the end?");
+                Harness.Tap(PopupOk);
+                Harness.Frames(60);
+                for (var i = 0; i < 10 && !Harness.Exists(PopupTitle); i++) { Harness.Tap("StoryScreen(Clone)"); Harness.Frames(60); }
+                Assert.Equal("\"Story Clear\"", Harness.Describe(PopupTitle));
+                Assert.True(server.World.Accounts.Single().HasReadMainStory(2, 1));
+            }
+        }
+
+        [Fact]
+        public void EventChaptersListOnlyStartedEventsAndAGuildBattleEpisodeIsReadThenTheNextLocked()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                FirstRunToHome();
+                Harness.Tap("storyObjGroup/buttonGroup/button");
+                Harness.WaitFor("Prologue");
+                Harness.Frames(30);
+                Harness.Tap("categoryTabGroup/categoryTab/buttonsGroup/buttons[2]");
+
+                // The item collect event's and the guild battle's chapters, by sort; the one starting in 2100 not yet.
+                Harness.WaitForObject("EventChapterInfoParts(Clone)#2");
+                Assert.Equal("sprite=event_00002", Harness.Describe("EventChapterInfoParts(Clone)#2/chapterImageGroup/chapterImage"));
+                Assert.False(Harness.Exists("EventChapterInfoParts(Clone)#3"));
+                Harness.Tap("EventChapterInfoParts(Clone)#2");
+                Harness.WaitFor("Rival Guilds");
+                Assert.False(Harness.Exists(EpisodeCell + "#2"));
+
+                Harness.Tap(EpisodeCell);
+                Harness.WaitFor("The other guilds are strong this year.");
+                var lines = PlayToEnd();
+                Assert.Contains("\"Then we fight together!\"", lines);
+                Assert.Contains("Gems x15", Harness.Describe(PopupText));
+                var account = server.World.Accounts.Single();
+                Assert.Contains(account.EventStories, e => e.EventKind == EventKind.GvgPoint && e.EventId == 2 && e.StoryIndex == 1);
+
+                // Back on the chapter: episode 2 is listed now, locked until 100 guild battle points.
+                Harness.Tap(PopupOk);
+                BackOnList();
+                Harness.WaitFor("The Victory Feast");
+                Assert.True(Harness.Exists(EpisodeCell + "#2/lockBadgeGroup/lockBadge"));
+                Harness.Tap(EpisodeCell + "#2");
+                Harness.WaitFor("Guild Battle Points x100");
+                Assert.False(Harness.Exists("StoryScreen(Clone)"));
             }
         }
 

@@ -180,6 +180,75 @@ namespace Product.Tests
             }
         }
 
+        [Fact]
+        public void GachaEasyTutorialIsShownOnTheFirstVisitOnly()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                Harness.FirstRunToHome();
+                CloseEasyTutorial();
+                var account = server.World.Accounts.Single();
+
+                Harness.Tap("gachaObjGroup/buttonGroup/button");
+                Harness.WaitForObject("EasyTutorialParts(Clone)");
+                Assert.Equal("\"Gacha\"", Harness.Describe("EasyTutorialParts(Clone)/titleGroup/title"));
+                Assert.DoesNotContain(EasyTutorialType.Gacha, account.EasyTutorials);
+                CloseEasyTutorial();
+                Assert.Contains(EasyTutorialType.Gacha, account.EasyTutorials);
+
+                // Home and back: the gacha opens without it.
+                Harness.Tap("homeObjGroup/buttonGroup/button");
+                Harness.WaitForObject("HomeScreen(Clone)");
+                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+                Harness.Frames(30);
+                Harness.Tap("gachaObjGroup/buttonGroup/button");
+                Harness.WaitForObject("GachaScreen(Clone)");
+                Harness.Frames(300);
+                Assert.False(Harness.Exists("EasyTutorialParts(Clone)"));
+            }
+        }
+
+        [Fact]
+        public void SupportReplaysAnEasyTutorialWithoutEndingItOnTheServer()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                Harness.FirstRunToHome();
+                CloseEasyTutorial();
+                var account = server.World.Accounts.Single();
+                server.World.RequestLog.Clear();
+
+                Harness.Tap("HeaderParts(Clone)/menuGroup/menu");
+                Harness.WaitForObject("MenuParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("MenuParts(Clone)/supportGroup/support");
+                Harness.WaitForObject("SupportScreen(Clone)");
+                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+                Harness.Frames(30);
+                Harness.Tap("SupportScreen(Clone)/easyTutorialGroup/easyTutorial");
+                Harness.WaitForObject("SupportEasyTutorialButtonParts(Clone)#2");
+                Assert.Equal("\"Home\"", Harness.Describe("SupportEasyTutorialButtonParts(Clone)/titleGroup/title"));
+                Assert.Equal("\"Gacha\"", Harness.Describe("SupportEasyTutorialButtonParts(Clone)#2/titleGroup/title"));
+
+                // The gacha's, never seen: shown from its first page, and not ended by the replay.
+                Harness.Frames(30);
+                Harness.Tap("SupportEasyTutorialButtonParts(Clone)#2/buttonGroup/button");
+                Harness.WaitForObject("EasyTutorialParts(Clone)");
+                Assert.Equal("\"Gacha\"", Harness.Describe("EasyTutorialParts(Clone)/titleGroup/title"));
+                Assert.Equal("\"Spend gems or tickets to get new cards.\"", Harness.Describe("EasyTutorialParts(Clone)/descriptionTextGroup/descriptionText"));
+                CloseEasyTutorial();
+                Assert.False(Harness.Exists("EasyTutorialParts(Clone)"));
+                Assert.DoesNotContain("easy_tutorial/end_easy_tutorial", server.World.RequestLog);
+                Assert.DoesNotContain(EasyTutorialType.Gacha, account.EasyTutorials);
+            }
+        }
+
         /// <summary>Calls account/end_tutorial as the client would; returns its application_error (0 when taken).</summary>
         static int EndTutorial(Server server, Account a, string user, string first, string last)
         {

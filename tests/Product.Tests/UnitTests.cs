@@ -184,5 +184,442 @@ namespace Product.Tests
                 Assert.Equal(3, account.Students.Count);
             }
         }
+    
+
+        /// <summary>The path of the first card cell of the open list showing card <paramref name="cardMId"/>,
+        /// in a deck or out of every deck when <paramref name="inDeck"/> says so.</summary>
+        static string Cell(int cardMId, bool? inDeck = null)
+        {
+            // the cells as the tree shows them (in the order paths count them): a cell's lines run to the next cell
+            var cells = Harness.Tree().Split("UnitListCellParts(Clone) [").Skip(1).ToList();
+            for (int n = 1; n <= cells.Count; n++)
+            {
+                var cell = cells[n - 1];
+                if (cell.Contains("_" + cardMId + "\n") && (inDeck == null || inDeck == cell.Contains(" isDeckIcon\n")))
+                {
+                    return "UnitListCellParts(Clone)#" + n + "/thumbnailButtonGroup/thumbnailButton";
+                }
+            }
+            throw new System.Exception("no cell of card " + cardMId + ":\n" + Harness.Tree());
+        }
+
+        /// <summary>Opens the strengthen screen of students (or yokai) and chooses the base card in the list that opens.</summary>
+        static void OpenStrengthenWithBase(bool yokai, int baseCardMId, bool? inDeck = null)
+        {
+            OpenUnit();
+            Harness.Tap(yokai ? "yokaiStrengthenButton" : "studentStrengthenButton");
+            Harness.WaitForObject("UnitListCellParts(Clone)");
+            Harness.Frames(30);
+            Harness.Tap(Cell(baseCardMId, inDeck));
+            Harness.Frames(10);
+            Harness.Tap("decideButton");
+            Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
+            Harness.Frames(30);
+        }
+
+        /// <summary>Strengthen with feeds: a base and one feed out of every deck, the dry run's coins, the confirmation;
+        /// the result shows the new level, the base has the feed's experience on the server and the feed is gone.</summary>
+        [Fact]
+        public void StrengtheningWithAFeedCardRaisesTheBaseAndTakesTheFeed()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                long feed = 0;
+                var account = HomeWith(server, a => { a.Coin = 5000; feed = Inventory.AddStudent(server.World, a, 10002, null).Id; });
+                var baseCard = account.Students.Single(c => c.StudentCardMId == 10001);
+                OpenStrengthenWithBase(false, 10001);
+                Harness.Tap("feedCards[0]");
+                Harness.WaitForObject("UnitListCellParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap(Cell(10002, inDeck: false));
+                Harness.Frames(10);
+                // base rare 3, cost 10, level 1: 300 + 10 * 10 + 1 * 10 = 410 coins a feed
+                Assert.Equal("\"Cost 410 coins\"", Harness.Describe("infoText1"));
+                Harness.Tap("decideButton");
+                Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
+                Harness.Frames(30);
+                Harness.Tap("executeButton");
+                Harness.WaitForObject("UnitStrengthenConfirmParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap(PopupButton + "1]");
+                Harness.WaitForObject("UnitStrengthenResultParts(Clone)");
+
+                // the feed (rare 3, cost 10, level 1) gives 400 * (100 + 10 + 1) / 100 = 444: level 5 (400)
+                Assert.Equal(444, baseCard.Exp);
+                Assert.DoesNotContain(account.Students, c => c.Id == feed);
+                Assert.Equal(5000 - 410, account.Coin);
+                Assert.Equal(new[] { "\"5\"", "\"(+4)\"" }, new[] { "Value", "Diff" }.Select(t =>
+                    Harness.Describe("UnitStrengthenResultParts(Clone)/statusParamsGroup/statusParams[0]/" + t + "Group/" + t)));
+            }
+        }
+
+        /// <summary>Strengthen rule: with fewer coins than the dry run's cost, executing shows the shortage and sends nothing;
+        /// the feed stays.</summary>
+        [Fact]
+        public void StrengtheningWithTooFewCoinsIsRefusedBeforeItIsSent()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                long feed = 0;
+                var account = HomeWith(server, a => { a.Coin = 409; feed = Inventory.AddStudent(server.World, a, 10002, null).Id; });
+                OpenStrengthenWithBase(false, 10001);
+                Harness.Tap("feedCards[0]");
+                Harness.WaitForObject("UnitListCellParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap(Cell(10002, inDeck: false));
+                Harness.Frames(10);
+                Harness.Tap("decideButton");
+                Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
+                Harness.Frames(30);
+                Harness.Tap("executeButton");
+                Harness.WaitFor("Not enough coins to strengthen.");
+                Harness.Frames(30);
+
+                Assert.False(Harness.Exists("UnitStrengthenConfirmParts(Clone)"));
+                Assert.DoesNotContain("unit/strengthen_student", server.World.RequestLog);
+                Assert.Contains(account.Students, c => c.Id == feed);
+                Assert.Equal(409, account.Coin);
+            }
+        }
+
+        /// <summary>Strengthen with items: two experience books, then two skill books on the base's skill, each count from
+        /// the count chooser; the levels show in the results and hold on the server, the books and coins are spent.</summary>
+        [Fact]
+        public void StrengtheningWithExperienceAndSkillBooksSpendsTheChosenCount()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => { a.Coin = 5000; Inventory.Give(server.World, a, 5, 3, null); Inventory.Give(server.World, a, 41, 2, null); });
+                var baseCard = account.Students.Single(c => c.StudentCardMId == 10001);
+                OpenStrengthenWithBase(false, 10001);
+                Harness.Tap("contentTab/buttonsGroup/buttons[1]");
+                Harness.Frames(30);
+                Harness.Tap("UnitStrengthenItemCellParts(Clone)/useButtonGroup/useButton");
+                Harness.WaitForObject("UnitStrengthenItemCountSelectParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("CountSelectCellParts(Clone)#2");
+                Harness.Frames(5);
+                Assert.Equal("\"820\"", Harness.Describe("consumeCoinText"));
+                Harness.Tap("UnitStrengthenItemCountSelectParts(Clone)/decideButtonGroup/decideButton");
+                Harness.WaitForObject("UnitStrengthenResultParts(Clone)");
+                // 2 books of 500: experience 1000, level 7 (840)
+                Assert.Equal("\"7\"", Harness.Describe("statusParams[0]/ValueGroup/Value"));
+                Assert.Equal(1000, baseCard.Exp);
+                Assert.Equal(1, account.Items[5].Amount);
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
+                Harness.Frames(30);
+
+                Harness.Tap("UnitStrengthenItemCellParts(Clone)#2/useButtonGroup/useButton");
+                Harness.WaitForObject("UnitStrengthenSkillItemCountSelectParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("skillComponents[0]/toggleGroup/toggle");
+                Harness.Tap("CountSelectCellParts(Clone)#2");
+                Harness.Frames(5);
+                // rare 3, cost 10: (1500 + 10 * 10) * 2
+                Assert.Equal("\"3200\"", Harness.Describe("consumeCoinText"));
+                Harness.Tap("UnitStrengthenSkillItemCountSelectParts(Clone)/decideButtonGroup/decideButton");
+                Harness.WaitForObject("UnitStrengthenSkillResultParts(Clone)");
+
+                Assert.Equal(new[] { "\"Strike\"", "\"3\"" }, new[] { "Label", "Value" }.Select(t =>
+                    Harness.Describe("UnitStrengthenSkillResultParts(Clone)/statusParamsGroup/statusParams[0]/" + t + "Group/" + t)));
+                Assert.Equal(3, baseCard.QuestSkill1Lv);
+                Assert.False(account.Items.ContainsKey(41));
+                Assert.Equal(5000 - 820 - 3200, account.Coin);
+            }
+        }
+
+        /// <summary>Limit break and evolution: a copy of the base breaks its limit (max level 40 -> 45); then a card at its
+        /// rarity's max level evolves into its next card with its required items; both hold on the server.
+        /// (The evolution's effect is an art prefab the stand-in leaves blank, so its result popup isn't reached.)</summary>
+        [Fact]
+        public void BreakingALimitAndEvolvingHoldOnTheServer()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                long copy = 0, evolving = 0;
+                var account = HomeWith(server, a =>
+                {
+                    a.Coin = 10000;
+                    copy = Inventory.AddStudent(server.World, a, 10001, null).Id;
+                    var card = Inventory.AddStudent(server.World, a, 10002, null);
+                    card.Exp = 31500; // level 40 (31200), rarity 3's max
+                    evolving = card.Id;
+                    Inventory.Give(server.World, a, 7, 5, null);
+                });
+                var baseCard = account.Students.Single(c => c.StudentCardMId == 10001 && c.Id != copy);
+                OpenStrengthenWithBase(false, 10001, inDeck: true);
+                Harness.Tap("contentTab/buttonsGroup/buttons[2]");
+                Harness.Frames(30);
+                Harness.Tap("UnitStrengthenLimitBreakContentParts(Clone)/feedCardsGroup/feedCards[0]");
+                Harness.WaitForObject("UnitListCellParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap(Cell(10001, inDeck: false));
+                Harness.Frames(10);
+                Harness.Tap("decideButton");
+                Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
+                Harness.Frames(30);
+                Harness.Tap("UnitStrengthenLimitBreakContentParts(Clone)/executeButtonGroup/executeButton");
+                Harness.WaitFor("Break the unit's limit?");
+                Harness.Frames(30);
+                Harness.Tap(PopupButton + "1]");
+                Harness.WaitFor("Limit broken");
+                Assert.Equal(new[] { "\"Max level\"", "\"45\"" }, new[] { "Label", "Value" }.Select(t =>
+                    Harness.Describe("UnitStrengthenResultParts(Clone)/statusParamsGroup/statusParams[0]/" + t + "Group/" + t)));
+                Assert.Equal(1, baseCard.LimitBreakCount);
+                Assert.DoesNotContain(account.Students, c => c.Id == copy);
+                Assert.Equal(10000 - 3000, account.Coin);
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
+                Harness.Frames(30);
+
+                Harness.Tap("menuTab/buttonsGroup/buttons[1]");
+                Harness.WaitForObject("UnitListCellParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap(Cell(10002, inDeck: false));
+                Harness.Frames(10);
+                Harness.Tap("decideButton");
+                Harness.WaitForObject("UnitEvolutionConfirmParts(Clone)");
+                // level 40 -> 4 (300 experience past level 40 stay), max level 40 -> 50 (rarity 4)
+                Assert.Equal(new[] { "\"Max level\"", "\"40\"", "\"50\"" }, new[] { "Label", "BeforeValue", "AfterValue" }.Select(t =>
+                    Harness.Describe("UnitEvolutionConfirmParts(Clone)/statusParamsGroup/statusParams[1]/" + t + "Group/" + t)));
+                Harness.Frames(30);
+                Harness.Tap(PopupButton + "1]");
+                Harness.WaitFor("Evolve anyway?");
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)#2/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Assert.True(Harness.RunUntil(() => server.World.RequestLog.Contains("unit/evolve_student"), 300));
+                Harness.Frames(10);
+
+                var evolved = account.Students.Single(c => c.Id == evolving);
+                Assert.Equal(10012, evolved.StudentCardMId);
+                Assert.Equal(300, evolved.Exp);
+                Assert.False(account.Items.ContainsKey(7));
+                Assert.Equal(10000 - 3000 - 5000, account.Coin);
+                Assert.True(account.StudentAlbums.ContainsKey(10012));
+            }
+        }
+
+        /// <summary>Evolution rule: a card below its rarity's max level and without the required items can't evolve: the
+        /// required items show what is missing, the confirmation says so and offers no evolve button, nothing is sent.</summary>
+        [Fact]
+        public void ACardBelowItsMaxLevelCantEvolve()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => { a.Coin = 10000; Inventory.AddStudent(server.World, a, 10002, null); });
+                OpenUnit();
+                Harness.Tap("studentStrengthenButton");
+                Harness.WaitForObject("UnitListCellParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("menuTab/buttonsGroup/buttons[1]");
+                Harness.WaitForObject("UnitListCellParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap(Cell(10002, inDeck: false));
+                Harness.Frames(10);
+                // rarity 3 students need 5 evolution badges; none held
+                Assert.Equal("\"Student Evolution Badge\"", Harness.Describe("itemComponents[0]/NameTextGroup/NameText"));
+                Harness.Tap("decideButton");
+                Harness.WaitFor("The unit can't evolve yet.");
+                Harness.Frames(30);
+
+                Assert.False(Harness.Shows("To evolution"));
+                Assert.DoesNotContain("unit/evolve_student", server.World.RequestLog);
+                Assert.All(account.Students, c => Assert.True(c.StudentCardMId < 10011));
+            }
+        }
+
+        /// <summary>Card list: a long tap on a card opens its details, its status and its skills.</summary>
+        [Fact]
+        public void ALongTapOnACardShowsItsStatusAndSkills()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                HomeWith(server, a => { });
+                OpenUnit();
+                Harness.Tap("yokaiListButton");
+                Harness.WaitForObject("UnitListCellParts(Clone)");
+                Harness.Frames(30);
+                Harness.Hold("thumbnailButton", 60);
+                Harness.WaitForObject("CardStatusParts(Clone)");
+
+                // the first card: yokai 20003 (Yokai C), cost 6, its skill Yokai Claw at level 1
+                Assert.Equal("\"Yokai C\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
+                Assert.Equal("\"6\"", Harness.Describe("CardStatusParts(Clone)/paramComponentsGroup/paramComponents[0]/ValueGroup/Value"));
+                Assert.Equal(new[] { "\"Yokai Claw\"", "\"1\"" }, new[] { "skillName", "lv" }.Select(t =>
+                    Harness.Describe("CardSkillListParts(Clone)/skillComponentsGroup/skillComponents[0]/" + t + "Group/" + t)));
+            }
+        }
+
+        /// <summary>Decks: clearing the second deck (the main one can't be), after its confirmation, takes every member out
+        /// on the server and on screen.</summary>
+        [Fact]
+        public void ClearingADeckTakesEveryMemberOut()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a =>
+                {
+                    var (main, d) = (a.Decks[0], a.Decks[1]);
+                    (d.StudentCard1, d.StudentCard2, d.StudentCard3, d.YokaiCard1, d.YokaiCard2, d.YokaiCard3, d.YokaiCard4, d.YokaiCard5) =
+                        (main.StudentCard1, main.StudentCard2, main.StudentCard3, main.YokaiCard1, main.YokaiCard2, main.YokaiCard3, main.YokaiCard4, main.YokaiCard5);
+                });
+                OpenUnit();
+                Harness.Tap("questDeckEditButton");
+                Harness.WaitForObject("DeckEditTopScreen(Clone)");
+                Harness.Frames(60);
+                Harness.Tap("nextButton");
+                Harness.WaitFor("Unit 2");
+                Harness.Frames(30);
+                Assert.Equal("\"700\"", Harness.Describe("offenceText"));
+                Harness.Tap("clearDeckButton");
+                Harness.WaitFor("Take every member out of");
+                Harness.Frames(30);
+                Harness.Tap(PopupButton + "1]");
+                Assert.True(Harness.RunUntil(() => server.World.RequestLog.Contains("deck/delete"), 300));
+                Harness.Frames(60);
+
+                var deck = account.Decks[1];
+                Assert.Equal(new long?[10], new[] { deck.StudentCard1, deck.StudentCard2, deck.StudentCard3, deck.SubStudentCard1, deck.SubStudentCard2,
+                    deck.YokaiCard1, deck.YokaiCard2, deck.YokaiCard3, deck.YokaiCard4, deck.YokaiCard5 });
+                Assert.Equal("\"0\"", Harness.Describe("offenceText"));
+            }
+        }
+
+        /// <summary>Album: a student's album (from the dormitory room) shows the cards of that student the player got, the
+        /// icon card marked; choosing another as the icon is sent on leaving and holds on the server.</summary>
+        [Fact]
+        public void TheAlbumShowsOwnedCardsAndSetsTheProfileIcon()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                var account = HomeWith(server, a => { a.MainStories.Add(new Product.DM.Private.UserMainStory(1, 1)); Inventory.AddStudent(server.World, a, 10011, null); });
+                Harness.Tap("dormitoryObjGroup/buttonGroup/button");
+                Harness.WaitForObject("DormitoryTopScreen(Clone)");
+                Harness.Frames(60);
+                Harness.Tap("studentButton");
+                Harness.WaitForObject("DormitoryRoomListScreen(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("characterParts[0]");
+                Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
+                Harness.Frames(60);
+                Harness.Tap("menuTab/buttonsGroup/buttons[2]");
+                Harness.WaitForObject("DormitoryRoomInfoMenuParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("DormitoryMenuParts(Clone)#2/buttonGroup/button");
+                Harness.WaitForObject("AlbumScreen(Clone)/cardListGroup/cardList/AlbumGridParts(Clone)");
+                Harness.Frames(60);
+                // student A's cards: the evolved 10011 (its badge) and 10001, the icon
+                const string Grid = "AlbumGridParts(Clone)/cardPartsGroup/";
+                Assert.Contains("10011", Harness.Describe(Grid + "cardParts[0]/cardPartsGroup/cardParts/thumbnailGroup/thumbnail"));
+                Assert.True(Harness.Exists(Grid + "cardParts[0]/cardPartsGroup/cardParts/evolutionIconGroup/evolutionIcon"));
+                Assert.Contains("10001", Harness.Describe(Grid + "cardParts[1]/cardPartsGroup/cardParts/thumbnailGroup/thumbnail"));
+                Assert.True(Harness.Exists(Grid + "cardParts[1]/iconCardCorsorGroup/iconCardCorsor"));
+
+                Harness.Tap(Grid + "cardParts[0]");
+                Harness.Frames(10);
+                Harness.Tap("iconSettingButton");
+                Harness.Frames(10);
+                Assert.True(Harness.Exists(Grid + "cardParts[0]/iconCardCorsorGroup/iconCardCorsor"));
+                Assert.False(Harness.Exists(Grid + "cardParts[1]/iconCardCorsorGroup/iconCardCorsor"));
+                Harness.Tap("homeObjGroup/buttonGroup/button");
+                Assert.True(Harness.RunUntil(() => server.World.RequestLog.Contains("user/update_icon"), 300));
+                Harness.Frames(30);
+
+                Assert.Equal(10011, account.ProfileCardMId);
+                Assert.Equal(Product.DM.CharacterType.Student, account.ProfileCharacterType);
+            }
+        }
+    
+
+        /// <summary>The card ids of the open list's cells, in the order they show.</summary>
+        static int[] ListedCards()
+        {
+            return Harness.Tree().Split("UnitListCellParts(Clone) [").Skip(1)
+                .Select(c => int.Parse(System.Text.RegularExpressions.Regex.Match(c, @"sprite=m_(\d+)").Groups[1].Value)).ToArray();
+        }
+
+        static void OpenYokaiList()
+        {
+            OpenUnit();
+            Harness.Tap("yokaiListButton");
+            Harness.WaitForObject("UnitListCellParts(Clone)");
+            Harness.Frames(30);
+        }
+
+        /// <summary>Opens the list's filter and sort popup, taps each of <paramref name="toggles"/> and confirms.</summary>
+        static void FilterAndSort(params string[] toggles)
+        {
+            Harness.Tap("sortButton");
+            Harness.WaitForObject("CardSortParts(Clone)");
+            Harness.Frames(30);
+            foreach (var toggle in toggles)
+            {
+                Harness.Tap(toggle);
+                Harness.Frames(10); // (a tap locks the other buttons for a moment)
+            }
+            Harness.Tap(PopupButton + "1]");
+            Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
+            Harness.Frames(30);
+        }
+
+        /// <summary>Card list: sorting the yokai by cost, ascending, without rarity 1 orders and narrows the list; the
+        /// choice holds when the list is left for Home and opened again.</summary>
+        [Fact]
+        public void SortAndFilterOrderTheListAndHoldAcrossVisits()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                HomeWith(server, a => Inventory.AddYokai(server.World, a, 20014, null));
+                OpenYokaiList();
+                // newest first, then by rarity and card, descending
+                Assert.Equal(new[] { 20014, 20003, 20002, 20001, 20005, 20004 }, ListedCards());
+                FilterAndSort("sortToggles[5]/toggleGroup/toggle", "ascToggle", "filterToggles[0]/toggleGroup/toggle"); // cost, ascending, rarity 1 off
+                // cost 5 (20014), then the cost 6 ones by card
+                var sorted = new[] { 20014, 20001, 20002, 20003 };
+                Assert.Equal(sorted, ListedCards());
+
+                Harness.Tap("homeObjGroup/buttonGroup/button");
+                Harness.WaitForObject("HomeScreen(Clone)");
+                Harness.Frames(60);
+                OpenYokaiList();
+                Assert.Equal(sorted, ListedCards());
+            }
+        }
+
+        /// <summary>Filter rule: an evolved card (20014, evolved from 20004) is listed only while the evolution filter is on.</summary>
+        [Fact]
+        public void TheEvolutionFilterOffHidesEvolvedCards()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                HomeWith(server, a => Inventory.AddYokai(server.World, a, 20014, null));
+                OpenYokaiList();
+                FilterAndSort("filterToggles[5]/toggleGroup/toggle");
+                Assert.Equal(new[] { 20003, 20002, 20001, 20005, 20004 }, ListedCards());
+            }
+        }
     }
 }

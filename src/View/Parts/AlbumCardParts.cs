@@ -1,14 +1,18 @@
 using System;
 using Product.View.Model;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Product.View.Parts
 {
     /// <summary>
     /// アルバムカードパーツ
     /// </summary>
-    public class AlbumCardParts : MonoBehaviour
+    public class AlbumCardParts : MonoBehaviour, IPointerClickHandler
     {
+        /// <summary>タップでカードを選ぶ</summary>
+        public void OnPointerClick(PointerEventData eventData) { OnClick(); }
+
         [SerializeField] private CardSmallParts cardParts;
         [SerializeField] private GameObject maxIntimacyIcon;
         [SerializeField] private GameObject selectedCursor;

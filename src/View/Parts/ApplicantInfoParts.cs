@@ -47,9 +47,21 @@ namespace Product.View.Parts
         private Product.UI.Component.BasicText message;
 
         /// <summary>
+        /// The prefab's approve and reject buttons, wired in the editor to OnClickApplove and OnClickReject.
+        /// </summary>
+        [SerializeField]
+        private Product.UI.Component.BasicButton approveButton, rejectButton;
+
+        /// <summary>
         /// キャッシュされたRectTransform
         /// </summary>
         private RectTransform cachedRectTransform;
+
+        private void Awake()
+        {
+            this.approveButton.ClickHandler.AddListener(this.OnClickApplove);
+            this.rejectButton.ClickHandler.AddListener(this.OnClickReject);
+        }
 
         /// <summary>
         /// ユーザー情報

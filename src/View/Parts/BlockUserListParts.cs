@@ -47,9 +47,20 @@ namespace Product.View.Parts
         private GameObject lineParts;
 
         /// <summary>
+        /// The prefab's release button, wired in the editor to OnClickReleaseBlock.
+        /// </summary>
+        [SerializeField]
+        private Product.UI.Component.BasicButton releaseButton;
+
+        /// <summary>
         /// キャッシュされたRectTransform
         /// </summary>
         private RectTransform cachedRectTransform;
+
+        private void Awake()
+        {
+            this.releaseButton.ClickHandler.AddListener(this.OnClickReleaseBlock);
+        }
 
         /// <summary>
         /// ユーザー情報

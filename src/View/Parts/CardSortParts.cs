@@ -1,6 +1,7 @@
 using Product.UI.Component;
 using Product.View.Model;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Product.View.Parts
 {
@@ -16,6 +17,14 @@ namespace Product.View.Parts
         BasicToggle ascToggle;
         [SerializeField]
         BasicToggle descToggle;
+
+        void Awake()
+        {
+            // The editor put the sort toggles in one toggle group and ascending/descending in another: one of each is on.
+            var sortGroup = gameObject.AddComponent<ToggleGroup>();
+            sortToggles.ForEach(t => t.GetComponentInChildren<BasicToggle>(true).group = sortGroup);
+            ascToggle.group = descToggle.group = gameObject.AddComponent<ToggleGroup>();
+        }
 
         public UnitSortInfo.SortType SelectedSort
         {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Product.View.Model;
 using Product.UI.Component;
 
@@ -8,8 +9,10 @@ namespace Product.View.Parts
 	/// <summary>
 	/// 数量選択用
 	/// </summary>
-    public class CountSelectCellParts : MonoBehaviour
+    public class CountSelectCellParts : MonoBehaviour, IPointerClickHandler
     {
+        public void OnPointerClick(PointerEventData eventData) { OnClick(); }
+
         [SerializeField]
         private NoneToggleTransition backgroundToggle;
 

@@ -10,6 +10,11 @@ namespace Product.View.Parts
         private RectTransform poseButtonTransform;
         [SerializeField]
         private RectTransform faceButtonTransform;
+        [SerializeField]
+        private BasicButton poseButton;
+
+        // The editor wired the pose button's click and long tap to OnClick and OnLongTap.
+        void Awake() { poseButton.ClickHandler.AddListener(OnClick); poseButton.LongTapHandler.AddListener(OnLongTap); }
 
         private Action onClickAction;
         private Action onLongTapAction;

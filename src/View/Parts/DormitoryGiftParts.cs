@@ -5,6 +5,8 @@ using Product.View.Model;
 
 namespace Product.View.Parts
 {
+	// The cell carries the raycast area the gift menu switches on to find the gift under the finger.
+	[RequireComponent(typeof(RaycastArea))]
 	public class DormitoryGiftParts : MonoBehaviour
 	{
 		[SerializeField]

@@ -21,6 +21,9 @@ namespace Product.View.Parts
 
 		private RectTransform cachedRectTransform;
 
+		// The editor wired the button to OnMenuClick.
+		void Awake() { this.button.ClickHandler.AddListener(this.OnMenuClick); }
+
 		public RectTransform CachedRectTransform
 		{
 			get

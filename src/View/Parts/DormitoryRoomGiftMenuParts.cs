@@ -125,6 +125,9 @@ namespace Product.View.Parts
 			// The larger ratio is used so screen pixels map to reference units. For example, a
 			// 1920x1080 screen against a 1136x640 reference gives about 0.593 for both ratios.
 			resolutionRate = baseHeight > baseWidth ? baseHeight : baseWidth;
+
+			// The editor wired the amount toggle to OnChangeAmount.
+			amountToggle.onValueChanged.AddListener(OnChangeAmount);
 		}
 
 		/**

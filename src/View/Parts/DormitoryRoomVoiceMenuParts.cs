@@ -26,6 +26,12 @@ namespace Product.View.Parts
 		[SerializeField]
 		private RectTransform root;
 
+		[SerializeField]
+		private BasicButton closeButton;
+
+		// The editor wired the close button to OnClickClose.
+		private void Awake() { closeButton.ClickHandler.AddListener(OnClickClose); }
+
 		private UnityAction<bool> onChangeBgmToggle;
 
 		private Action onCloseCallback;

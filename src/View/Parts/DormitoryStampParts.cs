@@ -18,6 +18,9 @@ namespace Product.View.Parts
 
 		private string unlockDescription = string.Empty;
 
+		// The editor wired the button to OnClick.
+		private void Awake() { button.ClickHandler.AddListener(OnClick); }
+
 		public RectTransform CachedRectTransform => cachedRectTransform ?? (cachedRectTransform = base.transform as RectTransform);
 
 		/// <summary>

@@ -28,6 +28,9 @@ namespace Product.View.Parts
 
 		private Action<DormitoryVoiceInfo> onClick;
 
+		// The editor wired the voice button to OnClick.
+		private void Awake() { voiceButton.ClickHandler.AddListener(OnClick); }
+
 		public RectTransform CachedRectTransform => cachedRectTransform ?? (cachedRectTransform = base.transform as RectTransform);
 
 		/// <summary>

@@ -10,7 +10,7 @@ namespace Product.View.Parts
     /// <summary>
     /// 挨拶リストパーツ 
     /// </summary>
-    public class GreetListParts : MonoBehaviour
+    public class GreetListParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
     {
         [SerializeField]
         private Image iconImage = null;
@@ -43,6 +43,13 @@ namespace Product.View.Parts
         private Action<GuildUserInfo> iconClickAction;
         private Action<GreetInfo> deleteAction;
 
+
+        /// <summary>The editor wired a tap on the icon to OnClickIcon and the delete button to OnClickDelete.</summary>
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
+        {
+            if (eventData.pointerPress == iconImage.gameObject) { OnClickIcon(); }
+            else if (eventData.pointerPress == deleteButton) { OnClickDelete(); }
+        }
 
         /// <summary>
         /// アイコンクリックボタンを押したときに呼ばれる

@@ -27,9 +27,6 @@ namespace Product.View.Parts
         private Func<List<StampInfo>> getStampFunc;
 
 
-        /// <summary>
-        /// メッセージ送信ボタンを押したときに呼ばれる
-        /// </summary>
         private void Awake()
         {
             // The editor wired the send button and the input's end of edit.
@@ -37,6 +34,9 @@ namespace Product.View.Parts
             input.onEndEdit.AddListener(OnMessageEndEdit);
         }
 
+        /// <summary>
+        /// メッセージ送信ボタンを押したときに呼ばれる
+        /// </summary>
         public void OnClickSend()
         {
             sendChatAction.SafeInvoke(input.text, null, () =>

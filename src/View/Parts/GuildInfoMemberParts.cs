@@ -15,6 +15,9 @@ namespace Product.View.Parts
         private BasicFixedSizeList list = null;
         [SerializeField]
         private BasicText memberCountText = null;
+        /// <summary>The prefab's greet-all button, wired in the editor to OnClickAllGreet.</summary>
+        [SerializeField]
+        private BasicButton allGreetButton = null;
 
 
         private GuildInfo info;
@@ -23,6 +26,11 @@ namespace Product.View.Parts
         private Action<GuildUserInfo> greetAction;
         private Action<GuildUserInfo> kickAction;
 
+
+        private void Awake()
+        {
+            allGreetButton.ClickHandler.AddListener(OnClickAllGreet);
+        }
 
         /// <summary>
         /// 皆に一言を送るボタンを押したときに呼ばれる

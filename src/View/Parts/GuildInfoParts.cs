@@ -34,9 +34,6 @@ namespace Product.View.Parts
         private Action onClickButton2;
 
 
-        /// <summary>
-        /// ボタン１を押したときに呼ばれる
-        /// </summary>
         private void Awake()
         {
             // The editor wired the two buttons to OnClickButton1/2.
@@ -44,6 +41,9 @@ namespace Product.View.Parts
             button2Obj.Button.ClickHandler.AddListener(OnClickButton2);
         }
 
+        /// <summary>
+        /// ボタン１を押したときに呼ばれる
+        /// </summary>
         public void OnClickButton1()
         {
             onClickButton1.SafeInvoke();

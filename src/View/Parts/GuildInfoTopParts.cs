@@ -11,7 +11,7 @@ namespace Product.View.Parts
 	/// Top of the guild info screen: a member carousel, the status line for the centred member,
 	/// member count, days since creation and the notice board text.
 	/// </summary>
-	public class GuildInfoTopParts : MonoBehaviour
+	public class GuildInfoTopParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
 	{
 		[SerializeField] private DraggableCarousel carousel;
 		[SerializeField] private BasicText statusText;
@@ -31,6 +31,18 @@ namespace Product.View.Parts
 		private System.Action<GuildUserInfo> detailAction = null;
 		private System.Action<GuildSettingInfo> editBbsAction = null;
 		private BindableObject<int> currentSelectIndex;
+
+		private void Awake()
+		{
+			// The editor wired the carousel's centring to OnCenterCarousel.
+			carousel.CenterHandler.AddListener(OnCenterCarousel);
+		}
+
+		/// <summary>The editor wired the board's edit button to OnClickEditBbs.</summary>
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
+		{
+			if (eventData.pointerPress == bbsButton) { OnClickEditBbs(); }
+		}
 
 		public void OnClickEditBbs()
 		{

@@ -9,7 +9,7 @@ namespace Product.View.Parts
 	/// <summary>
 	/// カルーセルに表示するギルドメンバー情報。クリックしたら情報を開いてほしいので部品化
 	/// </summary>
-	public class GuildMemberCarouselParts : GuildMemberParts
+	public class GuildMemberCarouselParts : GuildMemberParts, UnityEngine.EventSystems.IPointerClickHandler
 	{
 		[SerializeField] private CanvasGroup cachedCanvasGroup;
 
@@ -24,6 +24,9 @@ namespace Product.View.Parts
 		{
 			get { return cachedCanvasGroup; }
 		}
+
+		/// <summary>The editor wired a tap on the cell to OnClick.</summary>
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnClick(); }
 
 		public void OnClick()
 		{

@@ -47,6 +47,14 @@ namespace Product.View.Parts
 			get { return cachedRectTransform ?? (cachedRectTransform = transform as RectTransform); }
 		}
 
+		private void Awake()
+		{
+			// The editor wired the three buttons to OnClickButton1/2/3.
+			button1Obj.Button.ClickHandler.AddListener(OnClickButton1);
+			button2Obj.Button.ClickHandler.AddListener(OnClickButton2);
+			button3Obj.Button.ClickHandler.AddListener(OnClickButton3);
+		}
+
 		public void OnClickButton1()
 		{
 			onClickButton1.SafeInvoke(info);

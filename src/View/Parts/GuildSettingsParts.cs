@@ -73,6 +73,24 @@ namespace Product.View.Parts
             Normal        = CheckGuildId | LeaveGuild,
         }
 
+        private void Awake()
+        {
+            // The editor wired each button to its OnClick handler, the inputs and the toggle to their events.
+            var table = buttons.GetTable();
+            table[SettingButton.AppointToSubLeader].ClickHandler.AddListener(OnClickApplicantSubLeader);
+            table[SettingButton.TransferLeader].ClickHandler.AddListener(OnClickTransferLeader);
+            table[SettingButton.DissolveGuild].ClickHandler.AddListener(OnClickDissolveGuild);
+            table[SettingButton.CheckApplying].ClickHandler.AddListener(OnClickCheckApplying);
+            table[SettingButton.CheckGuildId].ClickHandler.AddListener(OnClickCheckGuildId);
+            table[SettingButton.LeaveGuild].ClickHandler.AddListener(OnClickLeaveGuild);
+            guildName.onEndEdit.AddListener(OnEditEndName);
+            moodType1Button.ClickHandler.AddListener(OnClickMoodType1);
+            moodType2Button.ClickHandler.AddListener(OnClickMoodType2);
+            autoApproval.onValueChanged.AddListener(OnChangeApproval);
+            introduction.onEndEdit.AddListener(OnEditEndIntroduction);
+            saveButtonRoot.ClickHandler.AddListener(OnClickSave);
+        }
+
         public void OnClickApplicantSubLeader()
         {
             applicantSubLeaderAction.SafeInvoke(info);

@@ -13,12 +13,17 @@ namespace Product.View.Parts
 		private GameObject profileBadge;
 
 		[SerializeField]
-		private Product.UI.Component.BasicButton shop, support;
+		private Product.UI.Component.BasicButton shop, support, news, option, userProfile;
 
 		private MenuModel viewModel;
 
-		// The editor wired the shop and support buttons to OnShopClick and OnSupportClick.
-		void Awake() { shop.ClickHandler.AddListener(OnShopClick); support.ClickHandler.AddListener(OnSupportClick); }
+		// The editor wired the shop, support, news, option and profile buttons to OnShopClick, OnSupportClick, OnNewsClick,
+		// OnOptionClick and OnUserProfileClick.
+		void Awake()
+		{
+			shop.ClickHandler.AddListener(OnShopClick); support.ClickHandler.AddListener(OnSupportClick); news.ClickHandler.AddListener(OnNewsClick);
+			option.ClickHandler.AddListener(OnOptionClick); userProfile.ClickHandler.AddListener(OnUserProfileClick);
+		}
 
 		public static void Show()
 		{

@@ -3,13 +3,14 @@ using UnityEngine;
 using Product.UI.Component;
 using Product.View.Model;
 using Image = UnityEngine.UI.Image;
+using UnityEngine.EventSystems;
 
 namespace Product.View.Parts
 {
 	/// <summary>
 	/// For ホーム背景選択メニュー
 	/// </summary>
-	public class MenuProfileBackgroundThumbParts : MonoBehaviour, IMenuProfileElementParts
+	public class MenuProfileBackgroundThumbParts : MonoBehaviour, IMenuProfileElementParts, IPointerClickHandler
 	{
 		#region Serialize variables
 
@@ -75,6 +76,9 @@ namespace Product.View.Parts
 		{
 			this.onSelected.SafeInvoke();
 		}
+
+		/// <summary>The editor wired the thumbnail's tap to OnClick.</summary>
+		public void OnPointerClick(PointerEventData eventData) { OnClick(); }
 
 		private void Initialize(MenuUserProfileBackgroundInfo backgroundInfo)
 		{

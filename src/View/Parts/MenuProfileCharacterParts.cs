@@ -25,6 +25,9 @@ namespace Product.View.Parts
 		private MenuUserProfileCharacterInfo info;
 		private Action onSelected;
 
+		// The editor wired the character button to OnClick.
+		void Awake() { characterButton.ClickHandler.AddListener(OnClick); }
+
 		private RectTransform cachedTransform;
 		public RectTransform CachedRectTransform
 		{

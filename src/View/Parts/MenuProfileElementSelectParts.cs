@@ -22,6 +22,12 @@ namespace Product.View.Parts
 		[SerializeField]
 		BasicGridList elementList;
 
+		[SerializeField]
+		BasicButton okButton;
+
+		// The editor wired the OK button to OnClickOk.
+		void Awake() { okButton.ClickHandler.AddListener(OnClickOk); }
+
 		#endregion
 
 		private class CellProvider<T0, T1> : ICellProvider

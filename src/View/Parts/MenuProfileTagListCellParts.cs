@@ -107,6 +107,9 @@ namespace Product.View.Parts
 
 		#endregion
 
+		// The editor wired the cell button to OnClick.
+		void Awake() { cellButton.ClickHandler.AddListener(OnClick); }
+
 		public override void Setup(MenuUserProfileTagSelectableInfo info, Action<MenuUserProfileTagSelectableInfo> onClickCell)
 		{
 			base.Setup(info, onClickCell);

@@ -16,6 +16,12 @@ namespace Product.View.Parts
         [SerializeField]
         private BasicFixedSizeList tagList;
 
+        [SerializeField]
+        private BasicButton okButton;
+
+        // The editor wired the OK button to OnClickOk.
+        void Awake() { okButton.ClickHandler.AddListener(OnClickOk); }
+
         private Action onCancel;
         private Action onClickOk;
         private Action onClosed;

@@ -23,12 +23,21 @@ namespace Product.View.Parts
         [SerializeField] private FixedSizeFitList favoriteCharaList;
         [SerializeField] private BasicText tagText;
         [SerializeField] private GameObject newTagBadge;
+        [SerializeField] private BasicButton tagChangeButton;
 
         private MenuUserSettingInfo info;
         private Action<string, string> onValidateStoryName;
         private Action<MenuUserProfileSelectableCharacterInfo> onSelectedIconCharacter;
         private Action<MenuUserProfileTagSelectableInfo> onSelectedTag;
         private Action<Action> onReadNewTag;
+
+        // The editor wired the inputs' end of editing to the OnEditEnd handlers and the tag button to OnClickTagChange.
+        void Awake()
+        {
+            nameAfterAtInput.onEndEdit.AddListener(OnEditEndNameAfterAt); firstNameInput.onEndEdit.AddListener(OnEditEndFirstName);
+            lastNameInput.onEndEdit.AddListener(OnEditEndLastName); messageInput.onEndEdit.AddListener(OnEditEndMessage);
+            tagChangeButton.ClickHandler.AddListener(OnClickTagChange);
+        }
 
         public void Initialize(MenuUserSettingInfo info
             , Action<string, string> onValidateStoryName

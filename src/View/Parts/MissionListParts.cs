@@ -23,6 +23,7 @@ namespace Product.View.Parts
         [SerializeField] private GameObject beginnerTab;
         [SerializeField] private RectTransform[] tabLines;
         [SerializeField] private NewBadges newBadges;
+        [SerializeField] private BasicButton infoButton;
 
         private MissionCategoryType currentCategory;
         private Filter currentFilter;
@@ -59,8 +60,9 @@ namespace Product.View.Parts
 
         void Awake()
         {
-            // The editor wired the tabs and the claim-all button to their handlers.
+            // The editor wired the tabs, the claim-all and the info buttons to their handlers.
             categoryTab.ChangePageHandler.AddListener(OnChangeCategory); filterTab.ChangePageHandler.AddListener(OnChangeFilter); allReceiveButton.ClickHandler.AddListener(OnAllReceiveClick);
+            infoButton.ClickHandler.AddListener(OnClickInfo);
         }
 
         public void OnAllReceiveClick()

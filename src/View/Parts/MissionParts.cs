@@ -43,6 +43,9 @@ namespace Product.View.Parts
 		private System.Action<MissionInfo> onClickReceive;
 		private RectTransform cachedRectTransform;
 
+		// The editor wired the detail and receive buttons to OnClickDetail and OnClickReceive.
+		void Awake() { detailButton.ClickHandler.AddListener(OnClickDetail); receiveButton.ClickHandler.AddListener(OnClickReceive); }
+
 		/// <summary>
 		/// キャッシュしたRectTransformを返す
 		/// </summary>

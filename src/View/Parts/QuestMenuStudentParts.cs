@@ -20,6 +20,7 @@ namespace Product.View.Parts
 
         [SerializeField] private ThumbComponent[] students;
         [SerializeField] private BasicButton giveupButton;
+        void Awake() { giveupButton.ClickHandler.AddListener(OnClickGiveup); } // the editor wired the button to OnClickGiveup
         
         private Action giveupAction;
 

@@ -8,7 +8,10 @@ namespace Product.View.Parts {
 	/// Popup listing item-collect event rewards; it can show either the loop layout or the non-loop
 	/// layout.
 	/// </summary>
-	public class QuestSelectEventRewardListParts : BasePopupParts {
+	public class QuestSelectEventRewardListParts : BasePopupParts, UnityEngine.EventSystems.IPointerClickHandler {
+		/// <summary>The editor wired the non-loop layout's loop reward button to OnClickShowLoopReward, and the popup's other taps to Close.</summary>
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData e) { if(NonLoopTypeRoot.activeSelf && e.pointerPress != null && e.pointerPress.transform.IsChildOf(NonLoopTypeRoot.transform)) OnClickShowLoopReward(); else Close(); }
+
 		private class RewardListProvider : ICellProvider {
 			/// <summary>
 			/// Every cell is laid out at this fixed size, so the item prefab must fit 544x104.

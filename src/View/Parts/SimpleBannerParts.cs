@@ -1,10 +1,11 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
 namespace Product.View.Parts
 {
-    public class SimpleBannerParts : MonoBehaviour
+    public class SimpleBannerParts : MonoBehaviour, IPointerClickHandler
     {
         [SerializeField]
         private RectTransform trans;
@@ -39,5 +40,8 @@ namespace Product.View.Parts
         {
             onClick.SafeInvoke();
         }
+
+        /// <summary>The editor wired the banner's tap to OnClick.</summary>
+        public void OnPointerClick(PointerEventData eventData) { OnClick(); }
     }
 }

@@ -11,6 +11,11 @@ namespace Product.View.Parts
     {
         [SerializeField]
         private BasicFixedSizeList list = null;
+        [SerializeField]
+        private BasicButton closeButton = null;
+
+        // The editor wired the close button to Close.
+        void Awake() { closeButton.ClickHandler.AddListener(Close); }
 
         private StorySerifCommand[] infos;
 

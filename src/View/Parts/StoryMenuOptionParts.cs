@@ -41,6 +41,14 @@ namespace Product.View.Parts
 
 		private StoryMenuInfo info;
 
+		// The editor wired the sliders and the text speed toggles (in their order) to the OnValueChange handlers.
+		void Awake()
+		{
+			bgmSlider.onValueChanged.AddListener(OnValueChangeBgm); seSlider.onValueChanged.AddListener(OnValueChangeSe); voiceSlider.onValueChanged.AddListener(OnValueChangeVoice);
+			var speeds = new UnityEngine.Events.UnityAction<bool>[] { OnValueChangeTextSpeed1, OnValueChangeTextSpeed2, OnValueChangeTextSpeed3, OnValueChangeTextSpeed4, OnValueChangeTextSpeed5 };
+			for (int i = 0; i < toggles.Length && i < speeds.Length; i++) { toggles[i].onValueChanged.AddListener(speeds[i]); }
+		}
+
 		public void Initialize(StoryMenuInfo info)
 		{
 			this.info = info;

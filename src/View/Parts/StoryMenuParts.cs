@@ -16,6 +16,15 @@ namespace Product.View.Parts
 		private BasicButton inAutoButton = null;
 		[SerializeField]
 		private BasicText autoButtonText = null;
+		[SerializeField]
+		private BasicButton menuButton = null, optionButton = null, hideButton = null, logButton = null, skipButton = null;
+
+		/// <summary>The editor wired the menu's buttons to the story screen's OnClick handlers.</summary>
+		public void AddClickListeners(Screen.StoryScreen screen)
+		{
+			menuButton.ClickHandler.AddListener(screen.OnClickMenu); optionButton.ClickHandler.AddListener(screen.OnClickOption); hideButton.ClickHandler.AddListener(screen.OnClickHide);
+			logButton.ClickHandler.AddListener(screen.OnClickLog); skipButton.ClickHandler.AddListener(screen.OnClickSkip); autoButton.ClickHandler.AddListener(screen.OnClickAuto); inAutoButton.ClickHandler.AddListener(screen.OnClickAuto);
+		}
 
 		private static readonly Vector2 ShowPos = new Vector2(0, 0f);
 		private static readonly Vector2 HidePos = new Vector2(525f, 0f);

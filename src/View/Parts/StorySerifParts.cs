@@ -26,6 +26,9 @@ namespace Product.View.Parts
         [SerializeField]
         private Image endIcon;
 
+        // The editor wired the end of the line's typing (its NovelEffect's OnEnd) to TextAnimEnd.
+        void Start() { serifText.NovelEffect.OnEnd.AddListener(e => TextAnimEnd()); }
+
 
         private TextSpeed textSpeed;
         private AbstractGoTween blinkTween;

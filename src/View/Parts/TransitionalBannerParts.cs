@@ -16,6 +16,9 @@ namespace Product.View.Parts
 
         private BannerInfo info;
 
+        // The editor wired the banner button to OnClick.
+        void Awake() { bannerButton.ClickHandler.AddListener(OnClick); }
+
         public void Initialize(BannerInfo info, Vector2 size, Action onClick = null)
         {
             this.info = info;

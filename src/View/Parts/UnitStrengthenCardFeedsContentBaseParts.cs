@@ -84,6 +84,8 @@ namespace Product.View.Parts
 			base.SetActive(isActive);
 		}
 
+		void Awake() { this.resetButton.ClickHandler.AddListener(this.OnClickReset); this.executeButton.ClickHandler.AddListener(this.OnClickExecute); }
+
 		/// <summary>
 		/// 消費コインの更新
 		/// </summary>

@@ -3,13 +3,17 @@ namespace Product.View.Parts
 	using Product.DM;
 	using Product.View.Model;
 	using UnityEngine;
+	using UnityEngine.EventSystems;
 	using UnityEngine.UI;
 
 	/// <summary>
 	/// ユニット強化で表示する素材カードのUI
 	/// </summary>
-	public class UnitStrengthenFeedCardParts : MonoBehaviour
+	public class UnitStrengthenFeedCardParts : MonoBehaviour, IPointerClickHandler
 	{
+		/// <summary>タップで素材カードの選択を開く</summary>
+		public void OnPointerClick(PointerEventData eventData) { GetComponentInParent<UnitStrengthenCardFeedsContentBaseParts>().OnClickFeedCard(); }
+
 		/// <summary>サムネ</summary>
 		[SerializeField]
 		private Image cardThumbnail;

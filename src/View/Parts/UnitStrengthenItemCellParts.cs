@@ -64,6 +64,8 @@ namespace Product.View.Parts
             this.onClickUse = () => onClickUse.SafeInvoke(info, this);
         }
 
+        void Awake() { this.useButton.ClickHandler.AddListener(this.OnClickUse); }
+
         public void OnClickUse()
         {
             // A maxed base card or skill set shows an alert naming the character instead of

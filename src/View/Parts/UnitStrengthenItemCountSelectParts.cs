@@ -29,6 +29,8 @@ namespace Product.View.Parts
             parts.Open();
         }
 
+        void Awake() { this.decideButton.ClickHandler.AddListener(this.OnClickDecide); }
+
         public void OnClickCancel()
         {
             this.isDecide = false;

@@ -31,7 +31,9 @@ namespace Product.View.Parts
                 this.unitStrengthenContents = new IUnitStrengthenContentParts[this.unitStrengthenContentObjects.Length];
                 for (int i = 0; i < this.unitStrengthenContentObjects.Length; i++)
                 {
-                    this.unitStrengthenContents[i] = this.unitStrengthenContentObjects[i].GetComponent<IUnitStrengthenContentParts>();
+                    // スロットの中身はタブの順(ViewMode)の Parts/Unit/UnitStrengthen{ViewMode}ContentParts
+                    var slot = this.unitStrengthenContentObjects[i];
+                    this.unitStrengthenContents[i] = slot.GetComponent<IUnitStrengthenContentParts>() ?? Instantiate(Resources.Load<GameObject>("Parts/Unit/UnitStrengthen" + (ViewMode)i + "ContentParts"), slot.transform, false).GetComponent<IUnitStrengthenContentParts>();
                 }
             }
             // The mode is set to None so the next tab selection is never taken as "no change", and
@@ -39,6 +41,8 @@ namespace Product.View.Parts
             this.viewMode = ViewMode.None;
             this.contentTab.SetActive((int)ViewMode.Unit, true);
         }
+
+        void Awake() { contentTab.ChangePageHandler.AddListener(OnChangeStrengthenContent); }
 
         public void UpdateConsumeCoin()
         {

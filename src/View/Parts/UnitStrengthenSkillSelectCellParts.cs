@@ -43,6 +43,8 @@ namespace Product.View.Parts
             }
         }
 
+        void Awake() { this.toggle.onValueChanged.AddListener(this.OnValueChange); }
+
         public void OnClick()
         {
             if (this.isAllSkillTarget) { return; }

@@ -121,6 +121,8 @@ namespace Product.View.Screen
             });
         }
 
+        void Awake() { iconSettingButton.ClickHandler.AddListener(OnClickIconSetting); }
+
         public void OnClickBack()
         {
             ScreenManager.BackScreen();

@@ -9,7 +9,7 @@ namespace Product.View.Screen {
 
 	public class DormitoryRoomListScreen : BaseScreen {
 		[SerializeField]
-		private FixedSizeFitList roomCell = null;
+		protected FixedSizeFitList roomCell = null;
 
 		[SerializeField]
 		private BasicButton nextButton = null;
@@ -18,16 +18,16 @@ namespace Product.View.Screen {
 		private BasicButton prevButton = null;
 
 		[SerializeField]
-		private GameObject eventBadge = null;
+		protected GameObject eventBadge = null;
 
 		[SerializeField]
-		private BasicText patRemainCount = null;
+		protected BasicText patRemainCount = null;
 
 		// データモデル
 		private StudentRoomListModel model;
 
-		private bool isDirectRoomShow;
-		private int currentIndex;
+		protected bool isDirectRoomShow;
+		protected int currentIndex;
 
 		public class Preloader : IPreload {
 			private int total;
@@ -228,7 +228,7 @@ namespace Product.View.Screen {
 			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new DormitoryRoomTopScreen.Preload(room, student), "Screen/DormitoryRoomTopScreen", ResourceCacheKey.Dormitory, null);
 		}
 
-		private void Initialize() {
+		protected virtual void Initialize() {
 			// Assumes the screen was opened with a Preloader; any other preload makes preload null
 			// here.
 			var preload = this.Preload as Preloader;
@@ -249,7 +249,7 @@ namespace Product.View.Screen {
 			patRemainCount.text = this.model.PatCountText;
 		}
 
-		private void ResetButton(int expectedIndex) {
+		protected void ResetButton(int expectedIndex) {
 			// Next stays enabled while the index is below Len - 2; with 5 cells it grays out from
 			// index 3.
 			var nextButton = expectedIndex < roomCell.Provider.Len - 2;
@@ -261,7 +261,7 @@ namespace Product.View.Screen {
 			this.prevButton.IsGray = !prevButton;
 		}
 
-		private void PlayEasyTutorialIfNeed() {
+		protected virtual void PlayEasyTutorialIfNeed() {
 			if (this.model.IsClearEasyTutorial(EasyTutorialType.DormitoryStudentTop)) {
 				return;
 			}

@@ -218,8 +218,11 @@ namespace Product.View.Screen
 		[SerializeField]
 		BasicTab menuTab;
 
-		// The editor wired the menu tabs to OnChangePage.
-		void Awake() { menuTab.ChangePageHandler.AddListener(OnChangePage); }
+		[SerializeField]
+		BasicButton patModeButton;
+
+		// The editor wired the menu tabs to OnChangePage and the pat mode button to OnClickPatMode.
+		void Awake() { menuTab.ChangePageHandler.AddListener(OnChangePage); patModeButton.ClickHandler.AddListener(OnClickPatMode); }
 
 		/// <summary>
 		/// ギフトドロップ領域

@@ -120,6 +120,13 @@ namespace Product.View.Screen
 		[SerializeField] private RawImage effectBackground;
 		[SerializeField] private BasicText effectText;
 		[SerializeField] private Image blackoutImage;
+		[SerializeField] private BasicButton[] bookButtons;
+
+		void Awake()
+		{
+			// The editor wired each book's button to OnBookSelect with the book's index.
+			for(int i = 0; i < bookButtons.Length; ++i) { var index = i; bookButtons[i].ClickHandler.AddListener(() => OnBookSelect(index)); }
+		}
 
 		private GachaBookAnimationParts parts;
 		private bool isSelectable;

@@ -38,6 +38,7 @@ namespace Product.View.Screen
 		[SerializeField] private BasicText gainedEnishiPointText;
 		[SerializeField] private BasicFixedSizeList resultList;
 		[SerializeField] private GameObject attentionText;
+		[SerializeField] private BasicButton okButton;
 		#endregion Inspector
 
 		private Model.GachaCategory backCategory;
@@ -48,6 +49,8 @@ namespace Product.View.Screen
 
 		private void Awake()
 		{
+			// The editor wired the OK button to OnClickOk.
+			okButton.ClickHandler.AddListener(OnClickOk);
 			// Made in Awake so the white flash covers the screen before its first frame; it fades
 			// from white to clear over 1 s.
 			flashParts = FlashScreenParts.Show(CacheKey, new Color(1.0f, 1.0f, 1.0f, 1.0f), new Color(1.0f, 1.0f, 1.0f, 0.0f), 1.0f, GoEaseType.QuartOut, delegate() {

@@ -9,7 +9,7 @@ namespace Product.View.Screen
 	/// <summary>
 	/// ギルドユーザー情報画面.
 	/// </summary>
-	public class GuildUserInfoScreen : BaseScreen
+	public class GuildUserInfoScreen : BaseScreen, UnityEngine.EventSystems.IPointerClickHandler
 	{
 		/// <summary>
 		/// ユーザー情報オブジェクト.
@@ -249,6 +249,28 @@ namespace Product.View.Screen
 		/// モデル.
 		/// </summary>
 		private GuildUserInfoModel model;
+
+		/// <summary>The prefab's back button, wired in the editor to OnClickBack.</summary>
+		[SerializeField]
+		private BasicButton backButton;
+
+		private void Awake()
+		{
+			// The editor wired the tab to OnChangeTab.
+			listObj.Tab.ChangePageHandler.AddListener(OnChangeTab);
+			backButton.ClickHandler.AddListener(OnClickBack);
+		}
+
+		/// <summary>The editor wired the guild name, greet, block, unblock and block list buttons to their OnClick handlers.</summary>
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
+		{
+			var pressed = eventData.pointerPress;
+			if (pressed == userInfoObj.GuildNameRoot) { OnClickGuild(); }
+			else if (pressed == userInfoObj.GreetButton) { OnClickGreet(); }
+			else if (pressed == userInfoObj.BlockButton) { OnClickAddBlockList(); }
+			else if (pressed == userInfoObj.ReleaseBlockButton) { OnClickRemoveBlockList(); }
+			else if (pressed == userInfoObj.BlockListButton) { OnClickShowBlockList(); }
+		}
 
 		/// <summary>
 		/// 事前処理.

@@ -9,8 +9,14 @@ namespace Product.View.Screen {
     [SerializeField] private BasicTab menuTab;
     [SerializeField] private MenuUserSettingParts userSetting;
     [SerializeField] private MenuHomeSettingParts homeSetting;
+    [SerializeField] private BasicButton saveButton, infoButton;
     private int currentPage = -1;
     private UserProfileModel model;
+
+    // The editor wired the save and info buttons to OnSaveProfile and OnClickInfo.
+    void Awake() {
+      saveButton.ClickHandler.AddListener(OnSaveProfile); infoButton.ClickHandler.AddListener(OnClickInfo);
+    }
 
     public override void OnPreactive() {
       ScreenManager.AddBackground("bg001|bg_blur", CacheKey);
@@ -19,6 +25,8 @@ namespace Product.View.Screen {
       if (model == null) {
         var preload = Preload as Preloader;
         model = preload.Model;
+        // The editor wired the tab to OnPageChange (its prefab opens on no page until this first SetActive).
+        menuTab.ChangePageHandler.AddListener(OnPageChange);
         menuTab.SetActive(preload.FirstTab, true);
       } else {
         menuTab.SetActive(0, true);

@@ -123,6 +123,12 @@ namespace Product.View.Screen
         [SerializeField]
         private BasicFixedSizeList list;
 
+        [SerializeField]
+        private BasicButton backButton;
+
+        // The editor wired the back button to OnClickBackButton.
+        void Awake() { backButton.ClickHandler.AddListener(OnClickBackButton); }
+
         public override void OnPreactive()
         {
             base.OnPreactive();

@@ -153,6 +153,7 @@ namespace Product.View.Screen
                 menuParts,
                 serifParts,
             };
+            menuParts.AddClickListeners(this);
 
             // データロード
             Bg loader = this.Preload as Bg;

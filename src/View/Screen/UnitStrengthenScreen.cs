@@ -108,6 +108,8 @@ namespace Product.View.Screen
 
 		#endregion Private Members
 
+		void Awake() { menuTab.ChangePageHandler.AddListener(OnChangeStrengthenMenu); }
+
 		#region BaseScreen Overrides
 
 		public override void OnPreactive()

@@ -11,34 +11,16 @@ namespace Product.View.Screen {
 	/// ヨーカイ寮: 妖怪の部屋一覧
 	/// </summary>
 	/// <remarks>
-	/// One cell per yokai, paged with the next and previous buttons like the student room list;
-	/// tapping a yokai plays its enter voice and opens its room.
+	/// One cell per yokai, paged with the next and previous buttons of the student room list it
+	/// shares them with; tapping a yokai plays its enter voice and opens its room.
 	/// </remarks>
-	public class YokaiRoomListScreen : BaseScreen {
+	public class YokaiRoomListScreen : DormitoryRoomListScreen {
 		private const string BackgroundPath = "bg_dormitory|yokai_list_bg";
-
-		[SerializeField]
-		private FixedSizeFitList yokaiCell = null;
-
-		[SerializeField]
-		private BasicButton nextButton = null;
-
-		[SerializeField]
-		private BasicButton prevButton = null;
-
-		[SerializeField]
-		private GameObject eventBadge = null;
-
-		[SerializeField]
-		private BasicText patRemainCount = null;
 
 		// データモデル
 		private YokaiRoomListModel model;
 
-		private bool isDirectRoomShow;
-		private int currentIndex;
-
-		public class Preloader : IPreload {
+		public new class Preloader : IPreload {
 			private int total;
 			private int count;
 
@@ -130,86 +112,6 @@ namespace Product.View.Screen {
 			}
 		}
 
-		private void Awake() {
-			// The editor wired the page buttons to their handlers.
-			nextButton.ClickHandler.AddListener(OnNextButton); prevButton.ClickHandler.AddListener(OnPrevButton);
-		}
-
-		private void Update() {
-			if (yokaiCell.Provider == null) {
-				return;
-			}
-
-			// Swiping moves CurrentIndex without the Prev or Next handlers, so the buttons follow
-			// it every frame.
-			ResetButton(yokaiCell.CurrentIndex);
-		}
-
-		public override void OnPreactive() {
-			base.OnPreactive();
-
-			Initialize();
-		}
-
-		public override void OnActive() {
-			base.OnActive();
-
-			PlayEasyTutorialIfNeed();
-		}
-
-		public override void OnPredisactive() {
-			base.OnPredisactive();
-
-			// Kept inside the list so Populate starts from a valid position on return.
-			if (yokaiCell.Provider != null) {
-				currentIndex = Mathf.Min(yokaiCell.CurrentIndex, Mathf.Max(0, yokaiCell.Provider.Len - yokaiCell.ScrollableThreshold));
-			}
-		}
-
-		public override void OnDisactive() {
-			base.OnDisactive();
-
-			yokaiCell.Clear();
-		}
-
-		/// <summary>
-		/// 戻るボタン
-		/// </summary>
-		public void OnBackButton() {
-			// 直接表示時は宿舎ルートへとする
-			if (this.isDirectRoomShow) {
-				SceneManager.MoveScene(SceneName.Dormitory, null, true);
-			} else {
-				ScreenManager.BackScreen();
-			}
-		}
-
-		/// <summary>
-		/// 1つ左（前）へ
-		/// </summary>
-		public void OnPrevButton() {
-			if (yokaiCell.Provider == null) {
-				return;
-			} else if (yokaiCell.CurrentIndex <= 0) {
-				return;
-			}
-
-			yokaiCell.Prev();
-		}
-
-		/// <summary>
-		/// １つ右（次）へ
-		/// </summary>
-		public void OnNextButton() {
-			if (yokaiCell.Provider == null) {
-				return;
-			} else if (yokaiCell.Provider.Len - 2 <= yokaiCell.CurrentIndex) {
-				return;
-			}
-
-			yokaiCell.Next();
-		}
-
 		private void OnSelectYokai(int characterId) {
 			var yokai = this.model.GetYokaiInfo(characterId);
 			if (yokai == null) {
@@ -220,7 +122,7 @@ namespace Product.View.Screen {
 			ScreenManager.AddScreenWithLoading(ScreenRoot.Content, new DormitoryRoomTopScreen.Preload(yokai), "Screen/DormitoryRoomTopScreen", ResourceCacheKey.Dormitory, null);
 		}
 
-		private void Initialize() {
+		protected override void Initialize() {
 			var preload = this.Preload as Preloader;
 			this.isDirectRoomShow = preload.IsDirectRoomShow;
 
@@ -228,28 +130,18 @@ namespace Product.View.Screen {
 
 			ScreenManager.AddBackground(BackgroundPath, this.CacheKey);
 
-			yokaiCell.Provider = new YokaiCellProvider(this.model.Yokais, this.OnSelectYokai);
+			roomCell.Provider = new YokaiCellProvider(this.model.Yokais, this.OnSelectYokai);
 
 			// Restores the position saved in OnPredisactive; it is 0 on the first show.
-			yokaiCell.Populate(currentIndex);
+			roomCell.Populate(currentIndex);
 
 			eventBadge.gameObject.SetActive(DormitoryModel.IsFever);
-			ResetButton(yokaiCell.CurrentIndex);
+			ResetButton(roomCell.CurrentIndex);
 
 			patRemainCount.text = this.model.PatCountText;
 		}
 
-		private void ResetButton(int expectedIndex) {
-			var canNext = expectedIndex < yokaiCell.Provider.Len - 2;
-			this.nextButton.IsEnabled = canNext;
-			this.nextButton.IsGray = !canNext;
-
-			var canPrev = 0 < expectedIndex;
-			this.prevButton.IsEnabled = canPrev;
-			this.prevButton.IsGray = !canPrev;
-		}
-
-		private void PlayEasyTutorialIfNeed() {
+		protected override void PlayEasyTutorialIfNeed() {
 			if (this.model.IsClearEasyTutorial(EasyTutorialType.DormitoryYokaiTop)) {
 				return;
 			}

@@ -72,12 +72,29 @@ namespace UnityEngine.EventSystems
             set { instance = value; }
         }
 
-        /// <summary>No renderer: nothing is hit at a screen point but the object the host is pressing.</summary>
+        /// <summary>No renderer: the pointer is over the object the host is pressing, so what is hit is every
+        /// raycast target inside it (an active Graphic with raycastTarget on), the last drawn first, then that object.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             if (EngineHost.pressed != null)
             {
+                AddTargetsWithin(EngineHost.pressed.transform, eventData, raycastResults);
                 raycastResults.Add(new RaycastResult { gameObject = EngineHost.pressed, screenPosition = eventData.position });
+            }
+        }
+
+        static void AddTargetsWithin(Transform t, PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            for (int i = t.children.Count - 1; i >= 0; i--)
+            {
+                var child = t.children[i];
+                if (!child.gameObject.activeInHierarchy) { continue; }
+                AddTargetsWithin(child, eventData, raycastResults);
+                var graphic = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<UI.Graphic>(child.gameObject.components));
+                if (graphic != null && !graphic.destroyed && graphic.isActiveAndEnabled && graphic.raycastTarget)
+                {
+                    raycastResults.Add(new RaycastResult { gameObject = child.gameObject, screenPosition = eventData.position });
+                }
             }
         }
     }
