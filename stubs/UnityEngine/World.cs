@@ -505,7 +505,7 @@ namespace UnityEngine
                     // field, under a group per row. A row keyed by an enum (its first field) stands once for each of the
                     // enum's values, one keyed by an int for each index; other lists have RecordArrayLength rows.
                     var keys = Keys(et, out var key);
-                    var rows = new object[keys != null ? keys.Length : RecordArrayLength];
+                    var rows = new object[keys?.Length ?? DeckSlots(f) ?? RecordArrayLength];
                     var g = group(f.Name);
                     path.Add(et);
                     for (int i = 0; i < rows.Length; i++)
@@ -567,12 +567,12 @@ namespace UnityEngine
             return owner.gameObject.GetComponent(ft) ?? AddComponent(owner.gameObject, ft, false);
         }
 
-        /// <summary>Slots the editor made one per card of a deck: its sub students ("subX" beside "mainX": 2) and its
-        /// yokai ("yokai..." arrays: 5); null for other arrays.</summary>
+        /// <summary>Slots the editor made one per card of a deck: its sub students ("subX" beside "mainX": 2), its
+        /// students ("students": 3 main and 2 sub) and its yokai ("yokai..." arrays: 5); null for other arrays.</summary>
         static int? DeckSlots(FieldInfo f)
         {
             if (f.Name.StartsWith("sub") && f.DeclaringType.GetField("main" + f.Name.Substring(3), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) { return 2; }
-            if (f.Name.StartsWith("yokai")) { return 5; }
+            if (f.Name.StartsWith("yokai") || f.Name == "students") { return 5; }
             return null;
         }
 

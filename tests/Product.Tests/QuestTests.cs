@@ -220,6 +220,37 @@ namespace Product.Tests
             }
         }
 
+        /// <summary>Give up from the battle's menu (it lists the deck's five students): asked first, then the battle ends on the server.</summary>
+        [Fact]
+        public void GivingUpFromTheMenuEndsTheBattle()
+        {
+            GameServerHost.Log = null;
+            using (var server = GameServerHost.Start())
+            {
+                server.World.NewAccountsEndTutorial = true;
+                Harness.Start();
+                Harness.FirstRunToHome();
+                var account = server.World.Accounts.Single();
+                HomeToQuestSelect();
+                StartFirstQuest();
+                Harness.WaitForObject("QuestHudParts(Clone)");
+                Harness.RunUntil(() => false, 300);
+                Harness.Tap("menuButton");
+                Harness.WaitForObject("QuestMenuStudentParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("QuestMenuStudentParts(Clone)/giveupButtonGroup/giveupButton");
+                Harness.WaitFor("Give up this quest?");
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)#2/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.RunUntil(() => false, 120);
+                for (var i = 1; Harness.Exists("QuestSectionStartEffectParts(Clone)#" + i); i++) { Harness.Tap("QuestSectionStartEffectParts(Clone)#" + i); }
+                Harness.WaitForObject("QuestSelectScreen(Clone)");
+
+                Assert.Contains("battle_quest/give_up", server.World.RequestLog);
+                Assert.Null(account.Battle);
+            }
+        }
+
         [Fact]
         public void ABattleShowsCardDetailsCountsCrossPointsAndContinuesForGemsWhenLost()
         {

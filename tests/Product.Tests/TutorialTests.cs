@@ -95,6 +95,17 @@ namespace Product.Tests
                 FirstRunToTutorial();
                 PlayStory();
                 PlayStory();
+                // The tutorial quest's menu holds its give-up greyed: a tap on it asks nothing.
+                Harness.WaitForObject("QuestHudParts(Clone)");
+                Harness.RunUntil(() => false, 300);
+                Harness.Tap("menuButton");
+                Harness.WaitForObject("QuestMenuStudentParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("QuestMenuStudentParts(Clone)/giveupButtonGroup/giveupButton");
+                Harness.Frames(30);
+                Assert.False(Harness.Shows("Give up this quest?"));
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("QuestMenuStudentParts(Clone)"), 300);
                 WinTutorialQuest();
                 PlayStory();
                 Harness.WaitForObject(SaveButton);
