@@ -480,9 +480,11 @@ namespace UnityEngine
                 }
                 else if (ft.IsArray && IsWireable(ft.GetElementType()))
                 {
-                    // Elements keyed by an enum (their first field) stand once for each of its values, as a row does.
-                    var keys = Keys(ft.GetElementType(), out var key);
-                    var arr = Array.CreateInstance(ft.GetElementType(), keys?.Length ?? DeckSlots(f) ?? PrefabArrayLength);
+                    // Parts keyed by an enum (their first field) stand once for each of its values, as a row does.
+                    FieldInfo key = null;
+                    var keys = ft.GetElementType().BaseType == typeof(MonoBehaviour) ? Keys(ft.GetElementType(), out key) : null;
+                    // Texts are rows a panel shows (a profile's six lines), as many as a record list's.
+                    var arr = Array.CreateInstance(ft.GetElementType(), keys?.Length ?? DeckSlots(f) ?? (typeof(UI.Text).IsAssignableFrom(ft.GetElementType()) ? RecordArrayLength : PrefabArrayLength));
                     var g = group(f.Name);
                     for (int i = 0; i < arr.Length; i++)
                     {

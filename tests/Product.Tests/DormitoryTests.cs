@@ -51,10 +51,8 @@ namespace Product.Tests
         [Fact]
         public void RoomListsShowRoomsResidentsAndFever()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 SetAppTime(server, 12, 30);
                 AccountAtHome(server);
                 ToDormitoryTop();
@@ -83,10 +81,8 @@ namespace Product.Tests
         [Fact]
         public void NoFeverOutsideItsHours()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 SetAppTime(server, 13, 0);
                 AccountAtHome(server);
                 ToDormitoryTop();
@@ -99,10 +95,8 @@ namespace Product.Tests
         [Fact]
         public void VisitingARoomShowsTheCharacterAndMarksItRead()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var id = AccountAtHome(server);
                 ToDormitoryTop();
                 Harness.Tap("studentButton");
@@ -157,10 +151,8 @@ namespace Product.Tests
         [Fact]
         public void CareLevelsUpAndATicketEndsTheWait()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 SetAppTime(server, 12, 30);
                 var id = AccountAtHome(server, a => Inventory.Give(server.World, a, 10, 2, null));
                 ToStudentRoom();
@@ -197,10 +189,8 @@ namespace Product.Tests
         [Fact]
         public void CareOutsideFeverGivesTheBasePointsAndATicketIsKeptWhenNotNeeded()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 SetAppTime(server, 18, 0);
                 var id = AccountAtHome(server, a => Inventory.Give(server.World, a, 10, 1, null));
                 ToStudentRoom();
@@ -231,10 +221,8 @@ namespace Product.Tests
         [Fact]
         public void GiftsAndPatsUntilALevelUp()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 SetAppTime(server, 18, 0);
                 var id = AccountAtHome(server, a =>
                 {
@@ -289,19 +277,27 @@ namespace Product.Tests
 
         static string InfoButton(int n) { return "DormitoryMenuParts(Clone)#" + n + "/buttonGroup/button"; }
 
-        /// <summary>Job 4: the info menu: the voices unlocked by the care level played, the character's stamps,
+        /// <summary>Job 4: the info menu: the character's profile, the voices unlocked by the care level played, the character's stamps,
         /// its album and its story list.</summary>
         [Fact]
         public void InfoMenuPlaysVoicesAndShowsStampsAlbumAndStories()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 AccountAtHome(server, a => a.CareInfos[1] = new CharacterCareInfo(1, 60, 0));
                 ToStudentRoom();
                 OpenInfoMenu();
                 Assert.True(Harness.Shows("Voices") && Harness.Shows("Stamps") && Harness.Shows("Album") && Harness.Shows("Story"));
+
+                Harness.Tap(InfoButton(1));
+                Harness.WaitForObject("CharacterProfileParts(Clone)");
+                Harness.Frames(30);
+                Assert.Equal("\"Student A\"", Harness.Describe("CharacterProfileParts(Clone)/characterNameGroup/characterName"));
+                Assert.Equal("\"Room\"", Harness.Describe("CharacterProfileParts(Clone)/titleGroup/title[5]"));
+                Assert.Equal("\"101\"", Harness.Describe("CharacterProfileParts(Clone)/dataGroup/data[5]"));
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("CharacterProfileParts(Clone)"), 300));
+                Harness.Frames(30);
 
                 Harness.Tap(InfoButton(3));
                 Harness.WaitForObject("DormitoryVoiceParts(Clone)#2");
@@ -342,10 +338,8 @@ namespace Product.Tests
         [Fact]
         public void GiftListHoldsTheCharactersOwnGiftsAndTheToggleGivesOne()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var id = AccountAtHome(server, a =>
                 {
                     Inventory.Give(server.World, a, 32, 3, null);
@@ -370,10 +364,8 @@ namespace Product.Tests
         [Fact]
         public void PatsStopAtTheDailyLimitCountedFromTheResetHour()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 SetAppTime(server, 10, 0);
                 var lastNight = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + server.World.TimeOffset - 7 * 3600;
                 var id = AccountAtHome(server, a => a.PatInfo = new PatInfo(3, lastNight));
@@ -399,10 +391,8 @@ namespace Product.Tests
         [Fact]
         public void GiftToTheTopLevelSendsItsRewardToThePresentBoxAndThenAsksFirst()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var id = AccountAtHome(server, a =>
                 {
                     Inventory.Give(server.World, a, 31, 3, null);

@@ -72,10 +72,8 @@ namespace Product.Tests
         [Fact]
         public void TabsShowTheOpenGachasOfEachKind()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 ToGacha(server, a => a.Items[921] = new Product.DM.Private.UserItem(921, 7, a.CreatedAt));
 
                 // Money: gachas 1 and 2; gacha 3 has ended.
@@ -98,10 +96,8 @@ namespace Product.Tests
         [Fact]
         public void DrawOneTakesTheGemsAndGivesTheDrawnCard()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = ToGacha(server, a => a.FreeMoney = 100);
                 var students = account.Students.Count;
                 var yokais = account.Yokais.Count;
@@ -122,10 +118,8 @@ namespace Product.Tests
         [Fact]
         public void DrawWithTooFewGemsOpensTheGemShopOffer()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = ToGacha(server, a => a.FreeMoney = 29);
                 Draw(Execute1);
                 Harness.WaitFor("You do not have enough gems. Buy gems?");
@@ -141,10 +135,8 @@ namespace Product.Tests
         [Fact]
         public void RatesAndHistoryShowTheGachasCards()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 ToGacha(server, a =>
                 {
                     a.GachaHistories.Add(new Product.DM.Private.GachaHistory(1, 901, a.CreatedAt));
@@ -173,10 +165,8 @@ namespace Product.Tests
         [Fact]
         public void TenDrawTakesTenTimesTheCostAndSendsCardsPastTheLimitToThePresentBox()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var limit = Inventory.CardLimit(server.World.Master, 0);
                 server.World.GachaRandom = new Random(7);
                 var account = ToGacha(server, a =>
@@ -206,10 +196,8 @@ namespace Product.Tests
         [Fact]
         public void FullYokaiListRefusesTheDraw()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var limit = Inventory.CardLimit(server.World.Master, 0);
                 var account = ToGacha(server, a =>
                 {
@@ -226,10 +214,8 @@ namespace Product.Tests
         [Fact]
         public void TicketGachaTakesItsTicketNotGems()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = ToGacha(server, a =>
                 {
                     a.FreeMoney = 100;
@@ -251,10 +237,8 @@ namespace Product.Tests
         [Fact]
         public void ExchangeOpensTheEnishiPointShop()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 ToGacha(server, a => a.Items[12] = new Product.DM.Private.UserItem(12, 40, a.CreatedAt));
                 Assert.Equal("\"40\"", Harness.Describe("EnishiAmountText"));
                 Harness.Tap("exchangeButton");

@@ -26,6 +26,30 @@ namespace Product.Tests
             return id;
         }
 
+        /// <summary>A new account at Home creates the guild "Night Owls"; returns its leader and its record.</summary>
+        static (int leader, GuildRecord guild) NewGuild(Server server, string introduction = "", bool approval = false)
+        {
+            var leader = NewAccountAtHome(server);
+            CreateGuild("Night Owls", introduction, approval);
+            return (leader, server.World.GuildRecords.Values.Single());
+        }
+
+        /// <summary>A player named Mo (logged out), then a leader at Home with a new "Night Owls" (see <see cref="NewGuild"/>).</summary>
+        static (int mo, int leader, GuildRecord guild) MoThenNewGuild(Server server, bool approval = false)
+        {
+            var mo = NewAccountAtHome(server);
+            server.World.Edit(mo, a => a.Name = "Mo");
+            Harness.Quit();
+            var (leader, guild) = NewGuild(server, approval: approval);
+            return (mo, leader, guild);
+        }
+
+        /// <summary><paramref name="userId"/> (logged in) joins the guild directly, through the server's request path.</summary>
+        static void JoinDirectly(Server server, int userId, long guildId)
+        {
+            Post(server, userId, "guild/direct_join", "{\"guild_id\":" + guildId + "}");
+        }
+
         const string Ok = "PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]";
         const string GuildName = "GuildTopScreen(Clone)/headerObjGroup/GuildNameGroup/GuildName";
         const string FooterGuild = "guildObjGroup/buttonGroup/button";
@@ -47,8 +71,7 @@ namespace Product.Tests
             if (approval) { Press("AutoApproval"); }
             Press("CreateButton");
 
-            TapOk("Create the guild with these settings?");
-            TapOk("Guild " + name + " created.");
+            Confirm("Create the guild with these settings?", "Guild " + name + " created.");
             Harness.WaitForObject("GuildTopScreen(Clone)");
             Harness.RunUntil(() => Harness.Describe(GuildName) == "\"" + name + "\"", 600);
         }
@@ -85,6 +108,13 @@ namespace Product.Tests
             if (Harness.Shows(text)) { Assert.Fail("the popup '" + text + "' stayed:\n" + Harness.Tree()); }
         }
 
+        /// <summary>OK on the confirmation <paramref name="question"/>, then on the popup <paramref name="done"/> that follows it.</summary>
+        static void Confirm(string question, string done, int under = 0)
+        {
+            TapOk(question, under);
+            TapOk(done, under);
+        }
+
         /// <summary>On the guild screen of a player in no guild: the search tab, search by ID; the result's first button
         /// (join or apply) is then "GuildInfoParts(Clone)/button1ObjGroup/ButtonGroup/Button".</summary>
         static void SearchById(long guildId)
@@ -117,15 +147,11 @@ namespace Product.Tests
         [Fact]
         public void PlayerCreatesAGuildAndLeadsIt()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                var id = NewAccountAtHome(server);
-                CreateGuild("Night Owls", "We play at night.");
+                var (id, guild) = NewGuild(server, "We play at night.");
 
                 Assert.Equal("\"Night Owls\"", Harness.Describe(GuildName));
-                var guild = server.World.GuildRecords.Values.Single();
                 Assert.Equal(("Night Owls", "We play at night.", id), (guild.Name, guild.Introduction, guild.LeaderId));
                 Assert.Equal(guild.Id, server.World.FindAccount(id).GuildId);
             }
@@ -134,13 +160,9 @@ namespace Product.Tests
         [Fact]
         public void SecondPlayerFindsTheGuildByIdAppliesAndCancels()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                NewAccountAtHome(server);
-                CreateGuild("Night Owls", "We play at night.", approval: true);
-                var guild = server.World.GuildRecords.Values.Single();
+                var (_, guild) = NewGuild(server, "We play at night.", approval: true);
                 Harness.Quit();
 
                 var second = NewAccountAtHome(server);
@@ -149,25 +171,26 @@ namespace Product.Tests
                 Assert.True(Harness.Shows("We play at night."));
                 Assert.Equal("\"Apply\"", Harness.Describe("GuildInfoParts(Clone)/button1ObjGroup/ButtonTextGroup/ButtonText"));
                 Press(Button1);
-                TapOk("Apply to Night Owls?");
-                TapOk("You applied to Night Owls.");
+                Confirm("Apply to Night Owls?", "You applied to Night Owls.");
                 Assert.Equal(new[] { second }, guild.Applicants.Keys);
                 Assert.Equal(guild.Id, server.World.FindAccount(second).AppliedGuildId);
 
                 // The application shows on the search tab, with its cancel button.
                 Harness.WaitFor("Cancel application");
                 Press(Button1);
-                TapOk("Cancel your application to Night Owls?");
-                TapOk("Your application to Night Owls was cancelled.");
+                Confirm("Cancel your application to Night Owls?", "Your application to Night Owls was cancelled.");
                 Assert.Empty(guild.Applicants);
                 Assert.Null(server.World.FindAccount(second).AppliedGuildId);
             }
         }
 
+        const string ChatTab = "GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]";
+        const string Settings = "GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[2]";
+
         /// <summary>On the guild's top screen: the chat tab, then a message typed and sent.</summary>
         static void SendChat(string text)
         {
-            Press("GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]");
+            Press(ChatTab);
             Harness.WaitForObject("ChatParts/inputGroup/input");
             Harness.Type("ChatParts/inputGroup/input", text);
             Press("ChatParts/sendButtonGroup/sendButton");
@@ -179,21 +202,15 @@ namespace Product.Tests
         [Fact]
         public void MembersChatAndSeeEachOthersMessagesInOrder()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                var leader = NewAccountAtHome(server);
-                CreateGuild("Night Owls");
+                var (leader, guild) = NewGuild(server);
                 SendChat("Welcome, everyone");
-                var guild = server.World.GuildRecords.Values.Single();
                 Harness.Quit();
 
                 var member = NewAccountAtHome(server);
-                Post(server, member, "guild/direct_join", "{\"guild_id\":" + guild.Id + "}");
-                Harness.Tap(FooterGuild);
-                Harness.WaitForObject("GuildTopScreen(Clone)");
-                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+                JoinDirectly(server, member, guild.Id);
+                OpenJoined();
                 Assert.Equal(new[] { leader, member }, guild.Members.Keys.OrderBy(k => k));
                 SendChat("Hello from the new one");
 
@@ -209,28 +226,22 @@ namespace Product.Tests
         [Fact]
         public void FooterBadgeShowsAnUnreadChatUntilTheChatIsSeen()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                var leader = NewAccountAtHome(server);
-                CreateGuild("Night Owls");
+                var (leader, guild) = NewGuild(server);
                 SendChat("Welcome, everyone");
-                var guild = server.World.GuildRecords.Values.Single();
                 Harness.Quit();
 
                 // The member, joined while away, logs in: the footer's chat poller finds the leader's message.
-                NewAccountAtHome(server, whileAway: id => Post(server, id, "guild/direct_join", "{\"guild_id\":" + guild.Id + "}"));
+                NewAccountAtHome(server, whileAway: id => JoinDirectly(server, id, guild.Id));
                 Harness.WaitForObject(ChatBadge, 600);
 
                 // Seen in the chat; leaving the chat tab marks it read, and the badge goes.
-                Harness.Tap(FooterGuild);
-                Harness.WaitForObject("GuildTopScreen(Clone)");
-                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
+                OpenJoined();
                 Assert.True(Harness.Exists(ChatBadge));
-                Press("GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]");
+                Press(ChatTab);
                 Harness.WaitFor("Welcome, everyone");
-                Press("GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[2]");
+                Press(Settings);
                 Assert.True(Harness.RunUntil(() => !Harness.Exists(ChatBadge), 60), Harness.Tree());
             }
         }
@@ -238,10 +249,8 @@ namespace Product.Tests
         [Fact]
         public void NgWordInTheGuildNameIsRefusedBeforeAnyRequest()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 NewAccountAtHome(server);
                 OpenNotJoined();
                 Harness.Type("GuildName", "my ngword club");
@@ -256,13 +265,9 @@ namespace Product.Tests
         [Fact]
         public void ServerRefusesWhatTheGuildRulesForbid()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                var leader = NewAccountAtHome(server);
-                CreateGuild("Night Owls");
-                var guild = server.World.GuildRecords.Values.Single();
+                var (leader, guild) = NewGuild(server);
                 Harness.Quit();
                 var other = NewAccountAtHome(server);
 
@@ -291,14 +296,12 @@ namespace Product.Tests
         /// <summary>A guild "Night Owls" led by a player named Lu, with Mo (the player now on Home) as its second member.</summary>
         static (int leader, int member, GuildRecord guild) GuildOfTwo(Server server)
         {
-            var leader = NewAccountAtHome(server);
+            var (leader, guild) = NewGuild(server);
             server.World.Edit(leader, a => a.Name = "Lu");
-            CreateGuild("Night Owls");
-            var guild = server.World.GuildRecords.Values.Single();
             Harness.Quit();
             var member = NewAccountAtHome(server);
             server.World.Edit(member, a => a.Name = "Mo");
-            Post(server, member, "guild/direct_join", "{\"guild_id\":" + guild.Id + "}");
+            JoinDirectly(server, member, guild.Id);
             return (leader, member, guild);
         }
 
@@ -339,10 +342,8 @@ namespace Product.Tests
         [Fact]
         public void MemberGreetsTheLeaderAndAllThenBlocksTheLeader()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var (leader, member, guild) = GuildOfTwo(server);
                 OpenJoined();
 
@@ -367,8 +368,7 @@ namespace Product.Tests
                 Harness.WaitFor("Hi all");
                 Assert.Equal("\"Lu\"", Harness.Describe("GuildUserInfoScreen(Clone)/userInfoObjGroup/UserNameGroup/UserName"));
                 Press("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockButtonGroup/BlockButton");
-                TapOk("Block this player?");
-                TapOk("Player blocked.");
+                Confirm("Block this player?", "Player blocked.");
                 Assert.Equal(new[] { leader }, server.World.FindAccount(member).BlockUserIds);
                 Harness.WaitForObject("GuildUserInfoScreen(Clone)/userInfoObjGroup/ReleaseBlockButtonGroup/ReleaseBlockButton");
                 Assert.False(Harness.Exists("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockButtonGroup/BlockButton"));
@@ -381,40 +381,34 @@ namespace Product.Tests
                 Harness.WaitForObject("BlockUserListParts(Clone)");
                 Assert.Equal("\"Lu\"", Harness.Describe("BlockUserListParts(Clone)/userNameGroup/userName"));
                 Press("BlockUserListParts(Clone)/releaseButtonGroup/releaseButton");
-                TapOk("Unblock this player?", 1);
-                TapOk("Player unblocked.", 1);
+                Confirm("Unblock this player?", "Player unblocked.", 1);
                 Assert.Empty(server.World.FindAccount(member).BlockUserIds);
                 Assert.Equal(2, server.World.RequestLog.Count(p => p == "greet/greet"));
             }
         }
 
-        const string Settings = "GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[2]";
-        const string SettingButtons = "SettingsParts/buttonsGroup/listGroup/list";
+        /// <summary>On the guild's top screen: the settings tab, then its setting button number <paramref name="index"/> (from 0).</summary>
+        static void OpenSetting(int index)
+        {
+            Press(Settings);
+            Press("SettingsParts/buttonsGroup/listGroup/list[" + index + "]/ValueGroup/Value");
+        }
 
         [Fact]
         public void LeaderApprovesAnApplicantFromTheSettings()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                var applicant = NewAccountAtHome(server);
-                server.World.Edit(applicant, a => a.Name = "Mo");
-                Harness.Quit();
-                var leader = NewAccountAtHome(server);
-                CreateGuild("Night Owls", approval: true);
-                var guild = server.World.GuildRecords.Values.Single();
+                var (applicant, leader, guild) = MoThenNewGuild(server, approval: true);
                 Post(server, applicant, "guild/apply", "{\"guild_id\":" + guild.Id + "}");
 
                 // Settings, then the applicants (the fourth of the setting buttons: check applying).
-                Press(Settings);
-                Press(SettingButtons + "[3]/ValueGroup/Value");
+                OpenSetting(3);
                 Harness.WaitForObject("GuildCheckApplicantsScreen(Clone)");
                 Harness.WaitFor("Mo");
                 Assert.Equal("\"1/10\"", Harness.Describe("GuildCheckApplicantsScreen(Clone)/applyingCountGroup/applyingCount"));
                 Press("ApplicantInfoParts(Clone)/approveButtonGroup/approveButton");
-                TapOk("Let this player join?");
-                TapOk("Mo joined the guild.");
+                Confirm("Let this player join?", "Mo joined the guild.");
                 Assert.Equal(new[] { leader, applicant }.OrderBy(k => k), guild.Members.Keys.OrderBy(k => k));
                 Assert.Empty(guild.Applicants);
                 Assert.Equal(guild.Id, server.World.FindAccount(applicant).GuildId);
@@ -424,28 +418,19 @@ namespace Product.Tests
         [Fact]
         public void LeaderAppointsAndKicksTheMemberThenDissolvesTheGuild()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                var member = NewAccountAtHome(server);
-                server.World.Edit(member, a => a.Name = "Mo");
-                Harness.Quit();
-                var leader = NewAccountAtHome(server);
-                CreateGuild("Night Owls");
-                var guild = server.World.GuildRecords.Values.Single();
-                Post(server, member, "guild/direct_join", "{\"guild_id\":" + guild.Id + "}");
+                var (member, leader, guild) = MoThenNewGuild(server);
+                JoinDirectly(server, member, guild.Id);
                 guild.Members[member] = guild.Members[leader] + 60; // joined a minute later: listed second
                 HomeAndBack(); // the guild screen reads the guild afresh, the member in
 
                 // Settings: the sub-leader (the first of the setting buttons) picked from the other members.
-                Press(Settings);
-                Press(SettingButtons + "[0]/ValueGroup/Value");
+                OpenSetting(0);
                 Harness.WaitForObject("GuildMemberListScreen(Clone)");
                 Harness.WaitFor("Mo");
                 Press("GuildMemberListScreen(Clone)/listGroup/list/Viewport/Content/GuildMemberListParts(Clone)/button1ObjGroup/ButtonGroup/Button");
-                TapOk("Appoint this member as sub-leader?");
-                TapOk("The sub-leader was appointed.");
+                Confirm("Appoint this member as sub-leader?", "The sub-leader was appointed.");
                 Harness.RunUntil(() => !Harness.Exists("GuildMemberListScreen(Clone)"), 600);
                 Assert.Equal(member, guild.SubLeaderId);
 
@@ -455,8 +440,7 @@ namespace Product.Tests
                 Harness.WaitFor("Mo");
                 Assert.Equal("\"Remove\"", Harness.Describe(MemberRow + "#2/button1ObjGroup/ButtonTextGroup/ButtonText"));
                 Press(MemberRow + "#2/button1ObjGroup/ButtonGroup/Button");
-                TapOk("Remove this member from the guild?");
-                TapOk("Mo was removed.");
+                Confirm("Remove this member from the guild?", "Mo was removed.");
                 Assert.Equal(new[] { leader }, guild.Members.Keys);
                 Assert.Null(server.World.FindAccount(member).GuildId);
 
@@ -464,10 +448,8 @@ namespace Product.Tests
                 // (Home and back first: leaving the member list redraws the member carousel, whose cells the prefab
                 // stand-in can't give back; see HomeAndBack.)
                 HomeAndBack();
-                Press(Settings);
-                Press(SettingButtons + "[2]/ValueGroup/Value");
-                TapOk("Dissolve the guild?");
-                TapOk("Night Owls was dissolved.");
+                OpenSetting(2);
+                Confirm("Dissolve the guild?", "Night Owls was dissolved.");
                 Harness.WaitForObject("GuildNotJoinTopScreen(Clone)");
                 Assert.Empty(server.World.GuildRecords);
                 Assert.Null(server.World.FindAccount(leader).GuildId);
@@ -477,18 +459,14 @@ namespace Product.Tests
         [Fact]
         public void MemberLeavesTheGuild()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var (leader, member, guild) = GuildOfTwo(server);
                 OpenJoined();
 
                 // A member's settings offer leaving (the seventh of the setting buttons).
-                Press(Settings);
-                Press(SettingButtons + "[6]/ValueGroup/Value");
-                TapOk("Leave the guild?");
-                TapOk("You left Night Owls.");
+                OpenSetting(6);
+                Confirm("Leave the guild?", "You left Night Owls.");
                 Harness.WaitForObject("GuildNotJoinTopScreen(Clone)");
                 Assert.Equal(new[] { leader }, guild.Members.Keys);
                 Assert.Null(server.World.FindAccount(member).GuildId);
@@ -499,10 +477,8 @@ namespace Product.Tests
         [Fact]
         public void ServerKeepsGreetingsAndChatByTheBlockAndPageRules()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var (leader, member, guild) = GuildOfTwo(server);
                 int Error(int user, string path, string p) => UnityEngine.JsonUtility.FromJson<ErrorEnvelope>(Post(server, user, path, p)).application_error;
                 GreetsEnvelope Page(int viewer, int owner) => UnityEngine.JsonUtility.FromJson<GreetsEnvelope>(Post(server, viewer, "greet/get_greet", "{\"user_id\":" + owner + "}"));

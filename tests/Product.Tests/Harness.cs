@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
+using GameServer;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -40,7 +41,8 @@ namespace Product.Tests
             }
             catch (TargetInvocationException e)
             {
-                throw e.InnerException;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
             }
         }
 
@@ -96,15 +98,95 @@ namespace Product.Tests
             if (!RunUntil(() => Exists(path), maxFrames)) { throw Failure("no object at '" + path + "'"); }
         }
 
+        /// <summary>Starts the server stand-in with its log off, its new accounts past the tutorial or not. Dispose to stop.</summary>
+        public static Server StartServer(bool newAccountsEndTutorial)
+        {
+            GameServerHost.Log = null;
+            var server = GameServerHost.Start();
+            server.World.NewAccountsEndTutorial = newAccountsEndTutorial;
+            return server;
+        }
+
+        /// <summary>Starts the game in a new data folder and runs it first to Home; returns the folder.</summary>
+        public static string StartToHome()
+        {
+            var dataFolder = Start();
+            FirstRunToHome();
+            return dataFolder;
+        }
+
         /// <summary>A first run from the terms to Home: agree, tap the title, confirm the first download.</summary>
         public static void FirstRunToHome()
+        {
+            FirstRunPastDownload();
+            WaitForObject("HeaderParts(Clone)");
+        }
+
+        /// <summary>A first run from the terms to the new account's first tutorial scene.</summary>
+        public static void FirstRunToTutorial()
+        {
+            FirstRunPastDownload();
+            WaitForObject("StoryScreen(Clone)");
+        }
+
+        /// <summary>Agrees to the terms, taps the title and confirms the first download.</summary>
+        static void FirstRunPastDownload()
         {
             WaitForObject("TermsOfUseParts(Clone)");
             Tap("buttons[1]");
             TapTitle();
             WaitFor("Download");
             Tap("buttons[1]");
-            WaitForObject("HeaderParts(Clone)");
+        }
+
+        /// <summary>Waits for the object at <paramref name="path"/>, then for the loading cover to go, then 30 frames more.</summary>
+        public static void WaitForLoaded(string path)
+        {
+            WaitForObject(path);
+            RunUntil(() => !Exists("SceneLoadingParts(Clone)"), 600);
+            Frames(30);
+        }
+
+        /// <summary>Waits for the battle's HUD and for its opening to play out.</summary>
+        public static void WaitForBattle()
+        {
+            WaitForObject("QuestHudParts(Clone)");
+            RunUntil(() => false, 300);
+        }
+
+        /// <summary>One battle turn: attack mode, then the hand's first three cards (left to right: no cross points;
+        /// right to left, crossing: three).</summary>
+        public static void AttackTurn(bool crossing = false)
+        {
+            Tap("attackButtonComponent");
+            RunUntil(() => false, 60);
+            foreach (var card in crossing ? new[] { 3, 4, 5 } : new[] { 5, 4, 3 })
+            {
+                Tap("cardParent/QuestEjectedCardParts(Clone)#" + card + "/buttonGroup/button");
+                RunUntil(() => false, 30);
+            }
+        }
+
+        /// <summary>Attack turns until the battle's result (its experience part) is up.</summary>
+        public static void WinBattle()
+        {
+            WaitForBattle();
+            for (var turn = 0; turn < 10 && !Exists("QuestResultExpParts(Clone)"); turn++)
+            {
+                AttackTurn();
+                RunUntil(() => Exists("QuestResultExpParts(Clone)"), 600);
+            }
+            WaitForObject("QuestResultExpParts(Clone)");
+        }
+
+        /// <summary>Opens the battle's menu (it lists the deck's students) and taps its give-up button.</summary>
+        public static void TapGiveUpInBattleMenu()
+        {
+            WaitForBattle();
+            Tap("menuButton");
+            WaitForObject("QuestMenuStudentParts(Clone)");
+            Frames(30);
+            Tap("QuestMenuStudentParts(Clone)/giveupButtonGroup/giveupButton");
         }
 
         /// <summary>Waits for the title screen to be up and taps it to start.</summary>

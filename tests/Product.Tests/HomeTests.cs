@@ -91,10 +91,8 @@ namespace Product.Tests
         [Fact]
         public void LoginBonusShowsTodaysRewardAndPutsItInThePresentBox()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
                 Harness.FirstRunToHome();
                 CloseHomeGuide();

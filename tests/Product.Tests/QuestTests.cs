@@ -14,8 +14,7 @@ namespace Product.Tests
         /// <summary>A new account to Home, given <paramref name="setup"/> on the server and logged in again (so the client holds it).</summary>
         static Account NewAccountLoggedInAgain(Server server, System.Action<Account> setup)
         {
-            var data = Harness.Start();
-            Harness.FirstRunToHome();
+            var data = Harness.StartToHome();
             Harness.Quit();
             var account = server.World.LastAccount;
             server.World.Edit(account.UserId, setup);
@@ -43,42 +42,48 @@ namespace Product.Tests
             Harness.Tap(StartButton);
         }
 
-        /// <summary>One turn: attack mode, then the hand's first three cards (left to right: no cross points;
-        /// right to left, crossing: three).</summary>
-        static void AttackTurn(bool crossing = false)
+        /// <summary>A new account from the first start to Home, then to quest select.</summary>
+        static void NewAccountToQuestSelect()
         {
-            Harness.Tap("attackButtonComponent");
-            Harness.RunUntil(() => false, 60);
-            foreach (var card in crossing ? new[] { 3, 4, 5 } : new[] { 5, 4, 3 })
-            {
-                Harness.Tap("cardParent/QuestEjectedCardParts(Clone)#" + card + "/buttonGroup/button");
-                Harness.RunUntil(() => false, 30);
-            }
+            Harness.StartToHome();
+            HomeToQuestSelect();
         }
 
-        /// <summary>Attack turns until the result's experience part is up.</summary>
-        static void WinBattle()
+        /// <summary>The challenge tab's first quest (a ticket each) started, its battle's opening played out.</summary>
+        static void StartFirstChallengeQuest()
         {
-            Harness.WaitForObject("QuestHudParts(Clone)");
-            Harness.RunUntil(() => false, 300);
-            for (var turn = 0; turn < 10 && !Harness.Exists("QuestResultExpParts(Clone)"); turn++)
+            Harness.Tap("categoryTab/buttonsGroup/buttons[1]");
+            Harness.WaitFor("Trial Gate 1");
+            StartFirstQuest();
+            Harness.WaitForBattle();
+        }
+
+        /// <summary>Taps the game over banner away, back on quest select.</summary>
+        static void TapGameOverToQuestSelect()
+        {
+            Harness.RunUntil(() => false, 120);
+            for (var i = 1; Harness.Exists("QuestSectionStartEffectParts(Clone)#" + i); i++) { Harness.Tap("QuestSectionStartEffectParts(Clone)#" + i); }
+            Harness.WaitForObject("QuestSelectScreen(Clone)");
+        }
+
+        /// <summary>Starts and wins the first quest shown, then taps its result on to the event rewards.</summary>
+        static void WinFirstQuestToEventRewards()
+        {
+            StartFirstQuest();
+            Harness.WinBattle();
+            Harness.RunUntil(() =>
             {
-                AttackTurn();
-                Harness.RunUntil(() => Harness.Exists("QuestResultExpParts(Clone)"), 600);
-            }
-            Harness.WaitForObject("QuestResultExpParts(Clone)");
+                if (Harness.Exists("QuestResultExpParts(Clone)")) { Harness.Tap("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
+                return Harness.Shows("Event rewards");
+            }, 1500);
         }
 
         [Fact]
         public void QuestSelectShowsStagesQuestsAndReadsTheNewOnes()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
-                HomeToQuestSelect();
+                NewAccountToQuestSelect();
 
                 Assert.Equal("\"Forest Path\"", Harness.Describe("stageName"));
                 Assert.Equal("\"Forest Path 1\"", Harness.Describe("QuestSelectQuestParts(Clone)/nameTextGroup/nameText"));
@@ -97,10 +102,8 @@ namespace Product.Tests
         [Fact]
         public void QuestSelectCountsTheGuildBonusOfMembersWhoPlayedWithinTheHour()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var w = server.World;
                 // A guild (open from level 10) with two other members: one played a quest ten minutes ago, one two hours ago.
                 var recent = new Account { UserId = w.NewUserId(), Name = "Recent", Level = 12, LastPlayQuestAt = w.Now - 600 };
@@ -121,13 +124,9 @@ namespace Product.Tests
         [Fact]
         public void StartingAQuestTakesItsStaminaOnTheServer()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
-                HomeToQuestSelect();
+                NewAccountToQuestSelect();
                 StartFirstQuest();
                 Harness.WaitForObject("QuestHudParts(Clone)");
 
@@ -141,12 +140,9 @@ namespace Product.Tests
         [Fact]
         public void TooLittleStaminaOnTheServerOffersTheRefillAndStartsNothing()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
+                Harness.StartToHome();
                 // The client still counts the stamina of its login (21); the server has spent it elsewhere.
                 var account = server.World.Accounts.Single();
                 server.World.Edit(account.UserId, a => { a.Stamina = 3; a.StaminaUpdatedAt = server.World.Now; });
@@ -163,15 +159,11 @@ namespace Product.Tests
         [Fact]
         public void AWonBattleIsSavedAndTheResultShowsWhatTheServerGave()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
-                HomeToQuestSelect();
+                NewAccountToQuestSelect();
                 StartFirstQuest();
-                WinBattle();
+                Harness.WinBattle();
 
                 // Wave 1 (Wisp 40 + Imp 50) and wave 2 (Ogre 80): 170 experience, 210 coins, level 2.
                 var account = server.World.Accounts.Single();
@@ -190,28 +182,19 @@ namespace Product.Tests
         [Fact]
         public void ALostBattleIsGivenUpAndGoesBackToQuestSelect()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
+                Harness.StartToHome();
                 var account = server.World.Accounts.Single();
                 server.World.Edit(account.UserId, a => a.Items[9] = new Product.DM.Private.UserItem(9, 2, server.World.Now));
                 HomeToQuestSelect();
                 // The challenge tab: its first quest (a ticket each) against an enemy the starter deck cannot beat.
-                Harness.Tap("categoryTab/buttonsGroup/buttons[1]");
-                Harness.WaitFor("Trial Gate 1");
-                StartFirstQuest();
-                Harness.WaitForObject("QuestHudParts(Clone)");
-                Harness.RunUntil(() => false, 300);
-                AttackTurn();
+                StartFirstChallengeQuest();
+                Harness.AttackTurn();
                 Harness.WaitFor("Give up");
                 Harness.Tap("buttons[0]");
                 // The game over banner waits for a tap.
-                Harness.RunUntil(() => false, 120);
-                for (var i = 1; Harness.Exists("QuestSectionStartEffectParts(Clone)#" + i); i++) { Harness.Tap("QuestSectionStartEffectParts(Clone)#" + i); }
-                Harness.WaitForObject("QuestSelectScreen(Clone)");
+                TapGameOverToQuestSelect();
 
                 Assert.Contains("battle_quest/give_up", server.World.RequestLog);
                 Assert.Null(account.Battle);
@@ -224,27 +207,17 @@ namespace Product.Tests
         [Fact]
         public void GivingUpFromTheMenuEndsTheBattle()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
+                Harness.StartToHome();
                 var account = server.World.Accounts.Single();
                 HomeToQuestSelect();
                 StartFirstQuest();
-                Harness.WaitForObject("QuestHudParts(Clone)");
-                Harness.RunUntil(() => false, 300);
-                Harness.Tap("menuButton");
-                Harness.WaitForObject("QuestMenuStudentParts(Clone)");
-                Harness.Frames(30);
-                Harness.Tap("QuestMenuStudentParts(Clone)/giveupButtonGroup/giveupButton");
+                Harness.TapGiveUpInBattleMenu();
                 Harness.WaitFor("Give up this quest?");
                 Harness.Frames(30);
                 Harness.Tap("PopupBaseParts(Clone)#2/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
-                Harness.RunUntil(() => false, 120);
-                for (var i = 1; Harness.Exists("QuestSectionStartEffectParts(Clone)#" + i); i++) { Harness.Tap("QuestSectionStartEffectParts(Clone)#" + i); }
-                Harness.WaitForObject("QuestSelectScreen(Clone)");
+                TapGameOverToQuestSelect();
 
                 Assert.Contains("battle_quest/give_up", server.World.RequestLog);
                 Assert.Null(account.Battle);
@@ -254,18 +227,12 @@ namespace Product.Tests
         [Fact]
         public void ABattleShowsCardDetailsCountsCrossPointsAndContinuesForGemsWhenLost()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 // Gems for one continue (5 each) and a challenge ticket.
                 var account = NewAccountLoggedInAgain(server, a => { a.FreeMoney = 7; a.Items[9] = new Product.DM.Private.UserItem(9, 1, server.World.Now); });
                 HomeToQuestSelect();
-                Harness.Tap("categoryTab/buttonsGroup/buttons[1]");
-                Harness.WaitFor("Trial Gate 1");
-                StartFirstQuest();
-                Harness.WaitForObject("QuestHudParts(Clone)");
-                Harness.RunUntil(() => false, 300);
+                StartFirstChallengeQuest();
                 // A long tap on a card of the hand shows its details.
                 Harness.Hold("cardParent/QuestEjectedCardParts(Clone)#5/buttonGroup/button", 45);
                 Harness.WaitForObject("QuestCardStatusParts(Clone)");
@@ -273,7 +240,7 @@ namespace Product.Tests
                 Assert.True(Harness.Shows("Skills"));
                 Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
                 Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 120);
-                AttackTurn(crossing: true);
+                Harness.AttackTurn(crossing: true);
                 Harness.WaitFor("Continue");
                 Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
 
@@ -286,7 +253,7 @@ namespace Product.Tests
                 Assert.Equal(3, account.Battle.CrossPoint);
                 Harness.RunUntil(() => !Harness.Shows("Continue"), 300);
                 Harness.RunUntil(() => false, 300);
-                AttackTurn();
+                Harness.AttackTurn();
                 Harness.WaitFor("Give up");
                 Assert.Equal(1, account.Battle.History.Sum(t => t.CommandSets.Count(c => c.Command.CommandType == BattleCommandType.Resurrection)));
             }
@@ -295,13 +262,9 @@ namespace Product.Tests
         [Fact]
         public void TheItemCollectEventShowsItsTutorialRewardsAndSlayersAndCountsItsItemsAfterABattle()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
-                HomeToQuestSelect();
+                NewAccountToQuestSelect();
                 var account = server.World.Accounts.Single();
 
                 // The event tab: its tutorial on the first visit, sent as read when closed.
@@ -337,13 +300,7 @@ namespace Product.Tests
 
                 // A won event quest: the starter deck's slayer (150%) makes the 10 lanterns dropped 15, which pass
                 // the 10-lantern rewards (1000 coins, the second event story).
-                StartFirstQuest();
-                WinBattle();
-                Harness.RunUntil(() =>
-                {
-                    if (Harness.Exists("QuestResultExpParts(Clone)")) { Harness.Tap("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
-                    return Harness.Shows("Event rewards");
-                }, 1500);
+                WinFirstQuestToEventRewards();
                 Assert.True(Harness.Shows("Coins x1000"));
                 Assert.True(Harness.Shows("Story: Event Story 2 x1"));
                 Assert.True(Harness.Shows("Slayer +5"));
@@ -368,10 +325,8 @@ namespace Product.Tests
         [Fact]
         public void PastTheLastEventRewardEveryTwentyLanternsGiveTheNextLoopReward()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 // 76 lanterns (16 past the last reward at 60) and the event's tutorial read before.
                 var account = NewAccountLoggedInAgain(server, a =>
                 {
@@ -388,13 +343,7 @@ namespace Product.Tests
 
                 // 15 more (the slayer's bonus included; 7 more for each additional drop won by luck) reach 91 or more: one loop
                 // reward for each 20 past 60 (500 coins, then a scroll), nothing of the fixed table.
-                StartFirstQuest();
-                WinBattle();
-                Harness.RunUntil(() =>
-                {
-                    if (Harness.Exists("QuestResultExpParts(Clone)")) { Harness.Tap("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
-                    return Harness.Shows("Event rewards");
-                }, 1500);
+                WinFirstQuestToEventRewards();
                 var lanterns = account.Items[14].Amount;
                 Assert.InRange(lanterns, 91, 112);
                 Assert.True(Harness.Shows("Coins x500"));

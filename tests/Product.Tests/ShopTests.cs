@@ -63,10 +63,8 @@ namespace Product.Tests
         [Fact]
         public void ShopHubOpensFromTheMenuAndTheHeaderShopAsksTheAge()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
                 Harness.FirstRunToHome();
                 OpenShopFromMenu();
@@ -86,10 +84,8 @@ namespace Product.Tests
         [Fact]
         public void MoneyPurchaseTheStoreDoesNotPayFailsWithNothingCharged()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
                 Harness.FirstRunToHome();
                 OpenMoneyShop();
@@ -111,10 +107,8 @@ namespace Product.Tests
         [Fact]
         public void MoneyPurchaseTheStorePaysAddsTheGemsOnTheServer()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
                 Harness.FirstRunToHome();
                 OpenMoneyShop();
@@ -136,10 +130,8 @@ namespace Product.Tests
         [Fact]
         public void PurchaseTheStoreRedeliversAtStartIsGrantedOnceAndRefreshesTheHeader()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
                 Harness.FirstRunToHome();
                 Harness.Quit();
@@ -176,20 +168,57 @@ namespace Product.Tests
             TapWhenShown("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
         }
 
+        /// <summary>Hub → item shop: the list opens on its first tab (Stamina Drink first).</summary>
+        static void OpenItemShop()
+        {
+            OpenShopFromMenu();
+            TapWhenShown("itemShopButton");
+            Harness.WaitFor("Stamina Drink");
+        }
+
+        /// <summary>Taps Buy on the first product shown and answers OK to "Buy <paramref name="item"/>?".</summary>
+        static void BuyShownItem(string item)
+        {
+            TapWhenShown("ShopItemProductParts(Clone)/buyButtonGroup/buyButton");
+            Confirm("Buy " + item + "?");
+        }
+
+        /// <summary>Hub → stamina refill: the choice between gems and items.</summary>
+        static void OpenStaminaRefill()
+        {
+            OpenShopFromMenu();
+            TapWhenShown("staminaRepairButton");
+            Harness.WaitFor("Refill stamina");
+        }
+
+        /// <summary>From the open refill choice: pays 5 gems, confirms, and waits for "Stamina refilled.".</summary>
+        static void RefillStaminaWithFiveGems()
+        {
+            TapWhenShown("moneyButton");
+            Harness.WaitFor("Use 5 gems");
+            TapWhenShown("moneyRoot/buttonGroup/button");
+            Confirm("Use 5 gems");
+            Harness.WaitFor("Stamina refilled.");
+        }
+
+        /// <summary>Hub → card limit → taps the Student cards' expand button (what follows is the test's).</summary>
+        static void AskToExpandStudentCards()
+        {
+            OpenShopFromMenu();
+            TapWhenShown("cardLimitExpandButton");
+            Harness.WaitFor("Expand card limit");
+            TapWhenShown("studentCardExpandButton");
+        }
+
         [Fact]
         public void ItemBoughtForGemsTakesThePriceAndGivesTheItem()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => a.FreeMoney = 25);
-                OpenShopFromMenu();
-                TapWhenShown("itemShopButton");
-                Harness.WaitFor("Stamina Drink");
+                OpenItemShop();
 
-                TapWhenShown("ShopItemProductParts(Clone)/buyButtonGroup/buyButton");
-                Confirm("Buy Stamina Drink?");
+                BuyShownItem("Stamina Drink");
                 Harness.WaitFor("You bought Stamina Drink.");
 
                 Assert.Equal(15, account.Money);
@@ -202,19 +231,11 @@ namespace Product.Tests
         [Fact]
         public void StaminaRefilledWithGemsFromTheShop()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { a.FreeMoney = 12; a.Stamina = 3; a.StaminaUpdatedAt = server.World.Now; });
-                OpenShopFromMenu();
-                TapWhenShown("staminaRepairButton");
-                Harness.WaitFor("Refill stamina");
-                TapWhenShown("moneyButton");
-                Harness.WaitFor("Use 5 gems");
-                TapWhenShown("moneyRoot/buttonGroup/button");
-                Confirm("Use 5 gems");
-                Harness.WaitFor("Stamina refilled.");
+                OpenStaminaRefill();
+                RefillStaminaWithFiveGems();
 
                 // A full bar (21 at level 1) on top of the 3 left.
                 Assert.Equal(24, account.CurrentStamina(server.World.Master, server.World.Now));
@@ -226,15 +247,10 @@ namespace Product.Tests
         [Fact]
         public void StudentCardLimitExpandedForGems()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => a.FreeMoney = 30);
-                OpenShopFromMenu();
-                TapWhenShown("cardLimitExpandButton");
-                Harness.WaitFor("Expand card limit");
-                TapWhenShown("studentCardExpandButton");
+                AskToExpandStudentCards();
                 Confirm("Add 10 to the Student cards limit?");
                 Harness.WaitFor("The Student cards limit was expanded.");
 
@@ -248,10 +264,8 @@ namespace Product.Tests
         [Fact]
         public void StaminaShortAtAQuestsStartIsRefilledFromThePrompt()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { a.FreeMoney = 5; a.Stamina = 0; a.StaminaUpdatedAt = server.World.Now; });
                 // Home finishes coming in (the scene move) before the quest button answers.
                 Harness.Frames(200);
@@ -260,11 +274,7 @@ namespace Product.Tests
                 TapWhenShown("QuestSelectDeckScreen(Clone)/questStartButtonGroup/questStartButton");
                 Confirm("You do not have enough stamina. Refill it?");
                 Harness.WaitFor("Refill stamina");
-                TapWhenShown("moneyButton");
-                Harness.WaitFor("Use 5 gems");
-                TapWhenShown("moneyRoot/buttonGroup/button");
-                Confirm("Use 5 gems");
-                Harness.WaitFor("Stamina refilled.");
+                RefillStaminaWithFiveGems();
 
                 Assert.Equal(21, account.CurrentStamina(server.World.Master, server.World.Now));
                 Assert.Equal(0, account.Money);
@@ -277,20 +287,15 @@ namespace Product.Tests
         [Fact]
         public void ItemBoughtForGuildPointsOnItsTabTakesThePoints()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => a.Items[13] = new Product.DM.Private.UserItem(13, 500, server.World.Now));
-                OpenShopFromMenu();
-                TapWhenShown("itemShopButton");
-                Harness.WaitFor("Stamina Drink");
+                OpenItemShop();
                 TapWhenShown("menuTab/buttonsGroup/buttons[2]");
                 Harness.WaitFor("Yokai Training Material");
                 Assert.Equal("\"500\"", Harness.Describe("gvgPointText"));
 
-                TapWhenShown("ShopItemProductParts(Clone)/buyButtonGroup/buyButton");
-                Confirm("Buy Yokai Training Material?");
+                BuyShownItem("Yokai Training Material");
                 Harness.WaitFor("You bought Yokai Training Material.");
 
                 Assert.Equal(300, account.Items[13].Amount);
@@ -303,16 +308,11 @@ namespace Product.Tests
         [Fact]
         public void ItemTheGemsDoNotCoverIsNotBoughtAndLeadsToTheGemShop()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => a.FreeMoney = 9);
-                OpenShopFromMenu();
-                TapWhenShown("itemShopButton");
-                Harness.WaitFor("Stamina Drink");
-                TapWhenShown("ShopItemProductParts(Clone)/buyButtonGroup/buyButton");
-                Confirm("Buy Stamina Drink?");
+                OpenItemShop();
+                BuyShownItem("Stamina Drink");
                 Harness.WaitFor("You do not have enough gems. Buy gems?");
                 Confirm("You do not have enough gems. Buy gems?");
                 Harness.WaitFor("Age verification");
@@ -326,10 +326,8 @@ namespace Product.Tests
         [Fact]
         public void MoneyPurchaseOverTheAgesMonthlyLimitNeverReachesTheStore()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 // Age 0 to 15 may spend 5000 yen a month; 4950 are spent this month, the 100 gems cost 120.
                 HomeWith(server, a => a.PurchaseInfo = new Product.DM.Private.UserPurchasedInfo(server.World.Now, 4950));
                 OpenMoneyShop();
@@ -344,14 +342,10 @@ namespace Product.Tests
         [Fact]
         public void StaminaRefilledWithAnItemGivesItsShareOfTheBar()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { a.Items[3] = new Product.DM.Private.UserItem(3, 2, server.World.Now); a.Stamina = 0; a.StaminaUpdatedAt = server.World.Now; });
-                OpenShopFromMenu();
-                TapWhenShown("staminaRepairButton");
-                Harness.WaitFor("Refill stamina");
+                OpenStaminaRefill();
                 TapWhenShown("itemButton");
                 Harness.WaitFor("Use Stamina Drink");
                 TapWhenShown("ShopRepairStaminaProductParts(Clone)/buttonGroup/button");
@@ -368,14 +362,10 @@ namespace Product.Tests
         [Fact]
         public void StaminaAlreadyFullIsNotRefilled()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => a.FreeMoney = 10);
-                OpenShopFromMenu();
-                TapWhenShown("staminaRepairButton");
-                Harness.WaitFor("Refill stamina");
+                OpenStaminaRefill();
                 TapWhenShown("moneyButton");
                 Harness.WaitFor("Your stamina is already full.");
 
@@ -387,16 +377,11 @@ namespace Product.Tests
         [Fact]
         public void CardLimitAtItsMaximumIsNotExpanded()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 // 100 + 20 x 10 = MAX_CARD_LIMIT (300).
                 var account = HomeWith(server, a => { a.FreeMoney = 30; a.StudentCardLimitByCount = 20; });
-                OpenShopFromMenu();
-                TapWhenShown("cardLimitExpandButton");
-                Harness.WaitFor("Expand card limit");
-                TapWhenShown("studentCardExpandButton");
+                AskToExpandStudentCards();
                 Harness.WaitFor("The card limit is already at its maximum.");
 
                 Assert.DoesNotContain("user/card_limit_expand", server.World.RequestLog);

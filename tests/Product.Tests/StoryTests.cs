@@ -14,15 +14,25 @@ namespace Product.Tests
         const string PopupText = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/contentParentGroup/contentParent/SimplePopupParts(Clone)/textGroup/text";
         const string EpisodeCell = "episodeObjGroup/ListGroup/List/Viewport/Content/EpisodeInfoParts(Clone)";
 
-        static void FirstRunToHome()
+        /// <summary>A new account from the first start to Home, given a moment to settle.</summary>
+        static void NewAccountAtHome()
         {
-            Harness.FirstRunToHome();
+            Harness.StartToHome();
             Harness.Frames(60);
         }
 
-        /// <summary>Home → footer Story → the Chara tab → Student A's chapter: its story episodes.</summary>
-        static void OpenStudentA()
+        /// <summary>A new account at Home → footer Story: the story list, on its main chapters.</summary>
+        static void NewAccountAtStoryList()
         {
+            NewAccountAtHome();
+            Harness.Tap("storyObjGroup/buttonGroup/button");
+            Harness.WaitFor("Prologue");
+        }
+
+        /// <summary>A new account at Home → footer Story → the Chara tab → Student A's chapter: its story episodes.</summary>
+        static void NewAccountAtStudentA()
+        {
+            NewAccountAtHome();
             Harness.Tap("storyObjGroup/buttonGroup/button");
             Harness.WaitForObject("StoryListScreen(Clone)");
             Harness.Frames(30);
@@ -33,12 +43,7 @@ namespace Product.Tests
         }
 
         /// <summary>Waits until the story list is back and its loading cover gone.</summary>
-        static void BackOnList()
-        {
-            Harness.WaitForObject(EpisodeCell);
-            Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
-            Harness.Frames(30);
-        }
+        static void BackOnList() => Harness.WaitForLoaded(EpisodeCell);
 
         static string Line() => Harness.Describe("serifParts/serifTextGroup/serifText");
 
@@ -71,12 +76,9 @@ namespace Product.Tests
         [Fact]
         public void ServerReadsEpisodesInOrderOnlyWhenOpenAndRewardsOnce()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                FirstRunToHome();
+                NewAccountAtHome();
                 var a = server.World.Accounts.Single();
                 const int refused = (int)ApplicationError.InvalidInputData;
 
@@ -123,14 +125,9 @@ namespace Product.Tests
         [Fact]
         public void StoryListShowsMainCharacterAndEventChaptersWithTheirEpisodes()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                FirstRunToHome();
-                Harness.Tap("storyObjGroup/buttonGroup/button");
-                Harness.WaitFor("Prologue");
+                NewAccountAtStoryList();
                 // Main: chapter 1 (the tutorial, read), its episodes read, so without NEW.
                 Harness.Tap("MainChapterInfoParts(Clone)");
                 Harness.WaitForObject(EpisodeCell);
@@ -178,18 +175,22 @@ namespace Product.Tests
             Harness.Frames(30);
         }
 
+        /// <summary>Taps the story menu's skip and confirms it.</summary>
+        static void Skip()
+        {
+            MenuTap("skipButton");
+            Harness.WaitFor("Skip to the next choice or to the end?");
+            Harness.Tap(PopupOk);
+            Harness.Frames(60);
+        }
+
 
         [Fact]
         public void StoryMenuHidesLogsAndSkipsToTheChoiceThenToTheEnd()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                FirstRunToHome();
-                Harness.Tap("storyObjGroup/buttonGroup/button");
-                Harness.WaitFor("Prologue");
+                NewAccountAtStoryList();
                 Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
                 Harness.Frames(30);
                 Harness.Tap("MainChapterInfoParts(Clone)#2");
@@ -209,10 +210,7 @@ namespace Product.Tests
                 Assert.Equal("\"Did you hear that? Someone is in the old building.\"", Line());
 
                 // Skip runs on to the sequence with the choice and stops there.
-                MenuTap("skipButton");
-                Harness.WaitFor("Skip to the next choice or to the end?");
-                Harness.Tap(PopupOk);
-                Harness.Frames(60);
+                Skip();
                 Assert.Equal("\"Go upstairs\"", Harness.Describe("branchTexts[0]"));
                 Assert.False(Harness.Exists(PopupOk));
                 Harness.Tap("branchs[0]");
@@ -230,10 +228,7 @@ namespace Product.Tests
                 Harness.RunUntil(() => !Harness.Exists("LogInfoParts(Clone)"), 120);
 
                 // Skip again: to the end, read on the server.
-                MenuTap("skipButton");
-                Harness.WaitFor("Skip to the next choice or to the end?");
-                Harness.Tap(PopupOk);
-                Harness.Frames(60);
+                Skip();
                 for (var i = 0; i < 10 && !Harness.Exists(PopupTitle); i++) { Harness.Tap("StoryScreen(Clone)"); Harness.Frames(60); }
                 Assert.Equal("\"Story Clear\"", Harness.Describe(PopupTitle));
                 Assert.True(server.World.Accounts.Single().HasReadMainStory(2, 1));
@@ -243,14 +238,9 @@ namespace Product.Tests
         [Fact]
         public void EventChaptersListOnlyStartedEventsAndAGuildBattleEpisodeIsReadThenTheNextLocked()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                FirstRunToHome();
-                Harness.Tap("storyObjGroup/buttonGroup/button");
-                Harness.WaitFor("Prologue");
+                NewAccountAtStoryList();
                 Harness.Frames(30);
                 Harness.Tap("categoryTabGroup/categoryTab/buttonsGroup/buttons[2]");
 
@@ -284,17 +274,10 @@ namespace Product.Tests
         [Fact]
         public void TutorialStoryOnePlaysAndIsReadWithItsReward()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: false))
             {
-                server.World.NewAccountsEndTutorial = false;
                 Harness.Start();
-                Harness.WaitForObject("TermsOfUseParts(Clone)");
-                Harness.Tap("buttons[1]");
-                Harness.TapTitle();
-                Harness.WaitFor("Download");
-                Harness.Tap("buttons[1]");
-                Harness.WaitForObject("StoryScreen(Clone)");
+                Harness.FirstRunToTutorial();
 
                 // The line names the player by the story name the account was given.
                 Harness.WaitFor("Welcome to the academy, Sam.");
@@ -314,13 +297,9 @@ namespace Product.Tests
         [Fact]
         public void CharacterEpisodeGoesThroughTheChosenBranchAndComesBackRead()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                FirstRunToHome();
-                OpenStudentA();
+                NewAccountAtStudentA();
                 Assert.Equal("\"Story 1\"", Harness.Describe(EpisodeCell + "/storyNameGroup/storyName"));
                 Assert.Equal("\"After School\"", Harness.Describe(EpisodeCell + "/storyTitleGroup/storyTitle"));
                 Assert.True(Harness.Exists(EpisodeCell + "/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
@@ -348,13 +327,9 @@ namespace Product.Tests
         [Fact]
         public void ReplayingAReadEpisodeSendsNoReadAndGivesNoReward()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                FirstRunToHome();
-                OpenStudentA();
+                NewAccountAtStudentA();
                 Harness.Tap(EpisodeCell);
                 Harness.WaitFor("Do you have a moment after class?");
                 PlayToEnd("Maybe later");
@@ -385,13 +360,9 @@ namespace Product.Tests
         [Fact]
         public void LetterIsShownAndReadWithItsReward()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                FirstRunToHome();
-                OpenStudentA();
+                NewAccountAtStudentA();
                 Harness.Frames(30);
                 Harness.Tap("episodeObjGroup/CharaEpisodeTabGroup/CharaEpisodeTab/buttonsGroup/buttons[1]");
                 Harness.WaitFor("A Letter of Thanks");

@@ -11,17 +11,6 @@ namespace Product.Tests
     {
         const string PopupOk = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]";
 
-        /// <summary>From the first start to the first tutorial scene: terms, title, download confirm, new account.</summary>
-        static void FirstRunToTutorial()
-        {
-            Harness.WaitForObject("TermsOfUseParts(Clone)");
-            Harness.Tap("buttons[1]");
-            Harness.TapTitle();
-            Harness.WaitFor("Download");
-            Harness.Tap("buttons[1]");
-            Harness.WaitForObject("StoryScreen(Clone)");
-        }
-
         /// <summary>Taps through the story until its end popup, then closes it.</summary>
         static void PlayStory()
         {
@@ -37,29 +26,20 @@ namespace Product.Tests
             Harness.Frames(60);
         }
 
-        /// <summary>One turn: attack mode, then the hand's first three cards (left to right: no cross points).</summary>
-        static void AttackTurn()
+        /// <summary>A new account's first start through Story 1 and Story 2, on to the tutorial quest; returns the data folder.</summary>
+        static string NewAccountThroughTheFirstTwoStories()
         {
-            Harness.Tap("attackButtonComponent");
-            Harness.RunUntil(() => false, 60);
-            foreach (var card in new[] { 5, 4, 3 })
-            {
-                Harness.Tap("cardParent/QuestEjectedCardParts(Clone)#" + card + "/buttonGroup/button");
-                Harness.RunUntil(() => false, 30);
-            }
+            var data = Harness.Start();
+            Harness.FirstRunToTutorial();
+            PlayStory();
+            PlayStory();
+            return data;
         }
 
         /// <summary>Plays the tutorial quest's battle to its result and taps through the result panels.</summary>
         static void WinTutorialQuest()
         {
-            Harness.WaitForObject("QuestHudParts(Clone)");
-            Harness.RunUntil(() => false, 300);
-            for (var turn = 0; turn < 10 && !Harness.Exists("QuestResultExpParts(Clone)"); turn++)
-            {
-                AttackTurn();
-                Harness.RunUntil(() => Harness.Exists("QuestResultExpParts(Clone)"), 600);
-            }
-            Harness.WaitForObject("QuestResultExpParts(Clone)");
+            Harness.WinBattle();
             for (var i = 0; i < 20 && Harness.Exists("QuestScreen(Clone)"); i++)
             {
                 if (Harness.Exists("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton")) { Harness.Tap("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
@@ -87,21 +67,11 @@ namespace Product.Tests
         [Fact]
         public void NewAccountPlaysTheWholeTutorialAndReachesHome()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: false))
             {
-                server.World.NewAccountsEndTutorial = false;
-                Harness.Start();
-                FirstRunToTutorial();
-                PlayStory();
-                PlayStory();
+                NewAccountThroughTheFirstTwoStories();
                 // The tutorial quest's menu holds its give-up greyed: a tap on it asks nothing.
-                Harness.WaitForObject("QuestHudParts(Clone)");
-                Harness.RunUntil(() => false, 300);
-                Harness.Tap("menuButton");
-                Harness.WaitForObject("QuestMenuStudentParts(Clone)");
-                Harness.Frames(30);
-                Harness.Tap("QuestMenuStudentParts(Clone)/giveupButtonGroup/giveupButton");
+                Harness.TapGiveUpInBattleMenu();
                 Harness.Frames(30);
                 Assert.False(Harness.Shows("Give up this quest?"));
                 Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
@@ -132,14 +102,9 @@ namespace Product.Tests
         [Fact]
         public void AStoppedTutorialResumesAtTheStepReached()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: false))
             {
-                server.World.NewAccountsEndTutorial = false;
-                var data = Harness.Start();
-                FirstRunToTutorial();
-                PlayStory();
-                PlayStory();
+                var data = NewAccountThroughTheFirstTwoStories();
                 Harness.WaitForObject("QuestHudParts(Clone)");
                 Harness.Quit();
                 server.World.RequestLog.Clear();
@@ -170,12 +135,9 @@ namespace Product.Tests
         [Fact]
         public void HomeEasyTutorialIsShownOnceAndEndedOnTheServer()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                var data = Harness.Start();
-                Harness.FirstRunToHome();
+                var data = Harness.StartToHome();
                 var account = server.World.Accounts.Single();
                 Assert.DoesNotContain(EasyTutorialType.Home, account.EasyTutorials);
                 CloseEasyTutorial();
@@ -194,12 +156,9 @@ namespace Product.Tests
         [Fact]
         public void GachaEasyTutorialIsShownOnTheFirstVisitOnly()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
+                Harness.StartToHome();
                 CloseEasyTutorial();
                 var account = server.World.Accounts.Single();
 
@@ -212,9 +171,7 @@ namespace Product.Tests
 
                 // Home and back: the gacha opens without it.
                 Harness.Tap("homeObjGroup/buttonGroup/button");
-                Harness.WaitForObject("HomeScreen(Clone)");
-                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
-                Harness.Frames(30);
+                Harness.WaitForLoaded("HomeScreen(Clone)");
                 Harness.Tap("gachaObjGroup/buttonGroup/button");
                 Harness.WaitForObject("GachaScreen(Clone)");
                 Harness.Frames(300);
@@ -225,12 +182,9 @@ namespace Product.Tests
         [Fact]
         public void SupportReplaysAnEasyTutorialWithoutEndingItOnTheServer()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
-                server.World.NewAccountsEndTutorial = true;
-                Harness.Start();
-                Harness.FirstRunToHome();
+                Harness.StartToHome();
                 CloseEasyTutorial();
                 var account = server.World.Accounts.Single();
                 server.World.RequestLog.Clear();
@@ -239,9 +193,7 @@ namespace Product.Tests
                 Harness.WaitForObject("MenuParts(Clone)");
                 Harness.Frames(30);
                 Harness.Tap("MenuParts(Clone)/supportGroup/support");
-                Harness.WaitForObject("SupportScreen(Clone)");
-                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
-                Harness.Frames(30);
+                Harness.WaitForLoaded("SupportScreen(Clone)");
                 Harness.Tap("SupportScreen(Clone)/easyTutorialGroup/easyTutorial");
                 Harness.WaitForObject("SupportEasyTutorialButtonParts(Clone)#2");
                 Assert.Equal("\"Home\"", Harness.Describe("SupportEasyTutorialButtonParts(Clone)/titleGroup/title"));
@@ -272,11 +224,10 @@ namespace Product.Tests
         [Fact]
         public void ServerEndsTheTutorialOnlyWithValidNamesAndRewardsOnce()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(newAccountsEndTutorial: false))
             {
                 Harness.Start();
-                FirstRunToTutorial();
+                Harness.FirstRunToTutorial();
                 var account = server.World.Accounts.Single();
 
                 Assert.Equal((int)ApplicationError.InvalidInputData, EndTutorial(server, account, "", "Jane", "Doe"));

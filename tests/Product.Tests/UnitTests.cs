@@ -35,16 +35,12 @@ namespace Product.Tests
         [Fact]
         public void SellingAStudentRemovesItAndPaysItsPrice()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => a.Decks[0].StudentCard3 = null);
                 var sold = account.Students.Single(c => c.StudentCardMId == 10003).Id;
                 OpenUnit();
-                Harness.Tap("studentSellButton");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
+                OpenList("studentSellButton");
                 Harness.Tap("thumbnailButton");
                 // rare 3, cost 10, level 1: (300 + 10 * 10) * (10 + 1) * 10 / 100 = 440
                 Harness.WaitFor("Sale price 440 coins");
@@ -65,22 +61,32 @@ namespace Product.Tests
 
         const string PopupButton = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[";
 
+        /// <summary>Opens the deck edit screen from the unit screen.</summary>
+        static void OpenDeckEdit()
+        {
+            OpenUnit();
+            Harness.Tap("questDeckEditButton");
+            Harness.WaitForObject("DeckEditTopScreen(Clone)");
+            Harness.Frames(60);
+        }
+
+        /// <summary>Opens the deck edit screen and goes on to the second deck.</summary>
+        static void OpenSecondDeck()
+        {
+            OpenDeckEdit();
+            Harness.Tap("nextButton");
+            Harness.WaitFor("Unit 2");
+            Harness.Frames(30);
+        }
+
         /// <summary>Decks: the second deck gets a copy of the main one and becomes the main deck; both hold on the server.</summary>
         [Fact]
         public void CopyingTheMainDeckAndChoosingItAsMainHoldOnTheServer()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { });
-                OpenUnit();
-                Harness.Tap("questDeckEditButton");
-                Harness.WaitForObject("DeckEditTopScreen(Clone)");
-                Harness.Frames(60);
-                Harness.Tap("nextButton");
-                Harness.WaitFor("Unit 2");
-                Harness.Frames(30);
+                OpenSecondDeck();
                 Harness.Tap("copyDeckButton");
                 Harness.WaitForObject("SimplePopupParts(Clone)");
                 Harness.Frames(30);
@@ -107,15 +113,10 @@ namespace Product.Tests
         [Fact]
         public void RenamingADeckRefusesNgWordsAndStoresACleanName()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { });
-                OpenUnit();
-                Harness.Tap("questDeckEditButton");
-                Harness.WaitForObject("DeckEditTopScreen(Clone)");
-                Harness.Frames(60);
+                OpenDeckEdit();
                 Harness.Tap("changeNameButton");
                 Harness.WaitForObject("DeckEditNameParts(Clone)");
                 Harness.Frames(30);
@@ -140,15 +141,10 @@ namespace Product.Tests
         [Fact]
         public void YokaiListShowsTheCountAndATappedCardsDetails()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { });
-                OpenUnit();
-                Harness.Tap("yokaiListButton");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
+                OpenYokaiList();
                 Assert.Equal("\"Units " + account.Yokais.Count + "\"", Harness.Describe("unitCountText"));
                 Harness.Tap("thumbnailButton");
                 // the first card: yokai 20003 (Yokai C), level 1, cost 6, offence 100, defence 80
@@ -163,15 +159,11 @@ namespace Product.Tests
         [Fact]
         public void ACardInADeckCantBeChosenForSale()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { });
                 OpenUnit();
-                Harness.Tap("studentSellButton");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
+                OpenList("studentSellButton");
                 Assert.True(Harness.Exists("isDeckIcon"));
                 Harness.Tap("thumbnailButton");
                 Harness.Frames(10);
@@ -203,18 +195,46 @@ namespace Product.Tests
             throw new System.Exception("no cell of card " + cardMId + ":\n" + Harness.Tree());
         }
 
+        /// <summary>Taps <paramref name="button"/> and waits for the card list it opens to show its cells.</summary>
+        static void OpenList(string button)
+        {
+            Harness.Tap(button);
+            Harness.WaitForObject("UnitListCellParts(Clone)");
+            Harness.Frames(30);
+        }
+
+        /// <summary>Taps <paramref name="button"/> and, in the card list it opens, taps the first cell of card
+        /// <paramref name="cardMId"/> (in a deck or out of every deck when <paramref name="inDeck"/> says so).</summary>
+        static void ChooseInList(string button, int cardMId, bool? inDeck = null)
+        {
+            OpenList(button);
+            Harness.Tap(Cell(cardMId, inDeck));
+            Harness.Frames(10);
+        }
+
+        /// <summary>Confirms the open card list's choice and waits for the list to close.</summary>
+        static void DecideAndCloseList()
+        {
+            Harness.Tap("decideButton");
+            Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
+            Harness.Frames(30);
+        }
+
+        /// <summary>Closes the open popup with its close button and waits until it is gone.</summary>
+        static void ClosePopup()
+        {
+            Harness.Frames(30);
+            Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+            Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
+            Harness.Frames(30);
+        }
+
         /// <summary>Opens the strengthen screen of students (or yokai) and chooses the base card in the list that opens.</summary>
         static void OpenStrengthenWithBase(bool yokai, int baseCardMId, bool? inDeck = null)
         {
             OpenUnit();
-            Harness.Tap(yokai ? "yokaiStrengthenButton" : "studentStrengthenButton");
-            Harness.WaitForObject("UnitListCellParts(Clone)");
-            Harness.Frames(30);
-            Harness.Tap(Cell(baseCardMId, inDeck));
-            Harness.Frames(10);
-            Harness.Tap("decideButton");
-            Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
-            Harness.Frames(30);
+            ChooseInList(yokai ? "yokaiStrengthenButton" : "studentStrengthenButton", baseCardMId, inDeck);
+            DecideAndCloseList();
         }
 
         /// <summary>Strengthen with feeds: a base and one feed out of every deck, the dry run's coins, the confirmation;
@@ -222,24 +242,16 @@ namespace Product.Tests
         [Fact]
         public void StrengtheningWithAFeedCardRaisesTheBaseAndTakesTheFeed()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 long feed = 0;
                 var account = HomeWith(server, a => { a.Coin = 5000; feed = Inventory.AddStudent(server.World, a, 10002, null).Id; });
                 var baseCard = account.Students.Single(c => c.StudentCardMId == 10001);
                 OpenStrengthenWithBase(false, 10001);
-                Harness.Tap("feedCards[0]");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
-                Harness.Tap(Cell(10002, inDeck: false));
-                Harness.Frames(10);
+                ChooseInList("feedCards[0]", 10002, inDeck: false);
                 // base rare 3, cost 10, level 1: 300 + 10 * 10 + 1 * 10 = 410 coins a feed
                 Assert.Equal("\"Cost 410 coins\"", Harness.Describe("infoText1"));
-                Harness.Tap("decideButton");
-                Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
-                Harness.Frames(30);
+                DecideAndCloseList();
                 Harness.Tap("executeButton");
                 Harness.WaitForObject("UnitStrengthenConfirmParts(Clone)");
                 Harness.Frames(30);
@@ -260,21 +272,13 @@ namespace Product.Tests
         [Fact]
         public void StrengtheningWithTooFewCoinsIsRefusedBeforeItIsSent()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 long feed = 0;
                 var account = HomeWith(server, a => { a.Coin = 409; feed = Inventory.AddStudent(server.World, a, 10002, null).Id; });
                 OpenStrengthenWithBase(false, 10001);
-                Harness.Tap("feedCards[0]");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
-                Harness.Tap(Cell(10002, inDeck: false));
-                Harness.Frames(10);
-                Harness.Tap("decideButton");
-                Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
-                Harness.Frames(30);
+                ChooseInList("feedCards[0]", 10002, inDeck: false);
+                DecideAndCloseList();
                 Harness.Tap("executeButton");
                 Harness.WaitFor("Not enough coins to strengthen.");
                 Harness.Frames(30);
@@ -291,10 +295,8 @@ namespace Product.Tests
         [Fact]
         public void StrengtheningWithExperienceAndSkillBooksSpendsTheChosenCount()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { a.Coin = 5000; Inventory.Give(server.World, a, 5, 3, null); Inventory.Give(server.World, a, 41, 2, null); });
                 var baseCard = account.Students.Single(c => c.StudentCardMId == 10001);
                 OpenStrengthenWithBase(false, 10001);
@@ -312,10 +314,7 @@ namespace Product.Tests
                 Assert.Equal("\"7\"", Harness.Describe("statusParams[0]/ValueGroup/Value"));
                 Assert.Equal(1000, baseCard.Exp);
                 Assert.Equal(1, account.Items[5].Amount);
-                Harness.Frames(30);
-                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
-                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
-                Harness.Frames(30);
+                ClosePopup();
 
                 Harness.Tap("UnitStrengthenItemCellParts(Clone)#2/useButtonGroup/useButton");
                 Harness.WaitForObject("UnitStrengthenSkillItemCountSelectParts(Clone)");
@@ -342,10 +341,8 @@ namespace Product.Tests
         [Fact]
         public void BreakingALimitAndEvolvingHoldOnTheServer()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 long copy = 0, evolving = 0;
                 var account = HomeWith(server, a =>
                 {
@@ -360,14 +357,8 @@ namespace Product.Tests
                 OpenStrengthenWithBase(false, 10001, inDeck: true);
                 Harness.Tap("contentTab/buttonsGroup/buttons[2]");
                 Harness.Frames(30);
-                Harness.Tap("UnitStrengthenLimitBreakContentParts(Clone)/feedCardsGroup/feedCards[0]");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
-                Harness.Tap(Cell(10001, inDeck: false));
-                Harness.Frames(10);
-                Harness.Tap("decideButton");
-                Harness.RunUntil(() => !Harness.Exists("UnitListParts(Clone)"), 300);
-                Harness.Frames(30);
+                ChooseInList("UnitStrengthenLimitBreakContentParts(Clone)/feedCardsGroup/feedCards[0]", 10001, inDeck: false);
+                DecideAndCloseList();
                 Harness.Tap("UnitStrengthenLimitBreakContentParts(Clone)/executeButtonGroup/executeButton");
                 Harness.WaitFor("Break the unit's limit?");
                 Harness.Frames(30);
@@ -378,16 +369,9 @@ namespace Product.Tests
                 Assert.Equal(1, baseCard.LimitBreakCount);
                 Assert.DoesNotContain(account.Students, c => c.Id == copy);
                 Assert.Equal(10000 - 3000, account.Coin);
-                Harness.Frames(30);
-                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
-                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
-                Harness.Frames(30);
+                ClosePopup();
 
-                Harness.Tap("menuTab/buttonsGroup/buttons[1]");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
-                Harness.Tap(Cell(10002, inDeck: false));
-                Harness.Frames(10);
+                ChooseInList("menuTab/buttonsGroup/buttons[1]", 10002, inDeck: false);
                 Harness.Tap("decideButton");
                 Harness.WaitForObject("UnitEvolutionConfirmParts(Clone)");
                 // level 40 -> 4 (300 experience past level 40 stay), max level 40 -> 50 (rarity 4)
@@ -415,20 +399,12 @@ namespace Product.Tests
         [Fact]
         public void ACardBelowItsMaxLevelCantEvolve()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { a.Coin = 10000; Inventory.AddStudent(server.World, a, 10002, null); });
                 OpenUnit();
-                Harness.Tap("studentStrengthenButton");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
-                Harness.Tap("menuTab/buttonsGroup/buttons[1]");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
-                Harness.Tap(Cell(10002, inDeck: false));
-                Harness.Frames(10);
+                OpenList("studentStrengthenButton");
+                ChooseInList("menuTab/buttonsGroup/buttons[1]", 10002, inDeck: false);
                 // rarity 3 students need 5 evolution badges; none held
                 Assert.Equal("\"Student Evolution Badge\"", Harness.Describe("itemComponents[0]/NameTextGroup/NameText"));
                 Harness.Tap("decideButton");
@@ -445,15 +421,10 @@ namespace Product.Tests
         [Fact]
         public void ALongTapOnACardShowsItsStatusAndSkills()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 HomeWith(server, a => { });
-                OpenUnit();
-                Harness.Tap("yokaiListButton");
-                Harness.WaitForObject("UnitListCellParts(Clone)");
-                Harness.Frames(30);
+                OpenYokaiList();
                 Harness.Hold("thumbnailButton", 60);
                 Harness.WaitForObject("CardStatusParts(Clone)");
 
@@ -470,23 +441,15 @@ namespace Product.Tests
         [Fact]
         public void ClearingADeckTakesEveryMemberOut()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a =>
                 {
                     var (main, d) = (a.Decks[0], a.Decks[1]);
                     (d.StudentCard1, d.StudentCard2, d.StudentCard3, d.YokaiCard1, d.YokaiCard2, d.YokaiCard3, d.YokaiCard4, d.YokaiCard5) =
                         (main.StudentCard1, main.StudentCard2, main.StudentCard3, main.YokaiCard1, main.YokaiCard2, main.YokaiCard3, main.YokaiCard4, main.YokaiCard5);
                 });
-                OpenUnit();
-                Harness.Tap("questDeckEditButton");
-                Harness.WaitForObject("DeckEditTopScreen(Clone)");
-                Harness.Frames(60);
-                Harness.Tap("nextButton");
-                Harness.WaitFor("Unit 2");
-                Harness.Frames(30);
+                OpenSecondDeck();
                 Assert.Equal("\"700\"", Harness.Describe("offenceText"));
                 Harness.Tap("clearDeckButton");
                 Harness.WaitFor("Take every member out of");
@@ -507,10 +470,8 @@ namespace Product.Tests
         [Fact]
         public void TheAlbumShowsOwnedCardsAndSetsTheProfileIcon()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var account = HomeWith(server, a => { a.MainStories.Add(new Product.DM.Private.UserMainStory(1, 1)); Inventory.AddStudent(server.World, a, 10011, null); });
                 Harness.Tap("dormitoryObjGroup/buttonGroup/button");
                 Harness.WaitForObject("DormitoryTopScreen(Clone)");
@@ -560,9 +521,7 @@ namespace Product.Tests
         static void OpenYokaiList()
         {
             OpenUnit();
-            Harness.Tap("yokaiListButton");
-            Harness.WaitForObject("UnitListCellParts(Clone)");
-            Harness.Frames(30);
+            OpenList("yokaiListButton");
         }
 
         /// <summary>Opens the list's filter and sort popup, taps each of <paramref name="toggles"/> and confirms.</summary>
@@ -586,10 +545,8 @@ namespace Product.Tests
         [Fact]
         public void SortAndFilterOrderTheListAndHoldAcrossVisits()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 HomeWith(server, a => Inventory.AddYokai(server.World, a, 20014, null));
                 OpenYokaiList();
                 // newest first, then by rarity and card, descending
@@ -611,10 +568,8 @@ namespace Product.Tests
         [Fact]
         public void TheEvolutionFilterOffHidesEvolvedCards()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 HomeWith(server, a => Inventory.AddYokai(server.World, a, 20014, null));
                 OpenYokaiList();
                 FilterAndSort("filterToggles[5]/toggleGroup/toggle");

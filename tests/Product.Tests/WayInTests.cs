@@ -10,10 +10,8 @@ namespace Product.Tests
         [Fact]
         public void NewAccountIsCreatedAndReachesHome()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 Harness.Start();
                 Harness.FirstRunToHome();
 
@@ -27,10 +25,8 @@ namespace Product.Tests
         [Fact]
         public void StoredAccountLogsInWithoutStartup()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
                 Harness.FirstRunToHome();
                 Harness.Quit();
@@ -48,10 +44,8 @@ namespace Product.Tests
         [Fact]
         public void WrongSecretIsRefusedWithTheErrorPopup()
         {
-            GameServerHost.Log = null;
-            using (var server = GameServerHost.Start())
+            using (var server = Harness.StartServer(true))
             {
-                server.World.NewAccountsEndTutorial = true;
                 var data = Harness.Start();
                 Harness.FirstRunToHome();
                 Harness.Quit();
