@@ -80,6 +80,7 @@ namespace GameServer
                 a.Quests[quest] = new Quest(quest, QuestProgress.Clear, new int[0], new int[0]);
                 FinishTutorial(w, a);
             }
+            a.EasyTutorials.UnionWith(w.NewAccountsEndedEasyTutorials);
             w.Add(a);
             return new StartupResponse(a.UserId, a.Secret);
         }

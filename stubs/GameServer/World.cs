@@ -48,6 +48,9 @@ namespace GameServer
         /// goes into the tutorial.</summary>
         public bool NewAccountsEndTutorial = false;
 
+        /// <summary>Easy tutorials that new accounts have ended already (a test's setting; none by default).</summary>
+        public readonly HashSet<EasyTutorialType> NewAccountsEndedEasyTutorials = new HashSet<EasyTutorialType>();
+
         /// <summary>Store orders (Google orderId) whose money was granted: each is granted once.</summary>
         public readonly HashSet<string> GrantedOrders = new HashSet<string>();
 

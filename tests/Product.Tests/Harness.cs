@@ -98,12 +98,16 @@ namespace Product.Tests
             if (!RunUntil(() => Exists(path), maxFrames)) { throw Failure("no object at '" + path + "'"); }
         }
 
-        /// <summary>Starts the server stand-in with its log off, its new accounts past the tutorial or not. Dispose to stop.</summary>
+        /// <summary>Starts the server stand-in with its log off, its new accounts past the tutorial or not (and past the easy
+        /// tutorials but Home's and the Gacha's). Dispose to stop.</summary>
         public static Server StartServer(bool newAccountsEndTutorial)
         {
             GameServerHost.Log = null;
             var server = GameServerHost.Start();
             server.World.NewAccountsEndTutorial = newAccountsEndTutorial;
+            // Easy tutorials other than Home's and the Gacha's are ended, so a test sees only those it asks for.
+            server.World.NewAccountsEndedEasyTutorials.UnionWith(Enum.GetValues<Product.DM.EasyTutorialType>()
+                .Where(t => t != Product.DM.EasyTutorialType.Home && t != Product.DM.EasyTutorialType.Gacha));
             return server;
         }
 
@@ -147,11 +151,25 @@ namespace Product.Tests
             Frames(30);
         }
 
-        /// <summary>Waits for the battle's HUD and for its opening to play out.</summary>
+        /// <summary>Pages through the easy tutorial shown and closes it.</summary>
+        public static void CloseEasyTutorial()
+        {
+            WaitForObject("EasyTutorialParts(Clone)");
+            for (var i = 0; i < 10 && !Exists("EasyTutorialParts(Clone)/closeGroup/close"); i++)
+            {
+                Tap("EasyTutorialParts(Clone)/nextGroup/next");
+                Frames(30);
+            }
+            Tap("EasyTutorialParts(Clone)/closeGroup/close");
+            Frames(60);
+        }
+
+        /// <summary>Waits for the battle's HUD and for its opening to play out (and its easy tutorial, in the tutorial quest).</summary>
         public static void WaitForBattle()
         {
             WaitForObject("QuestHudParts(Clone)");
             RunUntil(() => false, 300);
+            if (Exists("EasyTutorialParts(Clone)")) { CloseEasyTutorial(); }
         }
 
         /// <summary>One battle turn: attack mode, then the hand's first three cards (left to right: no cross points;
@@ -160,6 +178,7 @@ namespace Product.Tests
         {
             Tap("attackButtonComponent");
             RunUntil(() => false, 60);
+            if (Exists("EasyTutorialParts(Clone)")) { CloseEasyTutorial(); }
             foreach (var card in crossing ? new[] { 3, 4, 5 } : new[] { 5, 4, 3 })
             {
                 Tap("cardParent/QuestEjectedCardParts(Clone)#" + card + "/buttonGroup/button");
@@ -174,7 +193,8 @@ namespace Product.Tests
             for (var turn = 0; turn < 10 && !Exists("QuestResultExpParts(Clone)"); turn++)
             {
                 AttackTurn();
-                RunUntil(() => Exists("QuestResultExpParts(Clone)"), 600);
+                RunUntil(() => Exists("QuestResultExpParts(Clone)") || Exists("EasyTutorialParts(Clone)"), 600);
+                if (Exists("EasyTutorialParts(Clone)")) { CloseEasyTutorial(); }
             }
             WaitForObject("QuestResultExpParts(Clone)");
         }

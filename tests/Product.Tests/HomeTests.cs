@@ -33,9 +33,7 @@ namespace Product.Tests
         /// <summary>A new account on Home with its opening popups closed.</summary>
         static Server StartOnHome(out string data, System.Action<World> before = null)
         {
-            GameServerHost.Log = null;
-            var server = GameServerHost.Start();
-            server.World.NewAccountsEndTutorial = true;
+            var server = Harness.StartServer(true);
             before?.Invoke(server.World);
             data = Harness.Start();
             Harness.FirstRunToHome();

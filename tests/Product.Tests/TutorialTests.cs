@@ -42,6 +42,7 @@ namespace Product.Tests
             Harness.WinBattle();
             for (var i = 0; i < 20 && Harness.Exists("QuestScreen(Clone)"); i++)
             {
+                if (Harness.Exists("EasyTutorialParts(Clone)")) { Harness.CloseEasyTutorial(); }
                 if (Harness.Exists("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton")) { Harness.Tap("QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
                 Harness.Frames(60);
                 if (Harness.Exists("QuestResultGainItemParts(Clone)/tapToNextButtonGroup/tapToNextButton")) { Harness.Tap("QuestResultGainItemParts(Clone)/tapToNextButtonGroup/tapToNextButton"); }
@@ -119,19 +120,6 @@ namespace Product.Tests
             }
         }
 
-        /// <summary>Pages through the easy tutorial shown and closes it.</summary>
-        static void CloseEasyTutorial()
-        {
-            Harness.WaitForObject("EasyTutorialParts(Clone)");
-            for (var i = 0; i < 10 && !Harness.Exists("EasyTutorialParts(Clone)/closeGroup/close"); i++)
-            {
-                Harness.Tap("EasyTutorialParts(Clone)/nextGroup/next");
-                Harness.Frames(30);
-            }
-            Harness.Tap("EasyTutorialParts(Clone)/closeGroup/close");
-            Harness.Frames(60);
-        }
-
         [Fact]
         public void HomeEasyTutorialIsShownOnceAndEndedOnTheServer()
         {
@@ -140,7 +128,7 @@ namespace Product.Tests
                 var data = Harness.StartToHome();
                 var account = server.World.Accounts.Single();
                 Assert.DoesNotContain(EasyTutorialType.Home, account.EasyTutorials);
-                CloseEasyTutorial();
+                Harness.CloseEasyTutorial();
                 Assert.Contains("easy_tutorial/end_easy_tutorial", server.World.RequestLog);
                 Assert.Contains(EasyTutorialType.Home, account.EasyTutorials);
 
@@ -153,27 +141,31 @@ namespace Product.Tests
             }
         }
 
-        [Fact]
-        public void GachaEasyTutorialIsShownOnTheFirstVisitOnly()
+        /// <summary>Job 2: a screen's easy tutorial on its first visit only, ended on the server.</summary>
+        [Theory]
+        [InlineData("gacha", EasyTutorialType.Gacha, "Gacha", "GachaScreen(Clone)")]
+        [InlineData("dormitory", EasyTutorialType.DormitoryTop, "Dormitory", "DormitoryTopScreen(Clone)")]
+        public void ScreenEasyTutorialIsShownOnTheFirstVisitOnly(string footerButton, EasyTutorialType type, string title, string screen)
         {
             using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
+                server.World.NewAccountsEndedEasyTutorials.Remove(type);
                 Harness.StartToHome();
-                CloseEasyTutorial();
+                Harness.CloseEasyTutorial();
                 var account = server.World.Accounts.Single();
 
-                Harness.Tap("gachaObjGroup/buttonGroup/button");
+                Harness.Tap(footerButton + "ObjGroup/buttonGroup/button");
                 Harness.WaitForObject("EasyTutorialParts(Clone)");
-                Assert.Equal("\"Gacha\"", Harness.Describe("EasyTutorialParts(Clone)/titleGroup/title"));
-                Assert.DoesNotContain(EasyTutorialType.Gacha, account.EasyTutorials);
-                CloseEasyTutorial();
-                Assert.Contains(EasyTutorialType.Gacha, account.EasyTutorials);
+                Assert.Equal("\"" + title + "\"", Harness.Describe("EasyTutorialParts(Clone)/titleGroup/title"));
+                Assert.DoesNotContain(type, account.EasyTutorials);
+                Harness.CloseEasyTutorial();
+                Assert.Contains(type, account.EasyTutorials);
 
-                // Home and back: the gacha opens without it.
+                // Home and back: the screen opens without it.
                 Harness.Tap("homeObjGroup/buttonGroup/button");
                 Harness.WaitForLoaded("HomeScreen(Clone)");
-                Harness.Tap("gachaObjGroup/buttonGroup/button");
-                Harness.WaitForObject("GachaScreen(Clone)");
+                Harness.Tap(footerButton + "ObjGroup/buttonGroup/button");
+                Harness.WaitForObject(screen);
                 Harness.Frames(300);
                 Assert.False(Harness.Exists("EasyTutorialParts(Clone)"));
             }
@@ -185,7 +177,7 @@ namespace Product.Tests
             using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
                 Harness.StartToHome();
-                CloseEasyTutorial();
+                Harness.CloseEasyTutorial();
                 var account = server.World.Accounts.Single();
                 server.World.RequestLog.Clear();
 
@@ -205,7 +197,7 @@ namespace Product.Tests
                 Harness.WaitForObject("EasyTutorialParts(Clone)");
                 Assert.Equal("\"Gacha\"", Harness.Describe("EasyTutorialParts(Clone)/titleGroup/title"));
                 Assert.Equal("\"Spend gems or tickets to get new cards.\"", Harness.Describe("EasyTutorialParts(Clone)/descriptionTextGroup/descriptionText"));
-                CloseEasyTutorial();
+                Harness.CloseEasyTutorial();
                 Assert.False(Harness.Exists("EasyTutorialParts(Clone)"));
                 Assert.DoesNotContain("easy_tutorial/end_easy_tutorial", server.World.RequestLog);
                 Assert.DoesNotContain(EasyTutorialType.Gacha, account.EasyTutorials);
