@@ -507,10 +507,11 @@ namespace UnityEngine
                     // field, under a group per row. A row keyed by an enum (its first field) stands once for each of the
                     // enum's values, one keyed by an int for each index; other lists have RecordArrayLength rows.
                     var keys = Keys(et, out var key);
-                    var rows = new object[keys?.Length ?? DeckSlots(f) ?? RecordArrayLength];
+                    var count = keys?.Length ?? DeckSlots(f) ?? RecordArrayLength;
+                    var rows = ft.IsArray ? Array.CreateInstance(et, count) : (IList)Activator.CreateInstance(ft);
                     var g = group(f.Name);
                     path.Add(et);
-                    for (int i = 0; i < rows.Length; i++)
+                    for (int i = 0; i < count; i++)
                     {
                         var value = NewInstance(et);
                         if (keys != null) { key.SetValue(value, keys.GetValue(i)); }
@@ -518,21 +519,10 @@ namespace UnityEngine
                         var sub = new GameObject(f.Name + "[" + i + "]", true);
                         sub.transform.SetParent(g.transform, false);
                         Fill(value, sub, depth + 1, path);
-                        rows[i] = value;
+                        if (ft.IsArray) { rows[i] = value; } else { rows.Add(value); }
                     }
                     path.Remove(et);
-                    if (ft.IsArray)
-                    {
-                        var arr = Array.CreateInstance(et, rows.Length);
-                        for (int i = 0; i < rows.Length; i++) { arr.SetValue(rows[i], i); }
-                        f.SetValue(target, arr);
-                    }
-                    else
-                    {
-                        var list = (IList)Activator.CreateInstance(ft);
-                        foreach (var row in rows) { list.Add(row); }
-                        f.SetValue(target, list);
-                    }
+                    f.SetValue(target, rows);
                 }
                 else if ((IsSerializableClass(ft) || IsSerializableStruct(ft)) && depth < PrefabDepth && !path.Contains(ft))
                 {

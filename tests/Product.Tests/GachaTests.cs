@@ -32,11 +32,7 @@ namespace Product.Tests
             Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
             Harness.Frames(30);
             Harness.Tap("gachaObjGroup/buttonGroup/button");
-            Harness.WaitForObject("EasyTutorialParts(Clone)");
-            Harness.Frames(60);
-            Harness.Tap("EasyTutorialParts(Clone)/nextGroup/next");
-            Harness.WaitForObject("EasyTutorialParts(Clone)/closeGroup/close");
-            Harness.Tap("EasyTutorialParts(Clone)/closeGroup/close");
+            Harness.CloseEasyTutorial();
             Harness.RunUntil(() => !Harness.Exists("EasyTutorialParts(Clone)"), 300);
             Harness.Frames(60);
             Harness.WaitFor(Gacha1);

@@ -8,18 +8,6 @@ namespace Product.Tests
     /// <summary>Home, its header, footer and menu: what a player does around the home screen.</summary>
     public class HomeTests
     {
-        /// <summary>Pages through Home's first-visit guide and closes it.</summary>
-        static void CloseHomeGuide()
-        {
-            Harness.WaitForObject("EasyTutorialParts(Clone)");
-            for (var i = 0; i < 10 && !Harness.Exists("EasyTutorialParts(Clone)/closeGroup/close"); i++)
-            {
-                Harness.Tap("EasyTutorialParts(Clone)/nextGroup/next");
-                Harness.Frames(30);
-            }
-            Harness.Tap("EasyTutorialParts(Clone)/closeGroup/close");
-        }
-
         /// <summary>Waits for the login bonus popup, lets its stamp land and taps it away.</summary>
         static void CloseLoginBonus()
         {
@@ -37,7 +25,7 @@ namespace Product.Tests
             before?.Invoke(server.World);
             data = Harness.Start();
             Harness.FirstRunToHome();
-            CloseHomeGuide();
+            Harness.CloseEasyTutorial();
             CloseLoginBonus();
             return server;
         }
@@ -93,7 +81,7 @@ namespace Product.Tests
             {
                 Harness.Start();
                 Harness.FirstRunToHome();
-                CloseHomeGuide();
+                Harness.CloseEasyTutorial();
                 Harness.WaitForObject("LoginBonusParts(Clone)");
                 Harness.Frames(150);
                 // Day 1 of the bonus: 1000 of item 2, stamped on the first day of the card.
