@@ -89,8 +89,12 @@ namespace Player
                         var dropped = rest.Split(' ');
                         EngineHost.Drop(dropped[0], dropped[1]);
                         break;
+                    case "event":
+                        var ev = rest.Split(' ');
+                        EngineHost.Event(ev[0], ev[1]);
+                        break;
                     default:
-                        Console.Error.WriteLine("unknown command: " + parts[0] + " (frames N, tree, tap PATH, type PATH TEXT, drag PATH DX DY, hold PATH FRAMES, drop PATH TARGET, quit)");
+                        Console.Error.WriteLine("unknown command: " + parts[0] + " (frames N, tree, tap PATH, type PATH TEXT, drag PATH DX DY, hold PATH FRAMES, drop PATH TARGET, event PATH METHOD, quit)");
                         break;
                 }
             }

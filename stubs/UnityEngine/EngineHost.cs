@@ -173,6 +173,8 @@ namespace UnityEngine
             try
             {
                 foreach (var h in Handlers<IPointerDownHandler>(go, out var down)) { h.OnPointerDown(data); }
+                Input.heldPhase = TouchPhase.Began;
+                Input.heldPosition = data.position;
                 data.dragging = true;
                 foreach (var h in Handlers<IBeginDragHandler>(go, out var begin)) { h.OnBeginDrag(data); }
                 var step = new Vector2(dx / 5f, dy / 5f);
@@ -182,13 +184,17 @@ namespace UnityEngine
                     data.position += step;
                     foreach (var h in Handlers<IDragHandler>(go, out var drag)) { h.OnDrag(data); }
                     World.Frame();
+                    Input.heldPhase = TouchPhase.Moved;
+                    Input.heldPosition = data.position;
                 }
+                Input.heldPhase = null;
                 foreach (var h in Handlers<IEndDragHandler>(go, out var end)) { h.OnEndDrag(data); }
                 data.dragging = false;
                 foreach (var h in Handlers<IPointerUpHandler>(go, out var up)) { h.OnPointerUp(data); }
             }
             finally
             {
+                Input.heldPhase = null;
                 pressed = null;
             }
         }
@@ -205,6 +211,7 @@ namespace UnityEngine
                 foreach (var h in Handlers<IPointerDownHandler>(go, out var down)) { h.OnPointerDown(data); }
                 data.pointerPress = go;
                 Input.heldPhase = TouchPhase.Began;
+                Input.heldPosition = data.position;
                 for (int i = 0; i < frames; i++)
                 {
                     World.Frame();
@@ -250,6 +257,10 @@ namespace UnityEngine
                 pressed = null;
             }
         }
+
+        /// <summary>Sends <paramref name="method"/> to the object at <paramref name="path"/> as an animation clip's event reaches
+        /// the components of its object (the art is blank, so its clips send none of their own).</summary>
+        public static void Event(string path, string method) { Require(path).SendMessage(method); }
 
         /// <summary>Sets the text of the input field at <paramref name="path"/> and fires its change and end-edit events.</summary>
         public static void Type(string path, string text)

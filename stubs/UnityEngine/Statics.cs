@@ -109,12 +109,13 @@ namespace UnityEngine
     }
 
     /// <summary>No touch screen: nobody touches it but the host's taps, which go through the event system,
-    /// and its long taps, which hold one finger down while frames run.</summary>
+    /// and its long taps and drags, which hold one finger down (at the pointer) while frames run.</summary>
     public static partial class Input
     {
         internal static TouchPhase? heldPhase;
+        internal static Vector2 heldPosition;
         public static int touchCount { get { return heldPhase == null ? 0 : 1; } }
-        public static Touch[] touches { get { return heldPhase == null ? new Touch[0] : new[] { new Touch { fingerId = 0, position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = heldPhase.Value } }; } }
+        public static Touch[] touches { get { return heldPhase == null ? new Touch[0] : new[] { new Touch { fingerId = 0, position = heldPosition, phase = heldPhase.Value } }; } }
         public static Touch GetTouch(int index) { if (index < touchCount) { return touches[index]; } throw new ArgumentException("Index out of bounds."); }
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButton(int button) { return false; }

@@ -390,7 +390,9 @@ namespace UnityEngine
         // ---- prefabs: a GameObject carrying the component named like the asset, its editor-wired fields filled ----
 
         const int PrefabDepth = 4;
-        const int PrefabArrayLength = 3;
+        // Arrays of parts are indexed by the tabs and slots the editor made: four, enough for each index the code
+        // names (the mission list's four tabs), unless an enum of their class names them (see NestedEnumLength).
+        const int PrefabArrayLength = 4;
         // Arrays of records are often indexed by the rows the editor made (a status panel's six parameters).
         const int RecordArrayLength = 6;
 
@@ -484,7 +486,7 @@ namespace UnityEngine
                     FieldInfo key = null;
                     var keys = ft.GetElementType().BaseType == typeof(MonoBehaviour) ? Keys(ft.GetElementType(), out key) : null;
                     // Texts are rows a panel shows (a profile's six lines), as many as a record list's.
-                    var arr = Array.CreateInstance(ft.GetElementType(), keys?.Length ?? DeckSlots(f) ?? (typeof(UI.Text).IsAssignableFrom(ft.GetElementType()) ? RecordArrayLength : PrefabArrayLength));
+                    var arr = Array.CreateInstance(ft.GetElementType(), keys?.Length ?? DeckSlots(f) ?? (typeof(UI.Text).IsAssignableFrom(ft.GetElementType()) ? RecordArrayLength : NestedEnumLength(f.DeclaringType) ?? PrefabArrayLength));
                     var g = group(f.Name);
                     for (int i = 0; i < arr.Length; i++)
                     {
@@ -541,6 +543,20 @@ namespace UnityEngine
                     f.SetValue(target, NewInstance(ft));
                 }
             }
+            // A field named `xRoot` holds the objects of the class's other fields whose names begin with `x`, as the editor's
+            // prefab does (`buttonRoot` holds `buttons`, `buttonTexts`; `titleRoot` holds `titleText`, `titleImage`).
+            var fields = ProjectFields(target.GetType()).ToList();
+            foreach (var r in fields.Where(f => f.Name.Length > 4 && f.Name.EndsWith("Root")))
+            {
+                var root = TransformOf(r.GetValue(target) as Object);
+                if (root == null || root == owner.transform) { continue; }
+                var prefix = r.Name.Substring(0, r.Name.Length - 4);
+                foreach (var f in fields.Where(f => f != r && f.Name.StartsWith(prefix)))
+                {
+                    var g = owner.transform.children.FirstOrDefault(c => c.name == f.Name + "Group");
+                    if (g != null && !root.IsChildOf(g)) { g.SetParent(root, false); }
+                }
+            }
         }
 
         /// <summary>The owner's own component for a field that names it: a component the owner's class requires, a mesh effect
@@ -559,13 +575,22 @@ namespace UnityEngine
             return owner.gameObject.GetComponent(ft) ?? AddComponent(owner.gameObject, ft, false);
         }
 
-        /// <summary>Slots the editor made one per card of a deck: its sub students ("subX" beside "mainX": 2), its
+        /// <summary>Slots the editor made one per card of a deck: its main and sub students ("mainX" beside "subX": 3 and 2), its
         /// students ("students": 3 main and 2 sub) and its yokai ("yokai..." arrays: 5); null for other arrays.</summary>
         static int? DeckSlots(FieldInfo f)
         {
             if (f.Name.StartsWith("sub") && f.DeclaringType.GetField("main" + f.Name.Substring(3), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) { return 2; }
+            if (f.Name.StartsWith("main") && f.DeclaringType.GetField("sub" + f.Name.Substring(4), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) { return 3; }
             if (f.Name.StartsWith("yokai") || f.Name == "students") { return 5; }
             return null;
+        }
+
+        /// <summary>The count of the values (but "None") of the enum declared in <paramref name="t"/>, which names the indices
+        /// of its arrays of parts (UnitStrengthenParts' ViewMode: one content slot a tab); null where it declares none.</summary>
+        static int? NestedEnumLength(Type t)
+        {
+            var e = t.GetNestedTypes(BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(n => n.IsEnum);
+            return e == null ? (int?)null : Enum.GetNames(e).Count(n => n != "None");
         }
 
         /// <summary>The values of the enum that keys a row or element (its type's first serialized field), but "None",

@@ -173,7 +173,7 @@ namespace Product.Tests
                 Harness.Tap("useTicketButton");
                 Harness.WaitFor("Use a care ticket to care again now?");
                 Harness.Frames(30);
-                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
                 Harness.WaitFor("Tickets: 1");
                 Assert.Equal(1, server.World.FindAccount(id).Items[10].Amount);
                 Harness.Frames(30);
@@ -200,7 +200,7 @@ namespace Product.Tests
                 Harness.Tap("useTicketButton");
                 Harness.WaitFor("Use a care ticket to care again now?");
                 Harness.Frames(30);
-                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
                 Harness.WaitFor("You can already care.");
                 Assert.Equal(1, server.World.FindAccount(id).Items[10].Amount);
                 Harness.Frames(30);
@@ -413,14 +413,14 @@ namespace Product.Tests
                 DropGift();
                 Harness.WaitFor("The care level is at its top.");
                 Harness.Frames(30);
-                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[0]");
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[0]");
                 Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300));
                 Assert.Equal(2, server.World.FindAccount(id).Items[31].Amount);
 
                 DropGift();
                 Harness.WaitFor("The care level is at its top.");
                 Harness.Frames(30);
-                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
                 Assert.True(Harness.RunUntil(() => server.World.FindAccount(id).Items[31].Amount == 1, 300));
                 Assert.Equal(2300, server.World.FindAccount(id).CareInfos[1].Point);
             }

@@ -14,7 +14,7 @@ namespace Product.Tests
         const string Point21 = "Drawn with gacha points.";
         const string Execute1 = "execute1ButtonObjGroup/ButtonGroup/Button";
         const string Execute10 = "execute10ButtonObjGroup/ButtonGroup/Button";
-        const string PopupOk = "PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]";
+        const string PopupOk = "PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]";
 
         /// <summary>A new account given <paramref name="setup"/> on the server, logged in again (so the client
         /// holds it), then the gacha from the footer, its first-visit tutorial closed.</summary>
@@ -185,6 +185,44 @@ namespace Product.Tests
                 Assert.Equal(students + drawn.Count - yokaiDrawn, account.Students.Count);
                 Assert.Equal(System.Math.Min(limit, limit - 3 + yokaiDrawn), account.Yokais.Count);
                 Assert.Equal(System.Math.Max(0, yokaiDrawn - 3), account.PresentBox.Count(p => p.ItemMId >= 911 && p.ItemMId <= 915));
+            }
+        }
+
+        /// <summary>A ten-draw, a book picked, then the events the art's clips send, as the Player sends them (the first page
+        /// shown, then skip): the book closes on the result, which shows the cards the server drew; a long tap shows a card's
+        /// status, OK goes back to the gacha.</summary>
+        [Fact]
+        public void TenDrawReachesTheResultWithTheDrawnCards()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var account = ToGacha(server, a => a.FreeMoney = 300);
+                Draw(Execute10);
+                Harness.WaitForLoaded("GachaAnimationScreen(Clone)");
+                Harness.Tap("bookButtons[0]");
+                Harness.Frames(60);
+                Harness.Event("mizuhikiAnim", "OnAnimEnd");
+                Harness.Event("Gacha(Clone)", "OnShowAnimEnd");
+                // The page shown is the book's last (each page goes before the earlier ones): the tenth of ten.
+                foreach (var e in new[] { "OnOpenAnimEnd", "OnShowRarity", "OnShowParticleIfNeed", "OnPlayVoice" }) { Harness.Event("Page(Clone)#10", e); }
+                Harness.Tap("skipButton");
+                Harness.Event("bookmarkParts#10", "OnAnimEnd");
+                Harness.Event("Page(Clone)#10", "OnHideAnimEnd");
+                Harness.Event("Gacha(Clone)", "OnHideAnimEnd");
+                Harness.WaitForLoaded("GachaResultScreen(Clone)");
+
+                var drawn = account.GachaHistories.Select(h => server.World.Master.Item(h.ItemMId).Int("target_value").ToString()).ToList();
+                var shown = Regex.Matches(Harness.Tree(), @"ResultGridParts\(Clone\)[^\n]*\n(?:\s+\w+.*\n)*?\s+thumbnail \[Image\] sprite=(\d+)")
+                    .Select(m => m.Groups[1].Value).ToList();
+                Assert.True(shown.Count >= 6, Harness.Tree());
+                Assert.Equal(drawn.Take(shown.Count), shown);
+
+                Harness.Hold("ResultGridParts(Clone)/buttonGroup/button", 60);
+                Harness.WaitForObject("CardStatusParts(Clone)");
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.Frames(60);
+                Harness.Tap("okButton");
+                Harness.WaitForLoaded("GachaScreen(Clone)");
             }
         }
 

@@ -50,7 +50,7 @@ namespace Product.Tests
             Post(server, userId, "guild/direct_join", "{\"guild_id\":" + guildId + "}");
         }
 
-        const string Ok = "PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]";
+        const string Ok = "PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]";
         const string GuildName = "GuildTopScreen(Clone)/headerObjGroup/GuildNameGroup/GuildName";
         const string FooterGuild = "guildObjGroup/buttonGroup/button";
 
@@ -85,10 +85,7 @@ namespace Product.Tests
             Harness.RunUntil(() => Harness.Tree().Split("PopupBaseParts(Clone) [").Length == under + 2, 600);
             Harness.Frames(15);
             // A confirmation's OK (once); an alert (no buttons) closes with its close button, tapped again while an
-            // earlier tap's lock holds. Whether the popup has buttons is told by their root being shown: the prefab
-            // stand-in leaves the buttons themselves outside that root, and on a popup parts reused from the pool
-            // they still carry the earlier popup's text and action (a tap there would run that action again).
-            // The popup on top is the last one showing the control.
+            // earlier tap's lock holds. The popup on top is the last one showing the control.
             string Last(string path)
             {
                 var n = 0;
@@ -100,7 +97,7 @@ namespace Product.Tests
                 || Harness.Tree().LastIndexOf("buttonRoot\n") > Harness.Tree().LastIndexOf("closeButton ["));
             for (var i = 0; i < (confirm ? 1 : 5) && Harness.Shows(text); i++)
             {
-                var target = confirm ? Last(Content + "buttonsGroup/buttons[1]") : Last("closeButtonGroup/closeButton");
+                var target = confirm ? Last(Content + "buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]") : Last("closeButtonGroup/closeButton");
                 if (target == null) { break; }
                 Press(target);
                 Harness.RunUntil(() => !Harness.Shows(text), confirm ? 600 : 60);
@@ -184,8 +181,8 @@ namespace Product.Tests
             }
         }
 
-        const string ChatTab = "GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]";
-        const string Settings = "GuildTopScreen(Clone)/headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[2]";
+        const string ChatTab = "GuildTopScreen(Clone)/headerObjGroup/TabRootGroup/TabRoot/TabGroup/Tab/buttonsGroup/buttons[1]";
+        const string Settings = "GuildTopScreen(Clone)/headerObjGroup/TabRootGroup/TabRoot/TabGroup/Tab/buttonsGroup/buttons[2]";
 
         /// <summary>On the guild's top screen: the chat tab, then a message typed and sent.</summary>
         static void SendChat(string text)

@@ -67,6 +67,7 @@ namespace Product.Tests
         public static void Drag(string path, float dx, float dy) { Call("Drag", path, dx, dy); }
         public static void Hold(string path, int frames) { Call("Hold", path, frames); }
         public static void Drop(string path, string target) { Call("Drop", path, target); }
+        public static void Event(string path, string method) { Call("Event", path, method); }
         public static void Frames(int count) { Call("Frames", count); }
         public static void Quit() { Call("Quit"); }
         public static void Pause(bool paused) { Call("Pause", paused); }

@@ -164,15 +164,15 @@ namespace Product.Tests
                 Harness.Tap("FooterParts(Clone)/guildObjGroup/buttonGroup/button");
                 Harness.WaitFor("Guilds open at player level 10.");
                 Harness.Frames(30);
-                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[0]");
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
                 Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
                 Assert.True(Harness.Exists("HomeScreen(Clone)"));
 
                 Harness.Tap("HeaderParts(Clone)/shopGroup/shop");
                 Harness.WaitForObject("ShopAgeConfirmParts(Clone)");
                 Assert.True(Harness.Shows("Age verification"));
-                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[0]");
-                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
+                Harness.Tap("ShopAgeParts(Clone)");
+                Harness.WaitForLoaded("ShopMoneyProductScreen(Clone)");
                 Harness.Frames(30);
                 Harness.Tap("HeaderParts(Clone)/menuGroup/menu");
                 Harness.WaitForObject("MenuParts(Clone)");
@@ -322,6 +322,12 @@ namespace Product.Tests
                 Harness.Tap("categoryTab/buttonsGroup/buttons[2]");
                 Harness.Frames(10);
                 Assert.Equal(new[] { "\"Read Student B's first story.\"", "\"Read Student A's first story.\"" }, MissionTexts());
+                // The normal tab, the fourth, its own.
+                Harness.Tap("categoryTab/buttonsGroup/buttons[3]");
+                Harness.Frames(10);
+                Assert.Equal(new[] { "\"Draw the point gacha once.\"", "\"Reach player level 4.\"" }, MissionTexts().OrderBy(t => t));
+                Harness.Tap("categoryTab/buttonsGroup/buttons[2]");
+                Harness.Frames(10);
 
                 // Claim all takes every cleared mission of every category: 2 (1000 coins), 4 (300), 6 (200).
                 Harness.Tap("allReceiveButton");
@@ -336,7 +342,7 @@ namespace Product.Tests
                 Harness.Tap("MissionParts(Clone)/detailButtonGroup/detailButton");
                 Harness.WaitForObject("MissionDetailParts(Clone)");
                 Harness.Frames(30);
-                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[0]");
+                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[0]");
                 Harness.WaitForObject("StoryListScreen(Clone)");
                 Assert.False(Harness.Exists("MissionListParts(Clone)"));
             }
@@ -401,7 +407,7 @@ namespace Product.Tests
                 Harness.Frames(30);
                 Harness.Tap("MissionListParts(Clone)/infoButtonGroup/infoButton");
                 Harness.WaitFor("Clear missions to earn rewards.");
-                Assert.Equal("\"Missions\"", Harness.Describe("PopupContentBaseParts(Clone)/titleTextGroup/titleText"));
+                Assert.Equal("\"Missions\"", Harness.Describe("PopupContentBaseParts(Clone)/titleRootGroup/titleRoot/titleTextGroup/titleText"));
                 CloseAlert();
                 Harness.Tap("FooterParts(Clone)/homeObjGroup/buttonGroup/button");
                 Harness.WaitForObject("HomeScreen(Clone)");
@@ -411,7 +417,7 @@ namespace Product.Tests
                 OpenProfile();
                 Harness.Tap("MenuUserProfileScreen(Clone)/infoButtonGroup/infoButton");
                 Harness.WaitFor("Set your name, comment, icon card");
-                Assert.Equal("\"Profile\"", Harness.Describe("PopupContentBaseParts(Clone)/titleTextGroup/titleText"));
+                Assert.Equal("\"Profile\"", Harness.Describe("PopupContentBaseParts(Clone)/titleRootGroup/titleRoot/titleTextGroup/titleText"));
             }
         }
 

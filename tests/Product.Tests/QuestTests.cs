@@ -216,7 +216,7 @@ namespace Product.Tests
                 Harness.TapGiveUpInBattleMenu();
                 Harness.WaitFor("Give up this quest?");
                 Harness.Frames(30);
-                Harness.Tap("PopupBaseParts(Clone)#2/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
                 TapGameOverToQuestSelect();
 
                 Assert.Contains("battle_quest/give_up", server.World.RequestLog);
@@ -242,7 +242,7 @@ namespace Product.Tests
                 Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 120);
                 Harness.AttackTurn(crossing: true);
                 Harness.WaitFor("Continue");
-                Harness.Tap("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.Tap("PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
 
                 // The continue is saved and paid on the server; the battle goes on with the students revived.
                 Assert.True(Harness.RunUntil(() => account.Battle != null && account.Battle.History.Length > 0, 300));

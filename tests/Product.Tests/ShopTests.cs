@@ -165,7 +165,7 @@ namespace Product.Tests
         static void Confirm(string text)
         {
             Harness.WaitFor(text);
-            TapWhenShown("PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+            TapWhenShown("PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
         }
 
         /// <summary>Hub → item shop: the list opens on its first tab (Stamina Drink first).</summary>

@@ -9,8 +9,10 @@ namespace Product.Tests
     /// <summary>The story area: the story list, playing an episode, and reading it on the server.</summary>
     public class StoryTests
     {
-        const string PopupOk = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]";
-        const string PopupTitle = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/titleTextGroup/titleText";
+        const string PopupOk = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]";
+        /// <summary>The close button of the end-of-story alert (it has no buttons of its own).</summary>
+        const string StoryClear = "PopupBaseParts(Clone)/closeButtonGroup/closeButton";
+        const string PopupTitle = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/titleRootGroup/titleRoot/titleTextGroup/titleText";
         const string PopupText = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/contentParentGroup/contentParent/SimplePopupParts(Clone)/textGroup/text";
         const string EpisodeCell = "episodeObjGroup/ListGroup/List/Viewport/Content/EpisodeInfoParts(Clone)";
 
@@ -52,7 +54,7 @@ namespace Product.Tests
         static List<string> PlayToEnd(string choice = null)
         {
             var lines = new List<string>();
-            for (var i = 0; i < 30 && !Harness.Exists(PopupOk); i++)
+            for (var i = 0; i < 30 && !Harness.Exists(StoryClear); i++)
             {
                 var line = Line();
                 if (line != null && line != "\"\"" && !lines.Contains(line)) { lines.Add(line); }
@@ -61,7 +63,7 @@ namespace Product.Tests
                 else { Harness.Tap("StoryScreen(Clone)"); }
                 Harness.Frames(60);
             }
-            Assert.True(Harness.Exists(PopupOk), "the story never ended");
+            Assert.True(Harness.Exists(StoryClear), "the story never ended");
             return lines;
         }
 
@@ -212,7 +214,7 @@ namespace Product.Tests
                 // Skip runs on to the sequence with the choice and stops there.
                 Skip();
                 Assert.Equal("\"Go upstairs\"", Harness.Describe("branchTexts[0]"));
-                Assert.False(Harness.Exists(PopupOk));
+                Assert.False(Harness.Exists(StoryClear));
                 Harness.Tap("branchs[0]");
                 Harness.WaitFor("The stairs creak... but the voice is above us.");
 
@@ -232,6 +234,11 @@ namespace Product.Tests
                 for (var i = 0; i < 10 && !Harness.Exists(PopupTitle); i++) { Harness.Tap("StoryScreen(Clone)"); Harness.Frames(60); }
                 Assert.Equal("\"Story Clear\"", Harness.Describe(PopupTitle));
                 Assert.True(server.World.Accounts.Single().HasReadMainStory(2, 1));
+                // The alert has no buttons (the skip's OK is not there to run the skip again): it closes, back to the list.
+                Assert.False(Harness.Exists(PopupOk));
+                Harness.Tap(StoryClear);
+                BackOnList();
+                Assert.DoesNotContain(Harness.Log(), l => l.StartsWith("[Exception]"));
             }
         }
 
@@ -261,7 +268,7 @@ namespace Product.Tests
                 Assert.Contains(account.EventStories, e => e.EventKind == EventKind.GvgPoint && e.EventId == 2 && e.StoryIndex == 1);
 
                 // Back on the chapter: episode 2 is listed now, locked until 100 guild battle points.
-                Harness.Tap(PopupOk);
+                Harness.Tap(StoryClear);
                 BackOnList();
                 Harness.WaitFor("The Victory Feast");
                 Assert.True(Harness.Exists(EpisodeCell + "#2/lockBadgeGroup/lockBadge"));
@@ -317,7 +324,7 @@ namespace Product.Tests
                 Assert.Single(account.PresentBox, p => p.Reason == (int)ItemHistoryReason.CharacterStory && p.ItemMId == 1 && p.Amount == 5);
 
                 // Back on the list, on Student A's episodes: the first one is no longer new.
-                Harness.Tap(PopupOk);
+                Harness.Tap(StoryClear);
                 BackOnList();
                 Assert.Equal("\"Story 1\"", Harness.Describe(EpisodeCell + "/storyNameGroup/storyName"));
                 Assert.False(Harness.Exists(EpisodeCell + "/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
@@ -333,7 +340,7 @@ namespace Product.Tests
                 Harness.Tap(EpisodeCell);
                 Harness.WaitFor("Do you have a moment after class?");
                 PlayToEnd("Maybe later");
-                Harness.Tap(PopupOk);
+                Harness.Tap(StoryClear);
                 BackOnList();
                 var presents = server.World.Accounts.Single().PresentBox.Count();
 
@@ -345,7 +352,7 @@ namespace Product.Tests
                 for (var i = 0; i < 30 && !Harness.Exists("SceneLoadingParts(Clone)") && !Harness.Exists("StoryListScreen(Clone)"); i++)
                 {
                     lines.Add(Line());
-                    Assert.False(Harness.Exists(PopupOk));
+                    Assert.False(Harness.Exists(StoryClear));
                     if (Harness.Describe("branchTexts[0]") == "\"Of course\"") { Harness.Tap("branchs[0]"); }
                     else { Harness.Tap("StoryScreen(Clone)"); }
                     Harness.Frames(60);
@@ -370,7 +377,7 @@ namespace Product.Tests
                 Harness.Tap(EpisodeCell);
                 Harness.WaitFor("A letter was left on your desk.");
                 var letter = false;
-                for (var i = 0; i < 30 && !Harness.Exists(PopupOk); i++)
+                for (var i = 0; i < 30 && !Harness.Exists(StoryClear); i++)
                 {
                     letter |= Harness.Describe("letterContent") is string text && text.Contains("Dear Sam,") && text.Contains("thank you for helping me today.");
                     Harness.Tap("StoryScreen(Clone)");

@@ -9,20 +9,21 @@ namespace Product.Tests
     /// <summary>The new player's tutorial (Story 1, Story 2, the tutorial quest, Story 3, name entry) and the easy tutorials.</summary>
     public class TutorialTests
     {
-        const string PopupOk = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]";
+        /// <summary>The close button of an alert (the end-of-story popup, a refusal): alerts have no buttons of their own.</summary>
+        const string AlertClose = "PopupBaseParts(Clone)/closeButtonGroup/closeButton";
 
         /// <summary>Taps through the story until its end popup, then closes it.</summary>
         static void PlayStory()
         {
             Harness.WaitForObject("StoryScreen(Clone)");
             Harness.Frames(60);
-            for (var i = 0; i < 40 && !Harness.Exists(PopupOk); i++)
+            for (var i = 0; i < 40 && !Harness.Exists(AlertClose); i++)
             {
                 Harness.Tap("StoryScreen(Clone)");
                 Harness.Frames(60);
             }
-            Assert.True(Harness.Exists(PopupOk), "the story never ended");
-            Harness.Tap(PopupOk);
+            Assert.True(Harness.Exists(AlertClose), "the story never ended");
+            Harness.Tap(AlertClose);
             Harness.Frames(60);
         }
 
@@ -89,7 +90,7 @@ namespace Product.Tests
                 EnterNames("Player", "ngword", "Doe");
                 Assert.DoesNotContain("account/end_tutorial", server.World.RequestLog);
                 Assert.True(Harness.Exists(SaveButton));
-                Harness.Tap(PopupOk);
+                Harness.Tap(AlertClose);
                 Harness.Frames(30);
 
                 EnterNames("Player", "Jane", "Doe");

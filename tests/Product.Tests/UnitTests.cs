@@ -49,7 +49,7 @@ namespace Product.Tests
                 Harness.Tap("decideButton");
                 Harness.WaitFor("Sell the chosen units?");
                 Harness.Frames(30);
-                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
                 Harness.WaitFor("The units were sold.");
 
                 Assert.DoesNotContain(account.Students, c => c.Id == sold);
@@ -59,7 +59,7 @@ namespace Product.Tests
             }
         }
 
-        const string PopupButton = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[";
+        const string PopupButton = "PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[";
 
         /// <summary>Opens the deck edit screen from the unit screen.</summary>
         static void OpenDeckEdit()
@@ -381,7 +381,7 @@ namespace Product.Tests
                 Harness.Tap(PopupButton + "1]");
                 Harness.WaitFor("Evolve anyway?");
                 Harness.Frames(30);
-                Harness.Tap("PopupBaseParts(Clone)#2/rootGroup/root/PopupContentBaseParts(Clone)/buttonsGroup/buttons[1]");
+                Harness.Tap("PopupBaseParts(Clone)#2/rootGroup/root/PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
                 Assert.True(Harness.RunUntil(() => server.World.RequestLog.Contains("unit/evolve_student"), 300));
                 Harness.Frames(10);
 
@@ -431,8 +431,8 @@ namespace Product.Tests
                 // the first card: yokai 20003 (Yokai C), cost 6, its skill Yokai Claw at level 1
                 Assert.Equal("\"Yokai C\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
                 Assert.Equal("\"6\"", Harness.Describe("CardStatusParts(Clone)/paramComponentsGroup/paramComponents[0]/ValueGroup/Value"));
-                Assert.Equal(new[] { "\"Yokai Claw\"", "\"1\"" }, new[] { "skillName", "lv" }.Select(t =>
-                    Harness.Describe("CardSkillListParts(Clone)/skillComponentsGroup/skillComponents[0]/" + t + "Group/" + t)));
+                Assert.Equal(new[] { "\"Yokai Claw\"", "\"1\"" }, new[] { "skillNameGroup/skillName", "lvRootGroup/lvRoot/lvGroup/lv" }.Select(t =>
+                    Harness.Describe("CardSkillListParts(Clone)/skillComponentsGroup/skillComponents[0]/" + t)));
             }
         }
 
