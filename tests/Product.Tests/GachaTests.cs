@@ -74,12 +74,12 @@ namespace Product.Tests
 
                 // Money: gachas 1 and 2; gacha 3 has ended.
                 Assert.Equal(2, CarouselLength());
-                Assert.Equal("\"30\"", Harness.Describe(Execute1.Replace("ButtonGroup/Button", "AmountTextGroup/AmountText")));
+                Assert.Equal("\" 30\"", Harness.Describe(Execute1.Replace("ButtonGroup/Button", "AmountTextGroup/AmountText")));
 
                 Harness.Tap("Tab/buttonsGroup/buttons[1]");
                 Harness.WaitFor(Ticket11);
                 Assert.Equal(2, CarouselLength());
-                Assert.Equal("\"7\"", Harness.Describe("hasAmountObjGroup/TextGroup/Text"));
+                Assert.Equal("\" 7\"", Harness.Describe("hasAmountObjGroup/TextGroup/Text"));
 
                 Harness.Frames(30);
                 Harness.Tap("Tab/buttonsGroup/buttons[2]");
