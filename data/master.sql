@@ -1957,8 +1957,8 @@ INSERT INTO m_story_character_action (id, turn, number, action_type, param1, par
     (101011, 3, 1, 4, 'CHARACTER_NAME_101', 'STORY_SERIF_C101_1_1', NULL, '0', NULL, NULL);
 
 INSERT INTO m_story_letter_episode (character_m_id, story_index, title, require_care_lv, require_item_m_id, require_item_ammount, reward_item_m_id, reward_item_amount) VALUES
-    (1, 1, 'STORY_LETTER_TITLE_1_1', NULL, NULL, NULL, 1, 5),
-    (1, 2, 'STORY_LETTER_TITLE_1_2', NULL, 9, 1, 1, 10);
+    (1, 1, 'STORY_LETTER_TITLE_1_1', 1, NULL, NULL, 1, 5),
+    (1, 2, 'STORY_LETTER_TITLE_1_2', 2, 9, 1, 1, 10);
 
 INSERT INTO m_story_letter_sequence (character_m_id, story_index, sequence_index, skippable, jump_index, action_m_id) VALUES
     (1, 1, 1, 1, 2, 1011),
