@@ -962,7 +962,7 @@ INSERT INTO m_parameter (param_key, param, param_type) VALUES
     ('RARE5_INTIMACY_POINT', '3', 1),
     ('MISSION_RESET_HOUR', '4', 1),
     ('GREET_LIST_LIMIT', '50', 1),
-    ('GUILD_OPEN_RANK', '10', 1),
+    ('GUILD_OPEN_RANK', '2', 1),
     ('GUILD_BONUS_TIME', '3600', 1),
     ('GUILD_BONUS_AT_ONE', '5', 1),
     ('GUILD_BONUS_MAX_RATE', '30', 1),

@@ -160,9 +160,9 @@ namespace Product.Tests
                     Assert.False(Harness.Exists("FooterParts(Clone)/" + button + "Group/normalImageGroup/normalImage"), button);
                 }
 
-                // The guild opens at GUILD_OPEN_RANK (10): at level 1 its button only tells so.
+                // The guild opens at GUILD_OPEN_RANK (2): at level 1 its button only tells so.
                 Harness.Tap("FooterParts(Clone)/guildObjGroup/buttonGroup/button");
-                Harness.WaitFor("Guilds open at player level 10.");
+                Harness.WaitFor("Guilds open at player level 2.");
                 Harness.Frames(30);
                 Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
                 Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);

@@ -105,7 +105,7 @@ namespace Product.Tests
             using (var server = Harness.StartServer(newAccountsEndTutorial: true))
             {
                 var w = server.World;
-                // A guild (open from level 10) with two other members: one played a quest ten minutes ago, one two hours ago.
+                // A guild (open from level 2) with two other members: one played a quest ten minutes ago, one two hours ago.
                 var recent = new Account { UserId = w.NewUserId(), Name = "Recent", Level = 12, LastPlayQuestAt = w.Now - 600 };
                 var earlier = new Account { UserId = w.NewUserId(), Name = "Earlier", Level = 12, LastPlayQuestAt = w.Now - 7200 };
                 w.Add(recent);
