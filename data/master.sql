@@ -785,9 +785,9 @@ CREATE TABLE m_mission (
     PRIMARY KEY (id)
 );
 INSERT INTO m_mission (id, mission_category_type, order_index, description, asset_path, view_require_mission_m_id, mission_type, mission_variable1, mission_variable2, mission_variable3, require_count, reward_item1_m_id, reward_item1_amount, reward_item2_m_id, reward_item2_amount, reward_item3_m_id, reward_item3_amount, start_at, end_at) VALUES
-    (1, 2, 1, 'MISSION_DESC_1', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 2, 1, 10, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
-    (2, 2, 2, 'MISSION_DESC_2', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 5, 2, 1000, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
-    (3, 3, 3, 'MISSION_DESC_3', 'ui_common|mission_icon', NULL, 502, 0, 0, 0, 3, 2, 500, NULL, NULL, NULL, NULL, 1577836800, 4102444800);
+    (1, 2, 1, 'MISSION_DESC_1', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 2, 1, 10, 4, 100, 71, 1, 1577836800, 4102444800),
+    (2, 2, 2, 'MISSION_DESC_2', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 5, 2, 1000, 10, 1, 11, 1, 1577836800, 4102444800),
+    (3, 3, 3, 'MISSION_DESC_3', 'ui_common|mission_icon', NULL, 502, 0, 0, 0, 3, 2, 500, 12, 100, NULL, NULL, 1577836800, 4102444800);
 
 -- m_ng_word: read by NgWordMaster
 CREATE TABLE m_ng_word (
@@ -1931,8 +1931,8 @@ INSERT INTO m_story_main_action (id, turn, number, action_type, param1, param2, 
 
 INSERT INTO m_story_character_episode (character_m_id, story_index, name, title, require_intimacy_point, require_care_lv, reward_item_m_id, reward_item_amount) VALUES
     (1, 1, 'STORY_CHARA_EPISODE_NAME_1_1', 'STORY_CHARA_EPISODE_TITLE_1_1', 0, 0, 1, 5),
-    (1, 2, 'STORY_CHARA_EPISODE_NAME_1_2', 'STORY_CHARA_EPISODE_TITLE_1_2', 1000, 0, 1, 10),
-    (101, 1, 'STORY_CHARA_EPISODE_NAME_101_1', 'STORY_CHARA_EPISODE_TITLE_101_1', 0, 0, 2, 500);
+    (1, 2, 'STORY_CHARA_EPISODE_NAME_1_2', 'STORY_CHARA_EPISODE_TITLE_1_2', 1000, 0, 32, 1),
+    (101, 1, 'STORY_CHARA_EPISODE_NAME_101_1', 'STORY_CHARA_EPISODE_TITLE_101_1', 0, 0, 33, 1);
 
 INSERT INTO m_story_character_sequence (character_m_id, story_index, sequence_index, skippable, jump_index, action_m_id) VALUES
     (1, 1, 1, 1, 2, 1011),
@@ -2021,14 +2021,19 @@ INSERT INTO m_enemy_set_reward (enemy_set_id, enemy_set_pattern, "index", is_add
     (101, 1, 1, 0, 5, 2, 100, 0),
     (101, 1, 2, 0, 6, 1, 100, 0),
     (101, 1, 3, 1, 7, 1, 100, 0),
+    (101, 1, 4, 0, 41, 1, 50, 0),
+    (101, 1, 5, 1, 8, 1, 100, 0),
     (101, 2, 1, 0, 5, 2, 100, 0),
     (101, 2, 2, 0, 6, 1, 100, 0),
     (101, 2, 3, 1, 7, 1, 100, 0),
+    (101, 2, 4, 0, 42, 1, 50, 0),
+    (101, 2, 5, 1, 8, 1, 100, 0),
     (102, 1, 1, 0, 8, 1, 100, 0),
     (102, 1, 2, 1, 7, 1, 50, 0),
     (301, 1, 1, 0, 14, 10, 100, 0),
     (301, 1, 2, 0, 5, 1, 100, 0),
-    (301, 1, 3, 1, 14, 5, 100, 0);
+    (301, 1, 3, 1, 14, 5, 100, 0),
+    (301, 1, 4, 0, 31, 1, 50, 0);
 
 INSERT INTO m_item (id, item_type, amount_limit, target_value, effect_value, name, description, thumbnail_asset_path) VALUES
     (14, 13, 999999, NULL, 0, 'ITEM_NAME_14', 'ITEM_DESC_14', 'ui_item|item_00014');
@@ -2754,8 +2759,8 @@ INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
 
 -- home: missions of the Normal and Character categories (none cleared by a new account: level 4, the point gacha, two character stories)
 INSERT INTO m_mission (id, mission_category_type, order_index, description, asset_path, view_require_mission_m_id, mission_type, mission_variable1, mission_variable2, mission_variable3, require_count, reward_item1_m_id, reward_item1_amount, reward_item2_m_id, reward_item2_amount, reward_item3_m_id, reward_item3_amount, start_at, end_at) VALUES
-    (4, 1, 4, 'MISSION_DESC_4', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 4, 2, 300, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
-    (5, 1, 5, 'MISSION_DESC_5', 'ui_common|mission_icon', NULL, 402, 0, 0, 0, 1, 1, 5, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
+    (4, 1, 4, 'MISSION_DESC_4', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 4, 2, 300, 921, 1, 922, 1, 1577836800, 4102444800),
+    (5, 1, 5, 'MISSION_DESC_5', 'ui_common|mission_icon', NULL, 402, 0, 0, 0, 1, 1, 5, 72, 1, NULL, NULL, 1577836800, 4102444800),
     (6, 4, 6, 'MISSION_DESC_6', 'ui_common|mission_icon', NULL, 103, 2, 1, 0, 1, 2, 200, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
     (7, 4, 7, 'MISSION_DESC_7', 'ui_common|mission_icon', NULL, 103, 1, 1, 0, 1, 1, 5, NULL, NULL, NULL, NULL, 1577836800, 4102444800);
 INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
