@@ -27,7 +27,7 @@
 -- Localizer returns unchanged.
 --
 -- Times: *_at / *_date_at columns are Unix seconds (UTC); the open windows used here run from
--- 2020-01-01 (1577836800) to 2100-01-01 (4102444800).
+-- 2020-01-01 (1577836800) to 2038-01-01 (2145916800), whose time left the client counts in int seconds.
 --
 -- Asset bundles (m_asset_bundle): platform 2 is Platform.Android. A resource path
 -- "bundle|asset" is loaded from the bundle named "bundle"; a path with no row falls back to
@@ -725,7 +725,7 @@ CREATE TABLE m_login_bonus (
     PRIMARY KEY (id)
 );
 INSERT INTO m_login_bonus (id, name, is_loop, priority, description, start_at, end_at) VALUES
-    (1, 'LOGIN_BONUS_NAME_1', 1, 1, 'LOGIN_BONUS_DESC_1', 1577836800, 4102444800);
+    (1, 'LOGIN_BONUS_NAME_1', 1, 1, 'LOGIN_BONUS_DESC_1', 1577836800, 2145916800);
 
 -- m_login_bonus_background: read by LoginBonusBackgroundMaster
 CREATE TABLE m_login_bonus_background (
@@ -785,9 +785,9 @@ CREATE TABLE m_mission (
     PRIMARY KEY (id)
 );
 INSERT INTO m_mission (id, mission_category_type, order_index, description, asset_path, view_require_mission_m_id, mission_type, mission_variable1, mission_variable2, mission_variable3, require_count, reward_item1_m_id, reward_item1_amount, reward_item2_m_id, reward_item2_amount, reward_item3_m_id, reward_item3_amount, start_at, end_at) VALUES
-    (1, 2, 1, 'MISSION_DESC_1', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 2, 1, 10, 4, 100, 71, 1, 1577836800, 4102444800),
-    (2, 2, 2, 'MISSION_DESC_2', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 5, 2, 1000, 10, 1, 11, 1, 1577836800, 4102444800),
-    (3, 3, 3, 'MISSION_DESC_3', 'ui_common|mission_icon', NULL, 502, 0, 0, 0, 3, 2, 500, 12, 100, NULL, NULL, 1577836800, 4102444800);
+    (1, 2, 1, 'MISSION_DESC_1', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 2, 1, 10, 4, 100, 71, 1, 1577836800, 2145916800),
+    (2, 2, 2, 'MISSION_DESC_2', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 5, 2, 1000, 10, 1, 11, 1, 1577836800, 2145916800),
+    (3, 3, 3, 'MISSION_DESC_3', 'ui_common|mission_icon', NULL, 502, 0, 0, 0, 3, 2, 500, 12, 100, NULL, NULL, 1577836800, 2145916800);
 
 -- m_ng_word: read by NgWordMaster
 CREATE TABLE m_ng_word (
@@ -1025,7 +1025,7 @@ CREATE TABLE m_quest (
     PRIMARY KEY (id)
 );
 INSERT INTO m_quest (id, order_index, name, category, event_id, require_level, require_quest_m_id, stage_m_id, difficulty, recommend_rank, consume_item_m_id, consume_resource_amount, intimacy, first_clear_reward_item_m_id, first_clear_reward_item_amount, enemy_set_m_id, daytime_background_asset_path, night_background_asset_path, daytime_bgm_asset_path, night_bgm_asset_path, open_date_start_at, open_date_end_at) VALUES
-    (1, 1, 'QUEST_NAME_1', 9, NULL, NULL, NULL, 1, 1, 1, NULL, 0, 0, NULL, 0, 1, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800);
+    (1, 1, 'QUEST_NAME_1', 9, NULL, NULL, NULL, 1, 1, 1, NULL, 0, 0, NULL, 0, 1, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800);
 
 -- m_quest_bonus: read by QuestBonusMaster
 CREATE TABLE m_quest_bonus (
@@ -1207,8 +1207,8 @@ CREATE TABLE m_shop_money_product (
     PRIMARY KEY (id)
 );
 INSERT INTO m_shop_money_product (id, name, purchased_money_amount, free_money_amount, store_product_id, yen_price, tier, alternate_tier, "order", buy_limit, shop_money_sale_m_id, start_date_at, end_date_at) VALUES
-    (1, 'SHOP_MONEY_PRODUCT_NAME_1', 100, 0, 'com.example.game.gem100', 120, NULL, NULL, 1, NULL, NULL, 1577836800, 4102444800),
-    (2, 'SHOP_MONEY_PRODUCT_NAME_2', 500, 0, 'com.example.game.gem500', 610, NULL, NULL, 2, NULL, NULL, 1577836800, 4102444800);
+    (1, 'SHOP_MONEY_PRODUCT_NAME_1', 100, 0, 'com.example.game.gem100', 120, NULL, NULL, 1, NULL, NULL, 1577836800, 2145916800),
+    (2, 'SHOP_MONEY_PRODUCT_NAME_2', 500, 0, 'com.example.game.gem500', 610, NULL, NULL, 2, NULL, NULL, 1577836800, 2145916800);
 
 -- m_shop_money_sale: read by ShopMoneySaleMaster
 CREATE TABLE m_shop_money_sale (
@@ -1987,17 +1987,17 @@ INSERT INTO m_stage (id, name, description, asset_path) VALUES
     (32, 'STAGE_NAME_32', 'STAGE_DESC_32', 'bg_quest|stage_00032');
 
 INSERT INTO m_quest (id, order_index, name, category, event_id, require_level, require_quest_m_id, stage_m_id, difficulty, recommend_rank, consume_item_m_id, consume_resource_amount, intimacy, first_clear_reward_item_m_id, first_clear_reward_item_amount, enemy_set_m_id, daytime_background_asset_path, night_background_asset_path, daytime_bgm_asset_path, night_bgm_asset_path, open_date_start_at, open_date_end_at) VALUES
-    (101, 1, 'QUEST_NAME_101', 1, NULL, NULL, NULL, 11, 1, 1, NULL, 5, 1, 1, 10, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (102, 2, 'QUEST_NAME_102', 1, NULL, NULL, NULL, 11, 3, 1, NULL, 5, 1, NULL, 0, 102, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (103, 3, 'QUEST_NAME_103', 1, NULL, NULL, 101, 11, 5, 3, NULL, 8, 2, 1, 10, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (111, 1, 'QUEST_NAME_111', 1, NULL, NULL, NULL, 12, 1, 1, NULL, 5, 1, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (112, 2, 'QUEST_NAME_112', 1, NULL, 5, NULL, 12, 3, 5, NULL, 10, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (201, 1, 'QUEST_NAME_201', 2, NULL, NULL, NULL, 21, 3, 1, 9, 1, 2, NULL, 0, 102, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (202, 2, 'QUEST_NAME_202', 2, NULL, NULL, NULL, 21, 5, 3, 9, 1, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (211, 1, 'QUEST_NAME_211', 2, NULL, NULL, NULL, 22, 3, 1, 9, 1, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (301, 1, 'QUEST_NAME_301', 4, 1, NULL, NULL, 31, 1, 1, NULL, 5, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (302, 2, 'QUEST_NAME_302', 4, 1, NULL, NULL, 31, 3, 1, NULL, 8, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800),
-    (311, 1, 'QUEST_NAME_311', 4, 1, NULL, NULL, 32, 5, 1, NULL, 10, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 4102444800);
+    (101, 1, 'QUEST_NAME_101', 1, NULL, NULL, NULL, 11, 1, 1, NULL, 5, 1, 1, 10, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (102, 2, 'QUEST_NAME_102', 1, NULL, NULL, NULL, 11, 3, 1, NULL, 5, 1, NULL, 0, 102, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (103, 3, 'QUEST_NAME_103', 1, NULL, NULL, 101, 11, 5, 3, NULL, 8, 2, 1, 10, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (111, 1, 'QUEST_NAME_111', 1, NULL, NULL, NULL, 12, 1, 1, NULL, 5, 1, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (112, 2, 'QUEST_NAME_112', 1, NULL, 5, NULL, 12, 3, 5, NULL, 10, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (201, 1, 'QUEST_NAME_201', 2, NULL, NULL, NULL, 21, 3, 1, 9, 1, 2, NULL, 0, 102, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (202, 2, 'QUEST_NAME_202', 2, NULL, NULL, NULL, 21, 5, 3, 9, 1, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (211, 1, 'QUEST_NAME_211', 2, NULL, NULL, NULL, 22, 3, 1, 9, 1, 2, NULL, 0, 101, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (301, 1, 'QUEST_NAME_301', 4, 1, NULL, NULL, 31, 1, 1, NULL, 5, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (302, 2, 'QUEST_NAME_302', 4, 1, NULL, NULL, 31, 3, 1, NULL, 8, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800),
+    (311, 1, 'QUEST_NAME_311', 4, 1, NULL, NULL, 32, 5, 1, NULL, 10, 1, NULL, 0, 301, 'bg_quest|day_00001', 'bg_quest|night_00001', 'quest_sound|bgm_quest_001', 'quest_sound|bgm_quest_001', 1577836800, 2145916800);
 
 INSERT INTO m_enemy (id, name, hp, offense, defence, avoidance, death_resistance, asset_path, exp, coin, ap, act1_m_id, act1_rate, act1_requirement_type, act1_requirement_type_variable, act2_m_id, act2_rate, act2_requirement_type, act2_requirement_type_variable, act3_m_id, act3_rate, act3_requirement_type, act3_requirement_type_variable, act4_m_id, act4_rate, act4_requirement_type, act4_requirement_type_variable) VALUES
     (11, 'ENEMY_NAME_11', 200, 50, 20, 0, 0, 'enemy_00001|enemy', 40, 50, 1, 2, 30, 1, '50', 1, 100, 0, NULL, NULL, NULL, 0, NULL, NULL, NULL, 0, NULL),
@@ -2039,7 +2039,7 @@ INSERT INTO m_item (id, item_type, amount_limit, target_value, effect_value, nam
     (14, 13, 999999, NULL, 0, 'ITEM_NAME_14', 'ITEM_DESC_14', 'ui_item|item_00014');
 
 INSERT INTO m_quest_event_item_collect (event_id, name, event_asset_path, item_m_id, loop_reward_require_item_amount, start_at, end_at) VALUES
-    (1, 'EVENT_NAME_1', 'bg_quest|event_00001', 14, 20, 1577836800, 4102444800);
+    (1, 'EVENT_NAME_1', 'bg_quest|event_00001', 14, 20, 1577836800, 2145916800);
 
 INSERT INTO m_quest_event_item_collect_reward_item (event_id, require_event_item_amount, name, item_m_id, item_amount) VALUES
     (1, 10, 'EVENT_REWARD_NAME_1_10', 2, 1000),
@@ -2098,13 +2098,13 @@ INSERT INTO m_item (id, item_type, amount_limit, target_value, effect_value, nam
     (922, 16, 999, 12, 0, 'ITEM_NAME_922', 'ITEM_DESC_922', 'ui_item|item_00922');
 
 INSERT INTO m_gacha (id, order_num, name, description, asset_path, resource_type, resource_amount, additional_count, open_date_start_at, open_date_end_at) VALUES
-    (1, 1, 'GACHA_NAME_1', 'GACHA_DESC_1', 'bg_gacha|banner_001', 1, 30, 0, 1577836800, 4102444800),
-    (2, 2, 'GACHA_NAME_2', 'GACHA_DESC_2', 'bg_gacha|banner_002', 1, 50, 1, 1577836800, 4102444800),
+    (1, 1, 'GACHA_NAME_1', 'GACHA_DESC_1', 'bg_gacha|banner_001', 1, 30, 0, 1577836800, 2145916800),
+    (2, 2, 'GACHA_NAME_2', 'GACHA_DESC_2', 'bg_gacha|banner_002', 1, 50, 1, 1577836800, 2145916800),
     (3, 3, 'GACHA_NAME_3', 'GACHA_DESC_3', 'bg_gacha|banner_003', 1, 30, 0, 1577836800, 1580515200),
-    (11, 11, 'GACHA_NAME_11', 'GACHA_DESC_11', 'bg_gacha|banner_011', 3, 1, 0, 1577836800, 4102444800),
-    (12, 12, 'GACHA_NAME_12', 'GACHA_DESC_12', 'bg_gacha|banner_012', 4, 1, 0, 1577836800, 4102444800),
-    (21, 21, 'GACHA_NAME_21', 'GACHA_DESC_21', 'bg_gacha|banner_021', 2, 100, 0, 1577836800, 4102444800),
-    (22, 22, 'GACHA_NAME_22', 'GACHA_DESC_22', 'bg_gacha|banner_022', 2, 200, 0, 1577836800, 4102444800);
+    (11, 11, 'GACHA_NAME_11', 'GACHA_DESC_11', 'bg_gacha|banner_011', 3, 1, 0, 1577836800, 2145916800),
+    (12, 12, 'GACHA_NAME_12', 'GACHA_DESC_12', 'bg_gacha|banner_012', 4, 1, 0, 1577836800, 2145916800),
+    (21, 21, 'GACHA_NAME_21', 'GACHA_DESC_21', 'bg_gacha|banner_021', 2, 100, 0, 1577836800, 2145916800),
+    (22, 22, 'GACHA_NAME_22', 'GACHA_DESC_22', 'bg_gacha|banner_022', 2, 200, 0, 1577836800, 2145916800);
 
 INSERT INTO m_gacha_emission (gacha_m_id, item_m_id, weight, contains_confirm, order_num, is_new) VALUES
     (1, 901, 5, 0, 1, 1),
@@ -2189,19 +2189,19 @@ INSERT INTO m_dormitory_room (room_no, character1_m_id, character2_m_id, list_ba
     (302, NULL, NULL, 'bg_dormitory|room_list_302', 'ui_dormitory_room|room_302'),
     (303, NULL, NULL, 'bg_dormitory|room_list_303', 'ui_dormitory_room|room_303');
 INSERT INTO m_dormitory_care_fever (id, start_time_at, end_time_at, start_date_at, end_date_at) VALUES
-    (1, '1200', '1300', 0, 4102444800);
+    (1, '1200', '1300', 0, 2145916800);
 INSERT INTO m_dictionary (dic_key, ja, en) VALUES
     ('UI_PARAM_ROOM_NUMBER_FORMAT', '{0}号室', 'Room {0}'),
     ('UI_TITLE_VACANT_ROOM', '空室', 'Vacant');
 
 -- shop: item shop products (gems, gacha/enishi points, guild points) and the shop's texts
 INSERT INTO m_shop_item_product (id, name, description, custom_thumbnail_asset_path, resource_type, consume_amount, item_m_id, sell_amount, "order", buy_limit, start_date_at, end_date_at) VALUES
-    (1, 'SHOP_ITEM_PRODUCT_NAME_1', 'SHOP_ITEM_PRODUCT_DESC_1', NULL, 1, 10, 3, 1, 1, NULL, 1577836800, 4102444800),
-    (2, 'SHOP_ITEM_PRODUCT_NAME_2', 'SHOP_ITEM_PRODUCT_DESC_2', NULL, 1, 30, 5, 5, 2, 3, 1577836800, 4102444800),
-    (3, 'SHOP_ITEM_PRODUCT_NAME_3', 'SHOP_ITEM_PRODUCT_DESC_3', NULL, 6, 100, 3, 1, 1, NULL, 1577836800, 4102444800),
-    (4, 'SHOP_ITEM_PRODUCT_NAME_4', 'SHOP_ITEM_PRODUCT_DESC_4', NULL, 6, 50, 9, 1, 2, 5, 1577836800, 4102444800),
-    (5, 'SHOP_ITEM_PRODUCT_NAME_5', 'SHOP_ITEM_PRODUCT_DESC_5', NULL, 8, 200, 6, 1, 1, NULL, 1577836800, 4102444800),
-    (6, 'SHOP_ITEM_PRODUCT_NAME_6', 'SHOP_ITEM_PRODUCT_DESC_6', NULL, 8, 300, 10, 1, 2, 1, 1577836800, 4102444800);
+    (1, 'SHOP_ITEM_PRODUCT_NAME_1', 'SHOP_ITEM_PRODUCT_DESC_1', NULL, 1, 10, 3, 1, 1, NULL, 1577836800, 2145916800),
+    (2, 'SHOP_ITEM_PRODUCT_NAME_2', 'SHOP_ITEM_PRODUCT_DESC_2', NULL, 1, 30, 5, 5, 2, 3, 1577836800, 2145916800),
+    (3, 'SHOP_ITEM_PRODUCT_NAME_3', 'SHOP_ITEM_PRODUCT_DESC_3', NULL, 6, 100, 3, 1, 1, NULL, 1577836800, 2145916800),
+    (4, 'SHOP_ITEM_PRODUCT_NAME_4', 'SHOP_ITEM_PRODUCT_DESC_4', NULL, 6, 50, 9, 1, 2, 5, 1577836800, 2145916800),
+    (5, 'SHOP_ITEM_PRODUCT_NAME_5', 'SHOP_ITEM_PRODUCT_DESC_5', NULL, 8, 200, 6, 1, 1, NULL, 1577836800, 2145916800),
+    (6, 'SHOP_ITEM_PRODUCT_NAME_6', 'SHOP_ITEM_PRODUCT_DESC_6', NULL, 8, 300, 10, 1, 2, 1, 1577836800, 2145916800);
 INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
     ('SHOP_ITEM_PRODUCT_NAME_1', 'Stamina Drink', 'Stamina Drink'),
     ('SHOP_ITEM_PRODUCT_DESC_1', 'One Stamina Drink.', 'One Stamina Drink.'),
@@ -2404,24 +2404,24 @@ INSERT INTO m_generic_voice (character_m_id, voice_type, id, serif, character_po
     (103, 920, 1, 'SERIF_DORMITORY_GIFT_103', 101, 'voice_00103|dormitory_gift_001'),
     (103, 921, 1, 'SERIF_DORMITORY_ENTER_103', 101, 'voice_00103|dormitory_enter_001');
 INSERT INTO m_pat_voice (character_m_id, point_type, id, serif, voice_asset_path, character_pose_type, star_at, end_at) VALUES
-    (1, 1, 1, 'SERIF_PAT_FIRST_1', 'voice_00001|pat_first_001', 102, 0, 4102444800),
-    (1, 2, 1, 'SERIF_PAT_MIDDLE_1', 'voice_00001|pat_middle_001', 102, 0, 4102444800),
-    (1, 3, 1, 'SERIF_PAT_LAST_1', 'voice_00001|pat_last_001', 102, 0, 4102444800),
-    (2, 1, 1, 'SERIF_PAT_FIRST_2', 'voice_00002|pat_first_001', 102, 0, 4102444800),
-    (2, 2, 1, 'SERIF_PAT_MIDDLE_2', 'voice_00002|pat_middle_001', 102, 0, 4102444800),
-    (2, 3, 1, 'SERIF_PAT_LAST_2', 'voice_00002|pat_last_001', 102, 0, 4102444800),
-    (3, 1, 1, 'SERIF_PAT_FIRST_3', 'voice_00003|pat_first_001', 102, 0, 4102444800),
-    (3, 2, 1, 'SERIF_PAT_MIDDLE_3', 'voice_00003|pat_middle_001', 102, 0, 4102444800),
-    (3, 3, 1, 'SERIF_PAT_LAST_3', 'voice_00003|pat_last_001', 102, 0, 4102444800),
-    (101, 1, 1, 'SERIF_PAT_FIRST_101', 'voice_00101|pat_first_001', 102, 0, 4102444800),
-    (101, 2, 1, 'SERIF_PAT_MIDDLE_101', 'voice_00101|pat_middle_001', 102, 0, 4102444800),
-    (101, 3, 1, 'SERIF_PAT_LAST_101', 'voice_00101|pat_last_001', 102, 0, 4102444800),
-    (102, 1, 1, 'SERIF_PAT_FIRST_102', 'voice_00102|pat_first_001', 102, 0, 4102444800),
-    (102, 2, 1, 'SERIF_PAT_MIDDLE_102', 'voice_00102|pat_middle_001', 102, 0, 4102444800),
-    (102, 3, 1, 'SERIF_PAT_LAST_102', 'voice_00102|pat_last_001', 102, 0, 4102444800),
-    (103, 1, 1, 'SERIF_PAT_FIRST_103', 'voice_00103|pat_first_001', 102, 0, 4102444800),
-    (103, 2, 1, 'SERIF_PAT_MIDDLE_103', 'voice_00103|pat_middle_001', 102, 0, 4102444800),
-    (103, 3, 1, 'SERIF_PAT_LAST_103', 'voice_00103|pat_last_001', 102, 0, 4102444800);
+    (1, 1, 1, 'SERIF_PAT_FIRST_1', 'voice_00001|pat_first_001', 102, 0, 2145916800),
+    (1, 2, 1, 'SERIF_PAT_MIDDLE_1', 'voice_00001|pat_middle_001', 102, 0, 2145916800),
+    (1, 3, 1, 'SERIF_PAT_LAST_1', 'voice_00001|pat_last_001', 102, 0, 2145916800),
+    (2, 1, 1, 'SERIF_PAT_FIRST_2', 'voice_00002|pat_first_001', 102, 0, 2145916800),
+    (2, 2, 1, 'SERIF_PAT_MIDDLE_2', 'voice_00002|pat_middle_001', 102, 0, 2145916800),
+    (2, 3, 1, 'SERIF_PAT_LAST_2', 'voice_00002|pat_last_001', 102, 0, 2145916800),
+    (3, 1, 1, 'SERIF_PAT_FIRST_3', 'voice_00003|pat_first_001', 102, 0, 2145916800),
+    (3, 2, 1, 'SERIF_PAT_MIDDLE_3', 'voice_00003|pat_middle_001', 102, 0, 2145916800),
+    (3, 3, 1, 'SERIF_PAT_LAST_3', 'voice_00003|pat_last_001', 102, 0, 2145916800),
+    (101, 1, 1, 'SERIF_PAT_FIRST_101', 'voice_00101|pat_first_001', 102, 0, 2145916800),
+    (101, 2, 1, 'SERIF_PAT_MIDDLE_101', 'voice_00101|pat_middle_001', 102, 0, 2145916800),
+    (101, 3, 1, 'SERIF_PAT_LAST_101', 'voice_00101|pat_last_001', 102, 0, 2145916800),
+    (102, 1, 1, 'SERIF_PAT_FIRST_102', 'voice_00102|pat_first_001', 102, 0, 2145916800),
+    (102, 2, 1, 'SERIF_PAT_MIDDLE_102', 'voice_00102|pat_middle_001', 102, 0, 2145916800),
+    (102, 3, 1, 'SERIF_PAT_LAST_102', 'voice_00102|pat_last_001', 102, 0, 2145916800),
+    (103, 1, 1, 'SERIF_PAT_FIRST_103', 'voice_00103|pat_first_001', 102, 0, 2145916800),
+    (103, 2, 1, 'SERIF_PAT_MIDDLE_103', 'voice_00103|pat_middle_001', 102, 0, 2145916800),
+    (103, 3, 1, 'SERIF_PAT_LAST_103', 'voice_00103|pat_last_001', 102, 0, 2145916800);
 INSERT INTO m_reward_voice (character_m_id, id, name, serif, character_pose_type, voice_asset_path, require_care_lv, require_story_index) VALUES
     (1, 1, 'REWARD_VOICE_NAME_1_1', 'SERIF_REWARD_1_1', 101, 'voice_00001|reward_001', 1, NULL),
     (1, 2, 'REWARD_VOICE_NAME_1_2', 'SERIF_REWARD_1_2', 105, 'voice_00001|reward_002', 2, NULL),
@@ -2673,7 +2673,7 @@ INSERT INTO m_dictionary (dic_key, ja, en) VALUES
 
 -- tutorial: the tutorial clear reward (given into the present box by account/end_tutorial)
 INSERT INTO m_tutorial_clear_reward (id, reason_message, start_at, end_at) VALUES
-    (1, 'TUTORIAL_CLEAR_REWARD_REASON_1', 1577836800, 4102444800),
+    (1, 'TUTORIAL_CLEAR_REWARD_REASON_1', 1577836800, 2145916800),
     (2, 'TUTORIAL_CLEAR_REWARD_REASON_2', 1577836800, 1577923200);
 INSERT INTO m_tutorial_clear_reward_item (tutorial_clear_reward_m_id, item_m_id, amount) VALUES
     (1, 1, 50),
@@ -2759,10 +2759,10 @@ INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
 
 -- home: missions of the Normal and Character categories (none cleared by a new account: level 4, the point gacha, two character stories)
 INSERT INTO m_mission (id, mission_category_type, order_index, description, asset_path, view_require_mission_m_id, mission_type, mission_variable1, mission_variable2, mission_variable3, require_count, reward_item1_m_id, reward_item1_amount, reward_item2_m_id, reward_item2_amount, reward_item3_m_id, reward_item3_amount, start_at, end_at) VALUES
-    (4, 1, 4, 'MISSION_DESC_4', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 4, 2, 300, 921, 1, 922, 1, 1577836800, 4102444800),
-    (5, 1, 5, 'MISSION_DESC_5', 'ui_common|mission_icon', NULL, 402, 0, 0, 0, 1, 1, 5, 72, 1, NULL, NULL, 1577836800, 4102444800),
-    (6, 4, 6, 'MISSION_DESC_6', 'ui_common|mission_icon', NULL, 103, 2, 1, 0, 1, 2, 200, NULL, NULL, NULL, NULL, 1577836800, 4102444800),
-    (7, 4, 7, 'MISSION_DESC_7', 'ui_common|mission_icon', NULL, 103, 1, 1, 0, 1, 1, 5, NULL, NULL, NULL, NULL, 1577836800, 4102444800);
+    (4, 1, 4, 'MISSION_DESC_4', 'ui_common|mission_icon', NULL, 801, 0, 0, 0, 4, 2, 300, 921, 1, 922, 1, 1577836800, 2145916800),
+    (5, 1, 5, 'MISSION_DESC_5', 'ui_common|mission_icon', NULL, 402, 0, 0, 0, 1, 1, 5, 72, 1, NULL, NULL, 1577836800, 2145916800),
+    (6, 4, 6, 'MISSION_DESC_6', 'ui_common|mission_icon', NULL, 103, 2, 1, 0, 1, 2, 200, NULL, NULL, NULL, NULL, 1577836800, 2145916800),
+    (7, 4, 7, 'MISSION_DESC_7', 'ui_common|mission_icon', NULL, 103, 1, 1, 0, 1, 1, 5, NULL, NULL, NULL, NULL, 1577836800, 2145916800);
 INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
     ('MISSION_DESC_4', 'Reach player level 4.', 'Reach player level 4.'),
     ('MISSION_DESC_5', 'Draw the point gacha once.', 'Draw the point gacha once.'),
