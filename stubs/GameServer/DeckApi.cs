@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the decks. deck/update (a deck's members, only the player's own
 // cards, no card twice), deck/update_name (no empty name, no NG word of m_ng_word),
 // deck/update_main_deck (one main deck), deck/copy (a deck's members into another) and
-// deck/delete (a deck emptied, its name kept).
+// deck/delete (a deck emptied, its name back to DEFAULT_UNIT_NAME: the client drops its record).
 using System.Linq;
 using Product.DM;
 using Product.DM.Private;
@@ -84,7 +84,7 @@ namespace GameServer
         {
             var a = s.Account;
             var deck = Find(a, req.Index);
-            Replace(a, new Deck(deck.Index, deck.IsMainDeck, deck.Name, null, null, null, null, null, null, null, null, null, null));
+            Replace(a, new Deck(deck.Index, deck.IsMainDeck, string.Format(s.Master.Text("DEFAULT_UNIT_NAME"), deck.Index + 1), null, null, null, null, null, null, null, null, null, null));
             return new DeckDeleteResponse();
         }
     }
