@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the guild chat (World.GuildChats, oldest first). chat/send adds a
-// text or a stamp and, like chat/fetch, answers the messages of the player's guild after from_id
-// (none without a guild: the footer polls fetch on every screen), leaving out blocked senders.
+// text or a stamp and, like chat/fetch, answers the messages of the player's guild after from_id,
+// newest first as the client keeps them (none without a guild: the footer polls fetch on every
+// screen), leaving out blocked senders.
 using System.Collections.Generic;
 using System.Linq;
 using Product.DM;
@@ -40,12 +41,11 @@ namespace GameServer
             return new ChatSendResponse(After(s, chat, req.FromId));
         }
 
-        /// <summary>The messages after fromId, GUILD_CHAT_MAX_COUNT at most (the newest), without blocked senders.</summary>
+        /// <summary>The messages after fromId, GUILD_CHAT_MAX_COUNT at most (the newest), newest first, without blocked senders.</summary>
         static ChatMessage[] After(Session s, List<ChatMessage> chat, long fromId)
         {
             var max = s.Master.IntParam("GUILD_CHAT_MAX_COUNT", 50);
-            var messages = chat.Where(c => c.Id > fromId && !s.Account.BlockUserIds.Contains(c.SendUser?.Id ?? 0)).ToList();
-            return messages.Skip(System.Math.Max(0, messages.Count - max)).ToArray();
+            return chat.Where(c => c.Id > fromId && !s.Account.BlockUserIds.Contains(c.SendUser?.Id ?? 0)).OrderByDescending(c => c.Id).Take(max).ToArray();
         }
     }
 }

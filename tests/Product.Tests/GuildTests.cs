@@ -218,6 +218,27 @@ namespace Product.Tests
             }
         }
 
+        [Fact]
+        public void MessagesFetchedTogetherShowOnceInOrderThroughLaterPolls()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var (leader, _, _) = GuildOfTwo(server);
+                var sent = new[] { "First", "Second", "Third" };
+                foreach (var text in sent) { Post(server, leader, "chat/send", "{\"room_type\":1,\"message\":\"" + text + "\"}"); }
+
+                // The member's chat gets the three in one answer, then polls again (GUILD_CHAT_POLLING_INTERVAL).
+                OpenJoined();
+                Press(ChatTab);
+                Harness.WaitFor("Third");
+                int Fetches() => server.World.RequestLog.Count(p => p == "chat/fetch");
+                var fetches = Fetches();
+                Assert.True(Harness.RunUntil(() => Fetches() > fetches, 20000));
+                Harness.Frames(60);
+                Assert.Equal(sent.Select(t => "\"" + t + "\""), Harness.Texts().Where(t => sent.Any(s => t == "\"" + s + "\"")));
+            }
+        }
+
         const string ChatBadge = "FooterParts(Clone)/guildNewBadgeGroup/guildNewBadge";
 
         [Fact]
