@@ -89,9 +89,8 @@ namespace GameServer
             var a = s.Account;
             a.BlockUserIds.Remove(req.UserId);
             var users = Users(s, a.BlockUserIds.ToArray());
-            var owner = s.World.FindAccount(req.UserId);
-            return req.IsNeedGreets && owner != null
-                ? Greets(s, owner, (g, o) => new DeleteBlockListResponse(users, g, o))
+            return req.IsNeedGreets
+                ? Greets(s, a, (g, o) => new DeleteBlockListResponse(users, g, o))
                 : new DeleteBlockListResponse(users, null, new Greet[0]);
         }
     }

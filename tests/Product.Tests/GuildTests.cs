@@ -405,6 +405,39 @@ namespace Product.Tests
             }
         }
 
+        [Fact]
+        public void UnblockingOnOnesOwnPageShowsOnesOwnGreetings()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var (leader, guild) = NewGuild(server);
+                Harness.Quit();
+                // Mo, while away: joins, is greeted by the leader and blocks the leader.
+                NewAccountAtHome(server, whileAway: id =>
+                {
+                    JoinDirectly(server, id, guild.Id);
+                    Post(server, leader, "greet/greet", "{\"user_ids\":[" + id + "],\"message\":\"Hello Mo\"}");
+                    server.World.Edit(id, a => { a.Name = "Mo"; a.BlockUserIds.Add(leader); });
+                });
+                OpenJoined();
+
+                // Mo's own page (the detail of Mo's row, the second): the blocked leader's greeting is left out.
+                Press("GuildTopScreen(Clone)/infoObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]");
+                Harness.WaitFor("Mo");
+                Press(MemberRow + "#2/button1ObjGroup/ButtonGroup/Button");
+                Harness.WaitForObject("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockListButtonGroup/BlockListButton");
+                Assert.False(Harness.Shows("Hello Mo"));
+
+                // Unblocked from the block list: Mo's page shows Mo's greetings, the leader's now among them.
+                Press("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockListButtonGroup/BlockListButton");
+                Harness.WaitForObject("BlockUserListParts(Clone)");
+                Press("BlockUserListParts(Clone)/releaseButtonGroup/releaseButton");
+                Confirm("Unblock this player?", "Player unblocked.", 1);
+                Harness.WaitFor("Hello Mo");
+                Assert.Equal("\"Mo\"", Harness.Describe("GuildUserInfoScreen(Clone)/userInfoObjGroup/UserNameGroup/UserName"));
+            }
+        }
+
         /// <summary>On the guild's top screen: the settings tab, then its setting button number <paramref name="index"/> (from 0).</summary>
         static void OpenSetting(int index)
         {
