@@ -70,7 +70,8 @@ namespace GameServer
 
             if (w.NewAccountsEndTutorial)
             {
-                // As if the tutorial had been played: its stories read, its quest cleared.
+                // As if the tutorial had been played: its stories read, its quest cleared, a name of its own given.
+                a.Name += " " + a.UserId;
                 var chapter = m.IntParam("TUTORIAL_STORY_CHAPTER_M_ID");
                 for (var i = 1; m.Param("TUTORIAL_STORY" + i + "_M_INDEX") != null; i++)
                 {
