@@ -2236,7 +2236,7 @@ INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
     ('UI_DES_MONTH_BUY_LIMIT', 'This passes your monthly purchase limit.', 'This passes your monthly purchase limit.'),
     ('UI_TITLE_BUY_ITEM', 'Buy item', 'Buy item'),
     ('UI_DES_BUY_ITEM_CONFIRM_FORMAT', 'Buy {0}?', 'Buy {0}?'),
-    ('UI_DES_BUY_ITEM_FORMAT', '{0}: {1}', '{0}: {1}'),
+    ('UI_DES_BUY_ITEM_FORMAT', '{0}:{1}', '{0}:{1}'),
     ('UI_DES_BUY_ITEM_SUCCESS_FORMAT', 'You bought {0}.', 'You bought {0}.'),
     ('UI_TITLE_BUY_ITEM_MONEY_NOT_ENOUGH', 'Not enough gems', 'Not enough gems'),
     ('UI_DES_BUY_ITEM_MONEY_NOT_ENOUGH', 'You do not have enough gems. Buy gems?', 'You do not have enough gems. Buy gems?'),
