@@ -3224,3 +3224,13 @@ INSERT INTO m_dictionary (dic_key, ja, en) VALUES
     ('UI_DES_USE_HISTORY_STAMINA', 'Stamina refill', 'Stamina refill'),
     ('UI_DES_USE_HISTORY_EXPANSION_STUDENT', 'Student card limit', 'Student card limit'),
     ('UI_DES_USE_HISTORY_EXPANSION_MONSTER', 'Yokai card limit', 'Yokai card limit');
+
+-- guild and dormitory: the help texts of the guild's top screen and the dormitory room (m_information)
+INSERT OR IGNORE INTO m_information (information_type, title, description) VALUES
+    (3, 'INFORMATION_TITLE_3', 'INFORMATION_DESC_3'),
+    (9, 'INFORMATION_TITLE_9', 'INFORMATION_DESC_9');
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('INFORMATION_TITLE_3', 'Dormitory room', 'Dormitory room'),
+    ('INFORMATION_DESC_3', 'Care for the resident, give gifts and pat them to raise the care level. Each level brings new voices and rewards.', 'Care for the resident, give gifts and pat them to raise the care level. Each level brings new voices and rewards.'),
+    ('INFORMATION_TITLE_9', 'Guild', 'Guild'),
+    ('INFORMATION_DESC_9', 'Chat and greet your guild members. The leader and sub-leader take in applicants and change the settings.', 'Chat and greet your guild members. The leader and sub-leader take in applicants and change the settings.');

@@ -103,6 +103,8 @@ namespace GameServer
             var w = s.World;
             if (!w.GuildRecords.TryGetValue(req.GuildId, out var g)) { throw new ApiException(ApplicationError.GuildNotFound); }
             var max = s.Master.IntParam("GUILD_MAX_MEMBER", 30);
+            // Each member shows the first student card, and its character as the favourite, as a new account does.
+            var card = s.Master.IntParams("FIRST_GAIN_STUDENT_CARD_M_ID").First();
             while (g.Members.Count < max)
             {
                 var a = new Account
@@ -116,6 +118,9 @@ namespace GameServer
                     Stamina = s.Master.MaxStamina(1),
                     StaminaUpdatedAt = s.Now,
                     GuildId = g.Id,
+                    ProfileCharacterType = CharacterType.Student,
+                    ProfileCardMId = card,
+                    FavoriteCharacterMId = s.Master.StudentCard(card).Int("character_m_id"),
                 };
                 w.Add(a);
                 g.Applicants.Remove(a.UserId);

@@ -181,6 +181,76 @@ namespace Product.Tests
             }
         }
 
+        const string Backable = "BackableContentParts(Clone)/backButtonGroup/backButton";
+        const string ConditionSearch = "GuildConditionSearchParts(Clone)/searchButtonGroup/searchButton";
+
+        /// <summary>Opens the value picker of <paramref name="button"/>, taps the value showing <paramref name="value"/> and OK.</summary>
+        static void Pick(string button, string value)
+        {
+            Press(button);
+            Harness.WaitForObject("ValueInfoParts(Clone)");
+            var n = 1;
+            while (n < 20 && Harness.Describe("ValueInfoParts(Clone)#" + n + "/buttonTextGroup/buttonText") != "\"" + value + "\"") { n++; }
+            Press("ValueInfoParts(Clone)#" + n + "/buttonGroup/button");
+            Press(Ok);
+            Harness.RunUntil(() => !Harness.Exists("SelectInfoParts(Clone)"), 300);
+        }
+
+        [Fact]
+        public void SecondPlayerFindsTheGuildByRecommendationAndByConditions()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var (leader, guild) = NewGuild(server, "We play at night.");
+                guild.Mood1 = Product.DM.GuildMoodType.Chatty;
+                server.World.Edit(leader, a => a.FavoriteCharacterMId = 2);
+                Harness.Quit();
+
+                var second = NewAccountAtHome(server);
+                OpenNotJoined();
+                Press("headerObjGroup/TabGroup/Tab/buttonsGroup/buttons[1]");
+
+                // Recommended: the guild with room. Its info opens its page, whose back returns to the result; the
+                // search's back closes it.
+                Press("RecommendSearchButton");
+                Press("GuildRecommendSearchParts(Clone)/searchButtonGroup/searchButton");
+                Harness.WaitFor("We play at night.");
+                Press("GuildInfoParts(Clone)/button2ObjGroup/ButtonGroup/Button");
+                Harness.WaitForObject("GuildTopScreen(Clone)/backButtonObjGroup/ButtonGroup/Button");
+                Press("GuildTopScreen(Clone)/backButtonObjGroup/ButtonGroup/Button");
+                Harness.WaitForObject("GuildNotJoinTopScreen(Clone)");
+                Assert.True(Harness.Shows("We play at night."));
+                Press(Backable);
+                Assert.False(Harness.Exists("GuildRecommendSearchParts(Clone)"));
+
+                // By conditions, the guild now full: mood, sort and favourite picked, the favourite's presence and full
+                // guilds asked for, the guild found.
+                Post(server, second, "backdoor/direct_join_full_member", "{\"guild_id\":" + guild.Id + "}");
+                Press("ConditionalSearchButton");
+                Pick("moodType1Button", "Chatty");
+                Pick("sortButton", "Members, many first");
+                Pick("favoriteCharacterButton", "Student B");
+                Assert.Equal(new[] { "\"Chatty\"", "\"Members, many first\"", "\"Student B\"" },
+                    new[] { "moodType1", "sort", "favoriteCharacter" }.Select(t => Harness.Describe("GuildConditionSearchParts(Clone)/" + t + "Group/" + t)));
+                Press("isExist");
+                Press("isIncludeFullMember");
+                Press(ConditionSearch);
+                Harness.WaitForObject("GuildInfoWithFrameParts(Clone)");
+                Assert.True(Harness.Shows("Night Owls"));
+                Press(Backable);
+
+                // Each toggle turned the other way leaves the guild out: full guilds, the favourite's presence, auto approval.
+                foreach (var toggle in new[] { "isIncludeFullMember", "isExist", "autoApproval" })
+                {
+                    Press(toggle);
+                    Press(ConditionSearch);
+                    TapOk("No guild found.");
+                    Press(toggle);
+                }
+                Assert.Equal(4, server.World.RequestLog.Count(p => p == "guild/search_by_info"));
+            }
+        }
+
         const string ChatTab = "GuildTopScreen(Clone)/headerObjGroup/TabRootGroup/TabRoot/TabGroup/Tab/buttonsGroup/buttons[1]";
         const string Settings = "GuildTopScreen(Clone)/headerObjGroup/TabRootGroup/TabRoot/TabGroup/Tab/buttonsGroup/buttons[2]";
 
@@ -236,6 +306,33 @@ namespace Product.Tests
                 Assert.True(Harness.RunUntil(() => Fetches() > fetches, 20000));
                 Harness.Frames(60);
                 Assert.Equal(sent.Select(t => "\"" + t + "\""), Harness.Texts().Where(t => sent.Any(s => t == "\"" + s + "\"")));
+            }
+        }
+
+        [Fact]
+        public void GuildScreenShowsItsHelpAChatPostersPageAndTheStampList()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var (leader, member, guild) = GuildOfTwo(server);
+                Post(server, leader, "chat/send", "{\"room_type\":1,\"message\":\"Hi from Lu\"}");
+                OpenJoined();
+
+                Press("GuildTopScreen(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Chat and greet your guild members.");
+                Press("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300));
+
+                // The chat: the poster's icon opens the poster's page; the stamp button opens the stamp list.
+                Press(ChatTab);
+                Harness.WaitFor("Hi from Lu");
+                Press("ChatOtherListParts(Clone)/iconButtonGroup/iconButton");
+                Harness.WaitForObject("GuildUserInfoScreen(Clone)");
+                Harness.RunUntil(() => Harness.Describe("GuildUserInfoScreen(Clone)/userInfoObjGroup/UserNameGroup/UserName") == "\"Lu\"", 300);
+                Press("GuildUserInfoScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("GuildTopScreen(Clone)");
+                Press("ChatParts/stampButtonGroup/stampButton");
+                Harness.WaitForObject("StampSimpleListParts(Clone)");
             }
         }
 
@@ -363,6 +460,7 @@ namespace Product.Tests
             using (var server = Harness.StartServer(true))
             {
                 var (leader, member, guild) = GuildOfTwo(server);
+                server.World.Edit(leader, a => a.TagItemMId = 71);
                 OpenJoined();
 
                 // The member list (leader first): the leader's row offers greet and detail.
@@ -385,6 +483,9 @@ namespace Product.Tests
                 Harness.WaitForObject("GuildUserInfoScreen(Clone)");
                 Harness.WaitFor("Hi all");
                 Assert.Equal("\"Lu\"", Harness.Describe("GuildUserInfoScreen(Clone)/userInfoObjGroup/UserNameGroup/UserName"));
+                // The leader's tag tells what it is.
+                Press("GuildUserInfoScreen(Clone)/userInfoObjGroup/UserTagGroup/UserTag/tagButtonGroup/tagButton");
+                TapOk("A tag for players who joined early.");
                 Press("GuildUserInfoScreen(Clone)/userInfoObjGroup/BlockButtonGroup/BlockButton");
                 Confirm("Block this player?", "Player blocked.");
                 Assert.Equal(new[] { leader }, server.World.FindAccount(member).BlockUserIds);
@@ -463,6 +564,10 @@ namespace Product.Tests
                 Assert.Equal(new[] { leader, applicant }.OrderBy(k => k), guild.Members.Keys.OrderBy(k => k));
                 Assert.Empty(guild.Applicants);
                 Assert.Equal(guild.Id, server.World.FindAccount(applicant).GuildId);
+
+                // Back to the guild's screen.
+                Press("GuildCheckApplicantsScreen(Clone)/backButtonGroup/backButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("GuildCheckApplicantsScreen(Clone)") && Harness.Exists("GuildTopScreen(Clone)"), 600));
             }
         }
 
@@ -476,7 +581,12 @@ namespace Product.Tests
                 guild.Members[member] = guild.Members[leader] + 60; // joined a minute later: listed second
                 HomeAndBack(); // the guild screen reads the guild afresh, the member in
 
-                // Settings: the sub-leader (the first of the setting buttons) picked from the other members.
+                // Settings: the sub-leader (the first of the setting buttons) picked from the other members; the list's
+                // back returns to the settings.
+                OpenSetting(0);
+                Harness.WaitForObject("GuildMemberListScreen(Clone)");
+                Press("GuildMemberListScreen(Clone)/backButtonGroup/backButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("GuildMemberListScreen(Clone)") && Harness.Exists("SettingsParts"), 600));
                 OpenSetting(0);
                 Harness.WaitForObject("GuildMemberListScreen(Clone)");
                 Harness.WaitFor("Mo");

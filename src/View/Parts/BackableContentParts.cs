@@ -82,6 +82,12 @@ namespace Product.View.Parts
         private Product.UI.Component.BasicText descriptionText;
 
         /// <summary>
+        /// 戻るボタン
+        /// </summary>
+        [SerializeField]
+        private Product.UI.Component.BasicButton backButton;
+
+        /// <summary>
         /// 自身のコンテンツ
         /// </summary>
         private GameObject content;
@@ -90,6 +96,12 @@ namespace Product.View.Parts
         /// コンテンツ設定
         /// </summary>
         private BackableContent settings;
+
+        // The editor wired the back button to OnClickBackButton.
+        private void Awake()
+        {
+            this.backButton.ClickHandler.AddListener(this.OnClickBackButton);
+        }
 
         /// <summary>
         /// 戻るボタン押下時

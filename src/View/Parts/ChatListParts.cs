@@ -18,6 +18,12 @@ namespace Product.View.Parts
         private Image iconImage;
 
         /// <summary>
+        /// アイコンのボタン
+        /// </summary>
+        [SerializeField]
+        private Product.UI.Component.BasicButton iconButton;
+
+        /// <summary>
         /// ユーザー名
         /// </summary>
         [SerializeField]
@@ -74,6 +80,12 @@ namespace Product.View.Parts
         public RectTransform CachedRectTransform
         {
             get { return this.cachedRectTransform ?? (this.cachedRectTransform = this.transform as RectTransform); }
+        }
+
+        // The editor wired the icon's button to OnClick.
+        private void Awake()
+        {
+            this.iconButton.ClickHandler.AddListener(this.OnClick);
         }
 
         /// <summary>

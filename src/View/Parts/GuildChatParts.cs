@@ -19,6 +19,8 @@ namespace Product.View.Parts
         private BasicInput input = null;
         [SerializeField]
         private BasicButton sendButton = null;
+        [SerializeField]
+        private BasicButton stampButton = null;
 
 
         private CellProvider provider;
@@ -29,8 +31,9 @@ namespace Product.View.Parts
 
         private void Awake()
         {
-            // The editor wired the send button and the input's end of edit.
+            // The editor wired the send and stamp buttons and the input's end of edit.
             sendButton.ClickHandler.AddListener(OnClickSend);
+            stampButton.ClickHandler.AddListener(OnClickStamp);
             input.onEndEdit.AddListener(OnMessageEndEdit);
         }
 

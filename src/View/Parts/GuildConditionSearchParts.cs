@@ -23,11 +23,26 @@ namespace Product.View.Parts
         private BasicText sort = null;
         [SerializeField]
         private BasicToggle isIncludeFullMember = null;
+        [SerializeField]
+        private BasicButton moodType1Button = null, moodType2Button = null, favoriteCharacterButton = null, sortButton = null, searchButton = null;
         
 
         private GuildSeachInfo info;
         private Action<GuildSeachInfo> searchAction;
 
+
+        // The editor wired the mood, favourite character, sort and search buttons and the three toggles to the handlers below.
+        private void Awake()
+        {
+            moodType1Button.ClickHandler.AddListener(OnClickMoodType1);
+            moodType2Button.ClickHandler.AddListener(OnClickMoodType2);
+            favoriteCharacterButton.ClickHandler.AddListener(OnClickFavoriteCharacter);
+            sortButton.ClickHandler.AddListener(OnClickSort);
+            searchButton.ClickHandler.AddListener(OnClickSearch);
+            autoApproval.onValueChanged.AddListener(OnChangeApproval);
+            isExist.onValueChanged.AddListener(OnChangeIsExist);
+            isIncludeFullMember.onValueChanged.AddListener(OnChangeIsInclude);
+        }
 
         public void OnClickMoodType1()
         {

@@ -11,6 +11,14 @@ namespace Product.View.Parts
 	{
 		private System.Action<System.Action<GuildInfo>> searchAction;
 
+		[SerializeField] private Product.UI.Component.BasicButton searchButton;
+
+		// The editor wired the search button to OnClickSearch.
+		private void Awake()
+		{
+			searchButton.ClickHandler.AddListener(OnClickSearch);
+		}
+
 		public void OnClickSearch()
 		{
 			// The search handler reports its result through ShowGuild; a null result hides the

@@ -13,8 +13,15 @@ namespace Product.View.Parts
         [SerializeField] private RectTransform root;
         [SerializeField] private Image tagIcon;
         [SerializeField] private BasicText tagName;
+        [SerializeField] private BasicButton tagButton;
         
         private TagInfo tagInfo;
+
+        // The editor wired the tag's button to OnClick.
+        private void Awake()
+        {
+            tagButton.ClickHandler.AddListener(OnClick);
+        }
 
         /// <summary>
         /// A null tag hides the badge and leaves the earlier tagInfo in place.

@@ -33,6 +33,12 @@ namespace Product.View.Parts
             get { return info; }
         }
 
+        // The editor wired the button to OnClick.
+        private void Awake()
+        {
+            button.ClickHandler.AddListener(OnClick);
+        }
+
         public void ResetView(ValueInfo info, Action<ValueInfo> onClickAction)
         {
             this.info = info;

@@ -22,10 +22,19 @@ namespace Product.View.Screen
         [SerializeField]
         private BasicFixedSizeList list;
 
+        [SerializeField]
+        private BasicButton backButton;
+
         /// <summary>
         /// Guild model passed in through the preload container.
         /// </summary>
         private GuildModel model;
+
+        // The editor wired the back button to OnClickBack.
+        private void Awake()
+        {
+            backButton.ClickHandler.AddListener(OnClickBack);
+        }
 
         /// <summary>
         /// 初期化処理

@@ -15,9 +15,17 @@ namespace Product.View.Screen
         private BasicText backText;
         [SerializeField]
         private BasicFixedSizeList list;
+        [SerializeField]
+        private BasicButton backButton;
 
         private MemberListActionMode mode;
         private GuildModel model;
+
+        // The editor wired the back button to OnClickBack.
+        private void Awake()
+        {
+            this.backButton.ClickHandler.AddListener(this.OnClickBack);
+        }
 
         public override void OnPreactive()
         {

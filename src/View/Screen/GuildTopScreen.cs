@@ -26,6 +26,8 @@ namespace Product.View.Screen {
 		private SettingsObject settingsObj;
 		[SerializeField]
 		private NewBadgeObject newBadgeObj;
+		[SerializeField]
+		private BasicButton infoButton;
 
 		[System.Serializable]
 		private class HeaderObject
@@ -133,6 +135,7 @@ namespace Product.View.Screen {
 		{
 			public GameObject Root;
 			public RectTransform ContentRect;
+			public BasicButton Button;
 
 			public void InitView(GuildInfo info)
 			{
@@ -332,9 +335,11 @@ namespace Product.View.Screen {
 
 		private void Awake()
 		{
-			// The editor's wiring of the tabs to the handlers below.
+			// The editor's wiring of the tabs and the back and info buttons to the handlers below.
 			headerObj.Tab.ChangePageHandler.AddListener(OnChangeTab);
 			infoObj.Tab.ChangePageHandler.AddListener(OnChangeInfoSubTab);
+			backButtonObj.Button.ClickHandler.AddListener(OnClickBack);
+			infoButton.ClickHandler.AddListener(OnClickInfo);
 		}
 
 		public override void OnPreactive()
