@@ -136,6 +136,41 @@ namespace Product.Tests
             Harness.Frames(60);
         }
 
+        /// <summary>A room's help; its current tab opens that tab's menu; the room shown alone until a tap; the room's back
+        /// returns to the room list, the list's to the dormitory's top.</summary>
+        [Fact]
+        public void RoomHelpCurrentTabRoomViewAndBackButtons()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                AccountAtHome(server);
+                ToStudentRoom();
+                Harness.Tap("DormitoryRoomTopScreen(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Care for the resident, give gifts and pat them");
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300));
+
+                Harness.Tap("menuTab/buttonsGroup/buttons[0]");
+                Harness.WaitForObject("DormitoryCareParts(Clone)");
+                Harness.Frames(30);
+
+                Harness.Tap("showRoomButton");
+                Harness.WaitForObject("ScreenManager/Hud/BackgroundParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("InterceptOnceParts(Clone)");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("ScreenManager/Hud/BackgroundParts(Clone)"), 60));
+                Harness.Frames(30);
+
+                Harness.Tap("DormitoryRoomTopScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("DormitoryRoomListScreen(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("DormitoryRoomListScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("DormitoryTopScreen(Clone)");
+                Assert.DoesNotContain(Harness.Log(), l => l.StartsWith("[Exception]"));
+            }
+        }
+
         /// <summary>Opens the care menu (the room opens on it: another tab, then back).</summary>
         static void OpenCareMenu()
         {

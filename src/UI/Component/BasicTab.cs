@@ -50,6 +50,13 @@ namespace Product.UI.Component
         }
         [SerializeField]
         protected OnCurrentPage onCurrentPage;
+        public OnCurrentPage CurrentPageHandler
+        {
+            get
+            {
+                return this.onCurrentPage;
+            }
+        }
         [SerializeField]
         protected TabChangeValidate onValidate;
 

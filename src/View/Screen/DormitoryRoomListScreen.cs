@@ -18,6 +18,9 @@ namespace Product.View.Screen {
 		private BasicButton prevButton = null;
 
 		[SerializeField]
+		private BasicButton backButton = null;
+
+		[SerializeField]
 		protected GameObject eventBadge = null;
 
 		[SerializeField]
@@ -132,8 +135,9 @@ namespace Product.View.Screen {
 		}
 
 		private void Awake() {
-			// The editor wired the page buttons to their handlers.
+			// The editor wired the page and back buttons to their handlers.
 			nextButton.ClickHandler.AddListener(OnNextButton); prevButton.ClickHandler.AddListener(OnPrevButton);
+			backButton.ClickHandler.AddListener(OnBackButton);
 		}
 
 		private void Update() {

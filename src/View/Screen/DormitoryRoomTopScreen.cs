@@ -219,10 +219,16 @@ namespace Product.View.Screen
 		BasicTab menuTab;
 
 		[SerializeField]
-		BasicButton patModeButton;
+		BasicButton patModeButton, backButton, infoButton, showRoomButton;
 
-		// The editor wired the menu tabs to OnChangePage and the pat mode button to OnClickPatMode.
-		void Awake() { menuTab.ChangePageHandler.AddListener(OnChangePage); patModeButton.ClickHandler.AddListener(OnClickPatMode); }
+		// The editor wired the menu tabs to OnChangePage and OnCurrentPage, and the pat mode, back, info and show room buttons
+		// to OnClickPatMode, OnBackButton, OnClickInfo and OnShowRoom.
+		void Awake()
+		{
+			menuTab.ChangePageHandler.AddListener(OnChangePage); menuTab.CurrentPageHandler.AddListener(OnCurrentPage);
+			patModeButton.ClickHandler.AddListener(OnClickPatMode); backButton.ClickHandler.AddListener(OnBackButton);
+			infoButton.ClickHandler.AddListener(OnClickInfo); showRoomButton.ClickHandler.AddListener(OnShowRoom);
+		}
 
 		/// <summary>
 		/// ギフトドロップ領域
