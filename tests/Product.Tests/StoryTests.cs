@@ -135,6 +135,9 @@ namespace Product.Tests
                 Harness.WaitForObject(EpisodeCell);
                 Assert.Equal("\"Tutorial 1\"", Harness.Describe(EpisodeCell + "/storyTitleGroup/storyTitle"));
                 Assert.False(Harness.Exists(EpisodeCell + "/newBadgeRootGroup/newBadgeRoot/newBadge(Clone)"));
+                // The episode list's back closes it.
+                Harness.Tap("episodeObjGroup/BackButtonGroup/BackButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists(EpisodeCell), 60));
 
                 // Event: the item collect event's chapter, its first episode open and new.
                 Harness.Frames(30);

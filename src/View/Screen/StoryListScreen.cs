@@ -97,6 +97,8 @@ namespace Product.View.Screen
 			categoryTab.ChangePageHandler.AddListener(OnClickCategoryTab);
 			charaChapterObj.Tab.ChangePageHandler.AddListener(OnClickCharacterChapterFilterTab);
 			episodeObj.CharaEpisodeTab.ChangePageHandler.AddListener(OnClickCharacterEpisodeCategoryTab);
+			// The editor wired the episode list's back button to BackToChaptorList.
+			episodeObj.BackButton.ClickHandler.AddListener(BackToChaptorList);
 		}
 
 		/// <summary>
@@ -818,6 +820,7 @@ namespace Product.View.Screen
 			public GameObject Root;
 			public SubTab CharaEpisodeTab;
 			public BasicFixedSizeList List;
+			public BasicButton BackButton;
 
 
 			public void ChangeView(Model.StoryCategory cate)
