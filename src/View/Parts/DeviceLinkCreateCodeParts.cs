@@ -11,7 +11,12 @@ namespace Product.View.Parts
 	{
 		[SerializeField]
 		private BasicFixedSizeList informationTextList;
+		[SerializeField]
+		private BasicButton createCodeButton;
 		private Action onCreateCode;
+
+		// The editor wired the issue-code button to OnClickCreateCode.
+		void Awake() { createCodeButton.ClickHandler.AddListener(OnClickCreateCode); }
 
 		/// <summary>
 		/// 初期化

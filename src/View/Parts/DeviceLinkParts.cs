@@ -12,7 +12,12 @@ namespace Product.View.Parts
 		private BasicInput deviceLinkCodeInput;
 		[SerializeField]
 		private BasicInput userIdInput;
+		[SerializeField]
+		private BasicButton linkDeviceButton, backButton;
 		private Action onLinkDevice;
+
+		// The editor wired the link button to OnClickLinkDevice and the back button to OnClickBack.
+		void Awake() { linkDeviceButton.ClickHandler.AddListener(OnClickLinkDevice); backButton.ClickHandler.AddListener(OnClickBack); }
 
 		/// <summary>
 		/// 初期化

@@ -7,6 +7,10 @@ namespace Product.View.Parts
     public class HelpListCellParts : MonoBehaviour
     {
         [SerializeField] private BasicText titleText;
+        [SerializeField] private BasicButton cellButton;
+
+        // The editor wired the cell button to OnClick.
+        void Awake() { cellButton.ClickHandler.AddListener(OnClick); }
 
         private HelpInfo info;
         public void ResetView(HelpInfo info)

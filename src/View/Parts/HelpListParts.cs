@@ -10,6 +10,10 @@ namespace Product.View.Parts
     {
         [SerializeField] private BasicText titleText;
         [SerializeField] private BasicFixedSizeList helpList;
+        [SerializeField] private BasicButton closeButton;
+
+        // The editor wired the close button to Close.
+        void Awake() { closeButton.ClickHandler.AddListener(Close); }
         
         private class CellProvider : ICellProvider
         {       

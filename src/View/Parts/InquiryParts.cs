@@ -16,6 +16,16 @@ namespace Product.View.Parts
         [SerializeField]
         private BasicFixedSizeList attentionTextView;
 
+        [SerializeField]
+        private BasicButton bugReport, demandReport, chargeReport, dataRecoverReport, otherReport;
+
+        // The editor wired each inquiry kind's button to its OnClick handler.
+        void Awake()
+        {
+            bugReport.ClickHandler.AddListener(OnClickBugReport); demandReport.ClickHandler.AddListener(OnClickDemandReport); chargeReport.ClickHandler.AddListener(OnClickChargeReport);
+            dataRecoverReport.ClickHandler.AddListener(OnClickDataRecoverReport); otherReport.ClickHandler.AddListener(OnClickOtherReport);
+        }
+
         private InquiryInfo info;
 
         // 初期化

@@ -13,6 +13,10 @@ namespace Product.View.Parts
     public class ItemListParts : BasePopupParts
     {
         [SerializeField] private BasicFixedSizeList itemList;
+        [SerializeField] private BasicButton closeButton;
+
+        // The editor wired the close button to Close.
+        void Awake() { closeButton.ClickHandler.AddListener(Close); }
 
         private class ItemListProvider : ICellProvider
         {

@@ -9,6 +9,17 @@ namespace Product.View.Parts
 	{
 		private Model.MenuOtherInfo info;
 
+		[SerializeField]
+		private Product.UI.Component.BasicButton trade, payment, randomItem, privacy, termsOfUse, license, close;
+
+		// The editor wired each link button to its OnClick handler and the close button to Close.
+		void Awake()
+		{
+			trade.ClickHandler.AddListener(OnClickTrade); payment.ClickHandler.AddListener(OnClickPayment); randomItem.ClickHandler.AddListener(OnClickRandomItem);
+			privacy.ClickHandler.AddListener(OnClickPrivacy); termsOfUse.ClickHandler.AddListener(OnClickTermsOfUse); license.ClickHandler.AddListener(OnClickLicense);
+			close.ClickHandler.AddListener(Close);
+		}
+
 		public static void Show(Model.MenuOtherInfo info)
 		{
 			// Cached under the current screen's key, so its resources go with that screen.

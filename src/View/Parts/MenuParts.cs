@@ -15,14 +15,21 @@ namespace Product.View.Parts
 		[SerializeField]
 		private Product.UI.Component.BasicButton shop, support, news, option, userProfile;
 
+		[SerializeField]
+		private Product.UI.Component.BasicButton itemList, moneySummary, stamp, other, deviceLink, guildSearch, goToTitle, close;
+
 		private MenuModel viewModel;
 
 		// The editor wired the shop, support, news, option and profile buttons to OnShopClick, OnSupportClick, OnNewsClick,
-		// OnOptionClick and OnUserProfileClick.
+		// OnOptionClick and OnUserProfileClick; the item list, money history, stamp, other, device link, guild search and
+		// back-to-title buttons to their On...Click handlers, and the close button to Close.
 		void Awake()
 		{
 			shop.ClickHandler.AddListener(OnShopClick); support.ClickHandler.AddListener(OnSupportClick); news.ClickHandler.AddListener(OnNewsClick);
 			option.ClickHandler.AddListener(OnOptionClick); userProfile.ClickHandler.AddListener(OnUserProfileClick);
+			itemList.ClickHandler.AddListener(OnItemListClick); moneySummary.ClickHandler.AddListener(OnMoneySummaryClick); stamp.ClickHandler.AddListener(OnStampClick);
+			other.ClickHandler.AddListener(OnOtherClick); deviceLink.ClickHandler.AddListener(OnDeviceLinkClick); guildSearch.ClickHandler.AddListener(OnGuildSearchClick);
+			goToTitle.ClickHandler.AddListener(OnGoToTitleClick); close.ClickHandler.AddListener(Close);
 		}
 
 		public static void Show()

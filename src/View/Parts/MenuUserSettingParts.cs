@@ -24,6 +24,7 @@ namespace Product.View.Parts
         [SerializeField] private BasicText tagText;
         [SerializeField] private GameObject newTagBadge;
         [SerializeField] private BasicButton tagChangeButton;
+        [SerializeField] private BasicButton iconChangeButton;
 
         private MenuUserSettingInfo info;
         private Action<string, string> onValidateStoryName;
@@ -31,12 +32,13 @@ namespace Product.View.Parts
         private Action<MenuUserProfileTagSelectableInfo> onSelectedTag;
         private Action<Action> onReadNewTag;
 
-        // The editor wired the inputs' end of editing to the OnEditEnd handlers and the tag button to OnClickTagChange.
+        // The editor wired the inputs' end of editing to the OnEditEnd handlers, the tag button to OnClickTagChange and the
+        // icon button to OnClickIconChange.
         void Awake()
         {
             nameAfterAtInput.onEndEdit.AddListener(OnEditEndNameAfterAt); firstNameInput.onEndEdit.AddListener(OnEditEndFirstName);
             lastNameInput.onEndEdit.AddListener(OnEditEndLastName); messageInput.onEndEdit.AddListener(OnEditEndMessage);
-            tagChangeButton.ClickHandler.AddListener(OnClickTagChange);
+            tagChangeButton.ClickHandler.AddListener(OnClickTagChange); iconChangeButton.ClickHandler.AddListener(OnClickIconChange);
         }
 
         public void Initialize(MenuUserSettingInfo info

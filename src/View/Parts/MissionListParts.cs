@@ -24,6 +24,7 @@ namespace Product.View.Parts
         [SerializeField] private RectTransform[] tabLines;
         [SerializeField] private NewBadges newBadges;
         [SerializeField] private BasicButton infoButton;
+        [SerializeField] private BasicButton closeButton;
 
         private MissionCategoryType currentCategory;
         private Filter currentFilter;
@@ -60,9 +61,9 @@ namespace Product.View.Parts
 
         void Awake()
         {
-            // The editor wired the tabs, the claim-all and the info buttons to their handlers.
+            // The editor wired the tabs, the claim-all, the info and the close buttons to their handlers.
             categoryTab.ChangePageHandler.AddListener(OnChangeCategory); filterTab.ChangePageHandler.AddListener(OnChangeFilter); allReceiveButton.ClickHandler.AddListener(OnAllReceiveClick);
-            infoButton.ClickHandler.AddListener(OnClickInfo);
+            infoButton.ClickHandler.AddListener(OnClickInfo); closeButton.ClickHandler.AddListener(Close);
         }
 
         public void OnAllReceiveClick()

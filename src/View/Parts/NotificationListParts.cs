@@ -26,6 +26,12 @@ namespace Product.View.Parts
 		[SerializeField]
 		private BasicFixedSizeList notificationList;
 
+		[SerializeField]
+		private BasicButton closeButton;
+
+		// The editor wired the close button to Close.
+		void Awake() { closeButton.ClickHandler.AddListener(Close); }
+
 		private Action<bool> closedCallback;
 		private bool isForceClosed;
 

@@ -27,6 +27,8 @@ namespace Product.View.Parts
         [SerializeField] private BasicButton buyButton;
         /// <summary>ボタンテキスト</summary>
         [SerializeField] private BasicText buttonLabel;
+        /// <summary>カードサムネイルのボタン</summary>
+        [SerializeField] private BasicButton cardThumbButton;
 
         /// <summary>購入ボタン</summary>
         private Action onClickBuy;
@@ -35,8 +37,8 @@ namespace Product.View.Parts
         /// <summary>カードステータス</summary>
         private CardStatusInfo statusInfo;
 
-        // The editor wired the buy button to OnClickBuy.
-        void Awake() { buyButton.ClickHandler.AddListener(OnClickBuy); }
+        // The editor wired the buy button to OnClickBuy and a long tap on the card thumbnail to OnCardThumbLongTap.
+        void Awake() { buyButton.ClickHandler.AddListener(OnClickBuy); cardThumbButton.LongTapHandler.AddListener(OnCardThumbLongTap); }
 
         /// <summary>Transform</summary>
         public RectTransform CachedRectTransform {

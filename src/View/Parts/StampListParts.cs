@@ -15,6 +15,13 @@ namespace Product.View.Parts
         [SerializeField] private BasicText gvgPointPossessionText;
         [SerializeField] private BasicTab tab;
         [SerializeField] private BasicGridList list;
+        [SerializeField] private BasicButton toShopButton, closeButton;
+
+        // The editor wired the tab's page change to OnClickPage, the shop button to OnClickToShop and the close button to Close.
+        void Awake()
+        {
+            tab.ChangePageHandler.AddListener(OnClickPage); toShopButton.ClickHandler.AddListener(OnClickToShop); closeButton.ClickHandler.AddListener(Close);
+        }
 
         /// <summary>表示するスタンプ情報</summary>
         private List<StampInfo> stampInfos;

@@ -26,6 +26,9 @@ namespace Product.View.Parts
         /// <summary>Transform</summary>
         private RectTransform cachedRectTransform;
 
+        // The editor wired the button to OnClick.
+        void Awake() { button.ClickHandler.AddListener(OnClick); }
+
         /// <summary>Transform</summary>
         public RectTransform CachedRectTransform {
             get { return cachedRectTransform ?? (cachedRectTransform = transform as RectTransform); }

@@ -17,6 +17,12 @@ namespace Product.View.Parts
         [SerializeField]
         private BasicFixedSizeList tutorialButtonList;
 
+        [SerializeField]
+        private BasicButton closeButton;
+
+        // The editor wired the close button to Close.
+        void Awake() { closeButton.ClickHandler.AddListener(Close); }
+
         public static void Show(SupportEasyTutorialInfo[] infos)
         {
             var parts = ScreenManager.AddParts<SupportEasyTutorialParts>(

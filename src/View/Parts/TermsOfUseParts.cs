@@ -14,7 +14,12 @@ namespace Product.View.Parts
 	{
 		[SerializeField]
 		private BasicText descriptionText;   // 文章のText
+		[SerializeField]
+		private BasicButton showTermOfUseButton;   // 利用規約を確認するボタン
 		private Action onClickTermOfUse;     // 利用規約を確認するを押下した時のイベント
+
+		// The editor wired the show-terms button to OnClickShowTermOfUse.
+		void Awake() { showTermOfUseButton.ClickHandler.AddListener(OnClickShowTermOfUse); }
 
 		/// <summary>
 		/// 文章の可変に合わせたいのでゲッタのみ

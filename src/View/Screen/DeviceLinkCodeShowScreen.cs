@@ -14,6 +14,11 @@ namespace Product.View.Screen
         BasicText userIdText;
         [SerializeField]
         BasicText deviceLinkCodeText;
+        [SerializeField]
+        BasicButton backButton;
+
+        // The editor wired the back button to OnClickBack.
+        void Awake() { backButton.ClickHandler.AddListener(OnClickBack); }
 
         public class Preloader : IPreload
         {

@@ -28,13 +28,14 @@ namespace Product.View.Screen
         private GachaModel model;
 
         [SerializeField]
-        private BasicButton historyButton, exchangeButton, aboutButton;
+        private BasicButton historyButton, exchangeButton, aboutButton, tokushoButton, infoButton;
 
         void Awake()
         {
             // The editor wired the tab and the buttons to their handlers.
             gachaObj.Tab.ChangePageHandler.AddListener(OnChangeTab);
             historyButton.ClickHandler.AddListener(OnClickHistory); exchangeButton.ClickHandler.AddListener(OnClickExchange); aboutButton.ClickHandler.AddListener(OnClickAbout);
+            tokushoButton.ClickHandler.AddListener(OnClickTokusho); infoButton.ClickHandler.AddListener(OnClickInfo);
         }
 
         #region Reference

@@ -129,10 +129,13 @@ namespace Product.View.Screen
         [SerializeField]
         private BasicTab menuTab;
 
+        [SerializeField]
+        private BasicButton backButton;
+
         private ShopModel model;
 
-        // The editor wired the tab's page change to OnChangePage.
-        private void Awake() { menuTab.ChangePageHandler.AddListener(OnChangePage); }
+        // The editor wired the tab's page change to OnChangePage and the back button to OnClickBack.
+        private void Awake() { menuTab.ChangePageHandler.AddListener(OnChangePage); backButton.ClickHandler.AddListener(OnClickBack); }
 
         public override void OnPreactive()
         {

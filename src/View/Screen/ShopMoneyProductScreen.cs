@@ -114,7 +114,16 @@ namespace Product.View.Screen
         [SerializeField]
         private BasicText errorMessageText;
 
+        [SerializeField]
+        private BasicButton backButton, law1Button, law2Button;
+
         private ShopModel model;
+
+        // The editor wired the back button to OnClickBack and the two legal links to OnClickLaw1 and OnClickLaw2.
+        private void Awake()
+        {
+            backButton.ClickHandler.AddListener(OnClickBack); law1Button.ClickHandler.AddListener(OnClickLaw1); law2Button.ClickHandler.AddListener(OnClickLaw2);
+        }
 
         public override void OnPreactive()
         {

@@ -42,10 +42,14 @@ namespace Product.View.Screen
 		private GameObject backButtonObj;
 
 		[SerializeField]
-		private BasicButton easyTutorial;
+		private BasicButton easyTutorial, help, notification, faq, inquiry, back;
 
-		// The editor wired the easy tutorial button to OnClickEasyTutorial.
-		void Awake() { easyTutorial.ClickHandler.AddListener(OnClickEasyTutorial); }
+		// The editor wired the easy tutorial, help, notification, FAQ, inquiry and back buttons to their OnClick handlers.
+		void Awake()
+		{
+			easyTutorial.ClickHandler.AddListener(OnClickEasyTutorial); help.ClickHandler.AddListener(OnClickHelp); notification.ClickHandler.AddListener(OnClickNotification);
+			faq.ClickHandler.AddListener(OnClickFAQ); inquiry.ClickHandler.AddListener(OnClickInquiry); back.ClickHandler.AddListener(OnClickBack);
+		}
 
 
 		/* モデル */

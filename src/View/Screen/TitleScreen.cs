@@ -16,6 +16,15 @@ namespace Product.View.Screen
 		private Product.UI.Component.BasicText tap2Start;
 		[SerializeField]
 		private GameObject buttons;
+		[SerializeField]
+		private Product.UI.Component.BasicButton cacheClearButton, settingsButton, contactButton, dataTransferButton;
+
+		// The editor wired the cache clear, settings, contact and data transfer buttons to CacheClear, Settings, Contact and DataTransfer.
+		void Awake()
+		{
+			cacheClearButton.ClickHandler.AddListener(CacheClear); settingsButton.ClickHandler.AddListener(Settings);
+			contactButton.ClickHandler.AddListener(Contact); dataTransferButton.ClickHandler.AddListener(DataTransfer);
+		}
 
 		/// <summary>
 		/// Counts finished loads against a fixed total; Done turns true only when every load
