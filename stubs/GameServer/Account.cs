@@ -20,6 +20,8 @@ namespace GameServer
         public int LoginDays;
         public long LastLoginDay = -1;
         public bool IsEndTutorial;
+        /// <summary>The code account/create_device_link_code issued last and no device has used (null when none).</summary>
+        public string DeviceLinkCode;
 
         // ---- profile (UserProfile) ----
         public string Name;
@@ -96,6 +98,8 @@ namespace GameServer
         public long LastPlayQuestAt;
         /// <summary>Every card drawn from a gacha, oldest first (gacha/get_history).</summary>
         public readonly List<GachaHistory> GachaHistories = new List<GachaHistory>();
+        /// <summary>Every gain and spending of gems, oldest first (shop_money/money_history).</summary>
+        public readonly List<UserMoneyHistory> MoneyHistories = new List<UserMoneyHistory>();
 
         public UserStatus Status()
         {

@@ -1,6 +1,8 @@
 // Stand-in for the game's server: the account area. account/master_version, account/startup
 // (a new account with the starter cards, deck and home characters of m_parameter),
-// account/login (that account's whole state) and account/end_tutorial.
+// account/login (that account's whole state), account/end_tutorial, account/create_device_link_code
+// (a code of digits for the account) and account/link_device (that account's id and secret, to the
+// device that gives its id and code).
 using System;
 using System.Linq;
 using System.Security.Cryptography;
@@ -17,6 +19,8 @@ namespace GameServer
             api.Add<StartupRequest>(Startup);
             api.Add<LoginRequest>(Login);
             api.Add<EndTutorialRequest>(EndTutorial);
+            api.Add<CreateDeviceLinkCodeRequest>(CreateDeviceLinkCode);
+            api.Add<LinkDeviceRequest>(LinkDevice);
         }
 
         static ApiResponseData MasterVersion(MasterVersionRequest req, Session s)
@@ -157,6 +161,27 @@ namespace GameServer
             a.StoryLastName = req.StoryLastName;
             FinishTutorial(s.World, a);
             return new EndTutorialResponse(a.EasyTutorials.Select(t => new EasyTutorialProgress(t)).ToArray());
+        }
+
+        static ApiResponseData CreateDeviceLinkCode(CreateDeviceLinkCodeRequest req, Session s)
+        {
+            // A new code replaces the last one; the device link input takes digits only.
+            s.Account.DeviceLinkCode = RandomNumberGenerator.GetInt32(100000000).ToString("D8");
+            var updated = MissionApi.Count(s, s.Account, MissionType.UserGenerateDeviceLinkCode);
+            return new CreateDeviceLinkCodeResponse(s.Account.DeviceLinkCode, updated.ToArray());
+        }
+
+        static ApiResponseData LinkDevice(LinkDeviceRequest req, Session s)
+        {
+            var a = s.World.FindAccount(req.ToUserId);
+            if (a == null || string.IsNullOrEmpty(a.DeviceLinkCode) || a.DeviceLinkCode != req.DeviceLinkCode)
+            {
+                // AccountDM.LinkDevice shows its wrong user ID or code error for this one.
+                throw new ApiException(ApplicationError.InvalidInputData);
+            }
+            // A code takes the account over once.
+            a.DeviceLinkCode = null;
+            return new LinkDeviceResponse(a.UserId, a.Secret);
         }
 
         // ------------------------------------------------------------------ shared rules

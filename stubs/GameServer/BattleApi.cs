@@ -118,7 +118,7 @@ namespace GameServer
                 {
                     throw new ApiException(ApplicationError.NotEnoughResource);
                 }
-                Inventory.Take(s.World, a, MoneyItem(m), cost, null);
+                Inventory.Take(s.World, a, MoneyItem(m), cost, null, MoneyHistoryReason.Quest, quest.Int("id"));
             }
 
             if (!IsWon(m, quest, battle.EnemySetPattern, data))

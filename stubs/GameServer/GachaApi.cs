@@ -38,7 +38,7 @@ namespace GameServer
             }
 
             var changes = new Changes();
-            if (!Inventory.Take(w, a, resourceItem.Value, gacha.Int("resource_amount") * req.Count, changes))
+            if (!Inventory.Take(w, a, resourceItem.Value, gacha.Int("resource_amount") * req.Count, changes, MoneyHistoryReason.Gacha, req.GachaMId, req.Count))
             {
                 throw new ApiException(ApplicationError.NotEnoughResource);
             }

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: giving items to a player, by the item's type in m_item (gems and
-// coins go to the status, cards become new cards, the rest go to the item list), and collecting
-// what changed for the "updated_*" parts of an answer.
+// coins go to the status, cards become new cards, the rest go to the item list; gems given or taken
+// are written to the money history, those taken with what they paid for), and collecting what
+// changed for the "updated_*" parts of an answer.
 using System.Collections.Generic;
 using System.Linq;
 using Product.DM;
@@ -71,6 +72,8 @@ namespace GameServer
             {
                 case ItemType.Money:
                     a.FreeMoney += amount;
+                    // The client names a gain by its kind of gems only: no reason is kept.
+                    a.MoneyHistories.Add(new UserMoneyHistory(amount, 0, 0, 0, 0, 0, world.Now));
                     break;
                 case ItemType.Coin:
                     a.Coin += amount;
@@ -95,8 +98,9 @@ namespace GameServer
         }
 
         /// <summary>Takes the item; returns false (and takes nothing) when the player holds too few.
-        /// Gems are spent free ones first.</summary>
-        public static bool Take(World world, Account a, int itemMId, int amount, Changes changes)
+        /// Gems are spent free ones first, and written to the money history with <paramref name="reason"/> and its ids.</summary>
+        public static bool Take(World world, Account a, int itemMId, int amount, Changes changes,
+            MoneyHistoryReason reason = 0, long reasonId = 0, long reasonSubId = 0)
         {
             var master = world.Master;
             if (amount < 0 || Held(a, master, itemMId) < amount) { return false; }
@@ -107,6 +111,7 @@ namespace GameServer
                     var free = System.Math.Min(a.FreeMoney, rest); a.FreeMoney -= free; rest -= free;
                     var google = System.Math.Min(a.GoogleMoney, rest); a.GoogleMoney -= google; rest -= google;
                     a.AppleMoney -= rest;
+                    a.MoneyHistories.Add(new UserMoneyHistory(-free, -rest, -google, reason, reasonId, reasonSubId, world.Now));
                     break;
                 case ItemType.Coin:
                     a.Coin -= amount;

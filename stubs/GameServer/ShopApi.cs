@@ -1,8 +1,9 @@
 // Stand-in for the game's server: the shop. shop_money/pre_purchase (checks the money product of
 // m_shop_money_product and hands out a developer payload), shop_money/google_purchase (verifies the
 // store's receipt against that payload, grants the product's gems once per transaction and counts the
-// month's spending) and shop_item/buy (m_shop_item_product: takes the price in gems, gacha points or
-// guild points, gives the item, counts the purchases).
+// month's spending), shop_money/money_history (the player's gems gained and spent, newest first) and
+// shop_item/buy (m_shop_item_product: takes the price in gems, gacha points or guild points, gives the
+// item, counts the purchases).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,7 @@ namespace GameServer
         {
             api.Add<PrePurchaseRequest>(PrePurchase);
             api.Add<GooglePurchaseRequest>(GooglePurchase);
+            api.Add<MoneyHistoryRequest>((req, s) => new MoneyHistoryResponse(Enumerable.Reverse(s.Account.MoneyHistories).ToArray()));
             api.Add<ShopItemBuyRequest>(BuyItem);
         }
 
@@ -72,6 +74,7 @@ namespace GameServer
                 a.PurchasePayloads.Remove(payload);
                 a.GoogleMoney += product.Int("purchased_money_amount");
                 a.FreeMoney += product.Int("free_money_amount");
+                a.MoneyHistories.Add(new UserMoneyHistory(product.Int("free_money_amount"), 0, product.Int("purchased_money_amount"), MoneyHistoryReason.ShopMoney, id, 0, s.Now));
                 a.ShopMoneySummaries.TryGetValue(id, out var old);
                 a.ShopMoneySummaries[id] = new UserShopMoneySummary(id, (old?.BoughtAmount ?? 0) + 1, s.Now);
                 var sameMonth = a.PurchaseInfo != null && a.PurchaseInfo.LastPurchasedAt > 0 && Month(a.PurchaseInfo.LastPurchasedAt) == Month(s.Now);
@@ -127,7 +130,7 @@ namespace GameServer
             var changes = new Changes();
             if (result == 0)
             {
-                Inventory.Take(s.World, a, priceItem.Value, price, changes);
+                Inventory.Take(s.World, a, priceItem.Value, price, changes, MoneyHistoryReason.ShopItem, id);
                 Inventory.Give(s.World, a, itemMId, amount, changes);
                 summary = new UserShopItemSummary(id, (summary?.BoughtAmount ?? 0) + 1, s.Now);
                 a.ShopItemSummaries[id] = summary;

@@ -56,7 +56,7 @@ namespace GameServer
             }
 
             var changes = new Changes();
-            if (!Inventory.Take(s.World, a, payItem, price, changes))
+            if (!Inventory.Take(s.World, a, payItem, price, changes, MoneyHistoryReason.RepairStamina))
             {
                 return new UserRepairStaminaResponse(RepairStaminaResultStatus.NotEnough, before, a.Status(), null);
             }
@@ -77,7 +77,7 @@ namespace GameServer
             if (Inventory.Held(a, m, MoneyItem(m)) < m.IntParam("ADD_CARD_LIMIT_CONSUME_AMOUNT")) { status |= CardLimitExpandResultStatus.NotEnough; }
             if (status == 0)
             {
-                Inventory.Take(s.World, a, MoneyItem(m), m.IntParam("ADD_CARD_LIMIT_CONSUME_AMOUNT"), null);
+                Inventory.Take(s.World, a, MoneyItem(m), m.IntParam("ADD_CARD_LIMIT_CONSUME_AMOUNT"), null, MoneyHistoryReason.CardLimitExpand, req.IsStudent ? 1 : 2);
                 if (req.IsStudent) { a.StudentCardLimitByCount++; } else { a.YokaiCardLimitByCount++; }
                 status = CardLimitExpandResultStatus.Ok;
             }
