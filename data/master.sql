@@ -3234,3 +3234,28 @@ INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
     ('INFORMATION_DESC_3', 'Care for the resident, give gifts and pat them to raise the care level. Each level brings new voices and rewards.', 'Care for the resident, give gifts and pat them to raise the care level. Each level brings new voices and rewards.'),
     ('INFORMATION_TITLE_9', 'Guild', 'Guild'),
     ('INFORMATION_DESC_9', 'Chat and greet your guild members. The leader and sub-leader take in applicants and change the settings.', 'Chat and greet your guild members. The leader and sub-leader take in applicants and change the settings.');
+
+-- home and shop (issue 19, menu/support/gacha buttons): the support mails of the inquiry kinds (body: {0} device, {1} OS,
+-- {2} player ID, {3} app version, {4} the receipt note of the charge and data recovery mails), the gacha's help text
+-- (m_information), and a card sold for Enishi points (its thumbnail's long tap shows the card)
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('MAIL_SUPPORT_ADDRESS', 'support@example.com', 'support@example.com'),
+    ('MAIL_ANDROID_RECEIPT', 'Attach the receipt mail of the store, please.', 'Attach the receipt mail of the store, please.'),
+    ('MAIL_SUBJECT_BUG_REPORT', 'Bug report', 'Bug report'),
+    ('MAIL_BODY_BUG_REPORT', 'What happened:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}', 'What happened:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}'),
+    ('MAIL_SUBJECT_OPINIONS_AND_REQUESTS', 'Opinions and requests', 'Opinions and requests'),
+    ('MAIL_BODY_OPINIONS_AND_REQUESTS', 'Your opinion:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}', 'Your opinion:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}'),
+    ('MAIL_SUBJECT_CHARGE_ERROR', 'Purchase problem', 'Purchase problem'),
+    ('MAIL_BODY_CHARGE_ERROR', 'What you bought and when:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}<br>{4}', 'What you bought and when:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}<br>{4}'),
+    ('MAIL_SUBJECT_DATA_RECOVERY', 'Data recovery', 'Data recovery'),
+    ('MAIL_BODY_DATA_RECOVERY', 'Your player name and level:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}<br>{4}', 'Your player name and level:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}<br>{4}'),
+    ('MAIL_SUBJECT_OTHER_CONTACT', 'Other inquiry', 'Other inquiry'),
+    ('MAIL_BODY_OTHER_CONTACT', 'Your inquiry:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}', 'Your inquiry:<br><br>Device: {0}<br>OS: {1}<br>Player ID: {2}<br>Version: {3}'),
+    ('INFORMATION_TITLE_2', 'Gacha', 'Gacha'),
+    ('INFORMATION_DESC_2', 'Pick a gacha and draw with gems, points or bookmarks.', 'Pick a gacha and draw with gems, points or bookmarks.'),
+    ('SHOP_ITEM_PRODUCT_NAME_7', 'Student A card', 'Student A card'),
+    ('SHOP_ITEM_PRODUCT_DESC_7', 'One Student A card. Once only.', 'One Student A card. Once only.');
+INSERT OR IGNORE INTO m_information (information_type, title, description) VALUES
+    (2, 'INFORMATION_TITLE_2', 'INFORMATION_DESC_2');
+INSERT INTO m_shop_item_product (id, name, description, custom_thumbnail_asset_path, resource_type, consume_amount, item_m_id, sell_amount, "order", buy_limit, start_date_at, end_date_at) VALUES
+    (7, 'SHOP_ITEM_PRODUCT_NAME_7', 'SHOP_ITEM_PRODUCT_DESC_7', NULL, 6, 500, 901, 1, 3, 1, 1577836800, 2145916800);
