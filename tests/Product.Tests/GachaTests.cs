@@ -279,5 +279,20 @@ namespace Product.Tests
                 Assert.True(WaitWhileLoading(() => Harness.Exists("ShopItemProductScreen(Clone)")));
             }
         }
+
+        [Fact]
+        public void LegalNoticeLinkAndHelpOpenFromTheGachaScreen()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                ToGacha(server, a => { });
+                Harness.Tap("GachaScreen(Clone)/tokushoButtonGroup/tokushoButton");
+                Assert.Contains(Harness.Log(), l => l.StartsWith("[OpenURL] ") && l.Contains("law_trade.html"));
+                Harness.Frames(10);
+                Harness.Tap("GachaScreen(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Pick a gacha and draw with gems, points or bookmarks.");
+                Assert.Equal("\"Gacha\"", Harness.Describe("PopupContentBaseParts(Clone)/titleRootGroup/titleRoot/titleTextGroup/titleText"));
+            }
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Product.Tests
     public class HomeTests
     {
         /// <summary>Waits for the login bonus popup, lets its stamp land and taps it away.</summary>
-        static void CloseLoginBonus()
+        internal static void CloseLoginBonus()
         {
             Harness.WaitForObject("LoginBonusParts(Clone)");
             Harness.Frames(150);
@@ -507,6 +507,120 @@ namespace Product.Tests
             Harness.Frames(30);
             Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
             Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300), Harness.Tree());
+        }
+
+        static void OpenMenu()
+        {
+            Harness.Tap("HeaderParts(Clone)/menuGroup/menu");
+            Harness.WaitForObject("MenuParts(Clone)");
+            Harness.Frames(30);
+        }
+
+        /// <summary>Taps the close button of the popup at <paramref name="popup"/> and waits for it to go.</summary>
+        static void ClosePopup(string popup, string close = "closeButton")
+        {
+            Harness.Frames(30);
+            Harness.Tap(popup + "/" + close + "Group/" + close);
+            Assert.True(Harness.RunUntil(() => !Harness.Exists(popup), 300), Harness.Tree());
+        }
+
+        [Fact]
+        public void MenuListsItemsLegalLinksAndStampsOpensGuildSearchAndGoesBackToTheTitle()
+        {
+            using (var server = StartOnHome(out var data))
+            {
+                var account = server.World.Accounts.Single();
+                server.World.Edit(account.UserId, a => a.Items[3] = new Product.DM.Private.UserItem(3, 2, server.World.Now));
+                Restart(data);
+                OpenMenu();
+                ClosePopup("MenuParts(Clone)", "close");
+
+                // The items held, and the six legal pages opened in the browser.
+                OpenMenu();
+                Harness.Tap("MenuParts(Clone)/itemListGroup/itemList");
+                Harness.WaitFor("Stamina Drink");
+                ClosePopup("ItemListParts(Clone)");
+                Harness.Tap("MenuParts(Clone)/otherGroup/other");
+                Harness.WaitForObject("MenuOtherParts(Clone)");
+                foreach (var link in new[] { "trade", "payment", "randomItem", "privacy", "termsOfUse", "license" })
+                {
+                    // Each tap waits out the last one's button lock (0.1 s).
+                    Harness.Frames(10);
+                    Harness.Tap("MenuOtherParts(Clone)/" + link + "Group/" + link);
+                }
+                Assert.Equal(new[] { "law_trade", "law_payment", "random_item", "privacy", "terms_of_use", "license" },
+                    Harness.Log().Where(l => l.StartsWith("[OpenURL] ")).Select(l => l.Substring(l.LastIndexOf('/') + 1).Split('.')[0]));
+                ClosePopup("MenuOtherParts(Clone)", "close");
+
+                // A stamp made a favorite shows on the favorites tab, and again when the list opens next.
+                Harness.Tap("MenuParts(Clone)/stampGroup/stamp");
+                Harness.WaitForObject("StampParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("StampParts(Clone)/buttonGroup/button");
+                Harness.Frames(10);
+                Harness.Tap("StampListParts(Clone)/tabGroup/tab/buttonsGroup/buttons[1]");
+                Harness.Frames(10);
+                Assert.Single(Harness.Tree().Split('\n').Where(l => l.Contains("StampParts(Clone)")));
+                ClosePopup("StampListParts(Clone)");
+                OpenMenu();
+                Harness.Tap("MenuParts(Clone)/stampGroup/stamp");
+                Harness.WaitForObject("StampParts(Clone)/favoriteIconOnGroup/favoriteIconOn");
+                Harness.Frames(30);
+                // Its shop button opens the guild points' tab of the item shop, whose back returns Home.
+                Harness.Tap("StampListParts(Clone)/toShopButtonGroup/toShopButton");
+                Harness.WaitForLoaded("ShopItemProductScreen(Clone)");
+                Assert.True(Harness.Exists("gvgPointText"));
+                Harness.Tap("ShopItemProductScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForLoaded("HomeScreen(Clone)");
+
+                OpenMenu();
+                Harness.Tap("MenuParts(Clone)/guildSearchGroup/guildSearch");
+                Harness.WaitForLoaded("GuildNotJoinTopScreen(Clone)");
+                OpenMenu();
+                Harness.Tap("MenuParts(Clone)/goToTitleGroup/goToTitle");
+                Harness.WaitFor("Return to the title screen?");
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/rootGroup/root/PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
+                Harness.WaitForObject("TitleScreen(Clone)");
+            }
+        }
+
+        [Fact]
+        public void ClosedNoticeListLetsTheClearedMissionsFollowAndTheMissionListCloses()
+        {
+            using (var server = StartOnHome(out var data))
+            {
+                var account = server.World.Accounts.Single();
+                server.World.AddNotification("Maintenance on Friday", "The game stops from 2:00 to 4:00.");
+                server.World.Edit(account.UserId, a => a.Level = 2);
+                Restart(data);
+                Harness.WaitFor("Maintenance on Friday");
+                Assert.False(Harness.Shows("You have cleared missions."));
+                ClosePopup("NotificationListParts(Clone)");
+                Harness.WaitFor("You have cleared missions.");
+                CloseAlert();
+
+                Harness.Tap("missionButton");
+                Harness.WaitFor("Reach player level 2.");
+                ClosePopup("MissionListParts(Clone)");
+            }
+        }
+
+        [Fact]
+        public void ProfileIconButtonPicksACharacterAndOpensItsAlbum()
+        {
+            using (var server = StartOnHome(out _))
+            {
+                OpenProfile();
+                Harness.Tap("iconChangeButton");
+                Harness.WaitForObject("MenuProfileElementSelectParts(Clone)");
+                Harness.Frames(30);
+                Assert.Equal("\"Icon\"", Harness.Describe("popupTitleText"));
+                Harness.Tap("MenuProfileCharacterParts(Clone)#2/characterButtonGroup/characterButton");
+                Harness.Frames(30);
+                Harness.Tap("okButton");
+                Harness.WaitForLoaded("AlbumScreen(Clone)");
+            }
         }
 
         [Fact]

@@ -389,5 +389,69 @@ namespace Product.Tests
                 Assert.Equal(30, account.Money);
             }
         }
+
+        [Fact]
+        public void GemShopsLegalLinksAndBackThenGemsBoughtAndSpentShowInTheHistory()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var account = HomeWith(server, a => { a.Stamina = 3; a.StaminaUpdatedAt = server.World.Now; });
+                OpenMoneyShop();
+                TapWhenShown("law1Button");
+                TapWhenShown("law2Button");
+                Assert.Equal(new[] { "law_trade", "law_payment" },
+                    Harness.Log().Where(l => l.StartsWith("[OpenURL] ")).Select(l => l.Substring(l.LastIndexOf('/') + 1).Split('.')[0]));
+                StoreCall("PayNextPurchase");
+                TapWhenShown("ShopMoneySelectParts(Clone)");
+                Harness.WaitFor("Purchase complete.");
+                TapWhenShown("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                TapWhenShown("ShopMoneyProductScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("ShopScreen(Clone)");
+
+                TapWhenShown("staminaRepairButton");
+                Harness.WaitFor("Refill stamina");
+                RefillStaminaWithFiveGems();
+                TapWhenShown("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                TapWhenShown("HeaderParts(Clone)/menuGroup/menu");
+                TapWhenShown("MenuParts(Clone)/moneySummaryGroup/moneySummary");
+                Harness.WaitForObject("MenuMoneyHistoryParts(Clone)#2");
+                // Newest first: the 5 paid gems of the refill, then the 100 bought.
+                Assert.Equal(new[] { "\"Used: Stamina refill\"", "\"Got: Paid gems\"" }, Rows("nameText"));
+                Assert.Equal(new[] { "\"-5\"", "\"+100\"" }, Rows("amountText"));
+                Assert.Equal("95", Harness.Describe("MenuMoneyHistoryScreen(Clone)/moneyTextGroup/moneyText").Trim('"', ' '));
+                Assert.Equal(new[] { (100, Product.DM.MoneyHistoryReason.ShopMoney), (-5, Product.DM.MoneyHistoryReason.RepairStamina) },
+                    account.MoneyHistories.Select(h => (h.GoogleMoney, h.MoneyHistoryReason)));
+            }
+        }
+
+        /// <summary>The texts of the money history's rows, top to bottom.</summary>
+        static string[] Rows(string text)
+        {
+            return Harness.Tree().Split('\n').Where(l => l.TrimStart().StartsWith(text + " [")).Select(l => l.Substring(l.IndexOf('"'))).ToArray();
+        }
+
+        [Fact]
+        public void CardSoldForEnishiPointsShowsItsStatusOnALongTapAndTheShopsBackLeaves()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                Harness.Start();
+                Harness.FirstRunToHome();
+                OpenItemShop();
+                TapWhenShown("menuTab/buttonsGroup/buttons[1]");
+                Harness.WaitFor("Student A card");
+                Harness.Frames(30);
+                var card = Harness.Tree().Split('\n').Count(l => l.Contains("ShopItemProductParts(Clone)"));
+                Harness.Hold("ShopItemProductParts(Clone)#" + card + "/cardThumbButtonGroup/cardThumbButton", 40);
+                Harness.WaitForObject("CardStatusParts(Clone)");
+                Assert.True(Harness.Shows("Student A"));
+                TapWhenShown("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300));
+
+                TapWhenShown("ShopItemProductScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("ShopScreen(Clone)");
+                Assert.False(Harness.Exists("ShopItemProductScreen(Clone)"));
+            }
+        }
     }
 }
