@@ -33,7 +33,9 @@
 -- "bundle|asset" is loaded from the bundle named "bundle"; a path with no row falls back to
 -- Resources. The client downloads AppConfig.StaticUrl + path and accepts the file only if the
 -- SHA-1 (lower-case hex) of its bytes equals hash; the files are stand-in placeholders whose
--- content is the UTF-8 bytes of the bundle name, so hash = SHA-1(name).
+-- content is the UTF-8 bytes of the bundle name, so hash = SHA-1(name), but for a bundle of data
+-- assets, whose file is data/bundles/<name> (splitinfo: the card icon and thumbnail bundles' split
+-- settings, one entry a card) and hash its SHA-1.
 
 BEGIN TRANSACTION;
 
@@ -58,7 +60,7 @@ INSERT INTO m_asset_bundle (name, platform, path, hash, is_encrypted) VALUES
     ('bg001', 2, 'android/bg001', 'af3cef429b7d41f7adc127a9f489d5f1fd96a99a', 0),
     ('anim_new', 2, 'android/anim_new', '74f46eb91ddde835f02539bd304eb907ceb2a94b', 0),
     ('banner', 2, 'android/banner', '37f93a070955b8890d976577e68f269920fbc73c', 0),
-    ('splitinfo', 2, 'android/splitinfo', '44959328e277fafad1bb1ea2bf6d952a474c227b', 0),
+    ('splitinfo', 2, 'android/splitinfo', '95c56911c572fcd4a2591ac0d4e318a0f9354894', 0),
     ('anim_bonus', 2, 'android/anim_bonus', '895ad020fb48e769cdf98ab7482cdafc3ea87963', 0),
     ('anim_dormitory', 2, 'android/anim_dormitory', '4eb8384906a1114346d374dcbe228c638870fbcc', 0),
     ('anim_gacha', 2, 'android/anim_gacha', 'e6a4f5c4ad20e01e4fc287de1633a67e2892b271', 0),

@@ -142,7 +142,7 @@ namespace GameServer
         {
             if (file == AppConfig.DbApiFileName) { return Master.DbBytes; }
             var bundle = Master.BundleByPath(file);
-            if (bundle != null) { return MasterData.BundleBytes(bundle); }
+            if (bundle != null) { return Master.BundleBytes(bundle); }
             if (file.StartsWith("html/") && file.EndsWith(".html"))
             {
                 var title = WebUtility.HtmlEncode(Path.GetFileNameWithoutExtension(file).Replace('_', ' '));

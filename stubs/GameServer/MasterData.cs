@@ -32,10 +32,14 @@ namespace GameServer
         /// <summary>The m_version row: what account/master_version answers.</summary>
         public int Version { get; }
 
-        MasterData(Dictionary<string, List<Row>> tables, byte[] dbBytes)
+        /// <summary>The folder of bundles with content (data/bundles, beside master.sql): a data asset's bundle (splitinfo).</summary>
+        readonly string bundleFolder;
+
+        MasterData(Dictionary<string, List<Row>> tables, byte[] dbBytes, string bundleFolder)
         {
             this.tables = tables;
             DbBytes = dbBytes;
+            this.bundleFolder = bundleFolder;
             Version = Table("m_version").Select(r => r.Int("version")).First();
         }
 
@@ -49,7 +53,7 @@ namespace GameServer
                 var dbPath = Path.Combine(dir, "client_master.db");
                 var raw = MasterDb.Build(sqlPath, dbPath, key);
                 var tables = raw.ToDictionary(kv => kv.Key, kv => kv.Value.Select(r => new Row(r)).ToList());
-                return new MasterData(tables, File.ReadAllBytes(dbPath));
+                return new MasterData(tables, File.ReadAllBytes(dbPath), Path.Combine(Path.GetDirectoryName(Path.GetFullPath(sqlPath)), "bundles"));
             }
             finally
             {
@@ -94,8 +98,13 @@ namespace GameServer
         /// <summary>The bundle row whose path is <paramref name="path"/> (e.g. "android/font").</summary>
         public Row BundleByPath(string path) => Table("m_asset_bundle").FirstOrDefault(r => r.Str("path") == path);
 
-        /// <summary>The placeholder file of a bundle: the UTF-8 bytes of its name (whose SHA-1 is the hash column).</summary>
-        public static byte[] BundleBytes(Row bundle) => Encoding.UTF8.GetBytes(bundle.Str("name"));
+        /// <summary>The file of a bundle (whose SHA-1 is the hash column): data/bundles/NAME where a bundle holds data, else a
+        /// placeholder, the UTF-8 bytes of its name.</summary>
+        public byte[] BundleBytes(Row bundle)
+        {
+            var file = Path.Combine(bundleFolder, bundle.Str("name"));
+            return File.Exists(file) ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes(bundle.Str("name"));
+        }
 
         /// <summary>Rows whose hash is not the SHA-1 of their placeholder file: the client would reject those downloads.</summary>
         public IEnumerable<string> BundlesWithWrongHash()

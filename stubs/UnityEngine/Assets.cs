@@ -127,20 +127,34 @@ namespace UnityEngine
     }
 
     /// <summary>An asset bundle file holds no real assets here: each asset asked for is a blank one named by its name.</summary>
+    /// <summary>A bundle's art is blank; a data asset (a ScriptableObject) takes its serialized fields from the bundle's
+    /// file where that holds a JSON object with a member named like the asset.</summary>
     public partial class AssetBundle : Object
     {
+        byte[] data;
+
         public static AssetBundle LoadFromFile(string path)
         {
-            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null;
+            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path), data = File.ReadAllBytes(path) } : null;
         }
 
         public static AssetBundle LoadFromMemory(byte[] binary)
         {
-            return binary != null && binary.Length > 0 ? new AssetBundle { name = "memory" } : null;
+            return binary != null && binary.Length > 0 ? new AssetBundle { name = "memory", data = binary } : null;
         }
 
-        public T LoadAsset<T>(string name) where T : Object { return (T)Assets.Make(typeof(T), name); }
-        public Object LoadAsset(string name, Type type) { return Assets.Make(type, name); }
+        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
+
+        public Object LoadAsset(string name, Type type)
+        {
+            var asset = Assets.Make(type, name);
+            if (asset is ScriptableObject && data != null && data.Length > 0 && data[0] == '{'
+                && Newtonsoft.Json.Linq.JObject.Parse(System.Text.Encoding.UTF8.GetString(data))[name] is Newtonsoft.Json.Linq.JObject fields)
+            {
+                JsonUtility.FromJsonOverwrite(fields.ToString(), asset);
+            }
+            return asset;
+        }
         public bool Contains(string name) { return true; }
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }

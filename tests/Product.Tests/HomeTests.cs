@@ -612,6 +612,8 @@ namespace Product.Tests
             using (var server = StartOnHome(out _))
             {
                 OpenProfile();
+                // The icon, from the card icon bundle named by the split settings of the splitinfo bundle.
+                Assert.Equal("sprite=s_10001", Harness.Describe("iconThumbnail"));
                 Harness.Tap("iconChangeButton");
                 Harness.WaitForObject("MenuProfileElementSelectParts(Clone)");
                 Harness.Frames(30);
