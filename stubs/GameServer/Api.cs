@@ -100,7 +100,7 @@ namespace GameServer
             var route = routes[path];
             lock (world.Lock)
             {
-                world.RequestLog.Add(path);
+                world.RequestLog.Enqueue(path);
                 form.TryGetValue("rid", out var rid);
                 if (!string.IsNullOrEmpty(rid) && answered.TryGetValue(rid, out var again)) { return again; }
 

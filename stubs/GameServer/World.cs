@@ -54,8 +54,8 @@ namespace GameServer
         /// <summary>Store orders (Google orderId) whose money was granted: each is granted once.</summary>
         public readonly HashSet<string> GrantedOrders = new HashSet<string>();
 
-        /// <summary>Every API path handled, in order ("account/login", ...).</summary>
-        public readonly List<string> RequestLog = new List<string>();
+        /// <summary>Every API path handled, in order ("account/login", ...); read by tests while the server answers.</summary>
+        public readonly System.Collections.Concurrent.ConcurrentQueue<string> RequestLog = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
         /// <summary>The gacha's draws (gacha/execute): a test may replace it with a seeded one.</summary>
         public Random GachaRandom = new Random();

@@ -27,6 +27,12 @@ namespace Product.View.Parts
 
 		bool isStartOpenAnimation;
 
+		void Awake()
+		{
+			// The editor wired the close button to Close.
+			closeButton.ClickHandler.AddListener(Close);
+		}
+
 		/// <summary>
 		/// 生成.
 		/// </summary>
