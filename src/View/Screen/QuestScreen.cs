@@ -341,8 +341,9 @@ namespace Product.View.Screen
                 if (needCallAttack)
                 {
                     // Locks right away so no further taps land while the selection animation plays
-                    // and the attack request is sent.
+                    // and the attack request is sent; the attack button stays off until the next turn starts.
                     this.exclusiveInfo.LockForce();
+                    this.hudParts.SetEnableAttackButton(false);
                 }
 
                 var student = this.model.GetTargetYokaiSelectedStudent(yokaiInfo);
