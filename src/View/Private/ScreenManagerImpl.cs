@@ -193,15 +193,9 @@ namespace Product.View.Private
                 this.ShowLoadingIndicator(true);
             }
 
-            //事前読み込み
-            if (preload != null)
-            {
-                preload.Load();
-                while (!preload.Done)
-                {
-                    yield return null;
-                }
-            }
+            // The move goes on from the next frame, never inside the handler that asked for it: the screen left
+            // removes its handlers (OnDisactive), perhaps from the very list that is calling it.
+            yield return null;
 
             //スクリーンの読み込み
             bool isLoaded = false;
@@ -218,6 +212,22 @@ namespace Product.View.Private
             }
             screen.Setup(root, preload, cacheKey);
 
+            // The new screen is current (hidden) while it preloads, so a preload loads under its cache key.
+            var prev = this.CurrentScreen;
+            this.screens.Add(screen);
+            screen.gameObject.SetActive(false);
+
+            //事前読み込み
+            if (preload != null)
+            {
+                preload.Load();
+                while (!preload.Done)
+                {
+                    yield return null;
+                }
+            }
+            screen.gameObject.SetActive(true);
+
             //準備完了待ち（新しいインスタンスはStartで完了する）
             while (!screen.IsReady)
             {
@@ -225,7 +235,6 @@ namespace Product.View.Private
             }
 
             //前のスクリーンを非活性
-            var prev = this.CurrentScreen;
             if (prev != null)
             {
                 prev.OnPredisactive();
@@ -233,7 +242,6 @@ namespace Product.View.Private
                 prev.gameObject.SetActive(false);
             }
 
-            this.screens.Add(screen);
             // Cleared before the screen is activated, so it may move on from its own OnActive.
             this.isMoving = false;
 

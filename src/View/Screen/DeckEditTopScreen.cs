@@ -62,8 +62,7 @@ namespace Product.View.Screen
                 total = 2;
                 count = 0;
 
-                // Under this screen's key, which its background is read with (on a direct entry no screen is current).
-                ResourceManager.LoadAsync<Texture2D>("bg001|bg_blur", ResourceCacheKey.Deck, _ => { count++; });
+                ResourceManager.LoadAsync<Texture2D>("bg001|bg_blur", ScreenManager.CurrentScreen.CacheKey, _ => { count++; });
                 ResourceManager.LoadAsync("ui_unit", ResourceCacheKey.Unit, path => { count++; });
 
                 var cardBundles = this.Model.AllCardAssetBundlePath;
