@@ -3261,3 +3261,13 @@ INSERT OR IGNORE INTO m_information (information_type, title, description) VALUE
     (2, 'INFORMATION_TITLE_2', 'INFORMATION_DESC_2');
 INSERT INTO m_shop_item_product (id, name, description, custom_thumbnail_asset_path, resource_type, consume_amount, item_m_id, sell_amount, "order", buy_limit, start_date_at, end_date_at) VALUES
     (7, 'SHOP_ITEM_PRODUCT_NAME_7', 'SHOP_ITEM_PRODUCT_DESC_7', NULL, 6, 500, 901, 1, 3, 1, 1577836800, 2145916800);
+
+-- quest and unit: the help texts of deck edit and the album (m_information)
+INSERT OR IGNORE INTO m_information (information_type, title, description) VALUES
+    (10, 'INFORMATION_TITLE_10', 'INFORMATION_DESC_10'),
+    (11, 'INFORMATION_TITLE_11', 'INFORMATION_DESC_11');
+INSERT OR IGNORE INTO m_dictionary (dic_key, ja, en) VALUES
+    ('INFORMATION_TITLE_10', 'Units', 'Units'),
+    ('INFORMATION_DESC_10', 'Edit, copy, clear or name your units, or let the game fill one for you. The main unit is shown to other players.', 'Edit, copy, clear or name your units, or let the game fill one for you. The main unit is shown to other players.'),
+    ('INFORMATION_TITLE_11', 'Album', 'Album'),
+    ('INFORMATION_DESC_11', 'The cards of this character you got. Choose one as your icon.', 'The cards of this character you got. Choose one as your icon.');

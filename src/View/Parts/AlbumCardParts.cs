@@ -8,10 +8,12 @@ namespace Product.View.Parts
     /// <summary>
     /// アルバムカードパーツ
     /// </summary>
-    public class AlbumCardParts : MonoBehaviour, IPointerClickHandler
+    public class AlbumCardParts : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
     {
-        /// <summary>タップでカードを選ぶ</summary>
-        public void OnPointerClick(PointerEventData eventData) { OnClick(); }
+        /// <summary>タップでカードを選ぶ、長押し（0.5秒）でカードの詳細</summary>
+        public void OnPointerDown(PointerEventData eventData) { pressedAt = Time.time; }
+        public void OnPointerClick(PointerEventData eventData) { if (Time.time - pressedAt < 0.5f) { OnClick(); } else { OnLongTap(); } }
+        private float pressedAt;
 
         [SerializeField] private CardSmallParts cardParts;
         [SerializeField] private GameObject maxIntimacyIcon;

@@ -16,8 +16,13 @@ namespace Product.View.Parts
         BasicText lv;
         [SerializeField]
         GameObject afterEvolution;
+        [SerializeField]
+        BasicButton button;
 
         CardSkillInfo info;
+
+        // The editor wired the skill's button to OnClick.
+        void Awake() { button.ClickHandler.AddListener(OnClick); }
 
         /// <summary>
         /// スキル情報を表示する

@@ -44,8 +44,13 @@ namespace Product.View.Parts
         BasicSlider expGauge;
         [SerializeField]
         ParamComponent[] paramComponents;
+        [SerializeField]
+        BasicButton cardButton;
 
         CardStatusInfo info;
+
+        // The editor wired a long tap on the card's button to OnLongTap.
+        void Awake() { cardButton.LongTapHandler.AddListener(OnLongTap); }
 
         /// <summary>
         /// カードステータスパーツの初期化

@@ -4,8 +4,11 @@ using Product.View.Parts;
 
 namespace Product.View.Parts
 {
-    public class CardViewerParts : BasePopupParts
+    public class CardViewerParts : BasePopupParts, UnityEngine.EventSystems.IPointerClickHandler
     {
+        /// <summary>The editor wired a tap on the background to OnClickBackground.</summary>
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnClickBackground(); }
+
         [SerializeField]
         private RawImage cardImage;
 

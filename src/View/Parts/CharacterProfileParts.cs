@@ -28,7 +28,13 @@ namespace Product.View.Parts
 	    [SerializeField]
 	    private BasicText description;
 
+	    [SerializeField]
+	    private BasicButton poseButton;
+
         private ICharacterProfileInfo info;
+
+	    // The editor wired the pose button to OnClickPose.
+	    void Awake() { poseButton.ClickHandler.AddListener(OnClickPose); }
 
 	    public void Initialize(ICharacterProfileInfo info)
 	    {

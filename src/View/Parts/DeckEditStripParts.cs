@@ -18,9 +18,14 @@ namespace Product.View.Parts
         GameObject sameCardObj;
         [SerializeField]
         GameObject switchFrame;
+        [SerializeField]
+        BasicButton button;
 
         private DeckCardInfo cardInfo;
         private Action<DeckCardInfo> onSelectedCard;
+
+        // The editor wired the strip's button: a tap to OnClick, a long tap to OnLongTap.
+        void Awake() { button.ClickHandler.AddListener(OnClick); button.LongTapHandler.AddListener(OnLongTap); }
         
         /// <summary>
         /// コマンドボタンのコールバック

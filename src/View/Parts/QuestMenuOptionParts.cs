@@ -35,8 +35,17 @@ namespace Product.View.Parts
         [SerializeField] private BasicText voiceSliderValue;
         [SerializeField] private BasicToggle cutinToggle;
         [SerializeField] private BasicToggle skillToggle;
+        [SerializeField] private BasicButton infoButton;
 		
         private QuestMenuInfo info;
+
+        // The editor wired the sliders and toggles to their OnValueChange handlers and the info button to OnClickInfo.
+        void Awake()
+        {
+            bgmSlider.onValueChanged.AddListener(OnValueChangeBgm); seSlider.onValueChanged.AddListener(OnValueChangeSe); voiceSlider.onValueChanged.AddListener(OnValueChangeVoice);
+            cutinToggle.onValueChanged.AddListener(OnValueChangeCutin); skillToggle.onValueChanged.AddListener(OnValueChangeSkill);
+            infoButton.ClickHandler.AddListener(OnClickInfo);
+        }
 
         /// <summary>
         /// 初期化

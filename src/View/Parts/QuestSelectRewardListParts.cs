@@ -5,7 +5,10 @@ namespace Product.View.Parts {
 	using UI.Component;
 	using Product.View.Model;
 
-	public class QuestSelectRewardListParts : BasePopupParts {
+	public class QuestSelectRewardListParts : BasePopupParts, UnityEngine.EventSystems.IPointerClickHandler {
+		/// <summary>The editor wired a tap on the popup to Close.</summary>
+		public void OnPointerClick(UnityEngine.EventSystems.PointerEventData e) { Close(); }
+
 		private class RewardListProvider : ICellProvider {
 			/// <summary>
 			/// Fixed cell size; the row prefab must fit 544x126.

@@ -91,6 +91,8 @@ namespace Product.View.Parts
         private void Awake()
         {
             skillEffectIconParts = new List<QuestSkillEffectIconParts>();
+            // The editor wired the HP and TP bars' value changes to OnChangeValueHp and OnChangeValueTp.
+            hpBarObj.AddValueChangedListener(OnChangeValueHp); tpBarObj.AddValueChangedListener(OnChangeValueTp);
         }
 
         private void Update()
@@ -697,6 +699,8 @@ namespace Product.View.Parts
             {
                 get { return bar.value; }
             }
+
+            public void AddValueChangedListener(UnityEngine.Events.UnityAction<float> action) { bar.onValueChanged.AddListener(action); }
 
             public float CurrentMaxValue
             {

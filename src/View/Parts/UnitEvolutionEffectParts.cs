@@ -10,8 +10,11 @@ namespace Product.View.Parts
 	/// Plays the evolution animation, preloading card textures and an optional voice, and moves
 	/// Open, Skip, Close on taps.
 	/// </summary>
-	public class UnitEvolutionEffectParts : MonoBehaviour
+	public class UnitEvolutionEffectParts : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
 	{
+        /// <summary>The editor wired a tap on the effect to OnClick.</summary>
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { OnClick(); }
+
         private const string OpenState = "Open";
         private const string SkipState = "Skip";
         private const string CloseState = "Close";

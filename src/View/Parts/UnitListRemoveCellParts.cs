@@ -19,6 +19,9 @@ namespace Product.View.Parts
         private RectTransform cachedRectTransform = null;
         private Action onClick = null;
 
+        // The editor wired the button to OnClick.
+        void Awake() { button.ClickHandler.AddListener(OnClick); }
+
         public RectTransform CachedRectTransform
         {
             get

@@ -34,8 +34,13 @@ namespace Product.View.Parts
         private ItemComponent[] itemComponents;
         [SerializeField]
         private BasicText lvWarningText;
+        [SerializeField]
+        private BasicButton cardButton;
 
         private CardStatusInfo info;
+
+        // The editor wired a long tap on the card's button to OnLongTap.
+        void Awake() { cardButton.LongTapHandler.AddListener(OnLongTap); }
         
         /// <summary>
         /// One component slot per material; slots beyond items.Count are hidden and items beyond

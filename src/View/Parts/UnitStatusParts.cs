@@ -58,9 +58,15 @@ namespace Product.View.Parts
 		/// <summary>パラメータコンポーネント</summary>
 		[SerializeField]
 		private ParamComponent[] paramComponents;
+		/// <summary>ユニットカードのボタン</summary>
+		[SerializeField]
+		private BasicButton cardButton;
 
 		/// <summary>カード情報</summary>
 		private CardStatusInfo info;
+
+		// The editor wired a long tap on the card's button to OnLongTap.
+		void Awake() { this.cardButton.LongTapHandler.AddListener(this.OnLongTap); }
 
 		private static System.Action<ParamComponent> cbk;
 

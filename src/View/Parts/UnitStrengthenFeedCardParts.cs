@@ -9,10 +9,12 @@ namespace Product.View.Parts
 	/// <summary>
 	/// ユニット強化で表示する素材カードのUI
 	/// </summary>
-	public class UnitStrengthenFeedCardParts : MonoBehaviour, IPointerClickHandler
+	public class UnitStrengthenFeedCardParts : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
 	{
-		/// <summary>タップで素材カードの選択を開く</summary>
-		public void OnPointerClick(PointerEventData eventData) { GetComponentInParent<UnitStrengthenCardFeedsContentBaseParts>().OnClickFeedCard(); }
+		/// <summary>タップで素材カードの選択を開く、長押し（0.5秒）で素材カードの詳細</summary>
+		public void OnPointerDown(PointerEventData eventData) { pressedAt = Time.time; }
+		public void OnPointerClick(PointerEventData eventData) { if (Time.time - pressedAt < 0.5f) { GetComponentInParent<UnitStrengthenCardFeedsContentBaseParts>().OnClickFeedCard(); } else { OnLongTap(); } }
+		private float pressedAt;
 
 		/// <summary>サムネ</summary>
 		[SerializeField]

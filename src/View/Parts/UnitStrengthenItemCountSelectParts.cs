@@ -29,7 +29,8 @@ namespace Product.View.Parts
             parts.Open();
         }
 
-        void Awake() { this.decideButton.ClickHandler.AddListener(this.OnClickDecide); }
+        // The editor wired the decide and cancel buttons to OnClickDecide and OnClickCancel.
+        void Awake() { this.decideButton.ClickHandler.AddListener(this.OnClickDecide); this.cancelButton.ClickHandler.AddListener(this.OnClickCancel); }
 
         public void OnClickCancel()
         {
@@ -161,6 +162,8 @@ namespace Product.View.Parts
         private BasicText consumeCoinText;
         [SerializeField]
         private BasicButton decideButton;
+        [SerializeField]
+        private BasicButton cancelButton;
 
         private bool isDecide;
         private Action onDecide;

@@ -43,7 +43,8 @@ namespace Product.View.Parts
             }
         }
 
-        void Awake() { this.toggle.onValueChanged.AddListener(this.OnValueChange); }
+        // The editor wired the toggle's change to OnValueChange, and the cell's button: a tap to OnClick, a long tap to OnLongTap.
+        void Awake() { this.toggle.onValueChanged.AddListener(this.OnValueChange); this.button.ClickHandler.AddListener(this.OnClick); this.button.LongTapHandler.AddListener(this.OnLongTap); }
 
         public void OnClick()
         {
@@ -77,6 +78,8 @@ namespace Product.View.Parts
         private NoneToggleTransition backgroundToggle;
         [SerializeField]
         private NoneToggleTransition selectToggle;
+        [SerializeField]
+        private BasicButton button;
 
         private Action onSelectSkill;
         private CardSkillInfo info;

@@ -21,6 +21,10 @@ namespace Product.View.Screen
         GameObject intimacyPlateObj;
         [SerializeField]
         BasicText intimacyPlateText;
+        [SerializeField]
+        BasicButton backButton;
+        [SerializeField]
+        BasicButton infoButton;
 
         AlbumModel model;
 
@@ -121,7 +125,8 @@ namespace Product.View.Screen
             });
         }
 
-        void Awake() { iconSettingButton.ClickHandler.AddListener(OnClickIconSetting); }
+        // The editor wired the icon setting, back and info buttons to their OnClick handlers.
+        void Awake() { iconSettingButton.ClickHandler.AddListener(OnClickIconSetting); backButton.ClickHandler.AddListener(OnClickBack); infoButton.ClickHandler.AddListener(OnClickInfo); }
 
         public void OnClickBack()
         {

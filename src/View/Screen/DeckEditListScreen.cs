@@ -24,6 +24,8 @@ namespace Product.View.Screen
 
         [SerializeField]
         BasicTab characterTab;
+        [SerializeField]
+        BasicButton backButton;
 
         /// <summary>
         /// The lock belongs to the NOT_ESCAPE group and has LockTime -1. It is held while a
@@ -34,6 +36,8 @@ namespace Product.View.Screen
             this.lockInfo = new ExclusiveInfo(this);
             this.lockInfo.TargetGroup = ExclusiveGroup.NOT_ESCAPE;
             this.lockInfo.LockTime = -1f;
+            // The editor wired the tab's page change to OnChangePage and the back button to OnBackButton.
+            characterTab.ChangePageHandler.AddListener(OnChangePage); backButton.ClickHandler.AddListener(OnBackButton);
         }
 
         public class Preloader : IPreload

@@ -34,6 +34,12 @@ namespace Product.View.Screen
         BasicButton editDeckButton;
         [SerializeField]
         BasicButton changeNameButton;
+        [SerializeField]
+        BasicButton recommendButton;
+        [SerializeField]
+        BasicButton backButton;
+        [SerializeField]
+        BasicButton infoButton;
 
         bool isDirectMove;
         DeckTopModel model;
@@ -76,6 +82,7 @@ namespace Product.View.Screen
             // The editor wired each button to its handler.
             selectMainButton.ClickHandler.AddListener(OnSelectMain); clearDeckButton.ClickHandler.AddListener(OnClearDeck); copyDeckButton.ClickHandler.AddListener(OnCopyMain);
             editDeckButton.ClickHandler.AddListener(OnEditDeck); changeNameButton.ClickHandler.AddListener(OnChangeName);
+            recommendButton.ClickHandler.AddListener(OnRecommandEdit); backButton.ClickHandler.AddListener(OnBackButton); infoButton.ClickHandler.AddListener(OnClickInfo);
             deckCell.CenterHandler.AddListener(OnDeckCenter);
         }
 

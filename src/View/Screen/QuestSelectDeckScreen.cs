@@ -19,6 +19,8 @@ namespace Product.View.Screen
 		[SerializeField] private GameObject dropRateUpIcon;
 		[SerializeField] private BasicButton questStartButton;
 		[SerializeField] private BasicButton editButton;
+		[SerializeField] private BasicButton backButton;
+		[SerializeField] private BasicButton infoButton;
 
 		/// <summary>プレロード情報</summary>
 		public class PreloadParam : IPreload
@@ -93,11 +95,13 @@ namespace Product.View.Screen
 
 		private QuestSelectModel model;
 
-		// The editor wired the start and edit buttons to their OnClick handlers.
+		// The editor wired the start, edit, back and info buttons to their OnClick handlers, and the deck carousel's centring to OnDeckCenter.
 		private void Awake()
 		{
 			questStartButton.ClickHandler.AddListener(OnClickQuestStart);
 			editButton.ClickHandler.AddListener(OnClickEdit);
+			backButton.ClickHandler.AddListener(OnClickBack); infoButton.ClickHandler.AddListener(OnClickInfo);
+			deckCell.CenterHandler.AddListener(OnDeckCenter);
 		}
 
 		/// <summary>

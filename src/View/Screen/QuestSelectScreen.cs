@@ -425,15 +425,18 @@ namespace Product.View.Screen
 
         [SerializeField]
         private BasicFixedSizeList questCell;
+        [SerializeField]
+        private BasicButton infoButton;
 
         private QuestSelectModel model = null;
         private int maxStageIndex;
         private bool isNeedStageListPopulate = true;
 
-        // The editor wired the category tab's page change to OnClickCategoryTab.
+        // The editor wired the category tab's page change to OnClickCategoryTab and the info button to OnClickInfo.
         private void Awake()
         {
             headerObj.AddTabListener(OnClickCategoryTab);
+            infoButton.ClickHandler.AddListener(OnClickInfo);
         }
 
         public override void OnPreactive()

@@ -24,8 +24,13 @@ namespace Product.View.Screen
 		private Transform unitStatusRoot;
 		[SerializeField]
 		private Transform unitListRoot;
+		[SerializeField]
+		private BasicButton backButton;
 
 		#endregion Editor Members
+
+		// The editor wired the back button to OnClickBack.
+		void Awake() { backButton.ClickHandler.AddListener(OnClickBack); }
 
 		#region Preload
 

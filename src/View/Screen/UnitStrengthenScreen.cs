@@ -91,6 +91,8 @@ namespace Product.View.Screen
 		private BasicText informationText;
 		[SerializeField]
 		private GameObject baseChangeButton;	// ベースカード解除ボタンの親オブジェクト
+		[SerializeField]
+		private BasicButton backButton;
 
 		#endregion Editor Members
 
@@ -108,7 +110,8 @@ namespace Product.View.Screen
 
 		#endregion Private Members
 
-		void Awake() { menuTab.ChangePageHandler.AddListener(OnChangeStrengthenMenu); }
+		// The editor wired the menu tab's page change to OnChangeStrengthenMenu and the back button to OnClickBack.
+		void Awake() { menuTab.ChangePageHandler.AddListener(OnChangeStrengthenMenu); backButton.ClickHandler.AddListener(OnClickBack); }
 
 		#region BaseScreen Overrides
 
