@@ -351,5 +351,131 @@ namespace Product.Tests
                 Assert.Equal(110 + 500, account.Coin);
             }
         }
+
+        /// <summary>Quest select: its help names the screen; a quest's drop list opens from its button and closes on a tap.</summary>
+        [Fact]
+        public void QuestSelectShowsItsHelpAndADropListThatCloses()
+        {
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
+            {
+                NewAccountToQuestSelect();
+                Harness.Tap("QuestSelectScreen(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Pick a stage and a quest.");
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 120);
+
+                Harness.Tap("QuestSelectQuestParts(Clone)/dropItemButtonGroup/dropItemButton");
+                Harness.WaitFor("Student Training Book");
+                Harness.Tap("QuestSelectRewardListParts(Clone)");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("QuestSelectRewardListParts(Clone)"), 120));
+            }
+        }
+
+        /// <summary>Deck select: its help; Edit opens the deck edit list (its background under its own key) and back returns;
+        /// back returns to quest select, which opens deck select again; the deck centred in the carousel is the one started.</summary>
+        [Fact]
+        public void DeckSelectShowsItsHelpEditsGoesBackAndStartsTheCentredDeck()
+        {
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
+            {
+                // The second deck holds the main deck's members.
+                var account = NewAccountLoggedInAgain(server, a =>
+                {
+                    var (main, d) = (a.Decks[0], a.Decks[1]);
+                    (d.StudentCard1, d.StudentCard2, d.StudentCard3, d.YokaiCard1, d.YokaiCard2, d.YokaiCard3, d.YokaiCard4, d.YokaiCard5) =
+                        (main.StudentCard1, main.StudentCard2, main.StudentCard3, main.YokaiCard1, main.YokaiCard2, main.YokaiCard3, main.YokaiCard4, main.YokaiCard5);
+                });
+                HomeToQuestSelect();
+                Harness.Tap("QuestSelectQuestParts(Clone)");
+                Harness.WaitForObject(StartButton);
+                Harness.Frames(60);
+                Harness.Tap("QuestSelectDeckScreen(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Choose the unit to take into the quest.");
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 120);
+
+                Harness.Tap("QuestSelectDeckScreen(Clone)/editButtonGroup/editButton");
+                Harness.WaitForLoaded("DeckEditListScreen(Clone)");
+                Assert.Equal("texture=bg_blur", Harness.Describe("BackgroundParts(Clone)"));
+                Assert.DoesNotContain(Harness.Log(), l => l.Contains("Bundle is not exist"));
+                Harness.Tap("DeckEditListScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForLoaded(StartButton);
+                Harness.Tap("QuestSelectDeckScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForLoaded("QuestSelectScreen(Clone)");
+                Harness.Tap("QuestSelectQuestParts(Clone)");
+                Harness.WaitForLoaded(StartButton);
+
+                Harness.Tap("deckCell/nextButtonGroup/nextButton");
+                Harness.WaitFor("Unit 2");
+                Assert.Equal("\"Unit 2\"", Harness.Describe("deckName"));
+                Harness.Frames(30);
+                Harness.Tap(StartButton);
+                Harness.WaitForObject("QuestHudParts(Clone)");
+                Assert.Equal(1, account.Battle.DeckIndex);
+            }
+        }
+
+        /// <summary>The attack button taken after a won battle's last attack (its hand gone) does nothing: the result
+        /// is shown and tapped through to quest select.</summary>
+        [Fact]
+        public void TheAttackButtonDoesNothingAfterTheLastAttackAndTheResultGoesOn()
+        {
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
+            {
+                NewAccountToQuestSelect();
+                StartFirstQuest();
+                Harness.WaitForBattle();
+                for (var turn = 0; turn < 10 && !Harness.Log().Any(l => l.Contains("jingle_quest_001")); turn++)
+                {
+                    Harness.AttackTurn();
+                    Harness.RunUntil(() => Harness.Log().Any(l => l.Contains("jingle_quest_001")), 450);
+                }
+                for (var i = 0; i < 9; i++) { Harness.Tap("attackButtonComponent"); Harness.Frames(10); }
+                Harness.RunUntil(() =>
+                {
+                    foreach (var next in new[] { "QuestResultExpParts(Clone)", "QuestResultGainItemParts(Clone)" })
+                    {
+                        if (Harness.Exists(next)) { Harness.Tap(next + "/tapToNextButtonGroup/tapToNextButton"); }
+                    }
+                    return Harness.Exists("QuestSelectScreen(Clone)");
+                }, 1500);
+
+                Assert.True(Harness.Exists("QuestSelectScreen(Clone)"));
+                Assert.DoesNotContain(Harness.Log(), l => l.Contains("NullReferenceException"));
+            }
+        }
+
+        /// <summary>The battle: its menu's settings (BGM, cut-ins, skill confirmation) are kept on the device when it closes,
+        /// its help names the battle; the students' HP shown follows their bars down to 0 when the enemy annihilates them.</summary>
+        [Fact]
+        public void TheBattleMenuKeepsItsSettingsAndTheHpShownFollowsTheBars()
+        {
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
+            {
+                var data = Harness.StartToHome();
+                var account = server.World.Accounts.Single();
+                server.World.Edit(account.UserId, a => a.Items[9] = new Product.DM.Private.UserItem(9, 1, server.World.Now));
+                HomeToQuestSelect();
+                StartFirstChallengeQuest();
+                Harness.Tap("menuButton");
+                Harness.WaitForObject("QuestMenuOptionParts(Clone)");
+                Harness.Frames(30);
+                Harness.Drag("bgmSlider", -2000, 0);
+                foreach (var toggle in new[] { "cutinToggle", "skillToggle" }) { Harness.Tap(toggle); Harness.Frames(10); } // (a tap locks the others a moment)
+                Assert.Equal("\"0%\"", Harness.Describe("bgmSliderValue"));
+                Harness.Tap("QuestMenuOptionParts(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Three of one kind give a bonus.");
+                Harness.Tap("PopupBaseParts(Clone)#2/closeButtonGroup/closeButton");
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("QuestMenuOptionParts(Clone)"), 300));
+                var prefs = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string>>(System.IO.File.ReadAllText(System.IO.Path.Combine(data, "playerprefs.json")));
+                Assert.Equal(new[] { "0", "0", "0" }, new[] { PlayerPrefsKeys.SoundVolumeBgm, PlayerPrefsKeys.CutinEnable, PlayerPrefsKeys.SkillConfirmEnable }.Select(k => prefs[((int)k).ToString()]));
+
+                Harness.AttackTurn();
+                Harness.WaitFor("Give up");
+                Assert.Equal(new[] { "\"0\"", "\"0\"", "\"0\"" }, new[] { "", "#2", "#3" }.Select(n => Harness.Describe("QuestStudentParts(Clone)" + n + "/hpBarObjGroup/textGroup/text")));
+            }
+        }
     }
 }

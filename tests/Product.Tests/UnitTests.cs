@@ -473,18 +473,7 @@ namespace Product.Tests
             using (var server = Harness.StartServer(true))
             {
                 var account = HomeWith(server, a => { a.MainStories.Add(new Product.DM.Private.UserMainStory(1, 1)); Inventory.AddStudent(server.World, a, 10011, null); });
-                Harness.Tap("dormitoryObjGroup/buttonGroup/button");
-                Harness.WaitForObject("DormitoryTopScreen(Clone)");
-                Harness.Frames(60);
-                Harness.Tap("studentButton");
-                Harness.WaitForObject("DormitoryRoomListScreen(Clone)");
-                Harness.Frames(30);
-                Harness.Tap("characterParts[0]");
-                Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
-                Harness.Frames(60);
-                Harness.Tap("menuTab/buttonsGroup/buttons[2]");
-                Harness.WaitForObject("DormitoryRoomInfoMenuParts(Clone)");
-                Harness.Frames(30);
+                OpenRoomInfoMenu();
                 Harness.Tap("DormitoryMenuParts(Clone)#2/buttonGroup/button");
                 Harness.WaitForObject("AlbumScreen(Clone)/cardListGroup/cardList/AlbumGridParts(Clone)");
                 Harness.Frames(60);
@@ -510,6 +499,59 @@ namespace Product.Tests
             }
         }
     
+
+        /// <summary>From Home to the first student's dormitory room and its info menu (profile, album, ...).</summary>
+        static void OpenRoomInfoMenu()
+        {
+            Harness.Tap("dormitoryObjGroup/buttonGroup/button");
+            Harness.WaitForObject("DormitoryTopScreen(Clone)");
+            Harness.Frames(60);
+            Harness.Tap("studentButton");
+            Harness.WaitForObject("DormitoryRoomListScreen(Clone)");
+            Harness.Frames(30);
+            Harness.Tap("characterParts[0]");
+            Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
+            Harness.Frames(60);
+            Harness.Tap("menuTab/buttonsGroup/buttons[2]");
+            Harness.WaitForObject("DormitoryRoomInfoMenuParts(Clone)");
+            Harness.Frames(30);
+        }
+
+        /// <summary>The album's help, a card's details on a long tap (a tap chooses it), its back button to the room; the
+        /// room's profile shows the student's pose from its pose button.</summary>
+        [Fact]
+        public void TheAlbumShowsHelpAndDetailsAndGoesBackAndTheProfileShowsThePose()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                HomeWith(server, a => { });
+                OpenRoomInfoMenu();
+                Harness.Tap("DormitoryMenuParts(Clone)/buttonGroup/button");
+                Harness.WaitForObject("CharacterProfileParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("CharacterProfileParts(Clone)/poseButtonGroup/poseButton");
+                Harness.WaitForObject("CharacterPosePopupParts(Clone)");
+                Assert.Contains("sprite=pose_101", Harness.Tree());
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)#2/closeButtonGroup/closeButton");
+                ClosePopup();
+
+                Harness.Tap("DormitoryMenuParts(Clone)#2/buttonGroup/button");
+                Harness.WaitForLoaded("AlbumScreen(Clone)/cardListGroup/cardList/AlbumGridParts(Clone)");
+                Harness.Tap("AlbumScreen(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("Choose one as your icon.");
+                ClosePopup();
+                const string Card = "AlbumGridParts(Clone)/cardPartsGroup/cardParts[0]";
+                Harness.Hold(Card, 30);
+                Harness.WaitForObject("CardStatusParts(Clone)");
+                Assert.Equal("\"Student A\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
+                Assert.False(Harness.Exists(Card + "/selectedCursorGroup/selectedCursor"));
+                ClosePopup();
+                Harness.Tap("AlbumScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
+                Assert.False(Harness.Exists("AlbumScreen(Clone)"));
+            }
+        }
 
         /// <summary>The card ids of the open list's cells, in the order they show.</summary>
         static int[] ListedCards()
@@ -574,6 +616,173 @@ namespace Product.Tests
                 OpenYokaiList();
                 FilterAndSort("filterToggles[5]/toggleGroup/toggle");
                 Assert.Equal(new[] { 20003, 20002, 20001, 20005, 20004 }, ListedCards());
+            }
+        }
+
+        /// <summary>Deck edit top: recommend fills the second deck (after its confirmation) on the server and on screen; its
+        /// help names the screen; back returns to the unit screen.</summary>
+        [Fact]
+        public void DeckEditTopRecommendsShowsItsHelpAndGoesBack()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var account = HomeWith(server, a => { });
+                OpenSecondDeck();
+                Harness.Tap("recommendButton");
+                Harness.WaitFor("Fill Unit 2 with the strongest members?");
+                Harness.Frames(30);
+                Harness.Tap(PopupButton + "1]");
+                Assert.True(Harness.RunUntil(() => server.World.RequestLog.Contains("deck/update"), 300));
+                Harness.Frames(60);
+                var (main, second) = (account.Decks[0], account.Decks[1]);
+                Assert.Equal(new[] { main.StudentCard1, main.StudentCard2, main.StudentCard3 }.OrderBy(c => c), new[] { second.StudentCard1, second.StudentCard2, second.StudentCard3 }.OrderBy(c => c));
+                Assert.Equal("\"700\"", Harness.Describe("offenceText"));
+                Assert.Equal("\"Cost 54/60\"", Harness.Describe("costText"));
+
+                Harness.Tap("DeckEditTopScreen(Clone)/infoButtonGroup/infoButton");
+                Harness.WaitFor("let the game fill one for you");
+                ClosePopup();
+                Harness.Tap("DeckEditTopScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("UnitTopScreen(Clone)");
+                Assert.False(Harness.Exists("DeckEditTopScreen(Clone)"));
+            }
+        }
+
+        /// <summary>Deck edit list: a strip's long tap shows its card; a tapped sub student is taken out with the remove cell;
+        /// on the yokai tab a tapped strip is swapped for a card of the list; saving sends the deck; back leaves unsaved.</summary>
+        [Fact]
+        public void DeckMembersAreEditedFromTheirStripsAndTheYokaiTab()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                long yokai = 0;
+                // (level 3: cost 64, room for the sub student)
+                var account = HomeWith(server, a =>
+                {
+                    a.Level = 3;
+                    yokai = Inventory.AddYokai(server.World, a, 20014, null).Id;
+                    a.Decks[0].SubStudentCard1 = Inventory.AddStudent(server.World, a, 10002, null).Id;
+                });
+                OpenDeckEdit();
+                Harness.Tap("editDeckButton");
+                Harness.WaitForLoaded("DeckEditListScreen(Clone)");
+                Harness.Hold("subStudents[0]/buttonGroup/button", 30);
+                Harness.WaitForObject("CardStatusParts(Clone)");
+                Assert.Equal("\"Student B\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
+                ClosePopup();
+                Harness.Tap("subStudents[0]/buttonGroup/button");
+                Harness.Frames(10);
+                Harness.Tap("UnitListRemoveCellParts(Clone)/buttonGroup/button");
+                Harness.Frames(10);
+
+                Harness.Tap("characterTab/buttonsGroup/buttons[1]");
+                Harness.Frames(30);
+                Assert.Equal("\"Units 6\"", Harness.Describe("unitCountText"));
+                Harness.Tap("yokais[0]/buttonGroup/button");
+                Harness.Frames(10);
+                Harness.Tap(Cell(20014));
+                Harness.Frames(10);
+                Assert.Contains("m_20014", Harness.Describe("yokais[0]/stripPartsGroup/stripParts/thumbnailGroup/thumbnail"));
+                Harness.Tap("saveButton");
+                Assert.True(Harness.RunUntil(() => server.World.RequestLog.Contains("deck/update"), 300));
+                Harness.WaitForLoaded("DeckEditTopScreen(Clone)");
+                Assert.Equal(yokai, account.Decks[0].YokaiCard1);
+                Assert.Null(account.Decks[0].SubStudentCard1);
+
+                Harness.Tap("editDeckButton");
+                Harness.WaitForLoaded("DeckEditListScreen(Clone)");
+                Harness.Tap("DeckEditListScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("DeckEditTopScreen(Clone)");
+                Assert.False(Harness.Exists("DeckEditListScreen(Clone)"));
+            }
+        }
+
+        /// <summary>Card list: the status panel's card shows its details on a long tap, a skill its detail on a tap, the
+        /// details' card the large card on a long tap (a tap on it closes it); back returns to the unit screen.</summary>
+        [Fact]
+        public void TheCardListShowsDetailsSkillsAndTheLargeCardAndGoesBack()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                HomeWith(server, a => { });
+                OpenYokaiList();
+                Harness.Tap("thumbnailButton");
+                Harness.Frames(10);
+                Harness.Hold("UnitStatusParts(Clone)/cardButtonGroup/cardButton", 30);
+                Harness.WaitForObject("CardStatusParts(Clone)");
+                Assert.Equal("\"Yokai C\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
+                Harness.Frames(30);
+                Harness.Tap("CardSkillListParts(Clone)/skillComponentsGroup/skillComponents[0]/buttonGroup/button");
+                Harness.WaitFor("Deals damage to one enemy.");
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)#2/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("CardSkillDetailParts(Clone)"), 300);
+                Harness.Hold("CardStatusParts(Clone)/cardButtonGroup/cardButton", 30);
+                Harness.WaitForObject("CardViewerParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("CardViewerParts(Clone)/backgroundGroup/background");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("CardViewerParts(Clone)"), 300));
+                ClosePopup();
+
+                Harness.Tap("UnitListScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("UnitTopScreen(Clone)");
+                Assert.False(Harness.Exists("UnitListScreen(Clone)"));
+            }
+        }
+
+        /// <summary>Strengthen: long taps show the base's and a feed's details; a count chosen for a book is cancelled (nothing
+        /// spent); a skill book's skill is chosen by a tap on its cell (the cost shows) and its detail shows on a long tap;
+        /// the evolution base shows its details on a long tap; back returns to the unit screen.</summary>
+        [Fact]
+        public void StrengthenShowsDetailsOnLongTapsCancelsAChosenCountAndGoesBack()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var account = HomeWith(server, a => { a.Coin = 5000; Inventory.AddStudent(server.World, a, 10002, null); Inventory.Give(server.World, a, 5, 3, null); Inventory.Give(server.World, a, 41, 2, null); });
+                OpenStrengthenWithBase(false, 10001);
+                Harness.Hold("UnitStatusParts(Clone)/cardButtonGroup/cardButton", 30);
+                Harness.WaitFor("Student A");
+                ClosePopup();
+                ChooseInList("feedCards[0]", 10002, inDeck: false);
+                DecideAndCloseList();
+                Harness.Hold("feedCards[0]", 30);
+                Harness.WaitForObject("CardStatusParts(Clone)");
+                Assert.Equal("\"Student B\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
+                ClosePopup();
+
+                Harness.Tap("contentTab/buttonsGroup/buttons[1]");
+                Harness.Frames(30);
+                Harness.Tap("UnitStrengthenItemCellParts(Clone)/useButtonGroup/useButton");
+                Harness.WaitForObject("UnitStrengthenItemCountSelectParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("CountSelectCellParts(Clone)#2");
+                Harness.Tap("UnitStrengthenItemCountSelectParts(Clone)/cancelButtonGroup/cancelButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("UnitStrengthenItemCountSelectParts(Clone)"), 300));
+                Harness.Tap("UnitStrengthenItemCellParts(Clone)#2/useButtonGroup/useButton");
+                Harness.WaitForObject("UnitStrengthenSkillItemCountSelectParts(Clone)");
+                Harness.Frames(30);
+                Harness.Hold("skillComponents[0]/buttonGroup/button", 30);
+                Harness.WaitForObject("CardSkillDetailParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("CardSkillDetailParts(Clone)"), 300);
+                Harness.Tap("skillComponents[0]/buttonGroup/button");
+                Harness.Tap("CountSelectCellParts(Clone)#2");
+                Harness.Frames(5);
+                Assert.Equal("\"3200\"", Harness.Describe("consumeCoinText"));
+                Harness.Tap("UnitStrengthenSkillItemCountSelectParts(Clone)/cancelButtonGroup/cancelButton");
+                Assert.True(Harness.RunUntil(() => !Harness.Exists("UnitStrengthenSkillItemCountSelectParts(Clone)"), 300));
+                Assert.DoesNotContain(server.World.RequestLog, r => r.StartsWith("unit/strengthen"));
+                Assert.Equal((3, 2, 5000), (account.Items[5].Amount, account.Items[41].Amount, account.Coin));
+
+                ChooseInList("menuTab/buttonsGroup/buttons[1]", 10002, inDeck: false);
+                Harness.Hold("unitStatusEvolutionParts/cardButtonGroup/cardButton", 30);
+                Harness.WaitForObject("CardStatusParts(Clone)");
+                Assert.Equal("\"Student B\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
+                ClosePopup();
+                Harness.Tap("UnitStrengthenScreen(Clone)/backButtonGroup/backButton");
+                Harness.WaitForObject("UnitTopScreen(Clone)");
+                Assert.False(Harness.Exists("UnitStrengthenScreen(Clone)"));
             }
         }
     }
