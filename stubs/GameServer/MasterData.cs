@@ -53,7 +53,10 @@ namespace GameServer
                 var dbPath = Path.Combine(dir, "client_master.db");
                 var raw = MasterDb.Build(sqlPath, dbPath, key);
                 var tables = raw.ToDictionary(kv => kv.Key, kv => kv.Value.Select(r => new Row(r)).ToList());
-                return new MasterData(tables, File.ReadAllBytes(dbPath), Path.Combine(Path.GetDirectoryName(Path.GetFullPath(sqlPath)), "bundles"));
+                // A master written elsewhere (a test's variant) takes the bundles beside the repository's.
+                var bundles = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(sqlPath)), "bundles");
+                if (!Directory.Exists(bundles)) { bundles = Path.Combine(Path.GetDirectoryName(GameServerHost.FindMasterSql()), "bundles"); }
+                return new MasterData(tables, File.ReadAllBytes(dbPath), bundles);
             }
             finally
             {
