@@ -248,7 +248,7 @@ namespace Product.Tests
                 var account = HomeWith(server, a => { a.Coin = 5000; feed = Inventory.AddStudent(server.World, a, 10002, null).Id; });
                 var baseCard = account.Students.Single(c => c.StudentCardMId == 10001);
                 OpenStrengthenWithBase(false, 10001);
-                ChooseInList("feedCards[0]", 10002, inDeck: false);
+                ChooseInList("feedCards[0]/buttonGroup/button", 10002, inDeck: false);
                 // base rare 3, cost 10, level 1: 300 + 10 * 10 + 1 * 10 = 410 coins a feed
                 Assert.Equal("\"Cost 410 coins\"", Harness.Describe("infoText1"));
                 DecideAndCloseList();
@@ -277,7 +277,7 @@ namespace Product.Tests
                 long feed = 0;
                 var account = HomeWith(server, a => { a.Coin = 409; feed = Inventory.AddStudent(server.World, a, 10002, null).Id; });
                 OpenStrengthenWithBase(false, 10001);
-                ChooseInList("feedCards[0]", 10002, inDeck: false);
+                ChooseInList("feedCards[0]/buttonGroup/button", 10002, inDeck: false);
                 DecideAndCloseList();
                 Harness.Tap("executeButton");
                 Harness.WaitFor("Not enough coins to strengthen.");
@@ -357,7 +357,7 @@ namespace Product.Tests
                 OpenStrengthenWithBase(false, 10001, inDeck: true);
                 Harness.Tap("contentTab/buttonsGroup/buttons[2]");
                 Harness.Frames(30);
-                ChooseInList("UnitStrengthenLimitBreakContentParts(Clone)/feedCardsGroup/feedCards[0]", 10001, inDeck: false);
+                ChooseInList("UnitStrengthenLimitBreakContentParts(Clone)/feedCardsGroup/feedCards[0]/buttonGroup/button", 10001, inDeck: false);
                 DecideAndCloseList();
                 Harness.Tap("UnitStrengthenLimitBreakContentParts(Clone)/executeButtonGroup/executeButton");
                 Harness.WaitFor("Break the unit's limit?");
@@ -484,7 +484,7 @@ namespace Product.Tests
                 Assert.Contains("10001", Harness.Describe(Grid + "cardParts[1]/cardPartsGroup/cardParts/thumbnailGroup/thumbnail"));
                 Assert.True(Harness.Exists(Grid + "cardParts[1]/iconCardCorsorGroup/iconCardCorsor"));
 
-                Harness.Tap(Grid + "cardParts[0]");
+                Harness.Tap(Grid + "cardParts[0]/buttonGroup/button");
                 Harness.Frames(10);
                 Harness.Tap("iconSettingButton");
                 Harness.Frames(10);
@@ -542,7 +542,7 @@ namespace Product.Tests
                 Harness.WaitFor("Choose one as your icon.");
                 ClosePopup();
                 const string Card = "AlbumGridParts(Clone)/cardPartsGroup/cardParts[0]";
-                Harness.Hold(Card, 30);
+                Harness.Hold(Card + "/buttonGroup/button", 30);
                 Harness.WaitForObject("CardStatusParts(Clone)");
                 Assert.Equal("\"Student A\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
                 Assert.False(Harness.Exists(Card + "/selectedCursorGroup/selectedCursor"));
@@ -743,9 +743,9 @@ namespace Product.Tests
                 Harness.Hold("UnitStatusParts(Clone)/cardButtonGroup/cardButton", 30);
                 Harness.WaitFor("Student A");
                 ClosePopup();
-                ChooseInList("feedCards[0]", 10002, inDeck: false);
+                ChooseInList("feedCards[0]/buttonGroup/button", 10002, inDeck: false);
                 DecideAndCloseList();
-                Harness.Hold("feedCards[0]", 30);
+                Harness.Hold("feedCards[0]/buttonGroup/button", 30);
                 Harness.WaitForObject("CardStatusParts(Clone)");
                 Assert.Equal("\"Student B\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
                 ClosePopup();

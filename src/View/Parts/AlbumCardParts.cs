@@ -1,19 +1,18 @@
 using System;
 using Product.View.Model;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace Product.View.Parts
 {
     /// <summary>
     /// アルバムカードパーツ
     /// </summary>
-    public class AlbumCardParts : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
+    public class AlbumCardParts : MonoBehaviour
     {
-        /// <summary>タップでカードを選ぶ、長押し（0.5秒）でカードの詳細</summary>
-        public void OnPointerDown(PointerEventData eventData) { pressedAt = Time.time; }
-        public void OnPointerClick(PointerEventData eventData) { if (Time.time - pressedAt < 0.5f) { OnClick(); } else { OnLongTap(); } }
-        private float pressedAt;
+        [SerializeField] private Product.UI.Component.BasicButton button;
+
+        // The editor wired the card's button: a tap to OnClick (choose the card), a long tap to OnLongTap (its details).
+        void Awake() { button.ClickHandler.AddListener(OnClick); button.LongTapHandler.AddListener(OnLongTap); }
 
         [SerializeField] private CardSmallParts cardParts;
         [SerializeField] private GameObject maxIntimacyIcon;

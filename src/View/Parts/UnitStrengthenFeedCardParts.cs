@@ -3,18 +3,22 @@ namespace Product.View.Parts
 	using Product.DM;
 	using Product.View.Model;
 	using UnityEngine;
-	using UnityEngine.EventSystems;
 	using UnityEngine.UI;
 
 	/// <summary>
 	/// ユニット強化で表示する素材カードのUI
 	/// </summary>
-	public class UnitStrengthenFeedCardParts : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
+	public class UnitStrengthenFeedCardParts : MonoBehaviour
 	{
-		/// <summary>タップで素材カードの選択を開く、長押し（0.5秒）で素材カードの詳細</summary>
-		public void OnPointerDown(PointerEventData eventData) { pressedAt = Time.time; }
-		public void OnPointerClick(PointerEventData eventData) { if (Time.time - pressedAt < 0.5f) { GetComponentInParent<UnitStrengthenCardFeedsContentBaseParts>().OnClickFeedCard(); } else { OnLongTap(); } }
-		private float pressedAt;
+		[SerializeField]
+		private Product.UI.Component.BasicButton button;
+
+		// The editor wired the card's button: a tap opens the feed card choice, a long tap to OnLongTap (its details).
+		void Awake()
+		{
+			button.ClickHandler.AddListener(() => GetComponentInParent<UnitStrengthenCardFeedsContentBaseParts>().OnClickFeedCard());
+			button.LongTapHandler.AddListener(OnLongTap);
+		}
 
 		/// <summary>サムネ</summary>
 		[SerializeField]
