@@ -61,7 +61,7 @@ namespace GameServer
             long? Yokai(int i) => i < yokaiSlots ? At(yokais, i) : null;
             for (var i = 0; i < m.IntParam("DECK_AMOUNT", 1); i++)
             {
-                var name = string.Format(m.Text("DEFAULT_UNIT_NAME"), i + 1);
+                var name = DeckApi.DefaultName(m, i);
                 a.Decks.Add(i == 0
                     ? new Deck(0, true, name, Student(0), Student(1), Student(2), Sub(0), Sub(1), Yokai(0), Yokai(1), Yokai(2), Yokai(3), Yokai(4))
                     : new Deck(i, false, name, null, null, null, null, null, null, null, null, null, null));

@@ -84,8 +84,11 @@ namespace GameServer
         {
             var a = s.Account;
             var deck = Find(a, req.Index);
-            Replace(a, new Deck(deck.Index, deck.IsMainDeck, string.Format(s.Master.Text("DEFAULT_UNIT_NAME"), deck.Index + 1), null, null, null, null, null, null, null, null, null, null));
+            Replace(a, new Deck(deck.Index, deck.IsMainDeck, DefaultName(s.Master, deck.Index), null, null, null, null, null, null, null, null, null, null));
             return new DeckDeleteResponse();
         }
+
+        /// <summary>The name a deck has until it is named (DEFAULT_UNIT_NAME with its number), as the client's DeckVO gives it.</summary>
+        public static string DefaultName(MasterData m, int index) => string.Format(m.Text("DEFAULT_UNIT_NAME"), index + 1);
     }
 }

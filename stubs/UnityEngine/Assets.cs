@@ -126,9 +126,9 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
     }
 
-    /// <summary>An asset bundle file holds no real assets here: each asset asked for is a blank one named by its name.</summary>
-    /// <summary>A bundle's art is blank; a data asset (a ScriptableObject) takes its serialized fields from the bundle's
-    /// file where that holds a JSON object with a member named like the asset.</summary>
+    /// <summary>An asset bundle file holds no real assets here: each asset asked for is a blank one named by its name, but a
+    /// data asset (a ScriptableObject) takes its serialized fields from the bundle's file where that holds a JSON object with
+    /// a member named like the asset.</summary>
     public partial class AssetBundle : Object
     {
         byte[] data;

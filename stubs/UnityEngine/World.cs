@@ -473,7 +473,8 @@ namespace UnityEngine
                 g.transform.SetParent(owner.transform, false);
                 return g;
             };
-            foreach (var f in ProjectFields(target.GetType()))
+            var fields = ProjectFields(target.GetType()).ToList();
+            foreach (var f in fields)
             {
                 var ft = f.FieldType;
                 if (IsWireable(ft))
@@ -545,7 +546,6 @@ namespace UnityEngine
             }
             // A field named `xRoot` holds the objects of the class's other fields whose names begin with `x`, as the editor's
             // prefab does (`buttonRoot` holds `buttons`, `buttonTexts`; `titleRoot` holds `titleText`, `titleImage`).
-            var fields = ProjectFields(target.GetType()).ToList();
             foreach (var r in fields.Where(f => f.Name.Length > 4 && f.Name.EndsWith("Root")))
             {
                 var root = TransformOf(r.GetValue(target) as Object);
