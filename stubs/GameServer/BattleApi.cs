@@ -295,7 +295,7 @@ namespace GameServer
             }
 
             return new BattleClearResult(new[] { record }, a.Status(), changes.ItemArray, changes.Students.ToArray(), changes.StudentAlbumArray,
-                changes.Yokais.ToArray(), changes.YokaiAlbumArray, new MissionStatistic[0], guildBonus, exp, coin, ap, gained.ToArray(), sentToBox, isFirstClear);
+                changes.Yokais.ToArray(), changes.YokaiAlbumArray, MissionApi.Count(s, a, MissionType.QuestWinCount).ToArray(), guildBonus, exp, coin, ap, gained.ToArray(), sentToBox, isFirstClear);
         }
 
         /// <summary>100 plus GUILD_BONUS_AT_ONE for each other member of the player's guild who played a quest within GUILD_BONUS_TIME, up to GUILD_BONUS_MAX_RATE.</summary>

@@ -65,7 +65,7 @@ namespace GameServer
 
             return new GachaExecuteResponse(acquired, 0, toPresentBox, a.Status(), changes.ItemArray,
                 changes.Students.ToArray(), changes.StudentAlbumArray, changes.Yokais.ToArray(), changes.YokaiAlbumArray,
-                new MissionStatistic[0]);
+                (ResourceType)gacha.Int("resource_type") == ResourceType.GachaPoint ? MissionApi.Count(s, a, MissionType.GachaPointExecCount).ToArray() : new MissionStatistic[0]);
         }
 
         /// <summary>The item a draw of the gacha costs: gems, gacha points, or the gacha's own ticket (bookmark).</summary>

@@ -11,8 +11,8 @@ namespace Product.Tests
     {
         const string Gacha1 = "Students and yokai of every rarity.";
         const string Ticket11 = "Yokai only, each as likely.";
-        const string Point21 = "Drawn with gacha points.";
-        const string Execute1 = "execute1ButtonObjGroup/ButtonGroup/Button";
+        internal const string Point21 = "Drawn with gacha points.";
+        internal const string Execute1 = "execute1ButtonObjGroup/ButtonGroup/Button";
         const string Execute10 = "execute10ButtonObjGroup/ButtonGroup/Button";
         const string PopupOk = "PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]";
 
@@ -31,12 +31,35 @@ namespace Product.Tests
             Harness.WaitForObject("HeaderParts(Clone)");
             Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 600);
             Harness.Frames(30);
+            FooterToGacha();
+            return account;
+        }
+
+        /// <summary>The footer's gacha button, its first-visit tutorial closed.</summary>
+        internal static void FooterToGacha()
+        {
             Harness.Tap("gachaObjGroup/buttonGroup/button");
             Harness.CloseEasyTutorial();
             Harness.RunUntil(() => !Harness.Exists("EasyTutorialParts(Clone)"), 300);
             Harness.Frames(60);
             Harness.WaitFor(Gacha1);
-            return account;
+        }
+
+        /// <summary>A book picked, and the events its clips would send, skip tapped, up to the result. <paramref name="last"/>
+        /// names the page shown: the book's last (each page goes before the earlier ones), "#10" of ten, "" of one.</summary>
+        internal static void BookToResult(string last)
+        {
+            Harness.WaitForLoaded("GachaAnimationScreen(Clone)");
+            Harness.Tap("bookButtons[0]");
+            Harness.Frames(60);
+            Harness.Event("mizuhikiAnim", "OnAnimEnd");
+            Harness.Event("Gacha(Clone)", "OnShowAnimEnd");
+            foreach (var e in new[] { "OnOpenAnimEnd", "OnShowRarity", "OnShowParticleIfNeed", "OnPlayVoice" }) { Harness.Event("Page(Clone)" + last, e); }
+            Harness.Tap("skipButton");
+            Harness.Event("bookmarkParts" + last, "OnAnimEnd");
+            Harness.Event("Page(Clone)" + last, "OnHideAnimEnd");
+            Harness.Event("Gacha(Clone)", "OnHideAnimEnd");
+            Harness.WaitForLoaded("GachaResultScreen(Clone)");
         }
 
         /// <summary>Runs frames until <paramref name="done"/>, for up to 20 s of wall time (downloads of card art take real time).</summary>
@@ -55,7 +78,7 @@ namespace Product.Tests
         static int CarouselLength() => Regex.Matches(Harness.Tree(), @"DotParts\(Clone\)").Count;
 
         /// <summary>Taps the draw button and OK on its confirmation, whose text is returned.</summary>
-        static string Draw(string button)
+        internal static string Draw(string button)
         {
             Harness.Tap(button);
             Harness.WaitForObject("ExecuteConfirmParts(Clone)");
@@ -198,18 +221,7 @@ namespace Product.Tests
             {
                 var account = ToGacha(server, a => a.FreeMoney = 300);
                 Draw(Execute10);
-                Harness.WaitForLoaded("GachaAnimationScreen(Clone)");
-                Harness.Tap("bookButtons[0]");
-                Harness.Frames(60);
-                Harness.Event("mizuhikiAnim", "OnAnimEnd");
-                Harness.Event("Gacha(Clone)", "OnShowAnimEnd");
-                // The page shown is the book's last (each page goes before the earlier ones): the tenth of ten.
-                foreach (var e in new[] { "OnOpenAnimEnd", "OnShowRarity", "OnShowParticleIfNeed", "OnPlayVoice" }) { Harness.Event("Page(Clone)#10", e); }
-                Harness.Tap("skipButton");
-                Harness.Event("bookmarkParts#10", "OnAnimEnd");
-                Harness.Event("Page(Clone)#10", "OnHideAnimEnd");
-                Harness.Event("Gacha(Clone)", "OnHideAnimEnd");
-                Harness.WaitForLoaded("GachaResultScreen(Clone)");
+                BookToResult("#10");
 
                 var drawn = account.GachaHistories.Select(h => server.World.Master.Item(h.ItemMId).Int("target_value").ToString()).ToList();
                 var shown = Regex.Matches(Harness.Tree(), @"ResultGridParts\(Clone\)[^\n]*\n(?:\s+\w+.*\n)*?\s+thumbnail \[Image\] sprite=(\d+)")

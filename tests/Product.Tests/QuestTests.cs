@@ -66,6 +66,19 @@ namespace Product.Tests
             Harness.WaitForObject("QuestSelectScreen(Clone)");
         }
 
+        /// <summary>Taps the result's parts on until quest select is back.</summary>
+        static void TapResultToQuestSelect()
+        {
+            Harness.RunUntil(() =>
+            {
+                foreach (var next in new[] { "QuestResultExpParts(Clone)", "QuestResultGainItemParts(Clone)" })
+                {
+                    if (Harness.Exists(next)) { Harness.Tap(next + "/tapToNextButtonGroup/tapToNextButton"); }
+                }
+                return Harness.Exists("QuestSelectScreen(Clone)");
+            }, 1500);
+        }
+
         /// <summary>Starts and wins the first quest shown, then taps its result on to the event rewards.</summary>
         static void WinFirstQuestToEventRewards()
         {
@@ -176,6 +189,51 @@ namespace Product.Tests
                 Assert.Equal(2, account.Items[5].Amount);
                 Assert.Equal("\"170\"", Harness.Describe("gainExp"));
                 Assert.Equal("\"210\"", Harness.Describe("gainCoin"));
+            }
+        }
+
+        /// <summary>A won quest counts toward daily mission 3 and a point-gacha draw clears normal mission 5: the
+        /// server counts both and the mission list shows what its answers carried.</summary>
+        [Fact]
+        public void AWonQuestAndAPointGachaDrawCountTowardTheirMissions()
+        {
+            using (var server = Harness.StartServer(newAccountsEndTutorial: true))
+            {
+                var account = NewAccountLoggedInAgain(server, a => a.Items[4] = new Product.DM.Private.UserItem(4, 100, a.CreatedAt));
+                HomeToQuestSelect();
+                StartFirstQuest();
+                Harness.WinBattle();
+                TapResultToQuestSelect();
+                Assert.Equal(1, account.MissionStatistic(3, server.World.Now).CurrentCount);
+
+                Harness.RunUntil(() => !Harness.Exists("SceneLoadingParts(Clone)"), 300);
+                Harness.Frames(30);
+                GachaTests.FooterToGacha();
+                Harness.Tap("Tab/buttonsGroup/buttons[2]");
+                Harness.WaitFor(GachaTests.Point21);
+                Harness.Frames(30);
+                Assert.Equal("\"Use Gacha Points 100 to draw 1x?\"", GachaTests.Draw(GachaTests.Execute1));
+                GachaTests.BookToResult("");
+                Assert.False(account.Items.ContainsKey(4));
+                Assert.Equal(1, account.MissionStatistic(5, server.World.Now).CurrentCount);
+                Harness.Frames(30);
+                Harness.Tap("okButton");
+                Harness.WaitForLoaded("GachaScreen(Clone)");
+                Harness.Tap("homeObjGroup/buttonGroup/button");
+                Harness.CloseEasyTutorial();
+
+                // Home tells of the missions the client holds as cleared (5, and 1 at level 2), the list the win's count.
+                Harness.WaitFor("You have cleared missions.");
+                Assert.True(account.MissionStatistic(5, server.World.Now).IsReadCleared);
+                Harness.Tap("PopupBaseParts(Clone)/closeButtonGroup/closeButton");
+                Harness.RunUntil(() => !Harness.Exists("PopupBaseParts(Clone)"), 300);
+                Harness.Frames(30);
+                Harness.Tap("missionButton");
+                Harness.WaitForObject("MissionParts(Clone)");
+                Harness.Frames(30);
+                Harness.Tap("categoryTab/buttonsGroup/buttons[1]");
+                Harness.Frames(30);
+                Assert.Equal("\"1/3\"", Harness.Describe("MissionParts(Clone)/progressTextGroup/progressText"));
             }
         }
 
@@ -431,14 +489,7 @@ namespace Product.Tests
                     Harness.RunUntil(() => Harness.Log().Any(l => l.Contains("jingle_quest_001")), 450);
                 }
                 for (var i = 0; i < 9; i++) { Harness.Tap("attackButtonComponent"); Harness.Frames(10); }
-                Harness.RunUntil(() =>
-                {
-                    foreach (var next in new[] { "QuestResultExpParts(Clone)", "QuestResultGainItemParts(Clone)" })
-                    {
-                        if (Harness.Exists(next)) { Harness.Tap(next + "/tapToNextButtonGroup/tapToNextButton"); }
-                    }
-                    return Harness.Exists("QuestSelectScreen(Clone)");
-                }, 1500);
+                TapResultToQuestSelect();
 
                 Assert.True(Harness.Exists("QuestSelectScreen(Clone)"));
                 Assert.DoesNotContain(Harness.Log(), l => l.Contains("NullReferenceException"));
