@@ -66,17 +66,20 @@ namespace Product.Tests
             Harness.WaitForObject("QuestSelectScreen(Clone)");
         }
 
-        /// <summary>Taps the result's parts on until quest select is back.</summary>
+        /// <summary>Taps the result on until quest select is back: the alert it shows on top (level up, first clear)
+        /// closed first, else its parts tapped on.</summary>
         static void TapResultToQuestSelect()
         {
-            Harness.RunUntil(() =>
+            for (var i = 0; i < 50 && !Harness.Exists("QuestSelectScreen(Clone)"); i++)
             {
-                foreach (var next in new[] { "QuestResultExpParts(Clone)", "QuestResultGainItemParts(Clone)" })
+                var alert = new[] { "PopupBaseParts(Clone)", "WithAnimPopupParts(Clone)" }.FirstOrDefault(Harness.Exists);
+                foreach (var next in alert != null ? new[] { alert + "/closeButtonGroup/closeButton" }
+                    : new[] { "QuestResultExpParts(Clone)/tapToNextButtonGroup/tapToNextButton", "QuestResultGainItemParts(Clone)/tapToNextButtonGroup/tapToNextButton" })
                 {
-                    if (Harness.Exists(next)) { Harness.Tap(next + "/tapToNextButtonGroup/tapToNextButton"); }
+                    if (Harness.Exists(next)) { Harness.Tap(next); }
                 }
-                return Harness.Exists("QuestSelectScreen(Clone)");
-            }, 1500);
+                Harness.Frames(30);
+            }
         }
 
         /// <summary>Starts and wins the first quest shown, then taps its result on to the event rewards.</summary>
