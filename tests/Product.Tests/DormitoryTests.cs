@@ -125,7 +125,8 @@ namespace Product.Tests
             }
         }
 
-        static void ToStudentRoom()
+        /// <summary>From Home to the first student's dormitory room.</summary>
+        internal static void ToStudentRoom()
         {
             ToDormitoryTop();
             Harness.Tap("studentButton");

@@ -500,18 +500,18 @@ namespace Product.Tests
         }
     
 
+        /// <summary>The back button of <paramref name="screen"/>: <paramref name="to"/> is shown, the screen gone.</summary>
+        static void Back(string screen, string to)
+        {
+            Harness.Tap(screen + "/backButtonGroup/backButton");
+            Harness.WaitForObject(to);
+            Assert.False(Harness.Exists(screen));
+        }
+
         /// <summary>From Home to the first student's dormitory room and its info menu (profile, album, ...).</summary>
         static void OpenRoomInfoMenu()
         {
-            Harness.Tap("dormitoryObjGroup/buttonGroup/button");
-            Harness.WaitForObject("DormitoryTopScreen(Clone)");
-            Harness.Frames(60);
-            Harness.Tap("studentButton");
-            Harness.WaitForObject("DormitoryRoomListScreen(Clone)");
-            Harness.Frames(30);
-            Harness.Tap("characterParts[0]");
-            Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
-            Harness.Frames(60);
+            DormitoryTests.ToStudentRoom();
             Harness.Tap("menuTab/buttonsGroup/buttons[2]");
             Harness.WaitForObject("DormitoryRoomInfoMenuParts(Clone)");
             Harness.Frames(30);
@@ -547,9 +547,7 @@ namespace Product.Tests
                 Assert.Equal("\"Student A\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
                 Assert.False(Harness.Exists(Card + "/selectedCursorGroup/selectedCursor"));
                 ClosePopup();
-                Harness.Tap("AlbumScreen(Clone)/backButtonGroup/backButton");
-                Harness.WaitForObject("DormitoryRoomTopScreen(Clone)");
-                Assert.False(Harness.Exists("AlbumScreen(Clone)"));
+                Back("AlbumScreen(Clone)", "DormitoryRoomTopScreen(Clone)");
             }
         }
 
@@ -642,9 +640,7 @@ namespace Product.Tests
                 Harness.Tap("DeckEditTopScreen(Clone)/infoButtonGroup/infoButton");
                 Harness.WaitFor("let the game fill one for you");
                 ClosePopup();
-                Harness.Tap("DeckEditTopScreen(Clone)/backButtonGroup/backButton");
-                Harness.WaitForObject("UnitTopScreen(Clone)");
-                Assert.False(Harness.Exists("DeckEditTopScreen(Clone)"));
+                Back("DeckEditTopScreen(Clone)", "UnitTopScreen(Clone)");
             }
         }
 
@@ -691,9 +687,7 @@ namespace Product.Tests
 
                 Harness.Tap("editDeckButton");
                 Harness.WaitForLoaded("DeckEditListScreen(Clone)");
-                Harness.Tap("DeckEditListScreen(Clone)/backButtonGroup/backButton");
-                Harness.WaitForObject("DeckEditTopScreen(Clone)");
-                Assert.False(Harness.Exists("DeckEditListScreen(Clone)"));
+                Back("DeckEditListScreen(Clone)", "DeckEditTopScreen(Clone)");
             }
         }
 
@@ -724,9 +718,7 @@ namespace Product.Tests
                 Assert.True(Harness.RunUntil(() => !Harness.Exists("CardViewerParts(Clone)"), 300));
                 ClosePopup();
 
-                Harness.Tap("UnitListScreen(Clone)/backButtonGroup/backButton");
-                Harness.WaitForObject("UnitTopScreen(Clone)");
-                Assert.False(Harness.Exists("UnitListScreen(Clone)"));
+                Back("UnitListScreen(Clone)", "UnitTopScreen(Clone)");
             }
         }
 
@@ -780,9 +772,7 @@ namespace Product.Tests
                 Harness.WaitForObject("CardStatusParts(Clone)");
                 Assert.Equal("\"Student B\"", Harness.Describe("CardStatusParts(Clone)/cardNameGroup/cardName"));
                 ClosePopup();
-                Harness.Tap("UnitStrengthenScreen(Clone)/backButtonGroup/backButton");
-                Harness.WaitForObject("UnitTopScreen(Clone)");
-                Assert.False(Harness.Exists("UnitStrengthenScreen(Clone)"));
+                Back("UnitStrengthenScreen(Clone)", "UnitTopScreen(Clone)");
             }
         }
     }
