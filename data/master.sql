@@ -34,8 +34,9 @@
 -- Resources. The client downloads AppConfig.StaticUrl + path and accepts the file only if the
 -- SHA-1 (lower-case hex) of its bytes equals hash; the files are stand-in placeholders whose
 -- content is the UTF-8 bytes of the bundle name, so hash = SHA-1(name), but for a bundle of data
--- assets, whose file is data/bundles/<name> (splitinfo: the card icon and thumbnail bundles' split
--- settings, one entry a card) and hash its SHA-1.
+-- assets or placeholder art, whose file is data/bundles/<name> (splitinfo: the card icon and
+-- thumbnail bundles' split settings, one entry a card; anim_strengthen: the evolution effect's
+-- placeholder prefab, the children the client looks up) and hash its SHA-1.
 
 BEGIN TRANSACTION;
 
@@ -67,7 +68,7 @@ INSERT INTO m_asset_bundle (name, platform, path, hash, is_encrypted) VALUES
     ('anim_quest', 2, 'android/anim_quest', '32fbbddaa41fcc9c6b788a473fe8ec52b9f0d0e4', 0),
     ('anim_rankup', 2, 'android/anim_rankup', '2bebf870c6288ac85eb86d6eb15074eb4534d5bc', 0),
     ('anim_story', 2, 'android/anim_story', '9f8d88bc6812d46ac2710e37cbfcc50f5320071f', 0),
-    ('anim_strengthen', 2, 'android/anim_strengthen', 'a47dc4cfa5e1b55a59a0855a5be0ed21acda8c04', 0),
+    ('anim_strengthen', 2, 'android/anim_strengthen', 'd53cb871ca482fa1fee162c71ff8a69360ea5121', 0),
     ('bg_dormitory', 2, 'android/bg_dormitory', '4025ed1085027b053408215416559f0d1ac36c0b', 0),
     ('bg_gacha', 2, 'android/bg_gacha', 'a58ed69630241fa57f4d7f5687bb23829981e149', 0),
     ('dormitory_sound', 2, 'android/dormitory_sound', 'caca719c0dd66039e5a064cce02fedac3e6dd56e', 0),

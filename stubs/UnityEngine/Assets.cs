@@ -126,9 +126,9 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
     }
 
-    /// <summary>An asset bundle file holds no real assets here: each asset asked for is a blank one named by its name, but a
-    /// data asset (a ScriptableObject) takes its serialized fields from the bundle's file where that holds a JSON object with
-    /// a member named like the asset.</summary>
+    /// <summary>An asset bundle file holds no real assets here: each asset asked for is a blank one named by its name, but
+    /// where the bundle's file holds a JSON object with a member named like the asset, a data asset (a ScriptableObject)
+    /// takes its serialized fields from it and a prefab its placeholder children.</summary>
     public partial class AssetBundle : Object
     {
         byte[] data;
@@ -148,10 +148,30 @@ namespace UnityEngine
         public Object LoadAsset(string name, Type type)
         {
             var asset = Assets.Make(type, name);
-            if (asset is ScriptableObject && data != null && data.Length > 0 && data[0] == '{'
-                && Newtonsoft.Json.Linq.JObject.Parse(System.Text.Encoding.UTF8.GetString(data))[name] is Newtonsoft.Json.Linq.JObject fields)
+            if (data == null || data.Length == 0 || data[0] != '{'
+                || !(Newtonsoft.Json.Linq.JObject.Parse(System.Text.Encoding.UTF8.GetString(data))[name] is Newtonsoft.Json.Linq.JObject fields))
+            {
+                return asset;
+            }
+            if (asset is ScriptableObject)
             {
                 JsonUtility.FromJsonOverwrite(fields.ToString(), asset);
+            }
+            else if (asset is GameObject go && go.transform.childCount == 0)
+            {
+                // A placeholder prefab's children: each member a path of child names, made in order, and the type name
+                // of the component it carries ("" for none).
+                foreach (var child in fields.Properties())
+                {
+                    var t = go.transform;
+                    foreach (var n in child.Name.Split('/'))
+                    {
+                        var next = t.Find(n);
+                        if (next == null) { next = new GameObject(n, true).transform; next.SetParent(t, false); }
+                        t = next;
+                    }
+                    if ((string)child.Value != "") { t.gameObject.AddComponent(World.FindType((string)child.Value, typeof(Component))); }
+                }
             }
             return asset;
         }

@@ -336,8 +336,8 @@ namespace Product.Tests
         }
 
         /// <summary>Limit break and evolution: a copy of the base breaks its limit (max level 40 -> 45); then a card at its
-        /// rarity's max level evolves into its next card with its required items; both hold on the server.
-        /// (The evolution's effect is an art prefab the stand-in leaves blank, so its result popup isn't reached.)</summary>
+        /// rarity's max level evolves into its next card with its required items, its effect tapped through to the result;
+        /// both hold on the server.</summary>
         [Fact]
         public void BreakingALimitAndEvolvingHoldOnTheServer()
         {
@@ -383,7 +383,19 @@ namespace Product.Tests
                 Harness.Frames(30);
                 Harness.Tap("PopupBaseParts(Clone)#2/rootGroup/root/PopupContentBaseParts(Clone)/buttonRootGroup/buttonRoot/buttonsGroup/buttons[1]");
                 Assert.True(Harness.RunUntil(() => server.World.RequestLog.Contains("unit/evolve_student"), 300));
+                // the effect: a tap skips it, the next closes it, and the result popup opens
+                Harness.WaitForObject("UnitEvolutionEffectParts(Clone)");
                 Harness.Frames(10);
+                Harness.Tap("UnitEvolutionEffectParts(Clone)");
+                Harness.Frames(10);
+                Harness.Tap("UnitEvolutionEffectParts(Clone)");
+                Harness.WaitFor("Evolved");
+                Assert.Equal(new[] { "\"Max level\"", "\"50\"", "\"(+10)\"" }, new[] { "Label", "Value", "Diff" }.Select(t =>
+                    Harness.Describe("UnitEvolutionResultParts(Clone)/statusParamsGroup/statusParams[1]/" + t + "Group/" + t)));
+                ClosePopup();
+                // the list is refreshed: the evolved card, which can't evolve again, has left it (one 10002 of two stays)
+                Assert.False(Harness.Exists("UnitEvolutionEffectParts(Clone)"));
+                Assert.Single(Harness.Tree().Split("UnitListCellParts(Clone) [").Where(c => c.Contains("_10002\n")));
 
                 var evolved = account.Students.Single(c => c.Id == evolving);
                 Assert.Equal(10012, evolved.StudentCardMId);
