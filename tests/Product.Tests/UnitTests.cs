@@ -395,7 +395,7 @@ namespace Product.Tests
                 ClosePopup();
                 // the list is refreshed: the evolved card, which can't evolve again, has left it (one 10002 of two stays)
                 Assert.False(Harness.Exists("UnitEvolutionEffectParts(Clone)"));
-                Assert.Single(Harness.Tree().Split("UnitListCellParts(Clone) [").Where(c => c.Contains("_10002\n")));
+                Assert.Single(Harness.Tree().Split("UnitListCellParts(Clone) ["), c => c.Contains("_10002\n"));
 
                 var evolved = account.Students.Single(c => c.Id == evolving);
                 Assert.Equal(10012, evolved.StudentCardMId);
