@@ -146,6 +146,7 @@ namespace Product.DM
             // 敵の状態
             foreach (var status in saveData.EnemyStatus)
             {
+                if (status == null) { continue; }
                 // Only the current wave's enemies are restored; earlier waves keep the fresh state
                 // built by the chained constructor.
                 var enemy = this.CurrentWave.Enemies[status.Index];
@@ -176,6 +177,7 @@ namespace Product.DM
             // 控えはForEachで紐付け
             foreach (var status in saveData.StudentStatus)
             {
+                if (status == null) { continue; }
                 var student = this.Students.Where(s => s != null && status.Id == s.Id).FirstOrDefault();
                 // Throws if a saved student id no longer matches any deck student.
                 student.Hp = status.Hp;
