@@ -291,7 +291,7 @@ namespace Product.DM
             var afterCard = new MyStudentCardVO(new StudentCard(
                 baseCard.Id,
                 baseCard.CardMId,
-                baseCard.Exp,
+                baseCard.TotalExp,
                 baseCard.LimitBreakCount,
                 baseCard.QuestSkill1VO == null ? 1 : baseCard.QuestSkill1VO.Lv,
                 baseCard.QuestSkill2VO == null ? 1 : baseCard.QuestSkill2VO.Lv,
@@ -592,9 +592,9 @@ namespace Product.DM
                     break;
 
                 case ItemType.StrengthenYokaiQuestAllSkill:
-                    // The all-skill item covers the single spirit skill; a null skill slot would
-                    // fail in StrengthenQuestSkillDryrun.
-                    skills.Add(baseCard.QuestSkillVO);
+                    // The all-skill item covers the single spirit skill; an empty skill slot adds
+                    // nothing, so the item is refused.
+                    if (baseCard.QuestSkillVO != null) skills.Add(baseCard.QuestSkillVO);
                     break;
 
                 default:
@@ -606,7 +606,7 @@ namespace Product.DM
             var afterCard = new MyYokaiCardVO(new YokaiCard(
                 baseCard.Id,
                 baseCard.CardMId,
-                baseCard.Exp,
+                baseCard.TotalExp,
                 baseCard.LimitBreakCount,
                 baseCard.QuestSkillVO == null ? 1 : baseCard.QuestSkillVO.Lv,
                 baseCard.CreatedAt)
