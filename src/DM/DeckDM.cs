@@ -246,6 +246,10 @@ namespace Product.DM
 				.ToList();
 			
 			// 取りあえず決め
+			if (studentList.Count < 3 || yokaiList.Count < 5) {
+				callback ();
+				return;
+			}
 			deck.Student1 = studentList [0];
 			deck.Student2 = studentList [1];
 			deck.Student3 = studentList [2];
@@ -310,6 +314,8 @@ namespace Product.DM
 					deck.SubStudent1 = null;
 					recommendDeck = deck.Copy();
 				} else { // 探索失敗
+					callback ();
+					return;
 				}
 			}
 

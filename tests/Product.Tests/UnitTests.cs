@@ -656,6 +656,29 @@ namespace Product.Tests
             }
         }
 
+        /// <summary>Recommend with fewer different yokai than a deck holds fills nothing and sends nothing.</summary>
+        [Fact]
+        public void RecommendWithTooFewYokaiLeavesTheDeckEmpty()
+        {
+            using (var server = Harness.StartServer(true))
+            {
+                var account = HomeWith(server, a =>
+                {
+                    a.Yokais.RemoveAll(y => y.Id == a.Decks[0].YokaiCard5);
+                    a.Decks[0].YokaiCard5 = null;
+                });
+                OpenSecondDeck();
+                Harness.Tap("recommendButton");
+                Harness.WaitFor("Fill Unit 2 with the strongest members?");
+                Harness.Frames(30);
+                Harness.Tap(PopupButton + "1]");
+                Harness.Frames(60);
+                Assert.DoesNotContain("deck/update", server.World.RequestLog);
+                Assert.Null(account.Decks[1].StudentCard1);
+                Back("DeckEditTopScreen(Clone)", "UnitTopScreen(Clone)");
+            }
+        }
+
         /// <summary>Deck edit list: a strip's long tap shows its card; a tapped sub student is taken out with the remove cell;
         /// on the yokai tab a tapped strip is swapped for a card of the list; saving sends the deck; back leaves unsaved.</summary>
         [Fact]
