@@ -65,7 +65,8 @@ namespace Product.DM
                 case ResourceType.Event1Bookmark:
                 case ResourceType.Event2Bookmark:
                 case ResourceType.Event3Bookmark:
-                    return ItemDM.GetGachaTicket(this.Id).Amount;
+                    var ticket = ItemDM.GetGachaTicket(this.Id);
+                    return ticket == null ? 0 : ticket.Amount;
                 default:
                     throw new System.NotImplementedException(string.Format("{0} is not implements.", ResourceType));
                 }

@@ -74,6 +74,9 @@ namespace Product.DM
 			// Takes the first gacha ticket master whose target_value matches the gacha ID; if
 			// there are several, which one comes first depends on the query's row order.
 			var master = ItemMaster.GetList(string.Format("WHERE item_type={0} AND target_value={1}", (int)ItemType.GachaTicket, gachaId)).FirstOrDefault();
+			if (master == null) {
+				return null;
+			}
 			return GetItem(master);
 		}
 
