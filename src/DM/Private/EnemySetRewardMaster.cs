@@ -33,7 +33,7 @@ namespace Product.DM.Private
         /// </summary>
         public static EnemySetRewardMaster Get(int enemySetId, int enemySetPattern, int index)
         {
-            string sql = "SELECT * FROM m_enemy_set_reward WHERE enemy_set_id = {0} AND enemy_set_pattern = {1} AND index = {2}";
+            string sql = "SELECT * FROM m_enemy_set_reward WHERE enemy_set_id = {0} AND enemy_set_pattern = {1} AND \"index\" = {2}";
             sql = string.Format(sql, enemySetId, enemySetPattern, index);
             List<Dictionary<string, object>> datalist = SqliteDB.Get("default").ExecuteQuery(sql);
             if (datalist.Count == 0)
