@@ -86,7 +86,7 @@ namespace Product.DM.Private
 			if (this.IsEmpty)
 			{
 				this.IsNew = false;
-				this.lastId = -1;
+				this.lastId = PlayerPrefs.GetInt(PlayerPrefsKeys.ReadNotificationId, this.lastId);
 				return this.notifications;
 			}
 
