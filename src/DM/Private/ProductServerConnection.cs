@@ -359,7 +359,18 @@ namespace Product.DM.Private
 
 				// The server's processing marker body is handled like a timeout and re-sent after
 				// the same wait.
-				if (shouldRetry || webRes.downloadHandler.text == AppConst.ApiProcessingStr)
+				if (webRes.downloadHandler.text == AppConst.ApiProcessingStr)
+				{
+					if (retryCount < AppConfig.ApiMaxRetryCount && Clock.Now() < firstRequestTime + AppConfig.ApiMaxRetryTime)
+					{
+						shouldRetry = true;
+					}
+					else
+					{
+						isTimeout = true;
+					}
+				}
+				if (shouldRetry)
 				{
 					// 毎回一秒待機すると来すぎるので
 					var waitTime = apiTimeOutSec - (Time.realtimeSinceStartup - startTime);
