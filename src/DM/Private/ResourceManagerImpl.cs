@@ -268,6 +268,7 @@ namespace Product.DM.Private
 			}, (status, message) => {
 				MyLogger.LogError(message);
 				loader.Dispose();
+				loadingList.Remove(loader);
 				// Unknown errors are reported as FileBroken. A new LoadErrorStatus value throws
 				// here until it gets its own case.
 				switch (status) {
