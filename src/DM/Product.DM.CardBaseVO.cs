@@ -110,7 +110,7 @@ namespace Product.DM {
 
     // 限界突破回数が最大に達しているか
     public bool IsLimitBreakMax {
-      get { return AppParameter.MaxLimitBreakCount < LimitBreakCount; }
+      get { return AppParameter.MaxLimitBreakCount <= LimitBreakCount; }
     }
 
     // 限界突破に必要なコイン
