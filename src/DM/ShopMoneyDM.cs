@@ -323,8 +323,9 @@ namespace Product.DM
                 foreach (var p in products)
                 {
                     var storeInfo = resProducts.FirstOrDefault(r => r.definition.id == p.StoreProductId);
-                    // Throws if the store did not return a product with this id, because
+                    // Products the store did not return are left out, because
                     // FirstOrDefault then yields null.
+                    if (storeInfo == null) continue;
                     var price = storeInfo.metadata.localizedPriceString;
                     // Products the store gives no price for are left out of the list.
                     if (string.IsNullOrEmpty(price)) continue;
