@@ -14,9 +14,10 @@ namespace Galtavex {
 		/// </summary>
 		/// <param name="config">Configuration of the Fox SDK</param>
 		public static void activate(FoxConfig config) {
-			// Every call forwards straight to the Android bridge, so on other platforms these
-			// wrappers reach AndroidJavaObject code rather than the no-op defaults.
-			FoxTrackPluginAndroid.activate(config);
+			// Every call forwards to the Android bridge only on Android; on other platforms these
+			// wrappers fall back to the no-op defaults.
+			if (Application.platform == RuntimePlatform.Android)
+				FoxTrackPluginAndroid.activate(config);
 
 			Debug.Log ("FOX-LIB activate");
 
@@ -28,7 +29,8 @@ namespace Galtavex {
 		public static void trackInstall() {
 			// Same install tracking with no option object, so no buid, redirect URL, opt-out or
 			// completion listener is passed.
-			FoxTrackPluginAndroid.trackInstall ();
+			if (Application.platform == RuntimePlatform.Android)
+				FoxTrackPluginAndroid.trackInstall ();
 
 			Debug.Log ("FOX-LIB onLaunch");
 
@@ -39,7 +41,8 @@ namespace Galtavex {
 		/// </summary>
 		/// <param name="option">Option.</param>
 		public static void trackInstall(FoxTrackOption option) {
-			FoxTrackPluginAndroid.trackInstall (option);
+			if (Application.platform == RuntimePlatform.Android)
+				FoxTrackPluginAndroid.trackInstall (option);
 			Debug.Log ("FOX-LIB onLaunch with options");
 
 		}
@@ -48,7 +51,8 @@ namespace Galtavex {
 		/// Track the session
 		/// </summary>
 		public static void trackSession() {
-			FoxTrackPluginAndroid.trackSession ();
+			if (Application.platform == RuntimePlatform.Android)
+				FoxTrackPluginAndroid.trackSession ();
 
 			Debug.Log ("FOX-LIB session");
 		}
@@ -60,7 +64,8 @@ namespace Galtavex {
 		public static void trackEvent(FoxEvent foxEvent) {
 			// An event whose name is null or empty, or whose ltvPointId is negative, reaches the
 			// SDK as a null Java object.
-			FoxTrackPluginAndroid.trackEvent (foxEvent);
+			if (Application.platform == RuntimePlatform.Android)
+				FoxTrackPluginAndroid.trackEvent (foxEvent);
 
 			Debug.Log ("FOX-LIB sendEvent");
 		}
@@ -70,7 +75,8 @@ namespace Galtavex {
 		/// </summary>
 		/// <param name="url">URL.</param>
 		public static void trackEventByBrowser(string url) {
-			FoxTrackPluginAndroid.trackEventByBrowser(url);
+			if (Application.platform == RuntimePlatform.Android)
+				FoxTrackPluginAndroid.trackEventByBrowser(url);
 
 			Debug.Log ("FOX-LIB launch external browser");
 		}
@@ -81,7 +87,7 @@ namespace Galtavex {
 		/// <returns>The conversion completed.</returns>
 		public static bool isConversionCompleted() {
 			// Asked of the SDK on every call; nothing is cached on this side.
-			return FoxTrackPluginAndroid.isConversionCompleted ();
+			return Application.platform == RuntimePlatform.Android ? FoxTrackPluginAndroid.isConversionCompleted () : false;
 		}
 
 		/// <summary>
@@ -89,7 +95,8 @@ namespace Galtavex {
 		/// </summary>
 		/// <param name="userInfo">User info.</param>
 		public static void setUserInfo(string userInfo) {
-			FoxTrackPluginAndroid.setUserInfo (userInfo);
+			if (Application.platform == RuntimePlatform.Android)
+				FoxTrackPluginAndroid.setUserInfo (userInfo);
 
 			Debug.Log ("FOX-LIB set user info");
 
@@ -102,7 +109,7 @@ namespace Galtavex {
 		public static string getUserInfo() {
 			Debug.Log ("FOX-LIB get user info");
 			// Logs before the call, so the message appears even if the bridge call throws.
-			return FoxTrackPluginAndroid.getUserInfo ();
+			return Application.platform == RuntimePlatform.Android ? FoxTrackPluginAndroid.getUserInfo () : null;
 		}
 
 		/// <summary>
@@ -111,7 +118,7 @@ namespace Galtavex {
 		/// <returns>The xuniq identifier.</returns>
 		public static string getXuniqId() {
 			Debug.Log ("FOX-LIB get xuniq id");
-			return FoxTrackPluginAndroid.getXuniqId ();
+			return Application.platform == RuntimePlatform.Android ? FoxTrackPluginAndroid.getXuniqId () : null;
 		}
 
 	}
