@@ -54,12 +54,12 @@ namespace Product.UI.Component
 				return provider;
 			}
 			
-			// Content is resized for the new provider before the cells already built are cleared.
+			// The cells already built are cleared before content is resized for the new provider.
 			set
 			{
+				Clear();
 				provider = value;
 				UpdateContentSize();
-				Clear();
 			}
 		}
 		
@@ -228,7 +228,7 @@ namespace Product.UI.Component
 			else if (directionType == DragDirection.Vertical)
 			{
 				newContentPos.x = content.anchoredPosition.x;
-				newContentPos.y = content.anchoredPosition.y + (newContentPos.y - populatedInfo.Target.localPosition.y) + (provider.Size.y + space) * (currentIndex - index);
+				newContentPos.y = content.anchoredPosition.y + (newContentPos.y - populatedInfo.Target.localPosition.y) + (provider.Size.y + space) * (index - currentIndex);
 			}
 			
 			if (immediately)
