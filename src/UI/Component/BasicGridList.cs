@@ -211,7 +211,7 @@ namespace Product.UI.Component
 						
 						case CellAlignment.TopOrLeft :
 						{
-							position.x = pad.left + provider.Size.x * 0.5f + (provider.Size.x + space) * column - space;
+							position.x = pad.left + provider.Size.x * 0.5f + (provider.Size.x + space) * column;
 						}
 						break;
 					}
