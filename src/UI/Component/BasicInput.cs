@@ -96,7 +96,7 @@ public class BasicInput : InputField {
 
 	protected override void Start() {
 
-		// Persistent onEndEdit listeners are switched off and added again after
+		// Persistent onEndEdit listeners taking a string are switched off and added again after
 		// ValidateAndUpdateText, so they run after the text has been cleaned.
 		int count = this.onEndEdit.GetPersistentEventCount();
 
@@ -106,9 +106,10 @@ public class BasicInput : InputField {
 			var target		= this.onEndEdit.GetPersistentTarget(i);
 			var methodName	= this.onEndEdit.GetPersistentMethodName(i);
 
-			// GetValidMethodInfo returns null when no method matches; invoking it would then throw
-			// when the event fires.
+			// GetValidMethodInfo returns null when no method takes a string; such a listener is
+			// left on as it is.
 			var info		= UnityEvent.GetValidMethodInfo(target, methodName, new Type[] { typeof(string) });
+			if (info == null) { continue; }
 			var action		= new UnityAction<string>((t) => info.Invoke(target, new object[] { t }));
 
 			con[i] = action;
@@ -118,7 +119,7 @@ public class BasicInput : InputField {
 		this.onEndEdit.AddListener(ValidateAndUpdateText);
 
 		for (int i = 0; i < count; i++) {
-			this.onEndEdit.AddListener(con[i]);
+			if (con[i] != null) { this.onEndEdit.AddListener(con[i]); }
 		}
 
 		base.Start();
