@@ -37,8 +37,8 @@ namespace Product.UI.Component
 			
 			set
 			{
-				provider = value;
 				Clear();
+				provider = value;
 			}
 		}
 		
@@ -57,7 +57,11 @@ namespace Product.UI.Component
 			// The layout is configured before base.Awake, and only when content is assigned.
 			if (content != null)
 			{
-				ContentSizeFitter sizeFit = content.GetComponent<ContentSizeFitter>() ?? content.gameObject.AddComponent<ContentSizeFitter>();
+				ContentSizeFitter sizeFit = content.GetComponent<ContentSizeFitter>();
+				if (sizeFit == null)
+				{
+					sizeFit = content.gameObject.AddComponent<ContentSizeFitter>();
+				}
 				if (directionType == DragDirection.Horizontal)
 				{
 					horizontal = true;
@@ -68,10 +72,14 @@ namespace Product.UI.Component
 					VerticalLayoutGroup verticalLayout = content.GetComponent<VerticalLayoutGroup>();
 					if (verticalLayout != null)
 					{
-						Destroy(verticalLayout);
+						DestroyImmediate(verticalLayout);
 					}
 					
-					HorizontalLayoutGroup horizontalLayout = content.GetComponent<HorizontalLayoutGroup>() ?? content.gameObject.AddComponent<HorizontalLayoutGroup>();
+					HorizontalLayoutGroup horizontalLayout = content.GetComponent<HorizontalLayoutGroup>();
+					if (horizontalLayout == null)
+					{
+						horizontalLayout = content.gameObject.AddComponent<HorizontalLayoutGroup>();
+					}
 					// Cells keep their own sizes. The group only positions them.
 					horizontalLayout.childControlHeight = false;
 					horizontalLayout.childControlWidth = false;
@@ -96,10 +104,14 @@ namespace Product.UI.Component
 					HorizontalLayoutGroup horizontalLayout = content.GetComponent<HorizontalLayoutGroup>();
 					if (horizontalLayout != null)
 					{
-						Destroy(horizontalLayout);
+						DestroyImmediate(horizontalLayout);
 					}
 					
-					VerticalLayoutGroup verticalLayout = content.GetComponent<VerticalLayoutGroup>() ?? content.gameObject.AddComponent<VerticalLayoutGroup>();
+					VerticalLayoutGroup verticalLayout = content.GetComponent<VerticalLayoutGroup>();
+					if (verticalLayout == null)
+					{
+						verticalLayout = content.gameObject.AddComponent<VerticalLayoutGroup>();
+					}
 					verticalLayout.childControlHeight = false;
 					verticalLayout.childControlWidth = false;
 					verticalLayout.childForceExpandHeight = false;
@@ -147,7 +159,11 @@ namespace Product.UI.Component
 			
 			for (int i = 0; i < provider.Len; ++i)
 			{
-				populatedCell.Add(CreateCell(i));
+				PopulateListInfo info = CreateCell(i);
+				if (info != null)
+				{
+					populatedCell.Add(info);
+				}
 			}
 		}
 		
