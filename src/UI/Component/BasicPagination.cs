@@ -53,11 +53,11 @@ namespace Product.UI.Component
             }
             set
             {
-                this.provider = value;
-                // Grid sizes are recomputed before clearing so ClearGrid and the next populate use
-                // the new provider.
-                this.UpdateContentSize();
+                // The current grid is cleared with the old provider; grid sizes are then recomputed
+                // so the next populate uses the new provider.
                 this.Clear();
+                this.provider = value;
+                this.UpdateContentSize();
             }
         }
 
@@ -113,7 +113,8 @@ namespace Product.UI.Component
 
             // Flicks need a raycast target on this object; an invisible RaycastArea is added when
             // there is no Graphic.
-            var graphic = this.gameObject.GetComponent<Graphic>() ?? this.gameObject.AddComponent<RaycastArea>();
+            Graphic graphic = this.gameObject.GetComponent<Graphic>();
+            if (graphic == null) graphic = this.gameObject.AddComponent<RaycastArea>();
             graphic.raycastTarget = true;
         }
 
