@@ -95,7 +95,7 @@ namespace Product.UI.Component
                 float calcInput = Mathf.RoundToInt(input / stepSizeValue);
                 // True only when input lies inside the short last stretch, where rounding to a
                 // whole step would not reach maxValue.
-                if (lastStepValue > this.maxValue - input)
+                if (lastStepValue > 0f && lastStepValue > this.maxValue - input)
                 {
                     // Adds one more step when input is past the middle of the remainder. Example:
                     // step 3, max 10, remainder 1, input 9.6 gives 3 + 1 = 4 steps, so 12 goes to
