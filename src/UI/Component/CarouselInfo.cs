@@ -15,14 +15,14 @@ namespace Product.UI.Component{
 		public bool Contains( Rect rect ,DragDirection direction ){
 			if( direction == DragDirection.Horizontal ){
 				// 평선을 기준으로 검사
-				Vector3 left = new Vector3( Bounds.min.x, ( Bounds.max.y - Bounds.min.y ) * 0.5f );
-				Vector3 right = new Vector3( Bounds.max.x, ( Bounds.max.y - Bounds.min.y ) * 0.5f );
+				Vector3 left = new Vector3( Bounds.min.x, Bounds.center.y );
+				Vector3 right = new Vector3( Bounds.max.x, Bounds.center.y );
 
 				return rect.Contains( left ) || rect.Contains( right );
 			}else if( direction == DragDirection.Vertical ){
 				// 수직을 기준으로 검사
-				Vector3 top = new Vector3( ( Bounds.max.x - Bounds.min.x ) * 0.5f, Bounds.min.y );
-				Vector3 bottom = new Vector3( ( Bounds.max.x - Bounds.min.x ) * 0.5f, Bounds.max.y );
+				Vector3 top = new Vector3( Bounds.center.x, Bounds.min.y );
+				Vector3 bottom = new Vector3( Bounds.center.x, Bounds.max.y );
 
 				return rect.Contains( top ) || rect.Contains( bottom );
 			}
