@@ -142,7 +142,7 @@ namespace Product.UI.Component{
 			if( isDragging ){
 			
 				// 드레그 속도
-				velocity = ( currentScrollValue - preScrollValue ) * ddt;
+				velocity = ( currentScrollValue - preScrollValue ) / ddt;
 				preScrollValue = currentScrollValue;
 			
 				return;
