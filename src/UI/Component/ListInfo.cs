@@ -18,17 +18,17 @@ namespace Product.UI.Component
             if (direction == DragDirection.Horizontal)
             {
                 // Tests only the two edge midpoints along the scroll axis; the cross coordinate is
-                // half the extent, not the centre, so the rect must cover that value.
-                var leftPos = new Vector3(this.Bounds.min.x, (this.Bounds.max.y - this.Bounds.min.y) * 0.5f);
-                var rightPos = new Vector3(this.Bounds.max.x, (this.Bounds.max.y - this.Bounds.min.y) * 0.5f);
+                // the centre, so the rect must cover that value.
+                var leftPos = new Vector3(this.Bounds.min.x, this.Bounds.center.y);
+                var rightPos = new Vector3(this.Bounds.max.x, this.Bounds.center.y);
 
                 // Partial visibility: either end inside is enough.
                 return rect.Contains(leftPos) || rect.Contains(rightPos);
             }
             else if (direction == DragDirection.Vertical)
             {
-                var botPos = new Vector3((this.Bounds.max.x - this.Bounds.min.x) * 0.5f, this.Bounds.min.y);
-                var topPos = new Vector3((this.Bounds.max.x - this.Bounds.min.x) * 0.5f, this.Bounds.max.y);
+                var botPos = new Vector3(this.Bounds.center.x, this.Bounds.min.y);
+                var topPos = new Vector3(this.Bounds.center.x, this.Bounds.max.y);
 
                 return rect.Contains(botPos) || rect.Contains(topPos);
             }
