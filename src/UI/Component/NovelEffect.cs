@@ -192,7 +192,7 @@ namespace Product.UI.Component
                 // 출력되는 텍스트의 길이와 다르고 출력되지 않은 텍스트가 존재하는 문제
                 MyLogger.LogError($"text data is overflow !!!\ntext length:{this.target.text.Length}, visible:{this.target.VisibleTextLength}", this);
                 this.totalTextLength = this.target.VisibleTextLength;
-                this.totalAnimationTime = this.totalTextLength * this.appearanceSpeed;
+                this.totalAnimationTime = CalcTotalTime();
             }
             this.vertexAnimation.TotalCharCount = this.target.VisibleTextLength;
             this.vertexAnimation.ApplyAnimation(vh, this.Progress, PerProgress);
