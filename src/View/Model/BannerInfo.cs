@@ -123,11 +123,11 @@ namespace Product.View.Model
                 {
                     return "UI_DES_TIME_OVER_NOT_JUMP";
                 }
-                if (TransitionType == BannerTransitionType.ChallengeQuestSelectTop)
+                if (TransitionType == BannerTransitionType.ChallengeQuestSelectTop && !QuestDM.HasChallenge)
                 {
                     return "UI_DES_NOTHING_CHALLENGE";
                 }
-                if (TransitionType == BannerTransitionType.EventQuestSelectTop)
+                if (TransitionType == BannerTransitionType.EventQuestSelectTop && !QuestDM.HasEvent)
                 {
                     return "UI_DES_NOTHING_EVENT";
                 }
