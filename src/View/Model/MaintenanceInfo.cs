@@ -54,9 +54,9 @@ namespace Product.View.Model
         {
             get
             {
-                // Always returns the Japanese text, whatever the device language; en is read but
-                // unused here.
-                return ja;
+                // Returns the Japanese text on Japanese devices, otherwise the English text, as
+                // Localizer does.
+                return Application.systemLanguage == SystemLanguage.Japanese ? ja : en;
             }
         }
     }
