@@ -1,6 +1,7 @@
 namespace Product.View.Model
 {
 	using System.Collections.Generic;
+	using System.Linq;
 	using Product.DM;
 
 	public class MenuModel
