@@ -73,6 +73,7 @@ namespace Product.View.Model
             // A single-skill item needs a chosen skill; -1 means none was picked, so only an empty
             // preview is returned.
             if (baseCard == null || itemInfo == null || useCount == 0 
+                || (itemInfo.IsSkill && !itemInfo.IsQuestSkill)
                 || (itemInfo.IsSkill && !itemInfo.IsAllSkill && skillId == -1))
             {
                 // The empty result type follows the item kind so the view keeps the matching
@@ -92,8 +93,8 @@ namespace Product.View.Model
             if (baseIsYokai)
             {
                 var yokaiBase = CardDM.GetYokai(baseCard.Id);
-                // Skill items that are not quest skills fall through to the normal item
-                // strengthening preview.
+                // Skill items that are not quest skills have already returned an empty preview
+                // above.
                 if (itemInfo.IsSkill && itemInfo.IsQuestSkill)
                 {
                     if (itemInfo.IsAllSkill){
@@ -146,8 +147,8 @@ namespace Product.View.Model
             if (baseIsYokai)
             {
                 var yokaiBase = CardDM.GetYokai(baseCard.Id);
-                // Unlike Dryrun, a skill item that is not a quest skill does nothing here and the
-                // callback is never called.
+                // As Dryrun only returns an empty preview for it, a skill item that is not a quest
+                // skill does nothing here and the callback is never called.
                 if (itemInfo.IsSkill)
                 {
                     if (itemInfo.IsQuestSkill)
