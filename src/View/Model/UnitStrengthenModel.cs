@@ -94,7 +94,7 @@ namespace Product.View.Model
             => strengthenType switch
             {
                 StrengthenType.StrengthenByCard => AppParameter.MaxStrengthenFeedCardCount,
-                StrengthenType.StrengthenByItem => itemSelectedParam.FeedItem == null
+                StrengthenType.StrengthenByItem => SelectedFeedItem == null
                     ? 0
                     : Mathf.Min(itemSelectedParam.FeedItem.Amount, AppParameter.MaxStrengthenFeedItemCount),
                 StrengthenType.LimitBreak => AppParameter.MaxLimitBreakCount,
@@ -496,7 +496,7 @@ namespace Product.View.Model
         /// <summary>素材選択数の検証</summary>
         public string ValidateSelectFeedCount(List<UnitListInfo> feedCards)
         {
-            // In item mode this reads itemSelectedParam.FeedItem, so it throws if no item was
+            // In item mode this reads the selected feed item, so it is 0 if no item was
             // selected.
             var maxCount = MaxSelectElementCount;
             if (strengthenType == StrengthenType.StrengthenByCard)
