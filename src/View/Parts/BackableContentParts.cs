@@ -122,6 +122,11 @@ namespace Product.View.Parts
             if (this.settings.PrevContent != null)
             {
                 this.settings.PrevContent.SetActive(true);
+                var prev = this.settings.PrevContent.GetComponent<BackableContentParts>();
+                if (prev != null && prev.settings != null && prev.settings.NextContent == this)
+                {
+                    prev.settings.NextContent = null;
+                }
             }
         }
 
@@ -197,8 +202,7 @@ namespace Product.View.Parts
         public void BackToRoot()
         {
             var cur = this;
-            // NextContent is never cleared on back, so a stale link to a pooled panel can make
-            // this walk go too far.
+            // NextContent is cleared on back, so this walk ends at the last open panel.
             while (cur.settings.NextContent != null)
             {
                 cur = cur.settings.NextContent;
