@@ -46,7 +46,8 @@ namespace Product.View.Parts
         /// <param name="parent">親オブジェクト</param>
         public static BackgroundParts Show(string texturePath, ResourceCacheKey key, Transform parent)
         {
-            var obj = ResourceManager.GetSync<GameObject>(texturePath, key);
+            const string prefabPath = "Common/BackgroundParts";
+            var obj = ResourceManager.GetSync<GameObject>(prefabPath, ResourceCacheKey.Common);
             obj.transform.FitParentRectAnchor(parent);
             var background = obj.GetComponent<BackgroundParts>();
             background.SetBackgroup(texturePath, key);
