@@ -38,6 +38,7 @@ namespace Product.View.Parts
             userNameText.text = userName;
             descriptionText.DicKey = descriptionKey;
             attentionText.DicKey = attentionKey;
+            sizeFilterText.text = descriptionText.text + "\n" + attentionText.text;
 
             // Height is read after the texts are assigned, so the card height follows the wrapped
             // text; 114 is the fixed area and sizeFilterText's preferred height is added to it.
