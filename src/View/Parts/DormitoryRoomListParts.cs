@@ -85,8 +85,8 @@ namespace Product.View.Parts
 				// 位置設定
 				var rectTransform = this.RoomParts[i].CacheRectTransform;
 				// Rooms stack downward by cell height plus gap. For example, height 100 gives y
-				// values 0, -105 and -210. This sets the world position, not the local one.
-				rectTransform.position = new Vector2(rectTransform.position.x, (rectTransform.sizeDelta.y + space) * -i);
+				// values 0, -105 and -210. This sets the local position under the parent.
+				rectTransform.localPosition = new Vector2(rectTransform.localPosition.x, (rectTransform.sizeDelta.y + space) * -i);
 
 				this.RoomParts[i].ResetView(infos[i], clickAction);
 			}
