@@ -131,10 +131,13 @@ namespace Product.View.Parts
 			// restarts from off-screen.
 			this.tween.insert(0f, this.root.AnchoredMoveFromTo(anchoredPosition, new Vector2(ShowPosX, anchoredPosition.y), Duration, 0f, GoEaseType.QuartOut, null));
 
+			var flow = this.tween;
 			this.tween.setOnCompleteHandler(_ => {
-				this.tween.complete();
-				this.tween.destroy();
-				this.tween = null;
+				flow.complete();
+				flow.destroy();
+				if (this.tween == flow) {
+					this.tween = null;
+				}
 			});
 
 			this.tween.play();
