@@ -94,11 +94,15 @@ namespace Product.View.Parts
             // again restarts the slide.
             anchoredPosition.x = 280f;
             tween.insert(0f, root.AnchoredMoveFromTo(anchoredPosition, new Vector2(0f, anchoredPosition.y), 0.3f, 0f, GoEaseType.QuartOut));
+            GoTweenFlow showTween = tween;
             tween.setOnCompleteHandler(delegate
             {
-                tween.complete();
-                tween.destroy();
-                tween = null;
+                showTween.complete();
+                showTween.destroy();
+                if (tween == showTween)
+                {
+                    tween = null;
+                }
             });
             tween.play();
 		}
