@@ -243,9 +243,13 @@ namespace Product.View.Parts
             }
 
             // Completing first runs the end callback of a pending fade-out before destroying it.
-            this.coachImgTween.CompleteImmediate();
-            this.coachImgTween.destroy();
-            this.coachImgTween = null;
+            while (this.coachImgTween != null)
+            {
+                var tween = this.coachImgTween;
+                this.coachImgTween = null;
+                tween.CompleteImmediate();
+                tween.destroy();
+            }
         }
         #endregion
         private EasyTutorialInfo currentInfo
