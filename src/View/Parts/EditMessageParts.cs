@@ -103,7 +103,7 @@ namespace Product.View.Parts
             sb.Length = 0;
 
             // 編集終了を投げる
-            onEndEdit.SafeInvoke(text);
+            onEndEdit.SafeInvoke(input.text);
         }
 
         private static int LineCount(string text)
