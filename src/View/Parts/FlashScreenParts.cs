@@ -15,6 +15,7 @@ namespace Product.View.Parts
 
         private AbstractGoTween tween;
         private int animationId;
+        private bool isClearing;
 
         #endregion
 
@@ -82,15 +83,22 @@ namespace Product.View.Parts
 
         public void Clear()
         {
+            if (isClearing)
+            {
+                return;
+            }
+            isClearing = true;
             if (tween != null) 
             {
                 // complete() runs the finish callback, so Clear can end up re-entered from inside
                 // it.
-                tween.complete();
+                var current = tween;
                 tween = null;
+                current.complete();
             }
             // Goes back to the pool whether a tween was present or not.
             ResourceManager.ReturnRecyclePool(this.gameObject);
+            isClearing = false;
         }
 
         #endregion
