@@ -984,10 +984,15 @@ namespace Product.View.Parts
 			if (this.isEnemy)
 			{
 				var start = this.hp.value;
-				// Heal animates the bar on its own and does not change currentHp. A later Damage
-				// lowers HP from the older currentHp.
-				var end = UnityEngine.Mathf.Min(this.hp.maxValue, this.hp.value + repair);
+				// Heal animates the bar and raises currentHp when it begins, so a later Damage
+				// lowers HP from the healed value.
+				var end = UnityEngine.Mathf.Min((int) this.hp.maxValue, this.currentHp + repair);
 				var easeFunc = GoTweenUtils.easeFunctionForType(GoEaseType.QuartInOut);
+				waitConfig.onBegin(tw =>
+									{
+										this.hpElapsedTime = 0.0f;
+										this.currentHp = end;
+									});
 				waitConfig.onUpdate(tw =>
 									{
 										var ratio = easeFunc(tw.totalElapsedTime, 0.0f, 1.0f, tw.totalDuration);
