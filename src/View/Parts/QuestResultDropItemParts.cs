@@ -21,6 +21,8 @@ namespace Product.View.Parts
 		[SerializeField]
 		private SlayerEffectObject slayerEffectObj = null;
 
+		private int thumbnailRequestId = 0;
+
 		/// <summary>
 		/// Rebuilds the cell for one drop; cells are recycled, so every visible element is set on
 		/// each call rather than relying on prefab defaults.
@@ -28,8 +30,13 @@ namespace Product.View.Parts
 		public void ResetView(QuestResultDropItemInfo dropItem)
 		{
 			// サムネイル
+			int requestId = ++thumbnailRequestId;
 			ResourceManager.GetAsync<Sprite>(dropItem.AssetPath, ScreenManager.CurrentScreen.CacheKey, sprite =>
 			{
+				if (requestId != thumbnailRequestId)
+				{
+					return;
+				}
 				itemThumbnail.sprite = sprite;
 			});
 			// 入手数
