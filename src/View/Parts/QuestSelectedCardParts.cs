@@ -483,7 +483,10 @@ namespace Product.View.Parts {
 			//sharedMaterialクラッシュ対策
 			for(int i = 0; i < this.cardComponents.Length; i++) {
 				// Destroys the per-card material copies made in InitializeCardComponent.
-				UnityEngine.Object.Destroy(this.cardComponents[i].CardImage.material);
+				var cardMaterial = this.cardComponents[i].CardImage.material;
+				if (cardMaterial != this.cardComponents[i].CardImage.defaultMaterial && cardMaterial != Image.defaultETC1GraphicMaterial) {
+					UnityEngine.Object.Destroy(cardMaterial);
+				}
 				this.cardComponents[i].CardImage.material = null;
 			}
 		}

@@ -16,13 +16,14 @@ namespace UnityEngine.UI
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 
+        public virtual Material defaultMaterial
+        {
+            get { return defaultGraphicMaterial ?? (defaultGraphicMaterial = new Material((Shader)null) { name = "Default UI Material" }); }
+        }
+
         public virtual Material material
         {
-            get
-            {
-                if (m_Material != null) { return m_Material; }
-                return defaultGraphicMaterial ?? (defaultGraphicMaterial = new Material((Shader)null) { name = "Default UI Material" });
-            }
+            get { return m_Material != null ? m_Material : defaultMaterial; }
             set { m_Material = value; }
         }
 

@@ -13,6 +13,13 @@ namespace UnityEngine.UI
         [SerializeField] Type m_Type = Type.Simple;
         [SerializeField] bool m_FillCenter = true;
         [SerializeField] float m_FillAmount = 1;
+        static Material etc1DefaultUI;
+
+        /// <summary>The shared material for sprites split into colour and alpha textures; no sprite here is split.</summary>
+        public static Material defaultETC1GraphicMaterial
+        {
+            get { return etc1DefaultUI ?? (etc1DefaultUI = new Material((Shader)null) { name = "Default ETC1 UI Material" }); }
+        }
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 
