@@ -597,6 +597,10 @@ namespace Product.View.Parts
             tpBarObj.SetActive(active);
 
             // effect icon
+            if (skillEffectIconParts == null)
+            {
+                skillEffectIconParts = new List<QuestSkillEffectIconParts>();
+            }
             if (skillEffectIconParts != null && skillEffectIconParts.Count > 0)
             {
                 for (var i = 0; i < skillEffectIconParts.Count; i++)
