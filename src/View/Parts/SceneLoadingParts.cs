@@ -44,10 +44,13 @@ namespace Product.View.Parts
         public void Show(System.Action showCallback)
         {
             currentTween = root.FadeFromTo(0f, 1f, 0.5f, GoEaseType.CubicOut, tw => {
-                // The fade destroys itself and clears the field before the callback, so Update
-                // resumes and a new Show or Hide can start.
-                currentTween.destroy();
-                currentTween = null;
+                // The fade destroys itself and clears the field, if it still holds this fade, before
+                // the callback, so Update resumes and a new Show or Hide can start.
+                tw.destroy();
+                if (currentTween == tw)
+                {
+                    currentTween = null;
+                }
                 showCallback.SafeInvoke();
             });
             // Id 2 tags the loading fades so they can be found by id.
