@@ -75,7 +75,8 @@ namespace Product.View.Parts
 			{
 				// Completing first lets a pending callback run before the menu snaps to hidden.
 				tween.complete();
-				tween.destroy();
+				if (tween != null)
+					tween.destroy();
 				tween = null;
 			}
 			isShow = false;
