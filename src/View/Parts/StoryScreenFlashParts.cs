@@ -331,8 +331,8 @@ namespace Product.View.Parts
         }
         
         /// <summary>
-        /// Both tweens are inserted at time 0, so they run over the same span and each writes
-        /// graphic.color every frame.
+        /// The fade-out is inserted at FlashDuration, so it starts once the flash-in has finished;
+        /// each tween writes graphic.color every frame.
         /// </summary>
         private AbstractGoTween GetFlashToCalmBlackOrWhite(
             Color start,
@@ -350,7 +350,7 @@ namespace Product.View.Parts
 
             return new GoTweenFlow(config)
                 .insert(0, GetLinearColorChangeTween(start, end, ViewConst.StoryAnimParam.FlashDuration))
-                .insert(0, GetLinearColorChangeTween(end, start, ViewConst.StoryAnimParam.CalmDuration));
+                .insert(ViewConst.StoryAnimParam.FlashDuration, GetLinearColorChangeTween(end, start, ViewConst.StoryAnimParam.CalmDuration));
         }
         
         /// <summary>
