@@ -276,7 +276,7 @@ namespace Product.View.Parts
             var infoList = onRefreshList.SafeInvoke(selectConditionInfo);
             // Cards with a positive Index are already selected; Index holds the 1-based selection
             // order and 0 means unselected.
-            selectedCards = new List<UnitListInfo>(infoList.Where(u => 0 < u.Index.Value));
+            selectedCards = new List<UnitListInfo>(infoList.Where(u => 0 < u.Index.Value).OrderBy(u => u.Index.Value));
             provider = new CellProvider(IsSingleMode, IsActiveInDeck, infoList, OnSelectedCard, onSelectRemove);
             thumbnailList.Provider = provider;
             infoRoot.SetActive(viewMode != ViewMode.Simple);
@@ -394,7 +394,7 @@ namespace Product.View.Parts
             // new list.
             thumbnailList.Clear();
             var infoList = onRefreshList.SafeInvoke(selectConditionInfo);
-            selectedCards = new List<UnitListInfo>(infoList.Where(u => 0 < u.Index.Value));
+            selectedCards = new List<UnitListInfo>(infoList.Where(u => 0 < u.Index.Value).OrderBy(u => u.Index.Value));
             provider.UpdateInfoList(infoList);
             PopulateList();
             InitializeInfoTexts();
