@@ -63,6 +63,9 @@ namespace Product.View.Private
         //チェック用のルーチン
         private Coroutine currentRoutine = null;
 
+        //退場処理の完了待ち
+        private bool isLeaving = false;
+
         //ポップアップをいくつ出しているか
         private static int popupCount = 0;
         /// <summary>
@@ -120,18 +123,20 @@ namespace Product.View.Private
                 throw new System.Exception("scene count is empty. plz register first.");
             }
 
-            // Either field set means a transition is in flight; a second request would start a
+            // Any of these set means a transition is in flight; a second request would start a
             // second load over the same queue.
-            if (this.currentLoading != null || this.currentRoutine != null)
+            if (this.isLeaving || this.currentLoading != null || this.currentRoutine != null)
             {
                 throw new System.Exception("scene manager in move.");
             }
 
             var current = this.sceneQueue.Peek();
 
+            this.isLeaving = true;
             //シーンの退場処理
             current.OnLeaveScene(() =>
             {
+                this.isLeaving = false;
                 // Runs only once the current screen's exit step calls back, which may be frames
                 // later.
                 this.MoveScene(sceneName, data, showLoading);
@@ -176,6 +181,7 @@ namespace Product.View.Private
             this.sceneQueue.Clear();
 
             this.PrevSceneType = null;
+            this.isLeaving = false;
             this.nextData = null;
 
             SoundManagerImpl.Instance.Clear();
