@@ -271,8 +271,8 @@ namespace Product.View.Screen
 
             this.characterWordRoot.SetActive(true);
             var currentSerifVoice = this.currentSerifVoiceQueue.Dequeue();
-            // Stays -1 when the speaker matches neither on-screen character. The last line of this
-            // method indexes the array with it.
+            // Stays -1 when the speaker matches neither on-screen character. The end of this
+            // method indexes the array with it only when it is set.
             int targetCharacterIndex = -1;
             var serifName = string.Empty;
             if (this.model.Character1MId.HasValue && this.model.Character1MId.Value == currentSerifVoice.Character.Id)
@@ -313,7 +313,10 @@ namespace Product.View.Screen
             SoundManager.PlayVoice(currentSerifVoice.AssetPath, ResourceCacheKey.Home);
             this.currentVoicePath = currentSerifVoice.AssetPath;
             // Moves the speaking character in front of the other one.
-            this.characters[targetCharacterIndex].transform.SetAsLastSibling();
+            if (targetCharacterIndex >= 0)
+            {
+                this.characters[targetCharacterIndex].transform.SetAsLastSibling();
+            }
         }
 
 		/// <summary>
