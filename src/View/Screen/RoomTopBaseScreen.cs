@@ -104,8 +104,7 @@ namespace Product.View.Screen
 
         public sealed override void OnPredisactive()
         {
-            // This calls the base OnPreactive, not OnPredisactive.
-            base.OnPreactive();
+            base.OnPredisactive();
             SoundManager.StopCurrentBgm("dormitory_sound|bgm_dormitory_001", false);
             SoundManager.StopCurrentVoice(false);
         }
@@ -164,11 +163,11 @@ namespace Product.View.Screen
             menuTween.insert(0f, UIAnimationExtentions.AnchoredMoveFromTo(target, start, end, time, 0f, GoEaseType.Linear));
             menuTween.setOnCompleteHandler(delegate (AbstractGoTween _)
             {
-                // onComplete runs before the tween is torn down, and SafeInvoke lets it be null.
-                onComplete.SafeInvoke();
+                // onComplete runs after the tween is torn down, and SafeInvoke lets it be null.
                 menuTween.complete();
                 menuTween.destroy();
                 menuTween = null;
+                onComplete.SafeInvoke();
             });
             menuTween.play();
         }
