@@ -92,12 +92,14 @@ namespace Product.View.Screen
         {
             // The shake tweens are kept in fields, so only the latest shake can be stopped through
             // StopShake.
-            info = command as StoryScreenShakeCommand;
-            tweens = GetShakeTarget(info.Target).Select(target => target.Shake(info)).ToList();
+            var shakeInfo = command as StoryScreenShakeCommand;
+            var shakeTweens = GetShakeTarget(shakeInfo.Target).Select(target => target.Shake(shakeInfo)).ToList();
 
             GoTweenConfig goTweenConfig = new GoTweenConfig().setId(1)
                                                              .onBegin(tw =>
             {
+                info = shakeInfo;
+                tweens = shakeTweens;
                 for (int i = 0; i < tweens.Count; ++i)
                 {
                     tweens[i].play();
@@ -769,9 +771,13 @@ namespace Product.View.Screen
                         {
                             if (currentActions[i].ActionType == StoryActionType.Shake)
                             {
-                                // Shake gets a null callback and is left out of total, so a turn
-                                // never waits for its shake to finish.
-                                animActions.Add(this.CreateNextCommand(currentActions[i], isInSkip, null));
+                                // Shake is left out of total, so a turn never waits for its shake
+                                // to finish; it advances the turn only when nothing else is counted.
+                                animActions.Add(this.CreateNextCommand(currentActions[i], isInSkip, () =>
+                                {
+                                    if (total == 0)
+                                        this.DecideNextTurnAndPlay();
+                                }));
                             }
                             else if (currentActions[i].ActionType == StoryActionType.Flash)
                             {
