@@ -440,11 +440,11 @@ namespace Product.View.Parts
                 cancelButtonLabel.DicKey = "UI_BUTTON_RESET";
 
                 // Sell starts with both buttons disabled until a card is picked.
-                const bool isDisable = false;
-                decideButton.IsEnabled = isDisable;
-                decideButton.IsGray = !isDisable;
-                cancelButton.IsEnabled = isDisable;
-                cancelButton.IsGray = !isDisable;
+                const bool isActive = false;
+                decideButton.IsEnabled = isActive;
+                decideButton.IsGray = !isActive;
+                cancelButton.IsEnabled = isActive;
+                cancelButton.IsGray = !isActive;
             }
             else if (viewMode == ViewMode.DeckEdit)
             {
@@ -471,11 +471,11 @@ namespace Product.View.Parts
 
                 // Despite its name, true enables the buttons: strengthen base needs exactly one
                 // selected card, feed selection is always enabled.
-                var isDisable = (viewMode == ViewMode.StrengthenBaseCard && null != selectedCards && 1 == selectedCards.Count) || viewMode == ViewMode.StrengthenFeedCard;
-                decideButton.IsEnabled = isDisable;
-                decideButton.IsGray = !isDisable;
-                cancelButton.IsEnabled = isDisable;
-                cancelButton.IsGray = !isDisable;
+                var isActive = (viewMode == ViewMode.StrengthenBaseCard && null != selectedCards && 1 == selectedCards.Count) || viewMode == ViewMode.StrengthenFeedCard;
+                decideButton.IsEnabled = isActive;
+                decideButton.IsGray = !isActive;
+                cancelButton.IsEnabled = isActive;
+                cancelButton.IsGray = !isActive;
             }
         }
         
@@ -509,11 +509,11 @@ namespace Product.View.Parts
 
                 if (viewMode == ViewMode.StrengthenBaseCard || viewMode == ViewMode.EvolutionBaseCard)
                 {
-                    var isDisable = selectedCards.Count == 1;
-                    decideButton.IsEnabled = isDisable;
-                    decideButton.IsGray = !isDisable;
-                    cancelButton.IsEnabled = isDisable;
-                    cancelButton.IsGray = !isDisable;
+                    var isActive = selectedCards.Count == 1;
+                    decideButton.IsEnabled = isActive;
+                    decideButton.IsGray = !isActive;
+                    cancelButton.IsEnabled = isActive;
+                    cancelButton.IsGray = !isActive;
                 }
             }
             else
