@@ -73,7 +73,7 @@ namespace Product.View.Model
                 Go.addTween(t);
             }
 
-            var student = model.AllStudents.FirstOrDefault(s => s != null && s.Id == data.StudentId);
+            var student = model.AllStudents.FirstOrDefault(s => s.Id == data.StudentId);
             SoundManager.PlayVoice(student.DecideAttackVoice(), ScreenManager.CurrentScreen.CacheKey);
             // Set after playback starts; before Play it stays -1.
             waitDuration = 0.35f;

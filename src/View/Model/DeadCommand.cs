@@ -71,7 +71,7 @@ namespace Product.View.Model
 
                     // ChangeStudentIds may be shorter than TargetStudentIds; positions past its
                     // end get no swap-in (null).
-                    var changeStudentCardInfo = i >= data.ChangeStudentIds.Count ? null : model.AllStudents.FirstOrDefault(s => s != null && s.Id == data.ChangeStudentIds[i]);
+                    var changeStudentCardInfo = i >= data.ChangeStudentIds.Count ? null : model.AllStudents.FirstOrDefault(s => s.Id == data.ChangeStudentIds[i]);
                     // Once any defeated ally has a swap-in the longer wait is used.
                     isChange = isChange || changeStudentCardInfo != null;
 

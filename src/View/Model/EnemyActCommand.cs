@@ -125,7 +125,7 @@ namespace Product.View.Model
 
 				// 全滅していない時はダメージボイスを保存
 				if (!isTargetAllDead) {
-					var damageTarget = model.AllStudents.FirstOrDefault (s => s != null && s.Id == targetIds [i]);
+					var damageTarget = model.AllStudents.FirstOrDefault (s => s.Id == targetIds [i]);
 					voicePaths.Add (damageTarget.DecideDamageVoice ());
 				}
 			}
@@ -282,7 +282,7 @@ namespace Product.View.Model
 				if (addTw != null) {
 					addTweens.Add (addTw);
 				}
-				var target = model.AllStudents.FirstOrDefault (s => s != null && s.Id == studentIds [i]);
+				var target = model.AllStudents.FirstOrDefault (s => s.Id == studentIds [i]);
 				// Assumes every targeted id exists in AllStudents; FirstOrDefault returning null
 				// would throw here.
 				voicePaths.Add (target.DecideAcceptedDebuffVoice ());
@@ -346,7 +346,7 @@ namespace Product.View.Model
 					}
 				}
 
-				studentCardInfo = model.AllStudents.FirstOrDefault (s => s != null && s.Id == studentIds [i]);
+				studentCardInfo = model.AllStudents.FirstOrDefault (s => s.Id == studentIds [i]);
 				if (studentCardInfo != null) {
 					voicePaths.Add (studentCardInfo.DecideAcceptedDebuffVoice ());
 				}

@@ -71,7 +71,7 @@ namespace Product.View.Model
 		/// </summary>
 		public IEnumerable<StudentCardInfo> AllStudents
 		{
-			get { return vo.Students.Select(StudentCardInfo.Create); }
+			get { return vo.Students.Where(s => s != null).Select(StudentCardInfo.Create); }
 		}
 
 		/// <summary>

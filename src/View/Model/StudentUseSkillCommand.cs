@@ -13,7 +13,7 @@ namespace Product.View.Model
             var vo = GetValueObject<BCRStudentUseSkillVO>();
             var results = vo.SkillEffectResults;
 
-            var student = model.AllStudents.FirstOrDefault(s => s != null && s.Id == vo.StudentId);
+            var student = model.AllStudents.FirstOrDefault(s => s.Id == vo.StudentId);
             var traits = student.Skills.FirstOrDefault(s => s != null && s.Id == vo.UsedSkillMId).EffectInfos;
             for (var i = 0; i < results.Count; i++)
             {
