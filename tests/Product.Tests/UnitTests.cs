@@ -79,6 +79,16 @@ namespace Product.Tests
             Harness.Frames(30);
         }
 
+        /// <summary>Opens the second deck and confirms its recommend.</summary>
+        static void RecommendSecondDeck()
+        {
+            OpenSecondDeck();
+            Harness.Tap("recommendButton");
+            Harness.WaitFor("Fill Unit 2 with the strongest members?");
+            Harness.Frames(30);
+            Harness.Tap(PopupButton + "1]");
+        }
+
         /// <summary>Decks: the second deck gets a copy of the main one and becomes the main deck; both hold on the server.</summary>
         [Fact]
         public void CopyingTheMainDeckAndChoosingItAsMainHoldOnTheServer()
@@ -637,11 +647,7 @@ namespace Product.Tests
             using (var server = Harness.StartServer(true))
             {
                 var account = HomeWith(server, a => { });
-                OpenSecondDeck();
-                Harness.Tap("recommendButton");
-                Harness.WaitFor("Fill Unit 2 with the strongest members?");
-                Harness.Frames(30);
-                Harness.Tap(PopupButton + "1]");
+                RecommendSecondDeck();
                 Assert.True(Harness.RunUntil(() => server.World.RequestLog.Contains("deck/update"), 300));
                 Harness.Frames(60);
                 var (main, second) = (account.Decks[0], account.Decks[1]);
@@ -667,11 +673,7 @@ namespace Product.Tests
                     a.Yokais.RemoveAll(y => y.Id == a.Decks[0].YokaiCard5);
                     a.Decks[0].YokaiCard5 = null;
                 });
-                OpenSecondDeck();
-                Harness.Tap("recommendButton");
-                Harness.WaitFor("Fill Unit 2 with the strongest members?");
-                Harness.Frames(30);
-                Harness.Tap(PopupButton + "1]");
+                RecommendSecondDeck();
                 Harness.Frames(60);
                 Assert.DoesNotContain("deck/update", server.World.RequestLog);
                 Assert.Null(account.Decks[1].StudentCard1);
