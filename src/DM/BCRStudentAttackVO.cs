@@ -39,12 +39,12 @@ namespace Product.DM
 
         public static new BattleCommandResultVO Create(BattleCommandResult res)
         {
-            // Only the first damage entry is read, so a record with an empty Damages array throws
-            // here.
+            // Only the first target and damage entries are read, so a record with an empty
+            // TargetEnemyIndexes or Damages array throws here.
             return new BCRStudentAttackVO(
                      res.StudentId,
                      res.YokaiAttackType,
-                     res.EnemyIndex,
+                     res.TargetEnemyIndexes[0],
                      res.Damages[0],
                      res.IsCritical,
                      res.IsHit

@@ -195,6 +195,15 @@ namespace Product.Tests
             }
         }
 
+        /// <summary>Battle save: a student's attack, saved as the battle's save sends it and read back as a restored
+        /// battle reads it, keeps the enemy it hit.</summary>
+        [Fact]
+        public void AStudentAttackSavedAndReadBackKeepsItsTarget()
+        {
+            var saved = new BCRStudentAttackVO(1, BattleYokaiAttackType.Power, 2, 30, false, true).ToSerializableObject();
+            Assert.Equal(2, ((BCRStudentAttackVO)BattleCommandResultVO.Create(saved)).TargetEnemyIndex);
+        }
+
         /// <summary>A won quest counts toward daily mission 3 and a point-gacha draw clears normal mission 5: the
         /// server counts both and the mission list shows what its answers carried.</summary>
         [Fact]
