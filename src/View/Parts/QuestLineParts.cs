@@ -166,11 +166,12 @@ namespace Product.View.Parts
         /// </summary>
         public void Clear()
         {
-            // Reset the colors and ring scales before returning the object to the recycle pool, so
-            // that the next Play starts from white lines and hidden rings.
+            // Skip first, since completing a running tween turns the lines gray; then reset the colors
+            // and ring scales before returning the object to the recycle pool, so that the next Play
+            // starts from white lines and hidden rings.
+            Skip();
             lineImages.ForEach(image => image.EffectColor = Color.white);
             ringImages.ForEach(image => image.transform.localScale = Vector3.zero);
-            Skip();
             ResourceManager.ReturnRecyclePool(gameObject);
         }
     }
