@@ -208,8 +208,8 @@ namespace Product.UI.Component
         {
             base.UpdateContentSize();
 
-            // Dragging can only be switched off here, never back on: it stays allowed only while
-            // the item count exceeds scrollableThreshold, e.g. threshold 3 with 4 items.
+            // The base has just set dragging afresh; here it stays allowed only while the item
+            // count also exceeds scrollableThreshold, e.g. threshold 3 with 4 items.
             this.draggable = this.draggable ? this.scrollableThreshold < this.provider.Len : this.draggable;
 
             if (this.nextButton != null)
